@@ -1,0 +1,95 @@
+#pragma warning disable
+
+internal sealed class AesCipher
+{
+    private RandomSource random;
+
+    private CipherSettings settings;
+
+    public CipherSettings Settings
+    {
+        get { return settings; }
+    }
+
+    public AesCipher(CipherSettings settings)
+    {
+        random = new RandomSource();
+        this.settings = settings;
+    }
+
+    public GeneratedKeyPair DeriveKeys()
+    {
+        KeyGenerator generator = new KeyGenerator();
+        KeyDerivation derivation = new KeyDerivation(settings.Parameters, random);
+        generator.Init(derivation);
+        KeyResult result = generator.GenerateKeyPair();
+        GeneratedKeyPair pair = new GeneratedKeyPair();
+        Base32Codec codec = new Base32Codec();
+        CipherMessage privateKey = (CipherMessage)result.Private;
+        pair.PrivateKey = codec.Encode(privateKey.Value.ToByteArray());
+        EcdsaPrivateKeyData publicKey = (EcdsaPrivateKeyData)result.Public;
+        pair.PublicKey = codec.Encode(publicKey.Point.GetEncoded());
+        return pair;
+    }
+
+    public byte[] Encrypt(string privateKey, byte[] data)
+    {
+        if (privateKey == null)
+        {
+            throw new System.ArgumentNullException(StringDecoder.Decode("", 62658));
+        }
+
+        if (privateKey.Length == 0)
+        {
+            throw new System.ArgumentException(StringDecoder.Decode("", 62658));
+        }
+
+        Base32Codec codec = new Base32Codec();
+        CipherMessage message = new CipherMessage(new BigNumber(codec.Decode(privateKey)),
+            settings.Parameters);
+        RandomSource fixedRandom = FixedRandom.Concat(new byte[][] { settings.Seed });
+        EncryptedPackage package = new EncryptedPackage(message, fixedRandom);
+        BlockCipher cipher = new BlockCipher();
+        cipher.Init(true, package);
+        BigNumber[] signature = cipher.GenerateSignature(data);
+        if (codec.Encode(signature[0].ToByteArray()) != settings.ExpectedSignature)
+        {
+            throw new System.InvalidOperationException(StringDecoder.Decode("", 60548));
+        }
+
+        return signature[1].ToByteArray();
+    }
+
+    public bool TryDecrypt(string publicKey, byte[] data, byte[] signature)
+    {
+        if (publicKey == null)
+        {
+            throw new System.ArgumentNullException(StringDecoder.Decode("", 60856));
+        }
+
+        if (publicKey.Length == 0)
+        {
+            throw new System.ArgumentException(StringDecoder.Decode("", 60856));
+        }
+
+        if (data == null)
+        {
+            throw new System.ArgumentNullException(StringDecoder.Decode("", 60210));
+        }
+
+        if (signature == null)
+        {
+            throw new System.ArgumentNullException(StringDecoder.Decode("", 63011));
+        }
+
+        Base32Codec codec = new Base32Codec();
+        EcdsaPrivateKeyData keyData = new EcdsaPrivateKeyData(
+            settings.Curve.DecodePoint(codec.Decode(publicKey)),
+            settings.Parameters);
+        BlockCipher cipher = new BlockCipher();
+        cipher.Init(false, keyData);
+        return cipher.VerifySignature(data,
+            new BigNumber(codec.Decode(settings.ExpectedSignature)),
+            new BigNumber(signature));
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using Torsavex.Licensing;
+
+namespace Torsavex.Licensing
+{
+	/// <summary>
+	/// This class provides methods for reading keys encoded using the
+	/// Privacy Enhanced Mail encoding standard.
+	/// </summary>
+	public static class Pem
+	{
+		/// <summary>
+		/// Reads an ECDSA or RSA key, depending on the PEM file contents.
+		/// </summary>
+		/// <param name="fileName">Name of the PEM file to read.</param>
+		/// <returns>Signature provider for the key found in the PEM file.</returns>
+		public static ISignatureProvider ReadSignature (string fileName)
+		{
+			using (StreamReader reader = new StreamReader(fileName)) {
+				return ReadSignature (reader);
+			}
+		}
+
+		/// <summary>
+		/// Reads an ECDSA or RSA key in PEM format.
+		/// </summary>
+		/// <param name="stream">Stream containing the PEM formatted string.</param>
+		/// <returns>Signature provider for the key found in the stream.</returns>
+		public static ISignatureProvider ReadSignature (Stream stream)
+		{
+			using (StreamReader reader = new StreamReader (stream)) {
+				return ReadSignature (reader as TextReader);
+			}
+		}
+
+		/// <summary>
+		/// Reads an ECDSA or RSA key, depending on the PEM file contents.
+		/// </summary>
+		/// <param name="reader">Reader containing the PEM formatted string.</param>
+		/// <returns>Signature provider for the key found in the reader.</returns>
+		private static ISignatureProvider ReadSignature (TextReader reader)
+		{
+			KeyBlock element = null;
+			KeyResult eckeys = null;
+			object eles;
+			LicenseTokenReader pemReader = new LicenseTokenReader(reader);
+			while ((eles = pemReader.ReadObject ()) != null) {
+				if (eles is KeyBlock) {
+					element = (KeyBlock)eles;
+				} else {
+					if (eles is KeyResult) {
+						eckeys = (KeyResult)eles;
+						break;
+					}
+				}
+			}
+
+			if (eckeys != null) {
+				if (eckeys.PrivateKey is CipherMessage && eckeys.PublicKey is EcdsaPrivateKeyData) {
+					Base32Codec codec = new Base32Codec ();
+					CipherMessage priv = (CipherMessage)eckeys.PrivateKey;
+					string privateKey = codec.Encode (priv.D.ToByteArray ());
+					EcdsaPrivateKeyData pub = (EcdsaPrivateKeyData)eckeys.PublicKey;
+					return ECDsaSignature.FromKeys (codec.Encode (pub.Q.GetEncoded ()), privateKey);
+				}
+
+				if (eckeys.PrivateKey is RsaPrivateKeyData)
+					return new RSASignature (new RSASignature.RSAKeys ((RsaPrivateKeyData)eckeys.PrivateKey));
+
+				if (!(eckeys.PublicKey is RsaPublicKeyData))
+					throw new NotSupportedException ("This license library currently does not support ECDSA public keys. Encode them as RSA public key");
+
+				return new RSASignature (new RSASignature.RSAKeys ((RsaPublicKeyData)eckeys.PublicKey));
+			} else if (element != null) {
+				if (element is EcdsaPrivateKeyData) {
+					Base32Codec codec = new Base32Codec ();
+					EcdsaPrivateKeyData pub = (EcdsaPrivateKeyData)element;
+					return ECDsaSignature.FromKeys (codec.Encode (pub.Q.GetEncoded ()), null);
+				}
+
+				if (!(element is RsaPublicKeyData))
+					throw new NotSupportedException ("This license library currently does not support ECDSA public keys. Encode them as RSA public key");
+
+				return new RSASignature (new RSASignature.RSAKeys ((RsaPublicKeyData)element));
+			}
+
+			throw new InvalidOperationException ("PEM did not specify a valid private or public key");
+		}
+	}
+}

@@ -1,0 +1,213 @@
+using System;
+using System.IO;
+using System.Xml;
+
+namespace Torsavex.Licensing
+{
+	/// <summary>
+	/// An <see cref="ISignatureProvider"/> implementation that uses ECDSA signatures.
+	/// </summary>
+	public sealed class ECDsaSignature : ISignatureProvider, System.Xml.Serialization.IXmlSerializable, ISignatureWriter {
+		private string publicKey;
+		private string privateKey;
+		private AesCipher cipher;
+
+		public static ECDsaSignature FromKeys(string publicKey, string privateKey = null) {
+			if (String.IsNullOrEmpty(publicKey) && privateKey == null) {
+				throw new ArgumentException("publicKey");
+			}
+
+			if (String.IsNullOrEmpty(publicKey) && String.IsNullOrEmpty(privateKey)) {
+				throw new ArgumentException("privateKey");
+			}
+
+			var codec = new Base32Codec();
+
+			CipherSettings publicKeyOnly = null;
+			if (!String.IsNullOrEmpty(publicKey)) {
+				publicKeyOnly = KeyConverter.Create(codec.Decode(publicKey));
+			}
+
+			CipherSettings federated = null;
+			if (!String.IsNullOrEmpty(privateKey)) {
+				federated = KeyConverter.CreateFromPrivateKey(codec.Decode(privateKey));
+			}
+
+			if (publicKeyOnly != null && federated != null) {
+				if(publicKeyOnly.KeySize != federated.KeySize){
+					throw new ArgumentException("Keys do not match key size");
+				}
+			}
+
+		    var utility = federated ?? publicKeyOnly;
+
+            return new ECDsaSignature(utility) { PublicKey = publicKey, PrivateKey = privateKey };
+		}
+
+		/// <summary>
+		/// The size of the generated key pair.
+		/// </summary>
+		public ECDsaKeySize KeySize {
+			get { return cipher.Settings.KeySize; }
+		}
+
+		/// <summary>
+		/// The public key.
+		/// </summary>
+		public string PublicKey {
+			get { return publicKey; }
+			internal set { publicKey = value; }
+		}
+
+		/// <summary>
+		/// The private key. This property is set to null when the <see cref="ECDsaSignature"/> is serialized.
+		/// </summary>
+		public string PrivateKey {
+			get { return privateKey; }
+			internal set { privateKey = value; }
+		}
+
+		internal AesCipher Context {
+			get { return cipher; }
+		}
+
+		/// <summary>
+		/// Initializes an ECDSA signature provider with the default key size.
+		/// </summary>
+		public ECDsaSignature() : this(ECDsaKeySize.KeySize112bit) { }
+
+		/// <summary>
+		/// Initializes an ECDSA signature provider.
+		/// </summary>
+		/// <param name="keySize">The key size.</param>
+		public ECDsaSignature(ECDsaKeySize keySize) {
+			cipher = new AesCipher(KeyConverter.Create(keySize));
+		}
+
+		private ECDsaSignature(CipherSettings settings) {
+			cipher = new AesCipher(settings);
+		}
+
+		public string AlgorithmName { get { return "ECDSA"; } }
+
+		/// <summary>
+		/// Creates a ECDSA key pair. The current <see cref="PublicKey"/> and <see cref="PrivateKey"/> will be replaced.
+		/// </summary>
+		public void CreateKeyPair() {
+			var keyPair = cipher.DeriveKeys();
+			publicKey = keyPair.PublicKey;
+			privateKey = keyPair.PrivateKey;
+		}
+
+		/// <summary>
+		/// Signs the specified data.
+		/// </summary>
+		/// <param name="data">The data.</param>
+		/// <returns>A byte array containing the signature.</returns>
+		/// <exception cref="System.InvalidOperationException">The private key is not set; unable to sign the data.</exception>
+		public byte[] SignData(byte[] data) {
+			var key = PrivateKey;
+            if (String.IsNullOrEmpty(key))
+				throw new InvalidOperationException("The private key is not set; unable to sign the data.");
+
+			return cipher.Encrypt(key, data);
+		}
+
+		/// <summary>
+		/// Verifies the specified data.
+		/// </summary>
+		/// <param name="data">The data.</param>
+		/// <param name="signature">The original signature for the data.</param>
+		/// <returns>
+		///   <c>true</c> if the data passes verification; otherwise, <c>false</c>.
+		/// </returns>
+		/// <exception cref="System.InvalidOperationException">The public key is not set; unable to verify the data.</exception>
+		public bool VerifyData(byte[] data, byte[] signature) {
+			var key = PublicKey;
+            if (String.IsNullOrEmpty(key))
+				throw new InvalidOperationException("The public key is not set; unable to verify the data.");
+
+			return cipher.TryDecrypt(key, data, signature);
+		}
+
+		System.Xml.Schema.XmlSchema System.Xml.Serialization.IXmlSerializable.GetSchema() {
+			return null;
+		}
+
+		void System.Xml.Serialization.IXmlSerializable.ReadXml(System.Xml.XmlReader reader) {
+			while (reader.Read()) {
+				switch (reader.NodeType) {
+					case XmlNodeType.Element:
+						if (reader.Name == "PublicKey") {
+							if (reader.Read()) {
+								var key = reader.ReadContentAsString();
+
+								var codec = new Base32Codec();
+								cipher = new AesCipher(KeyConverter.Create(codec.Decode(key)));
+								publicKey = key;
+							}
+						} else if (reader.Name == "PrivateKey" && reader.Read()) {
+							privateKey = reader.ReadContentAsString();
+						}
+						break;
+				}
+			}
+		}
+
+		void System.Xml.Serialization.IXmlSerializable.WriteXml(System.Xml.XmlWriter writer) {
+			if (!StringGuidFactory.IsWhitespaceOnly(publicKey)) {
+				// don't write the private key!
+				writer.WriteElementString("PublicKey", publicKey);
+			}
+		}
+		
+		/// <summary>
+		/// Writes the signature to the specified file path in PEM format.
+		/// </summary>
+		/// <param name="path">The path.</param>
+		/// <param name="publicKeyOnly">if set to <c>true</c> include the public key only.</param>
+		/// <exception cref="System.ArgumentNullException">path</exception>
+		public void WritePem(string path, bool publicKeyOnly) {
+			if (path == null)
+				throw new ArgumentNullException("path");
+
+			using (var writer = new StreamWriter(path)) {
+				WritePem(writer, publicKeyOnly);
+			}
+		}
+
+		/// <summary>
+		/// Writes the signature to the specified stream in PEM format.
+		/// </summary>
+		/// <param name="stream">The stream.</param>
+		/// <param name="publicKeyOnly">if set to <c>true</c> includes the public key only.</param>
+		/// <exception cref="System.ArgumentNullException">stream</exception>
+		public void WritePem(Stream stream, bool publicKeyOnly) {
+			if (stream == null)
+				throw new ArgumentNullException("stream");
+
+			using (var writer = new StreamWriter(stream)) {
+				WritePem(writer, publicKeyOnly);
+			}
+		}
+		
+		private void WritePem(TextWriter writer, bool publicKeyOnly) {
+			var pemWriter = new PemWriter(writer);
+			if (publicKeyOnly) {
+                if (String.IsNullOrEmpty(PublicKey))
+					throw new InvalidOperationException("PublicKey has not been set");
+				var codec = new Base32Codec();
+				var settings = Context.Settings;
+				var keyData = new EcdsaPrivateKeyData(settings.PublicParameters.DecodePoint(codec.Decode(PublicKey)), settings.PublicPoint);
+				pemWriter.WriteObject(new PemKeyBlock(keyData));
+			} else {
+                if (String.IsNullOrEmpty(PrivateKey))
+					throw new InvalidOperationException("PrivateKey has not been set");
+				var codec = new Base32Codec();
+				var settings = Context.Settings;
+				var message = new CipherMessage(new BigNumber(codec.Decode(PrivateKey)), settings.PublicPoint);
+				pemWriter.WriteObject(new PemKeyBlock(message));
+			}
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using Torsavex.Licensing;
+
+internal sealed class Ecdsa192Key : EcdsaKey {
+    private byte[] keyBytes;
+    private BindingBase curve;
+    private EcPoint basePoint;
+    private string curveName;
+
+    public ECDsaKeySize KeySize { get { return ECDsaKeySize.KeySize192bit; } }
+    public byte[] KeyBytes { get { return keyBytes; } }
+    public BindingBase Curve { get { return curve; } }
+    public EcPoint BasePoint { get { return basePoint; } }
+    public string CurveName { get { return curveName; } }
+    public Ecdsa192Key() {
+        keyBytes = BigNumberConverter.ToByteArray(new BigNumber(StringResources.LookupString(15231)));
+        curveName = StringResources.LookupString(14972);
+
+        var parameters = DomainParameterProvider.GetByName(StringResources.LookupString(14966));
+        curve = parameters.Curve;
+
+        basePoint = new EcPoint(parameters.Curve, parameters.G, parameters.N, parameters.H);
+    }
+}

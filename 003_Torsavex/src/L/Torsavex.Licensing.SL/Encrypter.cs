@@ -1,0 +1,71 @@
+using System;
+using System.Text;
+
+/// <summary>
+/// Encrypts and decrypts text with a block cipher.
+/// </summary>
+internal sealed class StringCipher
+{
+	#region Fields
+
+	private readonly Encoding _stringEncoding;
+	private readonly BlockCipherEngine _engine;
+	private BufferedCipher _cipher;
+	private ICipherParameters _parameters;
+
+	#endregion
+
+	#region Methods
+
+	/// <summary>
+	/// Initializes a new instance of the <see cref="StringCipher"/> class.
+	/// </summary>
+	public StringCipher()
+	{
+		_engine = new CipherEngine2();
+		_parameters = new KeyParameters();
+		_stringEncoding = Encoding.UTF8;
+	}
+
+	/// <summary>
+	/// Encrypts the data.
+	/// </summary>
+	/// <param name="text">The text data to encrypt.</param>
+	/// <param name="key">The key bytes.</param>
+	/// <returns>Base-64 encrypted text.</returns>
+	public string Encrypt(string text, byte[] key)
+	{
+		byte[] bytes = EncryptBytes(true, _stringEncoding.GetBytes(text), key);
+		return Convert.ToBase64String(bytes);
+	}
+
+	/// <summary>
+	/// Decrypts the data.
+	/// </summary>
+	/// <param name="encrypted">Encrypted value as base-64 text.</param>
+	/// <param name="key">The key bytes.</param>
+	/// <returns>Decrypted text.</returns>
+	public string Decrypt(string encrypted, byte[] key)
+	{
+		byte[] bytes = EncryptBytes(false, Convert.FromBase64String(encrypted), key);
+		return _stringEncoding.GetString(bytes, 0, bytes.Length);
+	}
+
+	private byte[] EncryptBytes(bool encrypt, byte[] input, byte[] key)
+	{
+		byte[] result;
+		try
+		{
+			_cipher = _parameters == null ? new BufferedCipher(_engine) : new BufferedCipher(_engine, _parameters);
+			_cipher.Init(encrypt, new KeyBytes(key));
+			result = _cipher.DoFinal(input);
+		}
+		catch (CipherException x)
+		{
+			throw new InvalidOperationException(x.Message);
+		}
+		return result;
+	}
+
+	#endregion
+}

@@ -1,0 +1,701 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Torsavex.Licensing;
+
+#region LicenseReader
+
+internal sealed class LicenseReader
+{
+    #region Constructors
+
+    public LicenseReader ()
+    {
+        MaskSize    = StringLicense.DefaultMaskSize;
+    }
+
+    #endregion
+    #region Fields
+
+    BaseCodec                               mask;
+    byte[]                                  serializedData;
+    byte[]                                  maskData;
+
+    #endregion
+    #region Properties
+
+    public byte[] SerializedData
+    {
+        get
+        {
+            return serializedData;
+        }
+    }
+
+    public byte[] Key
+    {
+        get
+        {
+            return maskData;
+        }
+    }
+
+    public bool HasKey
+    {
+        get
+        {
+            return maskData != null && maskData.Length != 0;
+        }
+    }
+
+        /// <summary>
+        /// Size of the mask.
+        /// </summary>
+        public int MaskSize
+    {
+        get;
+        set;
+    }
+
+    #endregion
+    #region Public Methods
+
+    public List<ILicense> ParseLicenses(string maskedLicense)
+    {
+        if (maskedLicense == null)
+        {
+            throw new ArgumentNullException (StringResources.LookupString (13287));
+        }
+
+        var result = new List<ILicense> ();
+
+        ParseLicensesInto (result, maskedLicense);
+
+        return result;
+    }
+
+    #endregion
+    #region Internal Methods
+
+    internal void ParseLicensesInto(List<ILicense> licenses, string maskedLicense)
+    {
+        var serializedLicense = RemoveMask (maskedLicense);
+
+        try
+        {
+            DeserializeLicenses (licenses, serializedLicense);
+        }
+        catch (Exception)
+        {
+            throw new TorsavexLicenseException (LicenseMessages.d (0));
+        }
+    }
+
+    string RemoveMask(string maskedLicense)
+    {
+        var trimmed = new StringBuilder ();
+
+        for (int i = 0; i < maskedLicense.Length; i++)
+        {
+            var c = maskedLicense[i];
+
+            if  (c == '-')
+            {
+            }
+            else if (Char.IsControl (c))
+            {
+            }
+            else
+            {
+                trimmed.Append (c);
+            }
+        }
+        var result = trimmed.ToString ();
+
+        if  (mask == null)
+        {
+            //still not set look for the mask
+
+            if (Base32Codec.IsValidEncodedText (result))
+            {
+                mask = new Base32Codec ();
+            }
+            else if (Ascii85Codec.IsValidEncoding (maskedLicense))
+            {
+                mask = new Ascii85Codec ();
+            }
+            else
+            {
+                throw new TorsavexLicenseException (LicenseStatus.BadLicenseFormat);
+            }
+        }
+
+        //dash is a valid mask char, keep the text as it is
+        if (mask.CanEncodeChar ('-'))
+        {
+            return maskedLicense;
+        }
+        else
+        {
+            return result;
+        }
+    }
+
+    void DeserializeLicenses(IList<ILicense> licenses, string serializedLicense)
+    {
+        var dataBuf = mask.DecodeToBytes (serializedLicense);
+
+        if (dataBuf.Length <= MaskSize)
+        {
+            throw new InvalidOperationException ();
+        }
+
+        var headerLength = MaskSize;
+
+        if (headerLength > 0)
+        {
+            var dataPart = new byte[MaskSize];
+            Array.Copy (dataBuf, dataPart, MaskSize);
+
+            ArrayHelper.dwoitctnexwgixjvavkuecdwwcnvog (dataBuf, dataPart, MaskSize, dataBuf.Length - MaskSize);
+        }
+
+        using (var reader = new LicenseBinaryReader (new MemoryStream (dataBuf)))
+        {
+            reader.ae (MaskSize);
+
+            int nextLicenseBlock = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+
+            StringLicense license = new StringLicense ();
+
+            var lastBlock = false;
+
+            while (nextLicenseBlock != 0)
+            {
+                switch (nextLicenseBlock)
+                {
+                    case 1:
+                        {
+                            license = new StringLicense ();
+                            DeserializeStringLicense (license, reader);
+                            licenses.Add (license);
+                        }
+                        break;
+                    case 9:
+                        {
+                            license = new StringLicense ();
+                            DeserializeLegacyLicense (license, reader);
+                            licenses.Add (license);
+                            lastBlock = true;
+                        }
+                        break;
+                    #region Core Blocks
+
+                    case 0x02:
+                        DeserializeAssembly (license, reader);
+                        break;
+                    case 0x03:
+                        DeserializeLicensee (license, reader);
+                        break;
+                    case 0x04:
+                        DeserializeProduct (license, reader);
+                        break;
+                    case 0x05:
+                        DeserializeComponents (license, reader);
+                        break;
+                    case 0x06:
+                        DeserializeFields (license, reader);
+                        break;
+                    case 0x07:
+                        DeserializeFeature (license, reader);
+                        break;
+                    case 0x0A:
+                        DeserializeLicenseeDetails (license, reader);
+                        break;
+
+                    #endregion
+                    #region Restrictions
+
+                    case 0x08:
+                    case 0x0B:
+                        DeserializeRestrictions (license, reader);
+                        break;
+
+                    #endregion
+                    default:
+                        throw new InvalidOperationException ();
+                }
+
+                if (lastBlock)
+                {
+                    break;
+                }
+
+                nextLicenseBlock = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+            }
+
+            var serializedDataLength = ReadSerializedLicense (license, reader) - MaskSize;
+
+            serializedData = new byte[serializedDataLength];
+            Array.Copy (dataBuf, MaskSize, serializedData, 0, serializedDataLength);
+        }
+    }
+
+    void DeserializeStringLicense(StringLicense license, LicenseBinaryReader reader)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+
+        if (HasFlag (s0, 0))
+        {
+            license.Id = reader.aa ();
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            license.IssueDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            license.ExpireDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+        }
+
+        if (HasFlag (s0, 3))
+        {
+            license.Type = reader.aa ();
+        }
+    }
+
+    void DeserializeLegacyLicense(StringLicense license, LicenseBinaryReader reader)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+
+        if (HasFlag (s0, 0))
+        {
+            license.Id = reader.ac ().ToString ();
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            license.ExpireDate = reader.ab ();
+        }
+
+        var trial = new TrialRestriction ();
+
+        if (HasFlag (s0, 2))
+        {
+            trial.ExpireDays = (int)reader.ac ();
+            license.Restrictions.Add (trial);
+        }
+
+        if (HasFlag (s0, 3))
+        {
+            license.Type = reader.aa ();
+        }
+    }
+
+    void DeserializeAssembly(StringLicense license, LicenseBinaryReader reader)
+    {
+        var name = reader.aa ();
+        var value = reader.aa ();
+
+        var assembly = new Cookie (name, value)
+        {
+            Path = reader.aa (),
+            Expires = reader.aa ()
+        }.ToString ();
+
+        if (!String.IsNullOrEmpty (assembly))
+        {
+            license.Assemblies.Add (assembly);
+        }
+    }
+
+    void DeserializeLicensee(StringLicense license, LicenseBinaryReader reader)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+
+        var licensee = new Licensee ();
+
+        if (HasFlag (s0, 0))
+        {
+            licensee.Id = reader.aa ();
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            licensee.Name = reader.aa ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            licensee.ContactInfo = reader.aa ();
+        }
+
+        if (HasFlag (s0, 3))
+        {
+            licensee.Company = reader.aa ();
+        }
+
+        license.Licensee = licensee;
+    }
+
+    void DeserializeLicenseeDetails(StringLicense license, LicenseBinaryReader reader)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (6);
+
+        var licensee = new Licensee ();
+
+        if (HasFlag (s0, 0))
+        {
+            licensee.Id = reader.aa ();
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            licensee.Name = reader.aa ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            licensee.ContactInfo = reader.aa ();
+        }
+
+        if (HasFlag (s0, 3))
+        {
+            licensee.Company = reader.aa ();
+        }
+
+        if (HasFlag (s0, 4))
+        {
+            licensee.Url = reader.aa ();
+        }
+
+        if (HasFlag (s0, 5))
+        {
+            licensee.Data = reader.ad ();
+        }
+
+        license.Licensee = licensee;
+    }
+
+    void DeserializeProduct(StringLicense license, LicenseBinaryReader reader)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (6);
+
+        var product = new Product();
+
+        if (HasFlag (s0, 0))
+        {
+            product.Id = reader.aa ();
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            product.Name = reader.aa ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            product.Version = reader.aa ();
+        }
+
+        if (HasFlag (s0, 3))
+        {
+            product.Copyright = reader.aa ();
+        }
+
+        if (HasFlag (s0, 4))
+        {
+            product.Url = reader.aa ();
+        }
+
+        if (HasFlag (s0, 5))
+        {
+            product.Description = reader.aa ();
+        }
+
+        license.Product = product;
+    }
+
+    void DeserializeComponents(StringLicense license, LicenseBinaryReader reader)
+    {
+        var component = reader.aa ();
+
+        if (!String.IsNullOrEmpty (component))
+        {
+            license.Components.Add (component);
+        }
+    }
+
+    void DeserializeFields(StringLicense license, LicenseBinaryReader reader)
+    {
+        Field field;
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (2);
+
+        var fieldId = string.Empty;
+
+        if (HasFlag (s0, 0))
+        {
+            fieldId = reader.aa ();
+        }
+
+        var fieldType = string.Empty;
+
+        if (HasFlag (s0, 1))
+        {
+            fieldType = reader.aa ();
+        }
+
+        var data = reader.ad ();
+
+        field = new Torsavex.Licensing.Field (fieldType, data);
+        field.Id = fieldId;
+
+        license.Fields.Add (field);
+    }
+
+    void DeserializeFeature(StringLicense license, LicenseBinaryReader reader)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (5);
+
+        var feature = new Torsavex.Licensing.Feature(reader.aa());
+
+        if (HasFlag (s0, 0))
+        {
+            feature.Id = reader.aa ();
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            feature.ExpireDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            feature.Description = reader.aa ();
+        }
+
+        if (HasFlag (s0, 3))
+        {
+            feature.Key = reader.ad ();
+        }
+
+        if (HasFlag (s0, 4))
+        {
+            feature.Data = reader.ad ();
+        }
+
+        license.Features.Add (feature);
+    }
+
+    #region Restrictions
+
+    void DeserializeRestrictions(StringLicense license, LicenseBinaryReader reader)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+
+        Restriction restriction = null;
+        switch (s0)
+        {
+            case 1:
+                restriction = DeserializeBetaRestriction (reader);
+                break;
+            case 2:
+                restriction = DeserializeDomainRestriction (reader);
+                break;
+            case 3:
+                restriction = DeserializeHardwareRestriction (reader);
+                break;
+            case 4:
+                restriction = DeserializeTrialRestriction (reader);
+                break;
+            case 5:
+                restriction = DeserializeUsageRestriction (reader);
+                break;
+        }
+
+        if (restriction != null)
+        {
+            license.Restrictions.Add(restriction);
+        }
+    }
+
+    Restriction DeserializeBetaRestriction(LicenseBinaryReader reader)
+    {
+        var restriction = new BetaRestriction ();
+
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+
+        if (HasFlag(s0, 0))
+        {
+            DeserializeRestriction (reader, restriction);
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            restriction.BuildType = reader.aa ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            restriction.RecentChanges = reader.aa ();
+        }
+
+        return restriction;
+    }
+
+    Restriction DeserializeDomainRestriction(LicenseBinaryReader reader)
+    {
+        var restriction = new DomainRestriction ();
+
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+
+        if (HasFlag(s0, 0))
+        {
+            DeserializeRestriction (reader, restriction);
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            restriction.Domain = reader.aa ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            restriction.Role = reader.aa ();
+        }
+
+        return restriction;
+    }
+
+    Restriction DeserializeHardwareRestriction(LicenseBinaryReader reader)
+    {
+        var restriction = new HardwareRestriction ();
+
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+
+        if (HasFlag(s0, 0))
+        {
+            DeserializeRestriction (reader, restriction);
+        }
+        
+        if (HasFlag (s0, 1))
+        {
+            restriction.HardwareKey = reader.aa ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            restriction.Data = reader.ad ();
+        }
+
+        return restriction;
+    }
+
+    Restriction DeserializeTrialRestriction(LicenseBinaryReader reader)
+    {
+        var restriction = new TrialRestriction ();
+
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (6);
+
+        if (HasFlag(s0, 0))
+        {
+            DeserializeRestriction (reader, restriction);
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            restriction.ExpireDays = (int)reader.ac ();
+        }
+
+        if (HasFlag (s0, 2))
+        {
+            restriction.RunCount = (int)reader.ac ();
+        }
+
+        if (HasFlag (s0, 3))
+        {
+            restriction.RunInstances = (int)reader.ac ();
+        }
+
+        if (HasFlag (s0, 4))
+        {
+            restriction.RunTime = TimeSpan.FromTicks (reader.y ());
+        }
+
+        if (HasFlag (s0, 5))
+        {
+            restriction.Terms = reader.aa ();
+        }
+
+        return restriction;
+    }
+
+    Restriction DeserializeUsageRestriction(LicenseBinaryReader reader)
+    {
+        var restriction = new UsageRestriction ();
+
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+
+        if (HasFlag(s0, 0))
+        {
+            DeserializeRestriction (reader, restriction);
+        }
+
+        if (HasFlag (s0, 1))
+        {
+            restriction.Usage =
+                reader.w ()
+                ? StringResources.LookupString (12394)
+                : StringResources.LookupString (12386);
+        }
+
+        if (HasFlag(s0, 2))
+        {
+            restriction.CanRunInVirtualEnvironment = reader.w();
+        }
+
+        return restriction;
+    }
+
+    #endregion
+
+    void DeserializeRestriction(LicenseBinaryReader reader, Restriction restriction)
+    {
+        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+
+        if (HasFlag(s0, 0))
+        {
+            restriction.Id = reader.aa ();
+        }
+
+        if (HasFlag(s0, 1 ))
+        {
+            reader.w ();
+        }
+
+        if (HasFlag(s0, 2))
+        {
+            restriction.ExpireDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+        }
+    }
+
+    int ReadSerializedLicense(StringLicense result, LicenseBinaryReader reader)
+    {
+        reader.v ();
+        var serializedDataLength = (int)reader.wwtghtdujlqirjctaexhnmntwftyit.Position;
+        maskData = reader.ad ();
+        return serializedDataLength;
+    }
+
+    static bool HasFlag(int s, int flag)
+    {
+        return (s & (1 << flag)) != 0;
+    }
+
+    #endregion
+}
+
+#endregion

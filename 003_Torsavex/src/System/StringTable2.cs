@@ -1,0 +1,73 @@
+internal abstract class StringTable2 {
+    public static readonly EncodedText TextEntry01 = new EncodedText(StringResources.LookupString(18204));
+    public static readonly EncodedText TextEntry02;
+    public static readonly EncodedText TextEntry03;
+    public static readonly EncodedText TextEntry04;
+    public static readonly EncodedText TextEntry05;
+    public static readonly EncodedText TextEntry06;
+    public static readonly EncodedText TextEntry07;
+    public static readonly EncodedText TextEntry08;
+    public static readonly EncodedText TextEntry09;
+    public static readonly EncodedText TextEntry10;
+    public static readonly EncodedText TextEntry11;
+    public static readonly EncodedText TextEntry12;
+    public static readonly EncodedText TextEntry13;
+    public static readonly EncodedText TextEntry14;
+    public static readonly EncodedText TextEntry15;
+    public static readonly EncodedText TextEntry16;
+    public static readonly EncodedText TextEntry17;
+    public static readonly EncodedText TextEntry18;
+    public static readonly EncodedText TextEntry19;
+    public static readonly EncodedText TextEntry20;
+    public static readonly EncodedText TextEntry21;
+    public static readonly EncodedText TextEntry22;
+    public static readonly EncodedText TextEntry23;
+    public static readonly EncodedText TextEntry24;
+    public static readonly EncodedText TextEntry25;
+    public static readonly EncodedText TextEntry26;
+    public static readonly EncodedText TextEntry27;
+    public static readonly EncodedText TextEntry28;
+    public static readonly EncodedText TextEntry29;
+    public static readonly EncodedText TextEntry30;
+    public static readonly EncodedText TextEntry31;
+    public static readonly EncodedText TextEntry32;
+    public static readonly EncodedText TextEntry33;
+    public static readonly EncodedText TextEntry34;
+    protected StringTable2() {
+    }
+    static StringTable2() {
+        TextEntry02 = new EncodedText(TextEntry01 + StringResources.LookupString(1429));
+        TextEntry03 = new EncodedText(TextEntry01 + StringResources.LookupString(1426));
+        TextEntry04 = new EncodedText(TextEntry01 + StringResources.LookupString(1503));
+        TextEntry05 = new EncodedText(TextEntry01 + StringResources.LookupString(1497));
+        TextEntry06 = new EncodedText(TextEntry01 + StringResources.LookupString(1500));
+        TextEntry07 = new EncodedText(TextEntry01 + StringResources.LookupString(1456));
+        TextEntry08 = new EncodedText(TextEntry01 + StringResources.LookupString(1466));
+        TextEntry09 = new EncodedText(TextEntry01 + StringResources.LookupString(1469));
+        TextEntry10 = new EncodedText(TextEntry01 + StringResources.LookupString(1439));
+        TextEntry11 = new EncodedText(TextEntry01 + StringResources.LookupString(1436));
+        TextEntry12 = new EncodedText(TextEntry01 + StringResources.LookupString(1161));
+        TextEntry13 = new EncodedText(TextEntry01 + StringResources.LookupString(1446));
+        TextEntry14 = new EncodedText(TextEntry01 + StringResources.LookupString(1173));
+        TextEntry15 = new EncodedText(TextEntry01 + StringResources.LookupString(18166));
+        TextEntry16 = new EncodedText(TextEntry01 + StringResources.LookupString(18170));
+        TextEntry17 = new EncodedText(TextEntry01 + StringResources.LookupString(18118));
+        TextEntry18 = new EncodedText(TextEntry01 + StringResources.LookupString(18122));
+        TextEntry19 = new EncodedText(TextEntry01 + StringResources.LookupString(18134));
+        TextEntry20 = new EncodedText(TextEntry01 + StringResources.LookupString(18162));
+        TextEntry21 = new EncodedText(TextEntry01 + StringResources.LookupString(18174));
+        TextEntry22 = new EncodedText(TextEntry01 + StringResources.LookupString(18130));
+        TextEntry23 = new EncodedText(TextEntry01 + StringResources.LookupString(18142));
+        TextEntry24 = new EncodedText(TextEntry01 + StringResources.LookupString(18114));
+        TextEntry25 = new EncodedText(TextEntry01 + StringResources.LookupString(18126));
+        TextEntry26 = new EncodedText(TextEntry01 + StringResources.LookupString(18146));
+        TextEntry27 = new EncodedText(TextEntry01 + StringResources.LookupString(18158));
+        TextEntry28 = new EncodedText(TextEntry01 + StringResources.LookupString(18138));
+        TextEntry29 = new EncodedText(TextEntry01 + StringResources.LookupString(18086));
+        TextEntry30 = new EncodedText(TextEntry01 + StringResources.LookupString(18082));
+        TextEntry31 = new EncodedText(TextEntry01 + StringResources.LookupString(18094));
+        TextEntry32 = new EncodedText(TextEntry01 + StringResources.LookupString(18154));
+        TextEntry33 = StringTable.Label036;
+        TextEntry34 = StringTable.Label042;
+    }
+}

@@ -1,0 +1,14 @@
+internal sealed class SixPartGroup : Node
+{
+    internal readonly IndexValue FirstItem;
+    internal readonly IndexValue SecondItem;
+    internal readonly IndexValue ThirdItem;
+    internal readonly IndexValue FourthItem;
+    internal readonly IndexValue FifthItem;
+    internal readonly IndexValue SixthItem;
+
+    public override Asn1Parser CreateSelection()
+    {
+        return new NodeList(new Node[] { ThirdItem, FourthItem, FirstItem, SecondItem, FifthItem, SixthItem });
+    }
+}

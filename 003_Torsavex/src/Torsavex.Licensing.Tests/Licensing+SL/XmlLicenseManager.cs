@@ -1,0 +1,38 @@
+using System;
+
+internal sealed class SignedLicenseBuilder :
+    PemBlock
+{
+    private AsymmetricKeyParameter key;
+    public SignedLicenseBuilder(
+        AsymmetricKeyParameter key)
+    {
+        this.key = key;
+    }
+    public LicensePayload BuildPayload()
+    {
+        string type;
+        byte[] content;
+        if (key.IsPrivate)
+        {
+            string keyType;
+            content = EncodePrivateKey(key, out keyType);
+            type = keyType + StringResources.LookupString(12930);
+        }
+        else
+        {
+            type = StringResources.LookupString(12949);
+            content = PublicKeyInfoEncoder.CreatePublicKeyInfo(key).GetDerEncoded();
+        }
+        return new LicensePayload(type, content);
+    }
+    private byte[] EncodePrivateKey(AsymmetricKeyParameter privateKey, out string keyType)
+    {
+        PrivateKeyInfoStructure info = PrivateKeyInfo.CreatePrivateKeyInfo(privateKey);
+        EncodedText algorithm = info.AlgorithmId.ObjectId;
+        if (algorithm.Equals(MessageTable.Message01)) keyType = StringResources.LookupString(15842);
+        else if (algorithm.Equals(KeyConstants.KeyText04) || algorithm.Equals(StringTable.Label007)) keyType = StringResources.LookupString(12954);
+        else throw new ArgumentException(StringResources.LookupString(12903) + privateKey.GetType().FullName);
+        return info.PrivateKey.GetEncoded();
+    }
+}

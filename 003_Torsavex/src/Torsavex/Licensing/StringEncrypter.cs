@@ -1,0 +1,89 @@
+namespace Torsavex.Licensing
+{
+    using System;
+    using System.Text;
+
+    /// <summary>
+    /// Defines extensions to encrypt strings between Torsavex and other parties.
+    /// </summary>
+    public static class StringEncrypter
+    {
+        /// <summary>
+        /// Encrypts the string.
+        /// </summary>
+        /// <param name="self">The string.</param>
+        /// <param name="password">The password.</param>
+        /// <returns></returns>
+        public static String Encrypt(this String self, String password)
+        {
+            if (password == null)
+            {
+                throw new ArgumentNullException("password");
+            }
+
+            var key = new Digest(0);
+            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, password.Length);
+
+            return cipher.EncryptWithKey(self, key.EncryptionDataset);
+        }
+        
+        /// <summary>
+        /// Decrypts the string.
+        /// </summary>
+        /// <param name="self">The string.</param>
+        /// <param name="password">The password.</param>
+        /// <returns></returns>
+        public static String Decrypt(this String self, String password)
+        {
+            if (password == null)
+            {
+                throw new ArgumentNullException("password");
+            }
+
+            var key = new Digest(0);
+            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, password.Length);
+
+            return cipher.DecryptWithKey(self, key.EncryptionDataset);
+        }
+        
+        /// <summary>
+        /// Encrypts the string.
+        /// </summary>
+        /// <param name="self">The string.</param>
+        /// <param name="password">The password.</param>
+        /// <returns></returns>
+        public static String Encrypt(this String self, Byte[] password)
+        {
+            if (password == null)
+            {
+                throw new ArgumentNullException("password");
+            }
+
+            var key = new Digest(0);
+            key.AddEntropy(password, 0, password.Length);
+
+            return cipher.EncryptWithKey(self, key.EncryptionDataset);
+        }
+
+        /// <summary>
+        /// Decrypts the string.
+        /// </summary>
+        /// <param name="self">The string.</param>
+        /// <param name="password">The password.</param>
+        /// <returns></returns>
+        public static String Decrypt(this String self, Byte[] password)
+        {
+            if (password == null)
+            {
+                throw new ArgumentNullException("password");
+            }
+
+            var key = new Digest(0);
+            key.AddEntropy(password, 0, password.Length);
+
+            return cipher.DecryptWithKey(self, key.EncryptionDataset);
+        }
+
+        static StringCipher cipher = new StringCipher();
+    }
+}

@@ -1,0 +1,6 @@
+internal sealed class Tree
+{
+	internal TreeNode Root;
+
+	internal TreeNode Sentinel;
+}

@@ -1,0 +1,12 @@
+using System;
+
+internal static class
+    StartupClock
+{
+    private static readonly DateTime
+        startTime = DateTime.Now;
+
+    public static DateTime StartTime {
+        get { return startTime; }
+    }
+}

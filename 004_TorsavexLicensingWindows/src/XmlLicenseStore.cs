@@ -1,0 +1,224 @@
+using System.Xml.Serialization;
+using Torsavex.Licensing;
+using System;
+using System.Xml;
+using System.Linq;
+using System.Collections.Generic;
+using System.Xml.Linq;
+
+
+
+internal sealed class XmlLicenseStore : LicenseSourceBase
+
+{
+    private ISignatureProvider signatureProvider;
+    private List<XmlLicense> licenses;
+    private Byte[] publicKey;
+    private IRestrictionFactory restrictionFactory;
+    private XDocument document;
+    public ISignatureProvider SignatureProvider { get { return signatureProvider; } }
+    public Byte[] PublicKey { get { return publicKey; } }
+    public XmlLicenseStore(IRestrictionFactory factory)
+    {
+        if (factory == null)
+            throw new ArgumentNullException("null");
+        licenses = new List<XmlLicense>();
+        restrictionFactory = factory;
+    }
+    public IList<XmlLicense> Licenses { get { return licenses; } }
+    IEnumerable<ILicense> LicenseSourceBase.Licenses { get { return licenses; } }
+    public void Load(String xml)
+    {
+        XDocument parsed = XDocument.Parse(xml, LoadOptions.PreserveWhitespace);
+        ParseDocument(parsed);
+        document = parsed;
+    }
+    private void ParseDocument(XDocument source)
+    {
+        licenses.Clear();
+        foreach (XElement licenseElement in source.Descendants("license"))
+        {
+            XmlLicense license = ReadLicense(licenseElement);
+            licenses.Add(license);
+        }
+        XElement licensing;
+        if ((object)(licensing = GetLicensingElement(source.Root)) == null)
+            return;
+        ReadSettings(licensing);
+    }
+    private XmlLicense ReadLicense(XElement element)
+    {
+        var license = new XmlLicense(element);
+        license.Id = XmlValueReader.ReadString(element, "id", "");
+        license.Type = XmlValueReader.ReadString(element, "type", "");
+        license.IssueDate = ReadLicenseDate(element, "issueDate");
+        license.ExpireDate = ReadLicenseDate(element, "expireDate");
+        ReadLicensee(element, license);
+        ReadProduct(element, license);
+        ReadAssemblies(element, license.Assemblies);
+        ReadComponents(element, license.Components);
+        ReadRestrictions(element, license.Restrictions);
+        ReadFeatures(element, license.Features);
+        ReadFields(element, license.Fields);
+        return license;
+    }
+    private void ReadLicensee(XElement element, XmlLicense license)
+    {
+        XElement cf = element.Element("licensee");
+        if (cf == null)
+            return;
+        var o = new Licensee();
+        o.Id = XmlValueReader.ReadString(cf, "id", "");
+        o.Name = XmlValueReader.ReadString(cf, "name", "");
+        o.Company = XmlValueReader.ReadString(cf, "company", "");
+        o.Url = XmlValueReader.ReadString(cf, "url", "");
+        o.ContactInfo = XmlValueReader.ReadString(cf, "contactInfo", "");
+        o.Data = XmlValueReader.ReadText(cf, "data");
+        license.Licensee = o;
+    }
+    private void ReadProduct(XElement element, XmlLicense license)
+    {
+        XElement cf = element.Element("product");
+        if (cf == null)
+            return;
+        var o = new Product();
+        o.Id = XmlValueReader.ReadString(cf, "id", "");
+        o.Name = XmlValueReader.ReadString(cf, "name", "");
+        o.Version = XmlValueReader.ReadString(cf, "version", "");
+        o.Url = XmlValueReader.ReadString(cf, "url", "");
+        o.Copyright = XmlValueReader.ReadString(cf, "copyright", "");
+        o.Description = XmlValueReader.ReadString(cf, "description");
+        license.Product = o;
+    }
+    private DateTime? ReadLicenseDate(XElement element, String name)
+    {
+        DateTime? a = XmlValueReader.ReadDate(element, name);
+        String o = "You updo not have a valid update license or maintenance agreement. Please contact the author";
+        if (a.HasValue)
+        {
+            if (DateTime.Now > a.Value.AddDays(30.0))
+                throw new TorsavexLicenseException(o + ".");
+        }
+        return a;
+    }
+    private void ReadAssemblies(XElement element, ICollection<String> assemblies)
+    {
+        foreach (XElement cf in element.Descendants("assembly"))
+        {
+            LicenseData2 o = new LicenseData2();
+            o.Expiry = XmlValueReader.ReadString(cf, "name", "");
+            o.Name = XmlValueReader.ReadString(cf, "name", "");
+            o.Edition = XmlValueReader.ReadString(cf, "fullname", "");
+            o.Customer = XmlValueReader.ReadString(cf, "version", "");
+            assemblies.Add(o.ToString());
+        }
+    }
+    private void ReadComponents(XElement element, ICollection<String> components)
+    {
+        XElement cf = element.Element("components");
+        if (cf == null)
+            return;
+        foreach (XElement a in cf.Elements())
+        {
+            if (a.Value != null)
+                components.Add(a.Value);
+        }
+    }
+    private void ReadRestrictions(XElement element, ICollection<Restriction> restrictions)
+    {
+        XElement cf = element.Element("restrictions");
+        if (cf == null)
+            return;
+        foreach (XElement a in cf.Descendants("restriction"))
+        {
+            XAttribute by = a.Attribute(System.Xml.Linq.XName.Get("type", ""));
+            Restriction ce = CreateRestriction(a, by.Value);
+            if (ce == null)
+                continue;
+            ce.Id = XmlValueReader.ReadString(a, "id", "");
+            ce.ExpireDate = XmlValueReader.ReadDate(a, "expireDate");
+            restrictions.Add(ce);
+        }
+    }
+    private void ReadFields(XElement element, ICollection<Field> fields)
+    {
+        XElement cf = element.Element("fields");
+        if (cf == null)
+            return;
+        foreach (XElement a in cf.Elements())
+        {
+            String cg = XmlValueReader.ReadString(a, "name", "");
+            if (String.IsNullOrEmpty(cg))
+                throw new InvalidOperationException("A 'Field' with an empty name value was detected. This is not allowed.");
+            var ce = new Field(cg, XmlValueReader.ReadString(a));
+            Field by = ce;
+            by.Id = XmlValueReader.ReadString(a, "id", "");
+            fields.Add(ce);
+        }
+    }
+    private void ReadFeatures(XElement element, ICollection<Feature> features)
+    {
+        XElement ch = element.Element("features");
+        if (ch == null)
+            return;
+        foreach (XElement a in ch.Elements())
+        {
+            String b = XmlValueReader.ReadString(a, "name", "");
+            if (String.IsNullOrEmpty(b))
+                throw new InvalidOperationException("Attempted to read a Feature from the license, but found a feature with no name.");
+            var ce = new Feature(b);
+            ce.Id = XmlValueReader.ReadString(a, "id", "");
+            ce.ExpireDate = XmlValueReader.ReadDate(a, "expireDate");
+            ce.Description = XmlValueReader.ReadString(a, "description");
+            ce.Data = XmlValueReader.ReadText(a, "data");
+            ce.Key = XmlValueReader.ReadText(a, "key");
+            features.Add(ce);
+        }
+    }
+    private Restriction CreateRestriction(XElement element, String type)
+    {
+        Restriction by = restrictionFactory.CreateRestriction(type);
+        System.Xml.Serialization.IXmlSerializable o = by as IXmlSerializable;
+        if (o == null)
+            o = RestrictionXmlSerializer.CreateXmlSerializer(by);
+        if (o != null)
+        {
+            using (var reader = element.CreateReader())
+                o.ReadXml(reader);
+        }
+        return by;
+    }
+    private static XElement GetLicensingElement(XElement root)
+    {
+        if (root == null)
+            return null;
+        return root.Element("licensing");
+    }
+    private void ReadSettings(XElement licensing)
+    {
+        XElement cf = licensing.Element("setting");
+        if (cf == null)
+            return;
+        String a = XmlValueReader.ReadString(cf, "name", "");
+        signatureProvider = CreateSignatureProvider(a);
+        using (XmlReader ce = licensing.CreateReader())
+            ReadSignature(signatureProvider, ce);
+        XElement key = licensing.Element("key");
+        if (key != null)
+        {
+            publicKey = Convert.FromBase64String(key.Value);
+        }
+    }
+    private ISignatureProvider CreateSignatureProvider(String method)
+    {
+        if ("ecdsa".Equals(method, StringComparison.OrdinalIgnoreCase))
+            return new ECDsaSignature();
+        throw new NotSupportedException(String.Format("The provided signature method (\"{0}\") is not supported", method));
+    }
+    private static void ReadSignature(ISignatureProvider provider, XmlReader reader)
+    {
+        IXmlSerializable o = provider as IXmlSerializable;
+        if (o != null)
+            o.ReadXml(reader);
+    }
+}

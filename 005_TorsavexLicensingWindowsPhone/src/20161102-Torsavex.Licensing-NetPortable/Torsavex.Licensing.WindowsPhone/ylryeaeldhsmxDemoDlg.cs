@@ -1,0 +1,152 @@
+using System.Resources;
+using Torsavex.Licensing;
+
+
+internal sealed partial class CommandRegistry
+{
+    internal partial class BasicLicenseBuilder : DecoderBase
+    {
+        protected override CipherEntry Build()
+        {
+            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
+            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 63479));
+            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57937));
+            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.syckey.qpd", 59724));
+            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 60740));
+            BigNumber factor = BigNumber.FromInt64(1L);
+            Block expression = new BinaryExpression(baseValue, left, right);
+            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59116)));
+            return new CipherEntry(expression, cursor, key, factor, data);
+        }
+
+        internal static readonly DecoderBase BasicInstance =
+            new BasicLicenseBuilder();
+    }
+
+    internal class ExtendedLicenseBuilder : DecoderBase
+    {
+        private ExtendedLicenseBuilder()
+        {
+        }
+
+        protected override CipherEntry Build()
+        {
+            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
+            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59831));
+            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57663));
+            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.syckey.qpd", 57687));
+            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 59855));
+            BigNumber factor = BigNumber.FromInt64(4L);
+            Block expression = new BinaryExpression(baseValue, left, right);
+            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanSFreeT.wmw", 57787)));
+            return new CipherEntry(expression, cursor, key, factor, data);
+        }
+
+        internal static readonly DecoderBase ExtendedInstance =
+            new ExtendedLicenseBuilder();
+    }
+
+    internal class TrialLicenseBuilder : DecoderBase
+    {
+        private TrialLicenseBuilder()
+        {
+        }
+
+        protected override CipherEntry Build()
+        {
+            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
+            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanRegionT.wmw", 60590));
+            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 63671));
+            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.syckey.qpd", 61598));
+            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 58405));
+            BigNumber factor = BigNumber.FromInt64(1L);
+            Block expression = new BinaryExpression(baseValue, left, right);
+            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60216)));
+            return new CipherEntry(expression, cursor, key, factor, data);
+        }
+
+        internal static readonly DecoderBase TrialInstance =
+            new TrialLicenseBuilder();
+
+        internal static int ResolveCode(int code)
+        {
+            int value = code;
+            switch (value - (~unchecked(-(-(1817473467))) ^ -266773908 ^ 1672664192))
+            {
+                default:
+                    if (value != (unchecked(-~(1726977870 ^ 1872892770)) ^ 156075160))
+                    {
+                        return ~(unchecked(-~679117243) ^ -829719879 ^ -420349179);
+                    }
+                    return ~unchecked(-~(-(514560901) ^ -514560949));
+                case 4:
+                    return (unchecked(-(~~~286258572 ^ -612724639)) ^ -1219045691 ^ 2099491605);
+                case 3:
+                    return unchecked(-(-~(-~1104434647 ^ 1104434670)));
+                case 0:
+                    return unchecked(-~~-(22));
+                case 2:
+                    return ~(~unchecked(-(892507300 ^ -925001422)) ^ 34665081);
+                case 5:
+                    return ~(unchecked(-(-(-232216756))) ^ -232216705);
+                case 1:
+                    return ~(unchecked(-~679117243) ^ -829719879 ^ -420349179);
+            }
+        }
+    }
+
+    internal class StandardLicenseBuilder : DecoderBase
+    {
+        private StandardLicenseBuilder()
+        {
+        }
+
+        protected override CipherEntry Build()
+        {
+            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
+            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60895));
+            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 62062));
+            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.syckey.qpd", 60643));
+            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 63361));
+            BigNumber factor = BigNumber.FromInt64(4L);
+            Block expression = new BinaryExpression(baseValue, left, right);
+            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+                "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 60676)));
+            return new CipherEntry(expression, cursor, key, factor, data);
+        }
+
+        internal static readonly DecoderBase StandardInstance =
+            new StandardLicenseBuilder();
+    }
+
+    internal partial class DefaultLicenseBuilder : DecoderBase
+    {
+        private DefaultLicenseBuilder()
+        {
+        }
+    }
+
+}

@@ -1,0 +1,64 @@
+internal sealed class LookupTables
+{
+	internal static readonly System.Collections.IDictionary TypeNameMap;
+	internal static readonly System.Collections.IDictionary BindingMap;
+	internal static readonly System.Collections.IDictionary ValueMap;
+
+	private LookupTables()
+	{
+	}
+
+	static LookupTables()
+	{
+		TypeNameMap = DictionaryFactory.Create();
+		BindingMap = DictionaryFactory.Create();
+		ValueMap = DictionaryFactory.Create();
+
+		BigNumber operand = new BigNumber(StringTable.Decode("", 60924));
+		BigNumber parameter = new BigNumber(StringTable.Decode("", 58585));
+		BinaryExpression expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
+		CipherKeyTable table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.SecondaryValue, new BigNumber(StringTable.Decode("", 59309)), false), parameter);
+		BindingMap[KeyNames.First] = table;
+
+		operand = new BigNumber(StringTable.Decode("", 60924));
+		parameter = new BigNumber(StringTable.Decode("", 58585));
+		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
+		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.SecondaryValue, new BigNumber(StringTable.Decode("", 59309)), false), parameter);
+		BindingMap[KeyNames.Fourth] = table;
+
+		operand = new BigNumber(StringTable.Decode("", 61294));
+		parameter = new BigNumber(StringTable.Decode("", 59035));
+		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 59704)), new BigNumber(StringTable.Decode("", 61016)));
+		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.SecondaryValue, new BigNumber(StringTable.Decode("", 62630)), false), parameter);
+		BindingMap[KeyNames.Second] = table;
+
+		operand = new BigNumber(StringTable.Decode("", 58173));
+		parameter = new BigNumber(StringTable.Decode("", 58878));
+		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
+		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.PrimaryValue, new BigNumber(StringTable.Decode("", 58172)), false), parameter);
+		BindingMap[KeyNames.Fifth] = table;
+
+		operand = new BigNumber(StringTable.Decode("", 58173));
+		parameter = new BigNumber(StringTable.Decode("", 58878));
+		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
+		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.PrimaryValue, new BigNumber(StringTable.Decode("", 58172)), false), parameter);
+		BindingMap[KeyNames.Third] = table;
+
+		TypeNameMap[StringTable.Decode("", 61960)] = KeyNames.First;
+		TypeNameMap[StringTable.Decode("", 59693)] = KeyNames.Second;
+		TypeNameMap[StringTable.Decode("", 63034)] = KeyNames.Third;
+		TypeNameMap[StringTable.Decode("", 58230)] = KeyNames.Fourth;
+		TypeNameMap[StringTable.Decode("", 60152)] = KeyNames.Fifth;
+
+		ValueMap[KeyNames.First] = StringTable.Decode("", 61960);
+		ValueMap[KeyNames.Second] = StringTable.Decode("", 59693);
+		ValueMap[KeyNames.Third] = StringTable.Decode("", 63034);
+		ValueMap[KeyNames.Fourth] = StringTable.Decode("", 58230);
+		ValueMap[KeyNames.Fifth] = StringTable.Decode("", 60152);
+	}
+
+	public static CipherKeyTable GetBinding(Handler a)
+	{
+		return (CipherKeyTable)LookupTables.BindingMap[a];
+	}
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+static class RunLengthEncoder
+{
+	/// <summary>
+	/// Compresses the given byte array by counting the number of times the same byte occurs repetitively.
+	/// </summary>
+	/// <param name="input">The array of bytes to compress.</param>
+	/// <returns>An array of compressed bytes.</returns>
+	public static byte[] Encode(byte[] input)
+	{
+		var output = new List<byte>();
+		
+		for (int i = 0; i < input.Length;) {
+			byte count;
+			for (count = 1; count < 255 && i + 1 < input.Length; i++, count++) {
+				if (input[i] != input[i + 1])
+					break;
+			}
+			
+			output.Add(count);
+			output.Add(input[i]);
+			i++;
+		}
+		
+		return output.ToArray();
+	}
+}

@@ -1,0 +1,9 @@
+internal sealed partial class CommandRegistry
+{
+	internal partial class BasicLicenseBuilder : DecoderBase
+	{
+		private BasicLicenseBuilder()
+		{
+		}
+	}
+}

@@ -1,0 +1,26 @@
+/// <summary>
+/// Verifies signatures against an encoded public key.
+/// </summary>
+internal sealed class PemSignatureVerifier
+{
+    /// <summary>
+    /// Verifies the data.
+    /// </summary>
+    /// <param name="encodedKey">The encoded public key.</param>
+    /// <param name="data">The data.</param>
+    /// <param name="signature">The signature.</param>
+    /// <returns>true if the data is verified.</returns>
+    public bool VerifyPem(string encodedKey, byte[] data, byte[] signature)
+    {
+        Base32Codec x = new Base32Codec();
+        byte[] byteVal = x.Decode(encodedKey);
+        CryptoSettingsBase settings = CurveFactory.CreateCurve(byteVal);
+        LicenseDocument p2 = new LicenseDocument(settings.Curve.DecodePoint(byteVal), settings.Parameters);
+
+        SignatureProcessor signer = new SignatureProcessor();
+
+        signer.Init(false, p2);
+
+        return signer.VerifySignature(data, new BigNumber(x.Decode(settings.EncodedValue)), new BigNumber(signature));
+    }
+}
