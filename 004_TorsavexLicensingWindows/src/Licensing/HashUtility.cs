@@ -14,7 +14,7 @@ internal static class HashUtility
 	/// </summary>
 	public static Guid ComputeHashGuid(string value)
 		{
-		KeyedCipher cipher = new KeyedCipher(value.GetHashCode());
+		KeyedCipher cipher = new KeyedCipher(value.Length);
 		byte[] data = Encoding.UTF8.GetBytes(value);
 		cipher.Update(data, 0, data.Length);
 		return(cipher.GetGuid());

@@ -20,6 +20,10 @@ internal sealed class
         get { return String.Empty; }
     }
 
+    public DateTime StartupTime {
+        get { return StartupClock.StartTime; }
+    }
+
     public int InstanceCount {
         get { return 0; }
     }

@@ -101,7 +101,7 @@ namespace Torsavex.Licensing
             var sb = new StringLicenseBuilder(CreateSignatureProvider());
             sb.AddOrUpdate(license);
             sb.Sign();
-            string serial = sb.ToString(SerialFormat == StringFormat.Compressed ? "" : " ");
+            string serial = sb.ToString(SerialFormat == StringFormat.Compressed ? "url" : "base32");
 
             if (tokenLength > 0) {
                return KeyHelpers.ToReadableKey(serial, tokenLength);

@@ -19,7 +19,7 @@ namespace Torsavex.Licensing {
         /// </summary>
         /// <returns>The name of the restriction.</returns>
         public override string Name {
-            get { return "Trial stuff"; }
+            get { return "TrialRestriction"; }
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace Torsavex.Licensing {
                     if (fs.HasError || fs.IsRolledBack)
                         return ValidationResult.Expired;
 
-                    var licenseCreation = fs.CreationTime;
+                    var licenseCreation = fs.LastRunTime;
                     var today = DateTime.Now;
                     if (expireDays != null) {
                         var expire = licenseCreation.AddDays(expireDays.Value);

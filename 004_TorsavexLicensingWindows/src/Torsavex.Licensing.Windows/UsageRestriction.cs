@@ -17,7 +17,7 @@ namespace Torsavex.Licensing {
         /// </summary>
         /// <returns>The name of the restriction.</returns>
         public override string Name {
-            get { return "Usage restriction"; }
+            get { return "UsageRestriction"; }
         }
 
         /// <summary>

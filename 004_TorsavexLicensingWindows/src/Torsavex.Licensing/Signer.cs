@@ -29,7 +29,7 @@ internal sealed class CipherService
 	public EnvelopeHeader BuildEnvelope ()
 	{
 		ContainerBuilder builder = new ContainerBuilder ();
-		ContainerParams parameters = new ContainerParams (m_Options.qelbhdjqpodakbxgeoaeascunmmhrw, m_Random);
+		ContainerParams parameters = new ContainerParams (m_Options.KeyPoint, m_Random);
 		builder.xcscgkgwdhxcfgrlkawgcgbcugtrmu (parameters);
 		ContainerResult keyPair = builder.xcscgkgwdhxcfgrlkawgcgbcugtrmv ();
 		EnvelopeHeader header = default(EnvelopeHeader);
@@ -57,14 +57,14 @@ internal sealed class CipherService
 		Base32Encoder encoder = new Base32Encoder ();
 		EcdsaCurveNode privateKey = new EcdsaCurveNode (
 			new BigNumber (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (key)),
-			m_Options.qelbhdjqpodakbxgeoaeascunmmhrw);
-		RandomByteSource dream = ByteSourceRandom.Concatenate (new byte[][] { m_Options.qelbhdjqpodakbxgeoaeascunmmhru });
+			m_Options.KeyPoint);
+		RandomByteSource dream = ByteSourceRandom.Concatenate (new byte[][] { m_Options.KeyBlob });
 		EncryptorState state = new EncryptorState (privateKey, dream);
 		StreamTransformer generator = new StreamTransformer ();
 		generator.stkvtvqpvqsdgmdwxindfvldduvivn (true, state);
 		BigNumber[] content = generator.stkvtvqpvqsdgmdwxindfvldduvivo (input);
 		
-		if (encoder.ixytmmcuqakuhghdajdiuuhihcuwbl (content[0].ao ()) != m_Options.qelbhdjqpodakbxgeoaeascunmmhrx)
+		if (encoder.ixytmmcuqakuhghdajdiuuhihcuwbl (content[0].ao ()) != m_Options.KeyLabel)
 			throw new InvalidOperationException (StringDecoder.Decrypt("", 61022));
 		
 		return content[1].ao ();
@@ -90,13 +90,13 @@ internal sealed class CipherService
 		
 		Base32Encoder encoder = new Base32Encoder ();
 		CipherContext publicKey = new CipherContext (
-			m_Options.qelbhdjqpodakbxgeoaeascunmmhrv.qbavvirlxeavtfdwnycytcerwpddje (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (key)),
-			m_Options.qelbhdjqpodakbxgeoaeascunmmhrw);
+			m_Options.KeyParams.qbavvirlxeavtfdwnycytcerwpddje (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (key)),
+			m_Options.KeyPoint);
 		StreamTransformer verifier = new StreamTransformer ();
 		verifier.stkvtvqpvqsdgmdwxindfvldduvivn (false, publicKey);
 		return verifier.stkvtvqpvqsdgmdwxindfvldduvivp (
 			message,
-			new BigNumber (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (m_Options.qelbhdjqpodakbxgeoaeascunmmhrx)),
+			new BigNumber (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (m_Options.KeyLabel)),
 			new BigNumber (signature));
 	}
 }

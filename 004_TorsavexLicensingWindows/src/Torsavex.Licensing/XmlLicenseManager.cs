@@ -32,7 +32,7 @@ namespace Torsavex.Licensing
         {
             if (xml == null)
                 throw new ArgumentNullException("xml");
-            var licenseFormatReader = new LicenseReader(new CustomRestrictionFactory(this));
+            var licenseFormatReader = new XmlLicenseStore(new CustomRestrictionFactory(this));
             try
             {
                 licenseFormatReader.Load(xml);
@@ -47,10 +47,10 @@ namespace Torsavex.Licensing
             {
                 LicenseGuard.ThrowStatusWithException(3, null);
             }
-            var xmlSplitter = new StateCodeTable();
+            var xmlSplitter = new RestrictionXmlConverter();
             byte[] data = xmlSplitter.ToBytes(xml);
 
-            if (!licenseFormatReader.SignatureProvider.VerifyData(data, licenseFormatReader.Signature))
+            if (!licenseFormatReader.SignatureProvider.VerifyData(data, licenseFormatReader.PublicKey))
             {
                 LicenseGuard.ThrowStatusWithException(4, null);
             }
@@ -109,7 +109,7 @@ namespace Torsavex.Licensing
                         result.StatusCode = 6;
                         return result;
                     }
-                    if (r.CurrentDate > expireDate)
+                    if (r.MaxSeenTime > expireDate)
                     {
                         result.StatusCode = 2;
                         return result;
@@ -217,7 +217,7 @@ namespace Torsavex.Licensing
             {
                 licenses = licenseList;
                 ProtectedToken t = ProtectedToken.Parse(type.AssemblyQualifiedName);
-                assemblyName = t.Key.Text;
+                assemblyName = t.Data.Text;
             }
 
             public IEnumerator<XmlLicense> GetEnumerator()
@@ -245,10 +245,10 @@ namespace Torsavex.Licensing
                 {
                     throw new ArgumentNullException("assblName");
                 }
-                AssemblyReference targetAss = AssemblyReference.Parse(assblName);
+                LicenseData2 targetAss = LicenseData2.Parse(assblName);
                 foreach (string comp in license.Assemblies)
                 {
-                    AssemblyReference a = AssemblyReference.Parse(comp);
+                    LicenseData2 a = LicenseData2.Parse(comp);
                     if (!targetAss.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase))
                         continue;
                     if (targetAss.Expiry != null)

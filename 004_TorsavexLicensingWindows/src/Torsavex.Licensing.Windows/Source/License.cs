@@ -90,7 +90,7 @@ internal sealed class LicenseFile
             var newKey = new byte[this.header.Length + key.Length];
             Array.Copy(this.header, newKey, this.header.Length);
             Array.Copy(key, 0, newKey, this.header.Length, key.Length);
-            ByteHelper.Process(newKey, this.header, this.header.Length, key.Length);
+            ByteHelper.Xor(newKey, this.header, this.header.Length, key.Length);
             key = newKey;
         }
 
@@ -379,7 +379,7 @@ internal sealed class LicenseFile
                     {
                         HasEvaluateExpression(hardwareRestriction),
                         !string.IsNullOrEmpty(hardwareRestriction.HardwareKey),
-                        !ByteHelper.Process(hardwareRestriction.Data)
+                        !ByteHelper.IsNullOrEmpty(hardwareRestriction.Data)
                     });
                     if (num12 != 0)
                     {

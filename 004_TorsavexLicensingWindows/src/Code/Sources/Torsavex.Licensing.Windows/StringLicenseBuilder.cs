@@ -38,7 +38,7 @@ namespace Torsavex.Licensing
             _licenses = new List<ILicense>();
             _signer = signer;
             _format = StringFormat.Base32;
-            _mask = ByteHelper.Allocate(StringLicense.DefaultMaskSize);
+            _mask = ByteHelper.GetRandomBytes(StringLicense.DefaultMaskSize);
         }
         public string ToReadableString()
         {
@@ -136,7 +136,7 @@ namespace Torsavex.Licensing
         {
             if (size < 0) { throw new ArgumentOutOfRangeException(nameof(size)); }
 
-            this._mask = ByteHelper.Allocate(size);
+            this._mask = ByteHelper.GetRandomBytes(size);
         }
         public void SetMask(byte[] mask)
         {
@@ -212,7 +212,7 @@ namespace Torsavex.Licensing
         private byte[] PackData()
         {
             var packer = new LicenseFile() { Header = _mask };
-            packer.Write(_licenses);
+            packer.Sign(_licenses);
 
             return packer.Payload;
         }
@@ -220,7 +220,7 @@ namespace Torsavex.Licensing
         private byte[] Pack()
         {
             var packer = new LicenseFile() { HardwareData = _signature, Header = _mask };
-            packer.Write(_licenses);
+            packer.Sign(_licenses);
 
             return packer.Signature;
         }

@@ -21,10 +21,10 @@ internal sealed class Ecdsa256KeyData : CipherOptions
     public Ecdsa256KeyData()
     {
         KeyContext context = default(KeyContext);
-        _256FixedData = KeyEncoder.Encode(new BigNumber(StringDecoder.Decrypt("", 57710)));
+        _256FixedData = KeyEncoder.Encode(new BigNumber(StringDecoder.Decrypt("", 63736)));
         _256FixedComment = StringDecoder.Decrypt("", 61375);
         context = KeyReader.Read(StringDecoder.Decrypt("", 61877));
         _256FixedCurveData = context.Parameters;
-        _256FixedKeyData = new EcCoordinates(context.Parameters, context.Parameters, context.Parameters, context.Size);
+        _256FixedKeyData = new EcCoordinates(context.Parameters, context.G, context.N, context.Size);
     }
 }

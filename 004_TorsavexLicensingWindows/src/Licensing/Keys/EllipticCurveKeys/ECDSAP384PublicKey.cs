@@ -24,6 +24,6 @@ internal sealed class Ecdsa384KeyData : CipherOptions
         _384FixedComment = StringDecoder.Decrypt("", 60260);
         context = KeyReader.Read(StringDecoder.Decrypt("", 62483));
         _384FixedCurveData = context.Parameters;
-        _384FixedKeyData = new EcCoordinates(context.Parameters, context.Parameters, context.Parameters, context.Size);
+        _384FixedKeyData = new EcCoordinates(context.Parameters, context.G, context.N, context.Size);
     }
 }

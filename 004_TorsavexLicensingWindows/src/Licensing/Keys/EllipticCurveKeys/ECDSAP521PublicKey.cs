@@ -24,6 +24,6 @@ internal sealed class Ecdsa521KeyData : CipherOptions
         _521FixedComment = StringDecoder.Decrypt("", 60242);
         context = KeyReader.Read(StringDecoder.Decrypt("", 61704));
         _521FixedCurveData = context.Parameters;
-        _521FixedKeyData = new EcCoordinates(context.Parameters, context.Parameters, context.Parameters, context.Size);
+        _521FixedKeyData = new EcCoordinates(context.Parameters, context.G, context.N, context.Size);
     }
 }

@@ -41,7 +41,7 @@ namespace Torsavex.Licensing
 					if (e.HasError || e.IsRolledBack)
 						return ValidationResult.Expired;
 
-					if (_expireDate.Value < e.Time)
+					if (_expireDate.Value < e.MaxSeenTime)
 						return ValidationResult.Expired;
 				}
 				catch (IOException)

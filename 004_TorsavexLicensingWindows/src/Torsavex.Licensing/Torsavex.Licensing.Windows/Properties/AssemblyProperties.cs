@@ -70,14 +70,14 @@ internal sealed class LicenseData2 {
 			builder.Append(name);
 			if(customer!=null)
 			{
-				builder.Append(customer);
+				builder.Append(", Version=").Append(customer);
 			}
+			builder.Append(", Culture=");
 			builder.Append(string.Empty);
+			builder.Append(string.IsNullOrEmpty(edition) ? "neutral" : edition);
+			builder.Append(", PublicKeyToken=");
 			builder.Append(string.Empty);
-			builder.Append(string.IsNullOrEmpty(edition) ? string.Empty : edition);
-			builder.Append(string.Empty);
-			builder.Append(string.Empty);
-			builder.Append(string.IsNullOrEmpty(expiry) ? string.Empty : expiry);
+			builder.Append(string.IsNullOrEmpty(expiry) ? "null" : expiry);
 			return text=builder.ToString();
 		}
 	}
@@ -108,15 +108,15 @@ internal sealed class LicenseData2 {
 				throw new ArgumentException(string.Empty);
 			}
 			string key=pair[0].ToLowerInvariant();
-			if(key==string.Empty)
+			if(key=="version")
 			{
 				data.Customer=pair[1];
 			}
-			else if(key==string.Empty)
+			else if(key=="culture")
 			{
 				data.Edition=pair[1];
 			}
-			else if(key==string.Empty)
+			else if(key=="publickeytoken")
 			{
 				data.Expiry=pair[1];
 			}
@@ -271,7 +271,7 @@ internal sealed partial class VersionRange
 
 	private	static	int?	ParsePart(string	part)
 	{
-		if(part==string.Empty)
+		if(part=="*")
 		{
 			return	-1;
 		}

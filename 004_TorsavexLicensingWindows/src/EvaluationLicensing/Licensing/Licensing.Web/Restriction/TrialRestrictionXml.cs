@@ -42,7 +42,7 @@ internal sealed class
 						restriction.ExpireDays = XmlConvert.ToInt32 (reader.Value);
 					} else if (name == StringDecoder.Decrypt ("", 63606)) {
 						restriction.RunInstances = XmlConvert.ToInt32 (reader.Value);
-					} else if (name == StringDecoder.Decrypt ("", 63503)) {
+					} else if (name == StringDecoder.Decrypt ("", 63735)) {
 						restriction.RunCount = XmlConvert.ToInt32 (reader.Value);
 					} else if (name == StringDecoder.Decrypt ("", 59448)) {
 						restriction.RunTime = XmlConvert.ToTimeSpan (reader.Value);
@@ -76,7 +76,7 @@ internal sealed class
 		if (restriction.RunCount
 			!= null) {
 			writer
-				.WriteAttributeString (StringDecoder.Decrypt ("", 63503), XmlConvert.ToString (restriction.RunCount.Value));
+				.WriteAttributeString (StringDecoder.Decrypt ("", 63735), XmlConvert.ToString (restriction.RunCount.Value));
 		}
 
 		if (restriction.RunTime
@@ -85,6 +85,6 @@ internal sealed class
 			XmlConvert.ToString (restriction.RunTime.Value));
 		}
 
-		writer.WriteElementString (StringDecoder.Decrypt ("", 63004), StringDecoder.Decrypt ("", 60036));
+		writer.WriteElementString (StringDecoder.Decrypt ("", 63004), restriction.Terms ?? StringDecoder.Decrypt ("", 60036));
 	}
 }

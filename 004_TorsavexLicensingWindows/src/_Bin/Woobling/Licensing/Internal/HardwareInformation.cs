@@ -175,7 +175,7 @@ internal sealed class HardwareInformation
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
 				DisplayInformation forCurrentView = DisplayInformation.GetForCurrentView();
 				dictionary.Add(StringDecoder.Decrypt("", 60384), forCurrentView.LogicalDpi);
-				dictionary.Add(StringDecoder.Decrypt("", 62546), forCurrentView.NativeOrientation);
+				dictionary.Add(StringDecoder.Decrypt("", 63737), forCurrentView.NativeOrientation);
 				dictionary.Add(StringDecoder.Decrypt("", 57783), forCurrentView.RawDpiX);
 				dictionary.Add(StringDecoder.Decrypt("", 62640), forCurrentView.RawDpiY);
 				dictionary.Add(StringDecoder.Decrypt("", 61723), forCurrentView.CurrentOrientation);
@@ -380,7 +380,7 @@ internal sealed class HardwareInformation
 				result = StringDecoder.Decrypt("", 58983);
 				break;
 			case HardwareInformation.ProcessorArchitectureCode.MIPS:
-				result = StringDecoder.Decrypt("", 61319);
+				result = StringDecoder.Decrypt("", 63738);
 				break;
 			case HardwareInformation.ProcessorArchitectureCode.ALPHA:
 				result = StringDecoder.Decrypt("", 59979);
@@ -448,7 +448,7 @@ internal sealed class HardwareInformation
 			case HardwareInformation.ProcessorTypeCode.STRONGARM:
 				return StringDecoder.Decrypt("", 62391);
 			case HardwareInformation.ProcessorTypeCode.MIPS_R4000:
-				return StringDecoder.Decrypt("", 59050);
+				return StringDecoder.Decrypt("", 63739);
 			case HardwareInformation.ProcessorTypeCode.AMD_X8664:
 				return StringDecoder.Decrypt("", 58450);
 			case HardwareInformation.ProcessorTypeCode.HITACHI_SH3:
