@@ -24,6 +24,6 @@ internal sealed class Ecdsa192Key : ILicenseSigningKey
 		name = LiteralDecoder.DecodeLiteral("", 62140);
 		KeyRecord record = KeyRecordLoader.cm(LiteralDecoder.DecodeLiteral("", 57912));
 		parameters = record.ideveqfqhxfsdrrapasfcunqyhfavf;
-		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
+		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.G, record.N, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
 	}
 }

@@ -24,6 +24,6 @@ internal sealed class Ecdsa256Key : ILicenseSigningKey
 		name = LiteralDecoder.DecodeLiteral("", 59789);
 		KeyRecord record = KeyRecordLoader.cm(LiteralDecoder.DecodeLiteral("", 61087));
 		parameters = record.ideveqfqhxfsdrrapasfcunqyhfavf;
-		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
+		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.G, record.N, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
 	}
 }

@@ -24,6 +24,6 @@ internal sealed class Ecdsa384Key : ILicenseSigningKey
 		name = LiteralDecoder.DecodeLiteral("", 63008);
 		KeyRecord record = KeyRecordLoader.cm(LiteralDecoder.DecodeLiteral("", 59674));
 		parameters = record.ideveqfqhxfsdrrapasfcunqyhfavf;
-		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
+		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.G, record.N, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
 	}
 }

@@ -24,6 +24,6 @@ internal sealed class Ecdsa521Key : ILicenseSigningKey
 		name = LiteralDecoder.DecodeLiteral("", 59227);
 		KeyRecord record = KeyRecordLoader.cm(LiteralDecoder.DecodeLiteral("", 61719));
 		parameters = record.ideveqfqhxfsdrrapasfcunqyhfavf;
-		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfavf, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
+		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.G, record.N, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
 	}
 }

@@ -6,16 +6,16 @@ internal sealed class EcCurve112 : ILicenseSigningKey
 
     public EcCurve112()
     {
-        EncodedCurve = BigNumberEncoder.Encode(new BigNumber("0240CA219FF9AFA441A744F76E4DE216B581B604D9"));
-        curveName = "";
+        EncodedCurve = BigNumberEncoder.Encode(new BigNumber(LiteralDecoder.DecodeLiteral("", 58136)));
+        curveName = "TTYLD5QCUVQS2AX2IYFC3ID";
 
-        var prime = new BigNumber("0230234566AA0FB2A8539AD32F0EE6A72FFA0713", 16);
-        var a = new BigNumber("003956BC4A963453EA57EAB6C81EFF227C6A44AE", 16);
-        var b = new BigNumber("003FE4997AE3E66D69EC37D80130BD4F656CB766", 16);
-        var order = new BigNumber("0100000000000000D78C245862ACC8DEE353", 16);
+        var prime = new BigNumber("DB7C2ABF62E35E668076BEAD208B", 16);
+        var a = new BigNumber("DB7C2ABF62E35E668076BEAD2088", 16);
+        var b = new BigNumber("659EF8BA043916EEDE8911702B22", 16);
+        var order = new BigNumber("DB7C2ABF62E35E7628DFAC6561C5", 16);
 
         curve = new CompositeKey(prime, a, b);
-        var generator = curve.DecodePoint(OidConverter.ToBytes("03F3983C7CB7D51E925DF5CE682BABFFC6F07846"));
+        var generator = curve.DecodePoint(OidConverter.ToBytes("0209487239995A5EE76B55F9C2F098"));
 
         domainParameters = new Binding(curve, generator, order);
     }

@@ -33,5 +33,24 @@ internal static class RunLengthCodec
         return code.ToArray();  // Output
     }
 
+    /// <summary>
+    /// Expands pairs of repeat count and value back into the original bytes.
+    /// </summary>
+    /// <param name="code">Byte array containing the compressed representation.</param>
+    /// <returns>The original byte array.</returns>
+    public static byte[] Decompress(byte[] code)
+    {
+        List<byte> bytes = new List<byte>();
+        for (int j = 0; j + 1 < code.Length; j += 2)
+        {
+            for (int counter = 0; counter < code[j]; counter++)
+            {
+                bytes.Add(code[j + 1]);
+            }
+        }
+
+        return bytes.ToArray();
+    }
+
     #endregion
 }

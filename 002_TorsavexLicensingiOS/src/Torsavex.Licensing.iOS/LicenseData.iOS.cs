@@ -88,7 +88,7 @@ internal sealed class LicenseData
 					throw new ArgumentException(Torsavex.Licensing.Resources.ArgumentLicenseInvalidException);
 				}
 				var pname = parts[0].ToLowerInvariant();
-				if (pname == Torsavex.Licensing.Resources.LicenseSectionValueNone)
+				if (pname == Torsavex.Licensing.Resources.LicenseSectionKeyVersion)
 				{
 					license.TertiaryValue = parts[1];
 				}

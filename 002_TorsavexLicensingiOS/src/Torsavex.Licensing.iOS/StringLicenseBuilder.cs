@@ -102,8 +102,8 @@ namespace Torsavex.Licensing {
 			var contents = reader.ReadToEnd();
 
 			LicenseParser2 v = new LicenseParser2();
-			v.MaskLength = mask.Length;
-			licenses = v.ParseLicenses(contents);
+			v.MaskSize = mask.Length;
+			licenses = v.Parse(contents);
 			signature = v.Signature;
 		}
 
@@ -112,8 +112,8 @@ namespace Torsavex.Licensing {
 		public void Parse(string license) {
 			LicenseParser2 reader = new LicenseParser2();
 
-			reader.MaskLength = mask.Length;
-			licenses = reader.ParseLicenses(license);
+			reader.MaskSize = mask.Length;
+			licenses = reader.Parse(license);
 			signature = reader.Signature;
 		}
 

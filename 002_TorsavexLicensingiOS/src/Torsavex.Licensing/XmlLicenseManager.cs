@@ -55,10 +55,10 @@ namespace Torsavex.Licensing
 			if ( xml == null )
 				throw new ArgumentNullException( "xml" );
 
-			var parser = new XmlLicenseParser( new CustomRestrictionProvider( this ) );
+			var parser = new XmlLicenseReader( new CustomRestrictionProvider( this ) );
 			
 			try
-			{   parser.LoadXml( xml );
+			{   parser.Parse( xml );
 			}
 			catch ( Exception ex )  //  Cannot parse the license...
 			{   LicenseErrors.ThrowForStatus( 0, ex );
@@ -150,7 +150,7 @@ namespace Torsavex.Licensing
 				
 				foreach ( var name in license.Components )
 				{
-					if ( name.Equals( string.Empty, StringComparison.Ordinal ) || name.Equals( typeName, StringComparison.Ordinal ) )
+					if ( name.Equals( "*", StringComparison.Ordinal ) || name.Equals( typeName, StringComparison.Ordinal ) )
 					{   valid = true;
 						break;
 					}
@@ -235,7 +235,7 @@ namespace Torsavex.Licensing
 				
 				var entry = KeyValueEntry.Parse( type.AssemblyQualifiedName );
 				
-				_name = entry.Key.Serialized;
+				_name = entry.License.Serialized;
 			}
 			
 			public IEnumerator<XmlLicense> GetEnumerator()

@@ -89,7 +89,7 @@ internal sealed class LicenseParser2
 			}
 			else
 			{
-				if (Ascii85Codec.kyxjiruiiisvjimnpudbmqqwisfyid(licenseText))
+				if (Ascii85Codec.IsValidText(licenseText))
 				{
 					this.encoder = new Ascii85Codec();
 				}
@@ -332,17 +332,17 @@ internal sealed class LicenseParser2
 	private void ReadField(StringLicense license, LicenseBinaryReader reader)
 	{
 		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(2);
+		string text2 = reader.ag();
 		string text = string.Empty;
 		if (IsBitSet(num, 0))
 		{
 			text = reader.ag();
 		}
-		string text2 = string.Empty;
+		byte[] result = reader.aj();
 		if (IsBitSet(num, 1))
 		{
-			text2 = reader.ag();
+			result = RunLengthCodec.Decompress(result);
 		}
-		byte[] result = reader.aj();
 		Field field = new Field(text2, result);
 		field.Id = text;
 		license.Fields.Add(field);

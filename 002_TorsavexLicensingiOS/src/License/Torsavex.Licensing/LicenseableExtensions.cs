@@ -349,7 +349,7 @@ namespace Torsavex.Licensing
 
 			license.Features.Add(feature);
 
-			feature.Id = IdGenerator.Create(LicenseConstants.IdPrefixes.Feature, 5);
+			feature.Id = IdGenerator.Create(LicenseConstants.IdPrefixes.Feature, LicenseConstants.IdPrefixes.Feature.Length + 5);
 			feature.Key = key;
 			feature.Description = description;
 			feature.ExpireDate = expires;
@@ -921,7 +921,7 @@ namespace Torsavex.Licensing
 			{
 				restriction = new T();
 
-				restriction.Id = IdGenerator.Create(LicenseConstants.IdPrefixes.Restriction, 5);
+				restriction.Id = IdGenerator.Create(LicenseConstants.IdPrefixes.Restriction, LicenseConstants.IdPrefixes.Restriction.Length + 5);
 
 				license.Restrictions.Add(restriction);
 			}

@@ -26,7 +26,7 @@ internal sealed class TrialRestrictionSerializer : RestrictionSerializer, IXmlSe
 				continue;
 			}
 
-			if (reader.Name == "LicenseData")
+			if (reader.Name == "restriction")
 			{
 				for (var index = 0; index < reader.AttributeCount; index++)
 				{
@@ -71,6 +71,6 @@ internal sealed class TrialRestrictionSerializer : RestrictionSerializer, IXmlSe
 		if (_subLicense.RunTime.HasValue)
 			writer.WriteAttributeString("RunTime", XmlConvert.ToString(_subLicense.RunTime.Value));
 
-		writer.WriteElementString("LicenseTerms", "I Accept");
+		writer.WriteElementString("LicenseTerms", _subLicense.Terms);
 	}
 }

@@ -431,8 +431,8 @@ internal sealed class LicenseSerializer
 				}
 				else if (restriction is UsageRestriction)
 				{
-					string usage = string.Empty;
 					UsageRestriction usageRestriction = (UsageRestriction)restriction;
+					string usage = usageRestriction.Usage;
 					int usageFlags = BuildFlags(HasRestrictionBase(usageRestriction), !string.IsNullOrEmpty(usage), usageRestriction.CanRunInVirtualEnvironment.HasValue);
 					if (usageFlags != 0)
 					{

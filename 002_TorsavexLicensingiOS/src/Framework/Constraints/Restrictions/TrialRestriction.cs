@@ -53,7 +53,7 @@ namespace Torsavex.Licensing
 				{
 					TrialStore storage = new TrialStore(tag);
 
-					if(!storage.HasFirstRunTime
+					if(storage.IsCorrupted
 						|| storage.IsClockTampered)
 					{
 						return ValidationResult.Expired;
@@ -75,7 +75,7 @@ namespace Torsavex.Licensing
 					}
 
 					if(this.m_runCount.HasValue
-						&& storage.RunCount > this.m_runCount.Value)
+						&& storage.LaunchCount > this.m_runCount.Value)
 					{
 						return ValidationResult.Expired;
 					}

@@ -40,10 +40,10 @@ internal class RestrictionSerializer
 		{
 			default:
 				return false;
-			case "Id":
+			case "id":
 				_restriction.Id = reader.Value;
 				break;
-			case "ExpireDate":
+			case "expiryDate":
 				_restriction.ExpireDate = XmlConvert.ToDateTimeOffset(reader.Value).DateTime;
 				break;
 		}
@@ -132,7 +132,7 @@ internal sealed class XmlByteConverter
     {
         if (_bFoundRoot)
         {
-            if (pIn.NodeType == XmlNodeType.EndElement && pIn.LocalName == "License")
+            if (pIn.NodeType == XmlNodeType.EndElement && pIn.LocalName == "signature")
             {
                 _bFoundRoot = false;
             }
@@ -142,7 +142,7 @@ internal sealed class XmlByteConverter
         switch (pIn.NodeType)
         {
             case XmlNodeType.Element:
-                if (pIn.LocalName == "License")
+                if (pIn.LocalName == "signature")
                 {
                     _bFoundRoot = true;
                     return;

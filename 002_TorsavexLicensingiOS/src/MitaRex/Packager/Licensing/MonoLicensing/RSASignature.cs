@@ -334,7 +334,7 @@ namespace Torsavex.Licensing
         return SubjectPublicKeyEncoder.CreateSubjectPublicKeyInfo((AsymmetricKeyBase) this.keys.Public).GetDerEncoded();
       if (this.keys.Private == null)
         throw new InvalidOperationException(LiteralDecoder.DecodeLiteral("", 61760));
-      return PrivateKeyEncoder.CreatePrivateKeyInfo(this.keys.Private).PrivateKey.GetEncoded();
+      return PrivateKeyEncoder.CreatePrivateKeyInfo(this.keys.Private).ParsePrivateKey().GetEncoded();
     }
     #endregion
 

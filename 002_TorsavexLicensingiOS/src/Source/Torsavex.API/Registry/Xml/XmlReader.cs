@@ -34,15 +34,15 @@ internal sealed class LicenseParser : LicenseTokenizer
 			return null;
 		}
 
-		if (@object.Type.EndsWith("SIGNATURE"))
+		if (@object.Type.EndsWith("PRIVATE KEY"))
 		{
 			return ProcessSignature(@object);
 		}
-		else if (@object.Type == "DATA")
+		else if (@object.Type == "PUBLIC KEY")
 		{
 			return ProcessDataEd25519(@object);
 		}
-		else if (@object.Type == "XML")
+		else if (@object.Type == "RSA PUBLIC KEY")
 		{
 			return ProcessDataRSA(@object);
 		}
@@ -79,7 +79,7 @@ internal sealed class LicenseParser : LicenseTokenizer
 		AsymmetricKeyBase privateKey = null;
 		AlgorithmInfo algorithm = null;
 		EcPoint2 point = null;
-		string keyType = pemObject.Type.Substring(0, pemObject.Type.Length - "SIGNATURE".Length).Trim();
+		string keyType = pemObject.Type.Substring(0, pemObject.Type.Length - "PRIVATE KEY".Length).Trim();
 		byte[] content = pemObject.Content;
 		IDictionary headers = new Dictionary<object, object>();
 
@@ -109,18 +109,18 @@ internal sealed class LicenseParser : LicenseTokenizer
 				privateKey = new PrivateKeyParameters(
 					keyPair.Modulus,
 					keyPair.PublicExponent,
-					keyPair.Exponent,
-					keyPair.P,
-					keyPair.Q,
-					keyPair.DP,
-					keyPair.DQ,
-					keyPair.QInv);
+					keyPair.PrivateExponent,
+					keyPair.Prime1,
+					keyPair.Prime2,
+					keyPair.Exponent1,
+					keyPair.Exponent2,
+					keyPair.Coefficient);
 			}
 			else if (keyType == LiteralDecoder.DecodeLiteral("", 60486))
 			{
 				EcKeyReader keyReader = new EcKeyReader(sequence);
 				algorithm = new AlgorithmInfo(ResourceKeys.LookupKey07, (RestrictionNode)keyReader.GetParameters());
-				privateKey = KeyFactory.CreateKey(new RsaSequence(algorithm, keyReader.GetPrivateKey()));
+				privateKey = KeyFactory.CreateKey(new RsaSequence(algorithm, keyReader));
 				point = keyReader.GetPublicKey();
 
 				if (point != null)

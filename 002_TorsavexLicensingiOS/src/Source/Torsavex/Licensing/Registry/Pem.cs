@@ -61,7 +61,7 @@ namespace Torsavex.Licensing
 			{
 				if (privateAlgo.Private is EcPublicPoint && privateAlgo.Public is EcPrivateKeyNode)
 				{
-					Base32Encoder encoder = new Base32Encoder();
+					Base32Codec encoder = new Base32Codec();
 					EcPublicPoint privateKey = (EcPublicPoint)privateAlgo.Private;
 					string privateKeyText = encoder.Encode(privateKey.Value.ToByteArray());
 					EcPrivateKeyNode publicKey = (EcPrivateKeyNode)privateAlgo.Public;
@@ -86,7 +86,7 @@ namespace Torsavex.Licensing
 
 			if (algo is EcPrivateKeyNode)
 			{
-				Base32Encoder encoder = new Base32Encoder();
+				Base32Codec encoder = new Base32Codec();
 				EcPrivateKeyNode publicKey = (EcPrivateKeyNode)algo;
 				return ECDsaSignature.FromKeys(encoder.Encode(publicKey.Point.GetEncoded()), null);
 			}

@@ -1,0 +1,16 @@
+/// <summary>
+/// An ECDSA key profile: its curve, its domain parameters, the seed of its fixed k and
+/// the Base32 tag of the r that this k gives.
+/// </summary>
+internal interface ILicenseSigningKey
+{
+	Torsavex.Licensing.ECDsaKeySize KeySize { get; }
+
+	byte[] KeyBlob { get; }
+
+	BindingBase Parameters { get; }
+
+	Binding Policy { get; }
+
+	string Name { get; }
+}

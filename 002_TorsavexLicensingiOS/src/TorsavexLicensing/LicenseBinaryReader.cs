@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Text;
+
+/// <summary>
+///     Reads the bit fields of the binary license format that <see cref="LicenseWriter"/> writes.
+///     It takes a byte from the stream only when it needs its first bit, so after <see cref="ab"/>
+///     the stream stands on the first byte not read.
+/// </summary>
+internal sealed class LicenseBinaryReader : IDisposable
+{
+	private readonly Stream _stream;
+	private int _bits;
+	private int _count;
+
+	public LicenseBinaryReader(Stream stream)
+	{
+		if (stream == null)
+		{
+			throw new ArgumentNullException("stream");
+		}
+		_stream = stream;
+	}
+
+	/// <summary>
+	///     The stream read.
+	/// </summary>
+	public Stream dtbnojdxajkmeenckwdwcixiqfcfgv
+	{
+		get { return _stream; }
+	}
+
+	/// <summary>
+	///     Skips whole bytes.
+	/// </summary>
+	public void ak(int count)
+	{
+		ab();
+		for (int i = 0; i < count; i++)
+		{
+			ReadByte();
+		}
+	}
+
+	/// <summary>
+	///     Reads a number of the given bit width.
+	/// </summary>
+	public long hlysvofccjugndkddjueasbdngrwdx(int bits)
+	{
+		long value = 0;
+		for (int i = 0; i < bits; i++)
+		{
+			if (_count == 0)
+			{
+				_bits = ReadByte();
+				_count = 8;
+			}
+			_count--;
+			value = (value << 1) | (long)((_bits >> _count) & 1);
+		}
+		return value;
+	}
+
+	/// <summary>
+	///     Reads a full date.
+	/// </summary>
+	public DateTime hlysvofccjugndkddjueasbdngrxdx()
+	{
+		return DateTime.FromBinary(ae());
+	}
+
+	/// <summary>
+	///     Reads a compact date.
+	/// </summary>
+	public DateTime ah()
+	{
+		int year = 2000 + (int)hlysvofccjugndkddjueasbdngrwdx(7);
+		int month = (int)hlysvofccjugndkddjueasbdngrwdx(4);
+		int day = (int)hlysvofccjugndkddjueasbdngrwdx(5);
+		return new DateTime(year, month, day);
+	}
+
+	/// <summary>
+	///     Reads a string.
+	/// </summary>
+	public string ag()
+	{
+		uint length = ai();
+		if (length == 0)
+		{
+			return null;
+		}
+		return Encoding.UTF8.GetString(ReadBytes(length - 1));
+	}
+
+	/// <summary>
+	///     Reads an unsigned number.
+	/// </summary>
+	public uint ai()
+	{
+		uint value = 0;
+		for (int shift = 0; ; shift += 7)
+		{
+			long group = hlysvofccjugndkddjueasbdngrwdx(8);
+			value |= (uint)(group & 0x7F) << shift;
+			if ((group & 0x80) == 0)
+			{
+				return value;
+			}
+		}
+	}
+
+	/// <summary>
+	///     Reads a byte array.
+	/// </summary>
+	public byte[] aj()
+	{
+		return ReadBytes(ai());
+	}
+
+	/// <summary>
+	///     Reads a bit.
+	/// </summary>
+	public bool ac()
+	{
+		return hlysvofccjugndkddjueasbdngrwdx(1) != 0;
+	}
+
+	/// <summary>
+	///     Reads a 64-bit number (ticks).
+	/// </summary>
+	public long ae()
+	{
+		return hlysvofccjugndkddjueasbdngrwdx(64);
+	}
+
+	/// <summary>
+	///     Drops the bits left in the current byte.
+	/// </summary>
+	public void ab()
+	{
+		_count = 0;
+	}
+
+	private byte[] ReadBytes(uint length)
+	{
+		byte[] bytes = new byte[length];
+		for (int i = 0; i < bytes.Length; i++)
+		{
+			bytes[i] = (byte)hlysvofccjugndkddjueasbdngrwdx(8);
+		}
+		return bytes;
+	}
+
+	private int ReadByte()
+	{
+		int value = _stream.ReadByte();
+		if (value < 0)
+		{
+			throw new EndOfStreamException();
+		}
+		return value;
+	}
+
+	public void Dispose()
+	{
+		_stream.Dispose();
+	}
+}
