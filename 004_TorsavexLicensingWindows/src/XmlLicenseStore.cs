@@ -36,7 +36,7 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
     private void ParseDocument(XDocument source)
     {
         licenses.Clear();
-        foreach (XElement licenseElement in source.Descendants("license"))
+        foreach (XElement licenseElement in source.Root.Elements("license"))
         {
             XmlLicense license = ReadLicense(licenseElement);
             licenses.Add(license);
@@ -106,10 +106,10 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
         foreach (XElement cf in element.Descendants("assembly"))
         {
             LicenseData2 o = new LicenseData2();
-            o.Expiry = XmlValueReader.ReadString(cf, "name", "");
+            o.Expiry = XmlValueReader.ReadString(cf, "publicKeyToken", null);
             o.Name = XmlValueReader.ReadString(cf, "name", "");
-            o.Edition = XmlValueReader.ReadString(cf, "fullname", "");
-            o.Customer = XmlValueReader.ReadString(cf, "version", "");
+            o.Edition = XmlValueReader.ReadString(cf, "culture", null);
+            o.Customer = XmlValueReader.ReadString(cf, "version", null);
             assemblies.Add(o.ToString());
         }
     }
@@ -131,7 +131,7 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
             return;
         foreach (XElement a in cf.Descendants("restriction"))
         {
-            XAttribute by = a.Attribute(System.Xml.Linq.XName.Get("type", ""));
+            XAttribute by = a.Attribute(a.GetNamespaceOfPrefix("xsi") + "type");
             Restriction ce = CreateRestriction(a, by.Value);
             if (ce == null)
                 continue;

@@ -18,7 +18,6 @@ global using KeyPairGenerator = Org.BouncyCastle.Crypto.Parameters.RsaKeyGenerat
 global using PkcsSigner = Org.BouncyCastle.Crypto.Signers.RsaDigestSigner;
 global using HashDigest = Org.BouncyCastle.Crypto.Digests.Sha1Digest;
 global using KeyBlobDecoder = Org.BouncyCastle.Security.PublicKeyFactory;
-global using PrivateKeyEncoder = Org.BouncyCastle.Pkcs.PrivateKeyInfoFactory;
 global using Asn1Reader = Org.BouncyCastle.Asn1.Asn1Object;
 global using Asn1Sequence = Org.BouncyCastle.Asn1.Asn1Sequence;
 global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;

@@ -12,6 +12,7 @@ using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities.Encoders;
 using Org.BouncyCastle.X509;
@@ -88,10 +89,6 @@ internal static class BouncyCastleMembers
 		public bool stkvtvqpvqsdgmdwxindfvldduvivp(byte[] message, BigInteger r, BigInteger s) { return signer.VerifySignature(message, r, s); }
 	}
 
-	extension(PrivateKeyInfo info)
-	{
-		public Asn1Object PrivateKey { get { return info.ParsePrivateKey(); } }
-	}
 }
 
 /// <summary>
@@ -212,4 +209,27 @@ internal sealed class Asn1Decoder
 	public BigInteger Exponent1 { get { return structure.Exponent1; } }
 	public BigInteger Exponent2 { get { return structure.Exponent2; } }
 	public BigInteger Coefficient { get { return structure.Coefficient; } }
+}
+
+/// <summary>
+/// Encodes a private key as its PKCS#8 structure; the key inside it is read back parsed.
+/// </summary>
+internal static class PrivateKeyEncoder
+{
+	public static PrivateKeyDocument CreatePrivateKeyInfo(AsymmetricKeyParameter key)
+	{
+		return new PrivateKeyDocument(PrivateKeyInfoFactory.CreatePrivateKeyInfo(key));
+	}
+}
+
+internal sealed class PrivateKeyDocument
+{
+	private readonly PrivateKeyInfo info;
+
+	public PrivateKeyDocument(PrivateKeyInfo info)
+	{
+		this.info = info;
+	}
+
+	public Asn1Object PrivateKey { get { return info.ParsePrivateKey(); } }
 }

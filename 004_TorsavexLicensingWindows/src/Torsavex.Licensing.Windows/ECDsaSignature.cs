@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -7,7 +8,7 @@ using System.Xml.Serialization;
 namespace Torsavex.Licensing
 {
 	/// <summary>
-	/// Signs and verifies data with ECDSA keys, held as Base32 strings.
+	/// Signs and verifies data (its SHA-256 hash) with ECDSA keys, held as Base32 strings.
 	/// </summary>
 	public sealed class ECDsaSignature : ISignatureProvider, IXmlSerializable, ISignatureWriter
 	{
@@ -68,7 +69,7 @@ namespace Torsavex.Licensing
 			if (string.IsNullOrEmpty(privateKey))
 				throw new InvalidOperationException("No private key available.");
 
-			return service.Transform(privateKey, data);
+			return service.Transform(privateKey, SHA256.HashData(data));
 		}
 
 		public bool VerifyData(byte[] data, byte[] signature)
@@ -76,7 +77,7 @@ namespace Torsavex.Licensing
 			if (string.IsNullOrEmpty(publicKey))
 				throw new InvalidOperationException("No public key available.");
 
-			return service.Verify(publicKey, data, signature);
+			return service.Verify(publicKey, SHA256.HashData(data), signature);
 		}
 
 		XmlSchema IXmlSerializable.GetSchema()
