@@ -1,6 +1,6 @@
 internal sealed partial class CommandRegistry {
     internal partial class EmptyProfile : DecoderBase {
-        protected override CipherEntry BuildResult() {
+        protected override CipherEntry CreateResult() {
             BigNumber first = BigNumber.Zero;
             BigNumber second = BigNumber.ValueOf(1L);
             byte[] seed = null;
@@ -31,7 +31,7 @@ internal sealed partial class CommandRegistry {
         private SecondDecoder() {
         }
 
-        protected override CipherEntry BuildResult() {
+        protected override CipherEntry CreateResult() {
             BigNumber first = BigNumber.Zero;
             BigNumber second = BigNumber.ValueOf(1L);
             byte[] seed = null;
@@ -62,7 +62,7 @@ internal sealed partial class CommandRegistry {
         private ThirdDecoder() {
         }
 
-        protected override CipherEntry BuildResult() {
+        protected override CipherEntry CreateResult() {
             BigNumber first = BigNumber.ValueOf(1L);
             BigNumber second = CommandRegistry.Create(
                 StringTable.Get("", 60789));
@@ -96,7 +96,7 @@ internal sealed partial class CommandRegistry {
         private CodeSource() {
         }
 
-        protected override CipherEntry BuildResult() {
+        protected override CipherEntry CreateResult() {
             BigNumber first = BigNumber.Zero;
             BigNumber second = BigNumber.ValueOf(1L);
             byte[] seed = null;

@@ -61,7 +61,7 @@ namespace Torsavex.Licensing
             var suite = new XmlLicenseStore(new CustomRestrictionFactory(this));
             try
             {
-                suite.ParseLicenseXml(xml);
+                suite.Load(xml);
             }
             catch (Exception ex)
             {
@@ -100,14 +100,14 @@ namespace Torsavex.Licensing
                 }
                 if (state.Result != null)
                 {
-                    state.Result.Status = ErrorMessages.GetStatus(state.Result);
+                    state.Result.Status = ErrorMessages.GetStatus(state.ErrorCode);
                     invalidLicenses.Add(state.Result);
                 }
             }
 
             if (state != null)
             {
-                ErrorMessages.Raise(state.Result, invalidLicenses);
+                ErrorMessages.Raise(state.ErrorCode, invalidLicenses);
             }
 
             ErrorMessages.Raise(InvalidData, null);
@@ -136,7 +136,7 @@ namespace Torsavex.Licensing
                 try
                 {
                     var expiryCache = new FileExpiryCache(licName);
-                    if (expiryCache.IsTampered || expiryCache.Count)
+                    if (expiryCache.Backdated || expiryCache.Failed)
                     {
                         state.ErrorCode = ExpiryNotVerifiable;
                         return state;
@@ -234,7 +234,7 @@ namespace Torsavex.Licensing
                 m_class = @class;
             }
 
-            public override Restriction CreateRestriction(String restId)
+            public override Restriction CreateCustomRestriction(String restId)
             {
                 var earg = new CreateCustomRestrictionEventArgs(restId);
                 m_class.OnCreateCustomRestriction(earg);
@@ -303,10 +303,10 @@ namespace Torsavex.Licensing
                     }
                     if (fullyName.Licensee != null)
                     {
-                        XmlLicenseStore range;
-                        if (XmlLicenseStore.TryParse(ainfo.Licensee, out range))
+                        VersionPattern range;
+                        if (VersionPattern.TryParse(ainfo.Licensee, out range))
                         {
-                            if (range.IsMatch(fullyName.Licensee))
+                            if (range.MatchesText(fullyName.Licensee))
                             {
                                 return true;
                             }

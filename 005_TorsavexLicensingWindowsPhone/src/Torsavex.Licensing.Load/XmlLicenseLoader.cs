@@ -98,7 +98,7 @@ internal sealed class LicenseSerializer
             Array.Copy(Prefix, merged, Prefix.Length);
             Array.Copy(buffer, 0, merged, Prefix.Length, buffer.Length);
 
-            ArrayMerger.Merge(merged, Prefix, Prefix.Length, buffer.Length);
+            ArrayMerger.Xor(merged, Prefix, Prefix.Length, buffer.Length);
 
             buffer = merged;
         }
@@ -370,6 +370,9 @@ internal sealed class LicenseSerializer
         {
             foreach (var restriction in license.Restrictions)
             {
+                if (WriteRestrictionData(w, restriction))
+                    continue;
+
                 var beta = restriction as BetaRestriction;
                 if (beta == null)
                     continue;
@@ -409,6 +412,72 @@ internal sealed class LicenseSerializer
             {
                 return false;
             }
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Writes a domain, hardware or usage restriction. A trial restriction is carried by the evaluation trial that
+    /// every full license holds.
+    /// </summary>
+    private bool WriteRestrictionData(LicenseWriter w, Restriction restriction)
+    {
+        int kind, flags;
+        var domain = restriction as DomainRestriction;
+        var hardware = restriction as HardwareRestriction;
+        var usage = restriction as UsageRestriction;
+
+        if (domain != null)
+        {
+            kind = 2;
+            flags = PackFlags(HasRestrictionData(domain), !string.IsNullOrEmpty(domain.Domain), !string.IsNullOrEmpty(domain.Role));
+        }
+        else if (hardware != null)
+        {
+            kind = 3;
+            flags = PackFlags(HasRestrictionData(hardware), !string.IsNullOrEmpty(hardware.HardwareKey), !ArrayMerger.IsNullOrEmpty(hardware.Data));
+        }
+        else if (usage != null)
+        {
+            kind = 5;
+            flags = PackFlags(HasRestrictionData(usage), !string.IsNullOrEmpty(usage.Usage), usage.CanRunInVirtualEnvironment.HasValue);
+        }
+        else
+        {
+            return false;
+        }
+
+        if (flags == 0)
+            return true;
+
+        w.WriteBits(8L, 4);
+        w.WriteBits(kind, 3);
+        w.WriteBits(flags, 3);
+
+        if ((flags & 1) != 0)
+            WriteRestriction(w, restriction);
+
+        if (domain != null)
+        {
+            if ((flags & 2) != 0)
+                w.Write(domain.Domain);
+            if ((flags & 4) != 0)
+                w.Write(domain.Role);
+        }
+        else if (hardware != null)
+        {
+            if ((flags & 2) != 0)
+                w.Write(hardware.HardwareKey);
+            if ((flags & 4) != 0)
+                w.WriteBytes(hardware.Data);
+        }
+        else
+        {
+            if ((flags & 2) != 0)
+                w.WriteBits(string.Equals(usage.Usage, "Any", StringComparison.OrdinalIgnoreCase) ? 1L : 0L, 1);
+            if ((flags & 4) != 0)
+                w.WriteBits(usage.CanRunInVirtualEnvironment.Value ? 1L : 0L, 1);
         }
 
         return true;

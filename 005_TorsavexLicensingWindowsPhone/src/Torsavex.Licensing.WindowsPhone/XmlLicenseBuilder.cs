@@ -141,7 +141,7 @@ namespace Torsavex.Licensing
 		{
 			ISignatureProvider signer = RequireSigner();
 			var xdoc = BuildDocument( false );
-			var data = new XmlCanonicalizer().ToBytes( xdoc );
+			var data = new XmlBytesConverter().ToBytes( xdoc );
 			this.signature = signer.SignData( data );
 		}
 
@@ -149,7 +149,7 @@ namespace Torsavex.Licensing
 		{
 			ISignatureProvider signer = RequireSigner();
 			var xdoc = BuildDocument( false );
-			var data = new XmlCanonicalizer().ToBytes( xdoc );
+			var data = new XmlBytesConverter().ToBytes( xdoc );
 			return signer.VerifyData( data, this.signature );
 		}
 
@@ -223,21 +223,21 @@ namespace Torsavex.Licensing
                 licenseElement.Add(new XAttribute("id", license.Id));
 
             if( license.IssueDate != null )
-                licenseElement.Add(new XAttribute("issueDate", DateFormatter.FormatDateTime(license.IssueDate.Value)));
+                licenseElement.Add(new XAttribute("issueDate", XElementExtensions.FormatDateTime(license.IssueDate.Value)));
             if( license.ExpireDate != null )
-                licenseElement.Add(new XAttribute("expireDate", DateFormatter.FormatDateTime(license.ExpireDate.Value)));
+                licenseElement.Add(new XAttribute("expireDate", XElementExtensions.FormatDateTime(license.ExpireDate.Value)));
             if( !string.IsNullOrWhiteSpace(license.Type) )
                 licenseElement.Add(new XAttribute("type", license.Type));
 
             foreach( var s in license.Assemblies )
             {
-                var a = AssemblyReference.Parse(s);
+                var a = LicenseEntry.Parse(s);
                 var x = new XElement("Assembly");
                 x.Add(new XAttribute("name", a.Header));
                 if( a.Licensee != null )
                     x.Add(new XAttribute("version", a.Licensee));
                 if( a.Edition != null )
-                    x.Add(new XAttribute("minor", a.Edition));
+                    x.Add(new XAttribute("culture", a.Edition));
                 if( a.Signature != null )
                     x.Add(new XAttribute("build", a.Signature));
                 licenseElement.Add(x);
@@ -258,7 +258,7 @@ namespace Torsavex.Licensing
                     elem.Add(new XAttribute("company", licensee.Company));
                 if( !string.IsNullOrWhiteSpace(licensee.ContactInfo) )
                     elem.Add(new XAttribute("contactInfo", licensee.ContactInfo));
-                if( !ArrayHelper.IsNullOrEmpty(licensee.Data) )
+                if( !ArrayMerger.IsNullOrEmpty(licensee.Data) )
                     elem.Add(new XElement("Data", Convert.ToBase64String(licensee.Data)));
 
                 licenseElement.Add(elem);
@@ -312,7 +312,7 @@ namespace Torsavex.Licensing
                             writer.WriteAttributeString("id", item.Id);
 
                         if( item.ExpireDate != null )
-                            writer.WriteAttributeString("expireDate", DateFormatter.FormatDateTime(item.ExpireDate.Value));
+                            writer.WriteAttributeString("expireDate", XElementExtensions.FormatDateTime(item.ExpireDate.Value));
 
                         WriteXml(item, writer);
 
@@ -347,13 +347,13 @@ namespace Torsavex.Licensing
                             elem2.Add(new XAttribute("id", item.Id));
                         elem2.Add(new XAttribute("name", item.Name));
                         if( item.ExpireDate != null )
-                            elem2.Add(new XAttribute("expireDate", DateFormatter.FormatDateTime(item.ExpireDate.Value)));
+                            elem2.Add(new XAttribute("expireDate", XElementExtensions.FormatDateTime(item.ExpireDate.Value)));
 
                         if( !string.IsNullOrWhiteSpace(item.Description) )
                             elem2.Add(new XElement("Description", item.Description));
-                        if( !ArrayHelper.IsNullOrEmpty(item.Key) )
+                        if( !ArrayMerger.IsNullOrEmpty(item.Key) )
                             elem2.Add(new XElement("Key", Convert.ToBase64String(item.Key)));
-                        if( !ArrayHelper.IsNullOrEmpty(item.Data) )
+                        if( !ArrayMerger.IsNullOrEmpty(item.Data) )
                             elem2.Add(new XElement("Data", Convert.ToBase64String(item.Data)));
 
                         elem.Add(elem2);
@@ -377,7 +377,7 @@ namespace Torsavex.Licensing
                         if( !string.IsNullOrWhiteSpace(item.Id) )
                             elem2.Add(new XAttribute("id", item.Id));
                         elem2.Add(new XAttribute("name", item.Name));
-                        if( !ArrayHelper.IsNullOrEmpty(item.Value) )
+                        if( !ArrayMerger.IsNullOrEmpty(item.Value) )
                             elem2.Value = Convert.ToBase64String(item.Value);
 
                         elem.Add(elem2);
@@ -395,7 +395,7 @@ namespace Torsavex.Licensing
 		{
 			var serializable = item as IXmlSerializable;
 			if (serializable == null)
-				serializable = RestrictionSerializer.Create(item);
+				serializable = RestrictionXmlSerializer.Create(item);
 
 			if (serializable != null)
 				serializable.WriteXml(writer);
@@ -403,7 +403,7 @@ namespace Torsavex.Licensing
 
 		private void Initialize( string input )
 		{
-			var reader = new LicenseDocumentReader( new EventRestrictionFactory( this ) );
+			var reader = new XmlLicenseStore( new EventRestrictionFactory( this ) );
 			reader.Load( input );
 
 			this.licenses = new List<ILicense>( reader.Licenses );
@@ -455,7 +455,7 @@ namespace Torsavex.Licensing
 				return restriction;
 			}
 
-			public override Restriction RaiseCustomRestriction( string type )
+			public override Restriction CreateCustomRestriction( string type )
 			{
 				var e = new CreateCustomRestrictionEventArgs( type );
 				this.builder.OnCreateCustomRestriction( e );

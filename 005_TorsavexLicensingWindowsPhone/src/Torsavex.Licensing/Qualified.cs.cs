@@ -73,7 +73,7 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 57449));
         }
         Base32Codec codec = new Base32Codec();
-        LicenseDocument document = new LicenseDocument(keyPair.yogaoerbteqycaeimpjiivfyavhxpl.togmsmnjccmuvvieryxhoxientgpsw(codec.Decode(key)), keyPair.yogaoerbteqycaeimpjiivfyavhxpm);
+        LicenseDocument document = new LicenseDocument(keyPair.yogaoerbteqycaeimpjiivfyavhxpl.DecodePoint(codec.Decode(key)), keyPair.yogaoerbteqycaeimpjiivfyavhxpm);
         SignatureProcessor processor = new SignatureProcessor();
         processor.qyvhgtipueybefuovtmrikefuxofya(false, document);
         return processor.qyvhgtipueybefuovtmrikefuxofyc(data, new BigNumber(codec.Decode(keyPair.yogaoerbteqycaeimpjiivfyavhxpn)), new BigNumber(signature));

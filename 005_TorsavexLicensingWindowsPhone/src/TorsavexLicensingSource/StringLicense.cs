@@ -9,7 +9,7 @@ namespace Torsavex.Licensing
 		{
 			get
 			{
-				return this.restrictions.Select(typeof(Torsavex.Licensing.TrialRestriction)) != null;
+				return this.restrictions.FindByType(typeof(Torsavex.Licensing.TrialRestriction)) != null;
 			}
 		}
 
@@ -17,7 +17,7 @@ namespace Torsavex.Licensing
 		{
 			get
 			{
-				return this.restrictions.Select(typeof(Torsavex.Licensing.BetaRestriction)) != null;
+				return this.restrictions.FindByType(typeof(Torsavex.Licensing.BetaRestriction)) != null;
 			}
 		}
 
@@ -137,7 +137,7 @@ namespace Torsavex.Licensing
 			this.fieldsValue = new List<Field>();
 			this.assembliesValue = new List<string>();
 			this.componentsValue = new List<string>();
-			this.restrictions = new RestrictionList();
+			this.restrictions = new RestrictionCollection();
 		}
 
 		~StringLicense()
@@ -172,6 +172,6 @@ namespace Torsavex.Licensing
 
 		private ICollection<Field> fieldsValue;
 
-		private RestrictionList restrictions;
+		private RestrictionCollection restrictions;
 	}
 }

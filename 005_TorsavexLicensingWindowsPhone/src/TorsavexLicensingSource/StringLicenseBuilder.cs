@@ -48,7 +48,7 @@ namespace Torsavex.Licensing
 		private void CreateLicenseBuilder(ISignatureProvider signer)
 		{
 			this.licenses = new List<ILicense>();
-			this.maskValue = ArrayMerger.Mask(StringLicense.DefaultMaskSize);
+			this.maskValue = ArrayMerger.CreateRandomBytes(StringLicense.DefaultMaskSize);
 			this.format = StringFormat.Base32;
 			this.signer = signer;
 		}
@@ -209,7 +209,7 @@ namespace Torsavex.Licensing
 				throw new ArgumentOutOfRangeException("size");
 			}
 			
-			this.maskValue = ArrayMerger.Mask(size);
+			this.maskValue = ArrayMerger.CreateRandomBytes(size);
 		}
 
 		public void SetMask(byte[] mask)
@@ -339,9 +339,9 @@ namespace Torsavex.Licensing
 		private void DeserializeLicenses(string license)
 		{
 		    var parser = new LicenseParser();
-			parser.MaskLength = maskValue.Length;
+			parser.MaskSize = maskValue.Length;
 
-			licenses = parser.Parse(license);
+			licenses = parser.GetLicensesFromFile(license);
             signature = parser.Signature;
 		}
 

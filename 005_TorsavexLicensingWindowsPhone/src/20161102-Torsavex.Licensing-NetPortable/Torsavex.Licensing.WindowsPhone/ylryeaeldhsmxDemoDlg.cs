@@ -6,7 +6,7 @@ internal sealed partial class CommandRegistry
 {
     internal partial class BasicLicenseBuilder : DecoderBase
     {
-        protected override CipherEntry Build()
+        protected override CipherEntry CreateResult()
         {
             BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
@@ -18,9 +18,9 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 59724));
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 60740));
-            BigNumber factor = BigNumber.FromInt64(1L);
+            BigNumber factor = BigNumber.ValueOf(1L);
             Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59116)));
             return new CipherEntry(expression, cursor, key, factor, data);
         }
@@ -35,7 +35,7 @@ internal sealed partial class CommandRegistry
         {
         }
 
-        protected override CipherEntry Build()
+        protected override CipherEntry CreateResult()
         {
             BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
@@ -47,9 +47,9 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 57687));
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 59855));
-            BigNumber factor = BigNumber.FromInt64(4L);
+            BigNumber factor = BigNumber.ValueOf(4L);
             Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanSFreeT.wmw", 57787)));
             return new CipherEntry(expression, cursor, key, factor, data);
         }
@@ -64,7 +64,7 @@ internal sealed partial class CommandRegistry
         {
         }
 
-        protected override CipherEntry Build()
+        protected override CipherEntry CreateResult()
         {
             BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
@@ -76,9 +76,9 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 61598));
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 58405));
-            BigNumber factor = BigNumber.FromInt64(1L);
+            BigNumber factor = BigNumber.ValueOf(1L);
             Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60216)));
             return new CipherEntry(expression, cursor, key, factor, data);
         }
@@ -119,7 +119,7 @@ internal sealed partial class CommandRegistry
         {
         }
 
-        protected override CipherEntry Build()
+        protected override CipherEntry CreateResult()
         {
             BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
@@ -131,9 +131,9 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 60643));
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 63361));
-            BigNumber factor = BigNumber.FromInt64(4L);
+            BigNumber factor = BigNumber.ValueOf(4L);
             Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.Transform(ByteConverter.ToBytes(StringTable.GetString(
+            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 60676)));
             return new CipherEntry(expression, cursor, key, factor, data);
         }

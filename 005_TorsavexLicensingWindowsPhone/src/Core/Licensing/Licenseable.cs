@@ -5,7 +5,6 @@ namespace Torsavex.Licensing
   using System.Linq;
   using System.Reflection;
 
-  using Torsavex.Licensing.Signature;
 
   /// <summary>
   /// Provides extensions that make it possible to fluently configure licenses.
@@ -80,7 +79,7 @@ namespace Torsavex.Licensing
         throw new ArgumentNullException("license");
       }
 
-      var assemblyInfo = AssemblyReference.Parse(fullName);
+      var assemblyInfo = LicenseEntry.Parse(fullName);
       license.Assemblies.Add(assemblyInfo.Text);
 
       return license;

@@ -88,7 +88,7 @@ internal sealed class LicenseParser
 
   private string VerifyLicenseFile(string text)
   {
-    string x = text.Replace("\n", string.Empty);
+    string x = System.Text.RegularExpressions.Regex.Replace(text, @"[-\p{Cc}]", string.Empty);
 
     if (this.codec == null)
     {
@@ -127,7 +127,7 @@ internal sealed class LicenseParser
     {
       var mask = new byte[this.MaskSize];
       Array.Copy(bytes, mask, this.MaskSize);
-      ArrayMerger.ealicbwcujcmewckoomobsxumhadrk(bytes, mask, this.MaskSize, bytes.Length - this.MaskSize);
+      ArrayMerger.Xor(bytes, mask, this.MaskSize, bytes.Length - this.MaskSize);
     }
 
     var ms = new MemoryStream(bytes);
@@ -549,6 +549,7 @@ internal sealed class LicenseParser
   private void BuildFieldsLicense(StringLicense license, BitReader streamReader)
   {
     int fields = (int)streamReader.ekswsasqibdltwcjpobbxhbrlmaogu(2);
+    string data = streamReader.y();
     string name = string.Empty;
 
     if (isBitSet(fields, 0))
@@ -556,14 +557,12 @@ internal sealed class LicenseParser
       name = streamReader.y();
     }
 
-    string data = string.Empty;
+    byte[] keyBytes = streamReader.ab();
 
     if (isBitSet(fields, 1))
     {
-      data = streamReader.y();
+      keyBytes = RunLengthEncoder.Decode(keyBytes);
     }
-
-    byte[] keyBytes = streamReader.ab();
 
     var field = new Field(data, keyBytes);
     field.Id = name;

@@ -25,9 +25,9 @@ internal sealed class LicenseKeyValidator
         if (hash.Length == 0)
             throw new ArgumentException("hash has zero length");
 
-        var keys    = (HardwareComponents)HashProvider.ToValue(hash);
-        var source  = HashProvider.GetHash(this.systemInformation, keys);
+        var keys    = (HardwareComponents)HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(hash);
+        var source  = HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(this.systemInformation, keys);
 
-        return HashProvider.VerifyHash(hash, source);
+        return HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(hash, source);
     }
 }

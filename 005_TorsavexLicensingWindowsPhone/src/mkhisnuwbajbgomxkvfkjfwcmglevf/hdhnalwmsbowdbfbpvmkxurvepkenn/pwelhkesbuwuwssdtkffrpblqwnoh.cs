@@ -9,7 +9,7 @@ internal sealed class ValidationState {
 
     private Exception error;
 
-    internal int Status {
+    internal int ErrorCode {
         get {
             return status;
         }

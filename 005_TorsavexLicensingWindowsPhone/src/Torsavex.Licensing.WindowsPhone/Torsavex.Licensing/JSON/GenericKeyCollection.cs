@@ -43,6 +43,6 @@ sealed class CipherProfileB : CryptoSettingsBase
         this.label = StringTable.Get("", 59037);
         CipherEntry entry = CommandRegistry.FindByName(StringTable.Get("", 58559));
         this.header = entry.Primary;
-        this.table = new CipherKeyTable(entry.Primary, entry.Primary, entry.Primary, entry.Secondary);
+        this.table = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
     }
 }

@@ -18,6 +18,6 @@ sealed class CipherProfileA : CryptoSettingsBase
         this.label = StringTable.Get("AQAB", 60001);
         CipherEntry entry = CommandRegistry.FindByName(StringTable.Get("", 57965));
         this.header = entry.Primary;
-        this.table = new CipherKeyTable(entry.Primary, entry.Primary, entry.Primary, entry.Secondary);
+        this.table = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
     }
 }

@@ -22,6 +22,7 @@ internal sealed class XmlBytesConverter
 		{
 			settings.IgnoreComments = true;
 			settings.IgnoreProcessingInstructions = true;
+			settings.IgnoreWhitespace = true;
 		};
 
 		using (var stringReader = new StringReader(xml))

@@ -37,6 +37,6 @@ sealed class Curve256Bit : CryptoSettingsBase
 		var entry = CommandRegistry.FindByName(StringTable.Get("", 62463));
 		
 		_domain = entry.Primary;
-		_keyPair = new CipherKeyTable(entry.Primary, entry.Primary, entry.Primary, entry.Secondary);
+		_keyPair = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
 	}
 }

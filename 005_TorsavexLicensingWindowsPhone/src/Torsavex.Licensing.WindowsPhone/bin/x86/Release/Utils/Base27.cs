@@ -25,4 +25,19 @@ static class RunLengthEncoder
 		
 		return output.ToArray();
 	}
+
+	/// <summary>
+	/// Expands the pairs of count and byte that <see cref="Encode"/> writes.
+	/// </summary>
+	public static byte[] Decode(byte[] input)
+	{
+		var output = new List<byte>();
+
+		for (int i = 0; i + 1 < input.Length; i += 2) {
+			for (int count = 0; count < input[i]; count++)
+				output.Add(input[i + 1]);
+		}
+
+		return output.ToArray();
+	}
 }

@@ -1,0 +1,380 @@
+// The renamed crypto types of this part, as thin adapters over BouncyCastle.Cryptography.
+global using BigNumber = Org.BouncyCastle.Math.BigInteger;
+global using Block = Org.BouncyCastle.Math.EC.ECCurve;
+global using Cursor = Org.BouncyCastle.Math.EC.ECPoint;
+global using Handler = Org.BouncyCastle.Asn1.DerObjectIdentifier;
+global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;
+
+using System;
+using System.Collections;
+using Org.BouncyCastle.Asn1.CryptoPro;
+using Org.BouncyCastle.Asn1.Sec;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities;
+using Org.BouncyCastle.Utilities.Encoders;
+
+internal static class BigNumberExtensions
+{
+    extension(BigNumber)
+    {
+        public static BigNumber PrimaryValue => BigNumber.Zero;
+
+        public static BigNumber SecondaryValue => BigNumber.One;
+    }
+
+    public static byte[] be(this BigNumber number)
+    {
+        return number.ToByteArray();
+    }
+
+    public static byte[] iaqhenkdikueiaqrlpxtgvvqcrffap(this Cursor point)
+    {
+        return point.GetEncoded();
+    }
+}
+
+/// <summary>A prime field curve y^2 = x^3 + ax + b.</summary>
+internal sealed class BinaryExpression : FpCurve
+{
+    public BinaryExpression(BigNumber q, BigNumber a, BigNumber b)
+        : base(q, a, b)
+    {
+    }
+
+    public Cursor Evaluate(BigNumber x, BigNumber y, bool withCompression)
+    {
+        return CreatePoint(x, y);
+    }
+}
+
+/// <summary>A binary field curve (trinomial or pentanomial basis).</summary>
+internal sealed class Frame : F2mCurve
+{
+    public Frame(int m, int k, BigNumber a, BigNumber b, BigNumber order, BigNumber cofactor)
+        : base(m, k, a, b, order, cofactor)
+    {
+    }
+
+    public Frame(int m, int k1, int k2, int k3, BigNumber a, BigNumber b, BigNumber order, BigNumber cofactor)
+        : base(m, k1, k2, k3, a, b, order, cofactor)
+    {
+    }
+}
+
+/// <summary>The parameters of a named curve: curve, base point, order, cofactor and seed.</summary>
+internal sealed class CipherEntry : X9ECParameters
+{
+    public CipherEntry(Block curve, Cursor g, BigNumber n, BigNumber h, byte[] seed)
+        : base(curve, new X9ECPoint(g, false), n, h, seed)
+    {
+    }
+
+    public Block Primary
+    {
+        get { return Curve; }
+    }
+}
+
+/// <summary>The domain parameters a key lives on.</summary>
+internal sealed class CipherKeyTable : ECDomainParameters
+{
+    public CipherKeyTable(Block curve, Cursor g, BigNumber n)
+        : base(curve, g, n)
+    {
+    }
+
+    public CipherKeyTable(Block curve, Cursor g, BigNumber n, BigNumber h)
+        : base(curve, g, n, h)
+    {
+    }
+}
+
+/// <summary>Builds the parameters of a named curve once, when they are first asked for.</summary>
+internal abstract class DecoderBase
+{
+    private CipherEntry entry;
+
+    public CipherEntry Entry
+    {
+        get
+        {
+            lock (this)
+            {
+                return entry ?? (entry = CreateResult());
+            }
+        }
+    }
+
+    protected abstract CipherEntry CreateResult();
+}
+
+/// <summary>The object identifiers of the SEC curves.</summary>
+internal static class LicenseKeys
+{
+    public static readonly Handler AltKeyR = SecObjectIdentifiers.SecT163k1;
+    public static readonly Handler AltKeyS = SecObjectIdentifiers.SecT163r1;
+    public static readonly Handler AltKeyT = SecObjectIdentifiers.SecT239k1;
+    public static readonly Handler AltKeyU = SecObjectIdentifiers.SecT113r1;
+    public static readonly Handler AltKeyV = SecObjectIdentifiers.SecT113r2;
+    public static readonly Handler AltKeyW = SecObjectIdentifiers.SecP112r1;
+    public static readonly Handler AltKeyX = SecObjectIdentifiers.SecP112r2;
+    public static readonly Handler AltKeyY = SecObjectIdentifiers.SecP160r1;
+    public static readonly Handler AltKeyZ = SecObjectIdentifiers.SecP160k1;
+    public static readonly Handler KeyA = SecObjectIdentifiers.SecP256k1;
+    public static readonly Handler KeyB = SecObjectIdentifiers.SecT163r2;
+    public static readonly Handler KeyC = SecObjectIdentifiers.SecT283k1;
+    public static readonly Handler KeyD = SecObjectIdentifiers.SecT283r1;
+    public static readonly Handler KeyE = SecObjectIdentifiers.SecT131r1;
+    public static readonly Handler KeyF = SecObjectIdentifiers.SecT131r2;
+    public static readonly Handler KeyG = SecObjectIdentifiers.SecT193r1;
+    public static readonly Handler KeyH = SecObjectIdentifiers.SecT193r2;
+    public static readonly Handler KeyI = SecObjectIdentifiers.SecT233k1;
+    public static readonly Handler KeyJ = SecObjectIdentifiers.SecT233r1;
+    public static readonly Handler KeyK = SecObjectIdentifiers.SecP128r1;
+    public static readonly Handler KeyL = SecObjectIdentifiers.SecP128r2;
+    public static readonly Handler KeyM = SecObjectIdentifiers.SecP160r2;
+    public static readonly Handler KeyN = SecObjectIdentifiers.SecP192k1;
+    public static readonly Handler KeyO = SecObjectIdentifiers.SecP224k1;
+    public static readonly Handler KeyP = SecObjectIdentifiers.SecP224r1;
+    public static readonly Handler KeyQ = SecObjectIdentifiers.SecP384r1;
+    public static readonly Handler KeyR = SecObjectIdentifiers.SecP521r1;
+    public static readonly Handler KeyS = SecObjectIdentifiers.SecT409k1;
+    public static readonly Handler KeyT = SecObjectIdentifiers.SecT409r1;
+    public static readonly Handler KeyU = SecObjectIdentifiers.SecT571k1;
+    public static readonly Handler KeyV = SecObjectIdentifiers.SecT571r1;
+    public static readonly Handler KeyW = SecObjectIdentifiers.SecP192r1;
+    public static readonly Handler KeyX = SecObjectIdentifiers.SecP256r1;
+}
+
+/// <summary>The object identifiers of the CryptoPro GOST R 34.10-2001 parameter sets.</summary>
+internal static class KeyNames
+{
+    public static readonly Handler First = CryptoProObjectIdentifiers.GostR3410x2001CryptoProA;
+    public static readonly Handler Second = CryptoProObjectIdentifiers.GostR3410x2001CryptoProB;
+    public static readonly Handler Third = CryptoProObjectIdentifiers.GostR3410x2001CryptoProC;
+    public static readonly Handler Fourth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA;
+    public static readonly Handler Fifth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB;
+}
+
+internal static class DictionaryFactory
+{
+    public static IDictionary Create()
+    {
+        return new Hashtable();
+    }
+}
+
+/// <summary>Hex text to bytes.</summary>
+internal static class ByteConverter
+{
+    public static byte[] Decode(string text)
+    {
+        return Hex.Decode(text);
+    }
+
+    public static byte[] ToBytes(string text)
+    {
+        return Hex.Decode(text);
+    }
+
+    public static byte[] FromString(string text)
+    {
+        return Hex.Decode(text);
+    }
+}
+
+/// <summary>A number as its unsigned big-endian bytes.</summary>
+internal static class BytesCodec
+{
+    public static byte[] ToBytes(BigNumber value)
+    {
+        return BigIntegers.AsUnsignedByteArray(value);
+    }
+
+    public static byte[] ToByteArray(BigNumber value)
+    {
+        return BigIntegers.AsUnsignedByteArray(value);
+    }
+}
+
+internal sealed class SignatureProcessor : ECDsaSigner
+{
+    public void qyvhgtipueybefuovtmrikefuxofya(bool forSigning, ICipherParameters parameters)
+    {
+        Init(forSigning, parameters);
+    }
+
+    public BigNumber[] qyvhgtipueybefuovtmrikefuxofyb(byte[] message)
+    {
+        return GenerateSignature(message);
+    }
+
+    public bool qyvhgtipueybefuovtmrikefuxofyc(byte[] message, BigNumber r, BigNumber s)
+    {
+        return VerifySignature(message, r, s);
+    }
+}
+
+/// <summary>An EC public key.</summary>
+internal sealed class LicenseDocument : ECPublicKeyParameters
+{
+    public LicenseDocument(Cursor q, ECDomainParameters parameters)
+        : base(q, parameters)
+    {
+    }
+
+    public Cursor yftpkspyvgpryakxhtdygsstfbchsl
+    {
+        get { return Q; }
+    }
+}
+
+/// <summary>An EC private key.</summary>
+internal sealed class LicenseEnvelope : ECPrivateKeyParameters
+{
+    public LicenseEnvelope(BigNumber d, ECDomainParameters parameters)
+        : base(d, parameters)
+    {
+    }
+
+    public BigNumber hnrkqgctspvtiybwhgmvhgrjlljcis
+    {
+        get { return D; }
+    }
+}
+
+internal sealed class LicenseContext2 : ECKeyGenerationParameters
+{
+    public LicenseContext2(ECDomainParameters parameters, SecureRandom random)
+        : base(parameters, random)
+    {
+    }
+}
+
+/// <summary>Generates EC key pairs.</summary>
+internal sealed class LicenseState : ECKeyPairGenerator
+{
+    public void vlrgtpsypvdjkgflhfwtmdumgsqbbq(KeyGenerationParameters parameters)
+    {
+        Init(parameters);
+    }
+
+    public XmlNode vlrgtpsypvdjkgflhfwtmdumgsqbbr()
+    {
+        var pair = GenerateKeyPair();
+        var pub = (ECPublicKeyParameters)pair.Public;
+        var priv = (ECPrivateKeyParameters)pair.Private;
+        return new XmlNode(new LicenseDocument(pub.Q, pub.Parameters), new LicenseEnvelope(priv.D, priv.Parameters));
+    }
+}
+
+/// <summary>An EC key pair.</summary>
+internal sealed class XmlNode : AsymmetricCipherKeyPair
+{
+    public XmlNode(LicenseDocument publicKey, LicenseEnvelope privateKey)
+        : base(publicKey, privateKey)
+    {
+    }
+
+    public AsymmetricKeyParameter gxuorhhfbjiclswixlvgbciskgnsiu
+    {
+        get { return Private; }
+    }
+
+    public AsymmetricKeyParameter gxuorhhfbjiclswixlvgbciskgnriu
+    {
+        get { return Public; }
+    }
+}
+
+internal sealed class SignedLicense : ParametersWithRandom
+{
+    public SignedLicense(ICipherParameters parameters, SecureRandom random)
+        : base(parameters, random)
+    {
+    }
+}
+
+/// <summary>
+/// A source of random bytes. BouncyCastle draws through the span overload, so it is routed to the array overload
+/// that subclasses override.
+/// </summary>
+internal class RandomBytesSource : SecureRandom
+{
+    public override void NextBytes(Span<byte> buffer)
+    {
+        var bytes = new byte[buffer.Length];
+        NextBytes(bytes);
+        bytes.CopyTo(buffer);
+    }
+}
+
+internal sealed class PemEntry : MiscPemGenerator
+{
+    public PemEntry(object value)
+        : base(value)
+    {
+    }
+}
+
+/// <summary>A generated key pair, each key in Base32.</summary>
+internal struct GeneratedKeyPair
+{
+    internal string pijwjaevddwdtkmwsqxtruquhxokdh;
+
+    internal string pijwjaevddwdtkmwsqxtruquhxojdh;
+
+    public string PublicKey
+    {
+        get { return pijwjaevddwdtkmwsqxtruquhxojdh; }
+    }
+
+    public string PrivateKey
+    {
+        get { return pijwjaevddwdtkmwsqxtruquhxokdh; }
+    }
+}
+
+/// <summary>
+/// The settings of a key profile: the seed of its fixed k, its curve, its domain and its r tag. The profiles expose
+/// them under their own names, read here.
+/// </summary>
+internal abstract class CryptoSettingsBase
+{
+    private (byte[] Seed, Block Curve, CipherKeyTable Domain, string Tag) Values
+    {
+        get
+        {
+            switch (this)
+            {
+                case Curve112Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
+                case Curve192Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
+                case Curve256Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
+                case CipherProfileA c: return (c.Key, c.Header, c.Table, c.Label);
+                case CipherProfileB c: return (c.Key, c.Header, c.Table, c.Label);
+                default: throw new NotSupportedException(GetType().Name);
+            }
+        }
+    }
+
+    public byte[] yogaoerbteqycaeimpjiivfyavhxpk => Values.Seed;
+
+    public Block yogaoerbteqycaeimpjiivfyavhxpl => Values.Curve;
+
+    public CipherKeyTable yogaoerbteqycaeimpjiivfyavhxpm => Values.Domain;
+
+    public string yogaoerbteqycaeimpjiivfyavhxpn => Values.Tag;
+
+    public Block Curve => Values.Curve;
+
+    public CipherKeyTable Parameters => Values.Domain;
+
+    public string EncodedValue => Values.Tag;
+}
