@@ -24,7 +24,7 @@ namespace Windows.System.Profile
         public static HardwareToken GetPackageSpecificToken(IBuffer nonce)
         {
             var token = new List<byte>();
-            Add(token, 1, ReadLines("/proc/cpuinfo").Where(l => l.StartsWith("vendor_id") || l.StartsWith("model name") || l.StartsWith("cpu family") || l.StartsWith("model\t")).Distinct());
+            Add(token, 1, ReadLines("/proc/cpuinfo").Where(l => CpuKeys.Contains(l.Split(':')[0].Trim())).Distinct());
             Add(token, 2, ReadLines("/proc/meminfo").Where(l => l.StartsWith("MemTotal")));
             Add(token, 3, new[] { ReadText("/etc/machine-id") });
             foreach (var nic in NetworkInterface.GetAllNetworkInterfaces())
@@ -37,6 +37,9 @@ namespace Windows.System.Profile
             Add(token, 9, new[] { ReadText("/sys/class/dmi/id/bios_vendor") + ReadText("/sys/class/dmi/id/bios_version") + ReadText("/sys/class/dmi/id/bios_date") });
             return new HardwareToken(new ByteBuffer(token.ToArray()));
         }
+
+        // What identifies the processor model in /proc/cpuinfo (x86 and ARM), leaving out per-core and changing values.
+        private static readonly HashSet<string> CpuKeys = new HashSet<string> { "vendor_id", "model name", "cpu family", "model", "stepping", "CPU implementer", "CPU architecture", "CPU variant", "CPU part", "CPU revision" };
 
         private static void Add(List<byte> token, byte type, IEnumerable<string> values)
         {

@@ -6,6 +6,9 @@
 #include <unistd.h>
 #if defined(__x86_64__) || defined(__i386__)
 #include <cpuid.h>
+#elif defined(__aarch64__)
+#include <sys/auxv.h>
+#include <asm/hwcap.h>
 #endif
 
 typedef struct {
@@ -75,6 +78,17 @@ int IsProcessorFeaturePresent(uint32_t feature)
     case 17: return (c >> 27) & 1;       /* PF_XSAVE_ENABLED: OSXSAVE */
     case 21: return (c >> 5) & 1;        /* PF_VIRT_FIRMWARE_ENABLED: VMX */
     case 22: return sb & 1;              /* PF_RDWRFSGSBASE_AVAILABLE */
+    default: return 0;
+    }
+#elif defined(__aarch64__)
+    unsigned long hwcap = getauxval(AT_HWCAP);
+    switch (feature) {
+    case 2:  return 1;                            /* PF_COMPARE_EXCHANGE_DOUBLE: 64-bit exclusive pairs */
+    case 12: return 1;                            /* PF_NX_ENABLED: execute-never pages */
+    case 18: return (hwcap & HWCAP_FP) != 0;      /* PF_ARM_VFP_32_REGISTERS_AVAILABLE */
+    case 24: return 1;                            /* PF_ARM_DIVIDE_INSTRUCTION_AVAILABLE: SDIV/UDIV */
+    case 25: return (hwcap & HWCAP_ATOMICS) != 0; /* PF_ARM_64BIT_LOADSTORE_ATOMIC */
+    case 27: return (hwcap & HWCAP_ASIMD) != 0;   /* PF_ARM_FMAC_INSTRUCTIONS_AVAILABLE */
     default: return 0;
     }
 #else

@@ -37,24 +37,24 @@ namespace Torsavex.Licensing
 
 			if (pair != null)
 			{
-				if (pair.PublicKey is EcdsaCurveNode && pair.PrivateKey is CipherContext)
+				if (pair.PrivateKey is EcdsaCurveNode && pair.PublicKey is CipherContext)
 				{
 					Base32Encoder pemParser = new Base32Encoder();
-					string pubkey = pemParser.FromPem(((EcdsaCurveNode) pair.PublicKey).Content.ToAdaptedString());
+					string pubkey = pemParser.FromPem(((EcdsaCurveNode) pair.PrivateKey).Content.ToAdaptedString());
 
 					return ECDsaSignature.FromKeys(
-					    pemParser.FromPem(((CipherContext) pair.PrivateKey).Content.ToAdaptedString()),
+					    pemParser.FromPem(((CipherContext) pair.PublicKey).Content.ToAdaptedString()),
 						pubkey);
 				}
 				
-				if (pair.PublicKey is RsaModulusNode)
+				if (pair.PrivateKey is RsaModulusNode)
 				{
-					return new RSASignature(new RSASignature.RSAKeys((RsaModulusNode) pair.PublicKey));
+					return new RSASignature(new RSASignature.RSAKeys((RsaModulusNode) pair.PrivateKey));
 				}
 
-				if (pair.PrivateKey is RsaPrivateNode)
+				if (pair.PublicKey is RsaPrivateNode)
 				{
-					return new RSASignature(new RSASignature.RSAKeys((RsaPrivateNode) pair.PrivateKey));
+					return new RSASignature(new RSASignature.RSAKeys((RsaPrivateNode) pair.PublicKey));
 				}
 
 				throw new NotSupportedException();
