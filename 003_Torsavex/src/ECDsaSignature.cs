@@ -66,8 +66,8 @@ namespace Torsavex.Licensing
         public void CreateKeyPair()
         {
             GeneratedKeyPair keyPair = this.keyEngine.CreateLicenseKey();
-            this.publicKey = keyPair.joehwvaqdifgevnsafbtbudtjtrdry;
-            this.privateKey = keyPair.joehwvaqdifgevnsafbtbudtjtrery;
+            this.publicKey = keyPair.PublicKey;
+            this.privateKey = keyPair.PrivateKey;
         }
 
         public byte[] SignData(byte[] data)
@@ -155,8 +155,8 @@ namespace Torsavex.Licensing
 
                 var key = this.KeyEngine.Source;
 
-                var entry = new PemKeyEntry(key.Curve.vjmsvqfifyvwycofptptftyujkodpw(codec.DecodeBase32(this.PublicKey)), key.Encoder);
-                pemWriter.seyelblddtunagerxjqlusvrbiknll(new SignedLicenseBuilder(entry));
+                var entry = new PemKeyEntry(key.Curve.DecodePoint(codec.DecodeBase32(this.PublicKey)), key.Parameters);
+                pemWriter.WriteObject(new SignedLicenseBuilder(entry));
             }
             else
             {
@@ -167,8 +167,8 @@ namespace Torsavex.Licensing
 
                 var key = this.KeyEngine.Source;
 
-                var cipherText = new CipherText(new BigNumber(codec.DecodeBase32(this.PrivateKey)), key.Encoder);
-                pemWriter.seyelblddtunagerxjqlusvrbiknll(new SignedLicenseBuilder(cipherText));
+                var cipherText = new CipherText(new BigNumber(1, codec.DecodeBase32(this.PrivateKey)), key.Parameters);
+                pemWriter.WriteObject(new SignedLicenseBuilder(cipherText));
             }
         }
     }

@@ -6,18 +6,18 @@ internal sealed class EcdsaKeyParameters : EcdsaKey
     private EcPoint encoder;
     private string label;
     public Torsavex.Licensing.ECDsaKeySize CurveKeySize { get { return Torsavex.Licensing.ECDsaKeySize.KeySize521bit; } }
-    public byte[] KeyBytes { get { return keyBytes; } }
+    public byte[] Seed { get { return keyBytes; } }
     public BindingBase Curve { get { return curve; } }
-    public EcPoint Encoder { get { return encoder; } }
-    public string Label { get { return label; } }
+    public EcPoint Parameters { get { return encoder; } }
+    public string Tag { get { return label; } }
 
     public EcdsaKeyParameters()
     {
         DomainParameters parameters = default(DomainParameters);
-        keyBytes = BigNumberConverter.gfrkfcbwgpysxmaeduwatdqdfwraas(new BigNumber(StringResources.LookupString(14596), 16));
+        keyBytes = BigNumberConverter.ToByteArray(new BigNumber(StringResources.LookupString(14596), 16));
         label = StringResources.LookupString(16334);
-        parameters = DomainParameterProvider.ce(StringResources.LookupString(16376));
-        curve = parameters.xonbvqsnxxrjkqthlkreveqmwdrkpd;
-        encoder = new EcPoint(parameters.xonbvqsnxxrjkqthlkreveqmwdrkpd, parameters.xonbvqsnxxrjkqthlkreveqmwdrkpd, parameters.xonbvqsnxxrjkqthlkreveqmwdrkpd, parameters.xonbvqsnxxrjkqthlkreveqmwdrlpd);
+        parameters = DomainParameterProvider.GetByName(StringResources.LookupString(16376));
+        curve = parameters.Curve;
+        encoder = new EcPoint(parameters.Curve, parameters.G, parameters.N, parameters.H);
     }
 }

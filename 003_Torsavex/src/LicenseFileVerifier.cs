@@ -21,7 +21,7 @@ internal sealed class LicenseFileVerifier {
         CipherEngine engine = new CipherEngine();
         engine.Init(false, entry);
         return engine.VerifySignature(
-            message,
+            System.Security.Cryptography.SHA256.HashData(message),
             new BigNumber(
             new Base32Codec().DecodeBase32(ecdsaKey.Tag)),
             new BigNumber(signature));

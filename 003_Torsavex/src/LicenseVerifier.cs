@@ -33,10 +33,10 @@ internal sealed class LicenseVerifier {
         Base32Codec codec = new Base32Codec();
         result.PublicKey =
             codec.EncodeBase32(
-                ((CipherText)pair.Public).Q.ToByteArray());
-        PemKeyEntry privateEntry = (PemKeyEntry)pair.Private;
+                ((PemKeyEntry)pair.Public).Q.GetEncoded());
+        CipherText privateEntry = (CipherText)pair.Private;
         result.PrivateKey =
-            codec.EncodeBase32(privateEntry.D.ToByteArrayUnsigned());
+            codec.EncodeBase32(Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray((key.Parameters.N.BitLength + 7) / 8, privateEntry.D));
 
         return result;
     }
@@ -59,14 +59,14 @@ internal sealed class LicenseVerifier {
         Base32Codec codec = new Base32Codec();
 
         cipherText = new CipherText(
-            new BigNumber(codec.DecodeBase32(keyText)),
+            new BigNumber(1, codec.DecodeBase32(keyText)),
             key.Parameters);
         source = ByteStreamRandom.Concat(key.Seed);
         material = new KeyMaterial(cipherText, source);
 
         CipherEngine engine = new CipherEngine();
         engine.Init(true, material);
-        signature = engine.GenerateSignature(data);
+        signature = engine.GenerateSignature(System.Security.Cryptography.SHA256.HashData(data));
 
         if (codec.EncodeBase32(signature[0].ToByteArray()) == key.Tag)
         {
@@ -102,7 +102,7 @@ internal sealed class LicenseVerifier {
         CipherEngine engine = new CipherEngine();
         engine.Init(false, entry);
         return engine.VerifySignature(
-            message,
+            System.Security.Cryptography.SHA256.HashData(message),
             new BigNumber(
                 codec.DecodeBase32(key.Tag)),
             new BigNumber(signature));

@@ -4,7 +4,7 @@ using Torsavex.Licensing.Properties;
 
 namespace Torsavex.Licensing
 {
-    public class XmlLicenseManager : ICreateCustomRestriction
+    public partial class XmlLicenseManager : ICreateCustomRestriction
     {
         public event EventHandler<CreateCustomRestrictionEventArgs> CreateCustomRestriction;
         protected virtual void OnCreateCustomRestriction(CreateCustomRestrictionEventArgs ea)
@@ -28,16 +28,16 @@ namespace Torsavex.Licensing
         public XmlLicense Validate(string xml, Type type = null, object instance = null)
         {
             if (null == xml) { throw new ArgumentNullException(Resources.XmlIsNull); }
-            LicenseLoader reader = new LicenseLoader(new EventRestrictionFactory(this));
-            try { reader.Import(xml); }
+            LicenseManager reader = new LicenseManager(new EventRestrictionFactory(this));
+            try { reader.ProcessLicenseData(xml); }
             catch (Exception ex) { ValidationHelper.ThrowLicenseException(ValidationCode.InvalidLicenseFile, ex); }
 
-            ISignatureProvider provider = reader.SignatureProvider;
+            ISignatureProvider provider = reader.Signature;
             if (null == provider) { ValidationHelper.ThrowLicenseException(ValidationCode.MissingSignature, null); }
-            SignedDataBuilder xmlWriter = new SignedDataBuilder();
+            XmlBytesConverter xmlWriter = new XmlBytesConverter();
 
-            Byte[] data = xmlWriter.getPartialXml(xml);
-            if (false == reader.SignatureProvider.VerifyData(data, reader.SignatureProvider))
+            Byte[] data = xmlWriter.SerializeString(xml);
+            if (false == provider.VerifyData(data, reader.SignatureData))
                 ValidationHelper.ThrowLicenseException(ValidationCode.InvalidSignature, null);
             IEnumerable<XmlLicense> licenses = reader.Licenses;
             if (null != type)  { licenses = new LicenseEnumerable(reader.Licenses, type); }
@@ -82,13 +82,13 @@ namespace Torsavex.Licensing
 
                 try
                 {
-                    ExpiryInfo expiryInfo = new ExpiryInfo(Id);
-                    if (expiryInfo.IsInvalid || expiryInfo.IsTampered)
+                    UsageTracker expiryInfo = new UsageTracker(Id);
+                    if (expiryInfo.IsExpired || expiryInfo.IsTampered)
                     {
                         result.Code = ValidationCode.TimeSourceInvalid;
                         return result;
                     }
-                    if (expiryInfo.Value > dt)
+                    if (expiryInfo.TrialUsageDate > dt)
                     {
                         result.Code = ValidationCode.LicenseExpired;
                         return result;
@@ -135,7 +135,7 @@ namespace Torsavex.Licensing
                             case ValidationResult.Expired: newValidationResult.Restriction = restriction.Name;
                                 result.Code = ValidationCode.RestrictionExpired;
                                 return result;
-                            case ValidationResult.Successful: continue;
+                            case ValidationResult.Valid: continue;
                         }
                     }
                     catch (Exception ex) { newValidationResult.Restriction = restriction.Name; result.Error = ex; result.Code = ValidationCode.RestrictionError; return result; }
@@ -145,14 +145,14 @@ namespace Torsavex.Licensing
             return result;
         }
 
-        private sealed class EventRestrictionFactory : RestrictionFactory
+        private sealed class EventRestrictionFactory : RestrictionFactoryBase
         {
             private readonly XmlLicenseManager _owner;
             public EventRestrictionFactory(XmlLicenseManager owner)
             {
                 _owner = owner;
             }
-            public override Restriction CreateRestriction(String text)
+            public override Restriction CreateCustomRestriction(String text)
             {
                 CreateCustomRestrictionEventArgs ea = new CreateCustomRestrictionEventArgs(text);
                 _owner.OnCreateCustomRestriction(ea);
@@ -167,8 +167,8 @@ namespace Torsavex.Licensing
             public LicenseEnumerable(IList<XmlLicense> licenses, Type type)
             {
                 _licenses = licenses;
-                TypeIdentity component = TypeIdentity.Parse(type.AssemblyQualifiedName);
-                _assemblyName = component.Assembly.FullName;
+                CookieHeader component = CookieHeader.Parse(type.AssemblyQualifiedName);
+                _assemblyName = component.Descriptor.Header;
             }
             public IEnumerator<XmlLicense> GetEnumerator()
             {
@@ -186,22 +186,22 @@ namespace Torsavex.Licensing
                 if (null == license) { throw new ArgumentNullException(Resources.LicenseIsNull); }
                 if (null == assemblyName) { throw new ArgumentNullException(Resources.TypeIsNull); }
 
-                AssemblyIdentity component = AssemblyIdentity.Parse(assemblyName);
+                Cookie component = Cookie.Parse(assemblyName);
                 foreach (string assembly in license.Assemblies)
                 {
-                    AssemblyIdentity licensedAssembly = AssemblyIdentity.Parse(assembly);
+                    Cookie licensedAssembly = Cookie.Parse(assembly);
                     if (component.Name.Equals(licensedAssembly.Name, StringComparison.OrdinalIgnoreCase))
                     {
-                        if (component.Culture != null && !component.Culture.Equals(licensedAssembly.Culture, StringComparison.OrdinalIgnoreCase))
+                        if (component.Path != null && !component.Path.Equals(licensedAssembly.Path, StringComparison.OrdinalIgnoreCase))
                         {
                             continue;
                         }
-                        if (component.Version != null)
+                        if (component.Domain != null)
                         {
-                            StrongNameInfo licensedVersion;
-                            if (StrongNameInfo.TryParse(licensedAssembly.Version, out licensedVersion))
+                            VersionRestriction licensedVersion;
+                            if (VersionRestriction.TryParse(licensedAssembly.Domain, out licensedVersion))
                             {
-                                if (licensedVersion.Matches(component.Version)) { return true; }
+                                if (licensedVersion.Matches(component.Domain)) { return true; }
                             }
                         }
                     }

@@ -63,8 +63,8 @@ namespace Torsavex.Licensing
             if (license == null)
                 throw new ArgumentNullException("license");
 
-            var an = AssemblyIdentity.Parse(fullName);
-            license.Assemblies.Add(an.FullName);
+            var an = Cookie.Parse(fullName);
+            license.Assemblies.Add(an.Header);
 
             return license;
         }
@@ -358,7 +358,7 @@ namespace Torsavex.Licensing
                 throw new InvalidOperationException("Field already added.");
 
             feature = new Feature(name);
-            feature.Id = IdGenerator.Create("Feature", 5);
+            feature.Id = IdGenerator.Create("Feature", "Feature".Length + 5);
             feature.ExpireDate = expires;
             feature.Description = description;
             feature.Key = key;
@@ -888,7 +888,7 @@ namespace Torsavex.Licensing
             if (result == null)
             {
                 result = new T();
-                result.Id = IdGenerator.Create("Restriction", 5);
+                result.Id = IdGenerator.Create("Restriction", "Restriction".Length + 5);
                 license.Restrictions.Add(result);
             }
 

@@ -42,6 +42,14 @@ internal sealed class EnvironmentInformation : IEnvironmentInformation
         }
     }
 
+    public System.DateTime StartupTime
+    {
+        get
+        {
+            return (InstanceCoordinator.LastUpdateTime);
+        }
+    }
+
     public string GetLicenseUsageMode(ILicenseContext context)
     {
         return (this.IsVirtualEnvironment ? "Virtual" : "Native");

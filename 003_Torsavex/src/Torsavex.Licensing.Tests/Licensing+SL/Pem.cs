@@ -66,7 +66,7 @@ namespace Torsavex.Licensing
                     if (keyPair.Public is PemKeyEntry)
                     {
                         Base32Codec codec = new Base32Codec();
-                        string privateKeyText = codec.EncodeBase32(((CipherText)keyPair.Private).D.ToByteArrayUnsigned());
+                        string privateKeyText = codec.EncodeBase32(Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray((((CipherText)keyPair.Private).Parameters.N.BitLength + 7) / 8, ((CipherText)keyPair.Private).D));
                         return ECDsaSignature.FromKeys(codec.EncodeBase32(((PemKeyEntry)keyPair.Public).Q.GetEncoded()), privateKeyText);
                     }
                 }

@@ -80,12 +80,12 @@ namespace Torsavex.Licensing
 				try
 				{
 					UsageTracker time = new UsageTracker(key);
-					if (!time.data_is_loaded || !time.key_was_correct)
+					if (time.IsTampered || time.IsExpired)
 					{
 						return ValidationResult.Expired;
 					}
 
-					if (expireDate.Value < time.InstallTime)
+					if (expireDate.Value < time.TrialUsageDate)
 					{
 						return ValidationResult.Expired;
 					}

@@ -24,7 +24,7 @@ namespace Torsavex.Licensing
             var key = new Digest(0);
             key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, password.Length);
 
-            return cipher.EncryptWithKey(self, key.EncryptionDataset);
+            return cipher.Encrypt(self, key.EncryptionDataset);
         }
         
         /// <summary>
@@ -43,7 +43,7 @@ namespace Torsavex.Licensing
             var key = new Digest(0);
             key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, password.Length);
 
-            return cipher.DecryptWithKey(self, key.EncryptionDataset);
+            return cipher.Decrypt(self, key.EncryptionDataset);
         }
         
         /// <summary>
@@ -62,7 +62,7 @@ namespace Torsavex.Licensing
             var key = new Digest(0);
             key.AddEntropy(password, 0, password.Length);
 
-            return cipher.EncryptWithKey(self, key.EncryptionDataset);
+            return cipher.Encrypt(self, key.EncryptionDataset);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Torsavex.Licensing
             var key = new Digest(0);
             key.AddEntropy(password, 0, password.Length);
 
-            return cipher.DecryptWithKey(self, key.EncryptionDataset);
+            return cipher.Decrypt(self, key.EncryptionDataset);
         }
 
         static StringCipher cipher = new StringCipher();

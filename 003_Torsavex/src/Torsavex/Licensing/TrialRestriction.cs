@@ -116,7 +116,7 @@ namespace Torsavex.Licensing
                 try
                 {
                     UsageTracker time = new UsageTracker(temp);
-                    if (!time.data_is_loaded || !time.key_was_correct)
+                    if (time.IsTampered || time.IsExpired)
                     {
                         return ValidationResult.Expired;
                     }
@@ -136,7 +136,7 @@ namespace Torsavex.Licensing
                         timeLeft = timeExpire - timeNow;
                     }
 
-                    if (runTimes != null && time.UsageCount > runTimes.Value)
+                    if (runTimes != null && time.TrialUsageCount > runTimes.Value)
                     {
                         return ValidationResult.Expired;
                     }
@@ -154,7 +154,7 @@ namespace Torsavex.Licensing
 
             if (runTime != null)
             {
-                var runningTime = DateTime.Now - InstanceCoordinator.ApplicationName;
+                var runningTime = DateTime.Now - InstanceCoordinator.LastUpdateTime;
                 if (runningTime > runTime.Value)
                 {
                     return ValidationResult.NotPassed;

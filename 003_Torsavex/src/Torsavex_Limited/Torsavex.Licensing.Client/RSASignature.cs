@@ -276,7 +276,7 @@ this.signatureKeys = new RSAKeys(publicKey);
 
 private void ReadPrivateKey(byte[] privateKeyInfo)
 {
-PrivateKeySequence sequence = (PrivateKeySequence)Asn1Parser.Parse(privateKeyInfo);
+PrivateKeySequence sequence = (PrivateKeySequence)Asn1Parser.FromByteArray(privateKeyInfo);
 if (sequence.Count != 9)
 {
 throw new InvalidOperationException("Internal error: Invalid private key structure.");

@@ -191,7 +191,7 @@ namespace Torsavex.Licensing
 
             licenseBuilder.Sign();
 
-			string serial = licenseBuilder.ToString(SerialFormat == StringFormat.FormattedString ? StringFormatOption.Multiline : StringFormatOption.Inline);
+			string serial = licenseBuilder.ToString(SerialFormat == StringFormat.FormattedString ? "simple" : "full");
             if (tokenLength > 0)
                 serial = KeyHelpers.ToReadableKey(serial, tokenLength);
             return serial;

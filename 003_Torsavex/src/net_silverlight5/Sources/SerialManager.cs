@@ -46,7 +46,7 @@ namespace Torsavex.Licensing
 
 					if (licenses.Count > 0)
 					{
-						return this.Validate(licenseReader, licenses[0]) == ValidationResult.Success;
+						return this.Validate(licenseReader, licenses[0]) == ValidationResult.Valid;
 					}
                 }
                 catch (Exception)
@@ -99,7 +99,7 @@ namespace Torsavex.Licensing
             }
 
             // a license that carries signed content is verified against the public key.
-            if (licenseReader.HasKey != null)
+            if (licenseReader.HasKey)
             {
                 if (string.IsNullOrEmpty(_publicKey))
                     return ValidationResult.IllegalState;
@@ -108,7 +108,7 @@ namespace Torsavex.Licensing
 
                 try
                 {
-                    if (!verifier.VerifyLicenseFile(_publicKey, licenseReader.HasKey, licenseReader.Key))
+                    if (!verifier.VerifyLicenseFile(_publicKey, licenseReader.SerializedData, licenseReader.Key))
                         return ValidationResult.BadFormat;
                 }
                 catch (Exception)
@@ -128,7 +128,7 @@ namespace Torsavex.Licensing
                 if (usage.IsExpired)
                     return ValidationResult.Expired;
 
-                var keyTimestamp = usage.Timestamp.Date;
+                var keyTimestamp = usage.TrialUsageDate.Date;
                 var expireDate = license.ExpireDate.Value.Date;
                 if (keyTimestamp > expireDate)
                     return ValidationResult.Expired;
@@ -158,7 +158,7 @@ namespace Torsavex.Licensing
                 }
             }
 
-            return ValidationResult.Success;
+            return ValidationResult.Valid;
         }
 
         #endregion

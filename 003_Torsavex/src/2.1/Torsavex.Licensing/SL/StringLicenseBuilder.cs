@@ -135,7 +135,7 @@ namespace Torsavex.Licensing {
                 throw new ArgumentNullException( "reader" );
             var license = reader.ReadToEnd();
             var licenseReader = new LicenseReader();
-            licenseReader.HasKey = mask.Length;
+            licenseReader.MaskSize = mask.Length;
             licenses = licenseReader.ParseLicenses( license );
             signature = licenseReader.Key;
         }
@@ -145,7 +145,7 @@ namespace Torsavex.Licensing {
 
         public void Parse( string license ) {
             var licenseReader = new LicenseReader();
-            licenseReader.HasKey = mask.Length;
+            licenseReader.MaskSize = mask.Length;
             licenses = licenseReader.ParseLicenses( license );
             signature = licenseReader.Key;
         }

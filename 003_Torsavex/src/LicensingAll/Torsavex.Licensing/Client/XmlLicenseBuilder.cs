@@ -6,6 +6,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
+using Torsavex.Licensing.Properties;
 
 namespace Torsavex.Licensing {
   /// <summary>
@@ -349,13 +350,13 @@ namespace Torsavex.Licensing {
 
     private void Initialize(string license) {
       var parser = new LicenseManager(new CustomRestrictionFactory(this));
-      parser.Parse(license);
+      parser.ProcessLicenseData(license);
       _licenses = new List<ILicense>(parser.Licenses);
       if (_signature == null) {
         _signature = parser.Signature;
         _signatureFromDocument = _signature != null;
       }
-      var data = parser.Data; if (data != null) _data = data;
+      var data = parser.SignatureData; if (data != null) _data = data;
     }
     #endregion
 

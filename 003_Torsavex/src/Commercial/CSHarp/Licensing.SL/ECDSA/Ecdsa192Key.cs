@@ -6,11 +6,11 @@ internal sealed class Ecdsa192Key : EcdsaKey {
     private EcPoint basePoint;
     private string curveName;
 
-    public ECDsaKeySize KeySize { get { return ECDsaKeySize.KeySize192bit; } }
-    public byte[] KeyBytes { get { return keyBytes; } }
+    public ECDsaKeySize CurveKeySize { get { return ECDsaKeySize.KeySize192bit; } }
+    public byte[] Seed { get { return keyBytes; } }
     public BindingBase Curve { get { return curve; } }
-    public EcPoint BasePoint { get { return basePoint; } }
-    public string CurveName { get { return curveName; } }
+    public EcPoint Parameters { get { return basePoint; } }
+    public string Tag { get { return curveName; } }
     public Ecdsa192Key() {
         keyBytes = BigNumberConverter.ToByteArray(new BigNumber(StringResources.LookupString(15231)));
         curveName = StringResources.LookupString(14972);
