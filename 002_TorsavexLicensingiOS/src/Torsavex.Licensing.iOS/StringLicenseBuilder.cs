@@ -62,8 +62,7 @@ namespace Torsavex.Licensing {
 		/// <summary>Gets the textual representation of this license string.</summary>
 		/// <returns>A string that represents this license string, encoded as Base32.</returns>
 		public override string ToString() {
-			var licenseBytes = GetSignedBytes();
-			return new Base32Codec().Encode(licenseBytes);
+			return ToString(Format.ToString());
 		}
 
 		#endregion

@@ -9,6 +9,9 @@ internal  sealed class TrialStore{
 private  TrialStore.TrialRecord record;
 private  bool isCorrupted;
 private  bool isClockTampered;
+// One launch is counted per store and per run of the program.
+private static readonly HashSet<string> launchedStores=new HashSet<string>();
+private  bool isNewLaunch;
 public  bool IsCorrupted{
 get{
 return isCorrupted;
@@ -51,6 +54,10 @@ LiteralDecoder.DecodeLiteral(
 PathKeys.bxxemylwmfhqnhlitgmhnlvltojdrf(
 name));
 string fileName=formattedName;
+lock(launchedStores)
+{
+isNewLaunch=launchedStores.Add(fileName);
+}
 using(IsolatedStorageFile store=IsolatedStorageFile.GetUserStoreForAssembly())
 {
 // Check if the file exists.
@@ -77,6 +84,7 @@ Save(fileName,store);
 }
 private  void UpdateRunTimes()
 {
+if(isNewLaunch)
 record.LaunchCount++;
 // Detect a clock set back since an earlier run.
 if(record

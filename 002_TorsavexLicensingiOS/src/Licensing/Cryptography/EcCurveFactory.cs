@@ -64,6 +64,7 @@ internal static class EcCurveFactory
         switch (key.Length)
         {
             case 14:
+            case 15:
                 return new EcCurve112();
             case 24:
             case 25:

@@ -65,7 +65,7 @@ namespace Torsavex.Licensing
 						return ValidationResult.Expired;
 					}
 
-					if (ExpireDate.Value < data.FirstRunTime)
+					if (ExpireDate.Value < data.LastRunTime)
 					{
 						return ValidationResult.Expired;
 					}
