@@ -213,6 +213,8 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
     {
         if ("ecdsa".Equals(method, StringComparison.OrdinalIgnoreCase))
             return new ECDsaSignature();
+        if ("rsa".Equals(method, StringComparison.OrdinalIgnoreCase))
+            return new RSASignature();
         throw new NotSupportedException(String.Format("The provided signature method (\"{0}\") is not supported", method));
     }
     private static void ReadSignature(ISignatureProvider provider, XmlReader reader)

@@ -62,6 +62,13 @@ public class BuildTests
         var license = new XmlLicenseManager().Validate(xml);
         Assert.Equal("L2", license.Id);
         Assert.Equal("Bob", license.Licensee.Name);
+
+        var rsa = new RSASignature();
+        rsa.CreateKeyPair();
+        var rsaXml = new XmlLicenseBuilder(rsa);
+        rsaXml.AddOrUpdate(new XmlLicense(null).WithId("L2R"));
+        rsaXml.Sign();
+        Assert.Equal("L2R", new XmlLicenseManager().Validate(rsaXml.ToXml()).Id);
     }
 
     [Theory]
