@@ -198,14 +198,14 @@ namespace Torsavex.Licensing
 					throw new InvalidOperationException("PublicKey has not been set");
 				var codec = new Base32Codec();
 				var settings = Context.Settings;
-				var keyData = new EcdsaPrivateKeyData(settings.PublicParameters.DecodePoint(codec.Decode(PublicKey)), settings.PublicPoint);
+				var keyData = new EcdsaPrivateKeyData(settings.Curve.DecodePoint(codec.Decode(PublicKey)), settings.Parameters);
 				pemWriter.WriteObject(new PemKeyBlock(keyData));
 			} else {
                 if (String.IsNullOrEmpty(PrivateKey))
 					throw new InvalidOperationException("PrivateKey has not been set");
 				var codec = new Base32Codec();
 				var settings = Context.Settings;
-				var message = new CipherMessage(new BigNumber(codec.Decode(PrivateKey)), settings.PublicPoint);
+				var message = new CipherMessage(new BigNumber(codec.Decode(PrivateKey)), settings.Parameters);
 				pemWriter.WriteObject(new PemKeyBlock(message));
 			}
 		}

@@ -26,9 +26,9 @@ internal sealed class AesCipher
         GeneratedKeyPair pair = new GeneratedKeyPair();
         Base32Codec codec = new Base32Codec();
         CipherMessage privateKey = (CipherMessage)result.Private;
-        pair.PrivateKey = codec.Encode(privateKey.Value.ToByteArray());
+        pair.PrivateKey = codec.Encode(privateKey.D.ToByteArray());
         EcdsaPrivateKeyData publicKey = (EcdsaPrivateKeyData)result.Public;
-        pair.PublicKey = codec.Encode(publicKey.Point.GetEncoded());
+        pair.PublicKey = codec.Encode(publicKey.Q.GetEncoded());
         return pair;
     }
 
@@ -51,7 +51,7 @@ internal sealed class AesCipher
         EncryptedPackage package = new EncryptedPackage(message, fixedRandom);
         BlockCipher cipher = new BlockCipher();
         cipher.Init(true, package);
-        BigNumber[] signature = cipher.GenerateSignature(data);
+        BigNumber[] signature = cipher.GenerateSignature(System.Security.Cryptography.SHA256.HashData(data));
         if (codec.Encode(signature[0].ToByteArray()) != settings.ExpectedSignature)
         {
             throw new System.InvalidOperationException(StringDecoder.Decode("", 60548));
@@ -88,7 +88,7 @@ internal sealed class AesCipher
             settings.Parameters);
         BlockCipher cipher = new BlockCipher();
         cipher.Init(false, keyData);
-        return cipher.VerifySignature(data,
+        return cipher.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
             new BigNumber(codec.Decode(settings.ExpectedSignature)),
             new BigNumber(signature));
     }

@@ -6,17 +6,17 @@ using Torsavex.Licensing;
 /// </summary>
 internal sealed class LicenseCheckState
 {
-	private int state;
-	private LicenseValidationResult result;
-	private Exception error;
+	internal int status;
+	internal LicenseValidationResult result;
+	internal Exception error;
 
 	/// <summary>
 	/// Gets or sets the state of the check.
 	/// </summary>
 	internal int State
 	{
-		get { return this.state; }
-		set { this.state = value; }
+		get { return this.status; }
+		set { this.status = value; }
 	}
 
 	/// <summary>

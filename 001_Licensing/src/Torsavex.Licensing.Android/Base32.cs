@@ -30,7 +30,7 @@ internal sealed class Base32Codec : Base32CodecBase
 	/// </summary>
 	/// <param name="val">A byte array to serialize.</param>
 	/// <returns>A Base32-encoded string.</returns>
-	public string Encode(byte[] val)
+	public override string Encode(byte[] val)
 	{
 		if (val == null)
 			throw new ArgumentNullException(StringDecoder.Decode("", 58355));
@@ -71,7 +71,7 @@ internal sealed class Base32Codec : Base32CodecBase
 	/// </summary>
 	/// <param name="val">A string to deserialize.</param>
 	/// <returns>The original bit sequence.</returns>
-	public byte[] Decode(string val)
+	public override byte[] Decode(string val)
 	{
 		if (val == null)
 			throw new ArgumentNullException(StringDecoder.Decode("", 63202));
@@ -111,7 +111,7 @@ internal sealed class Base32Codec : Base32CodecBase
 	/// </summary>
 	/// <param name="c">The character to check.</param>
 	/// <returns><c>true</c> if the character is valid; otherwise, <c>false</c>.</returns>
-	public bool IsValidChar(char c)
+	public override bool IsValidChar(char c)
 	{
 		return IsBase32Char(c);
 	}

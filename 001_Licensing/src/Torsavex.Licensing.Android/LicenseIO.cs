@@ -22,7 +22,7 @@ namespace Torsavex.Licensing
 			if (restriction is HardwareRestriction)
 				return new HardwareRestrictionXmlSerializer ((HardwareRestriction) restriction);
 			if (restriction is TrialRestriction)
-				return new BitMath ((TrialRestriction) restriction);
+				return new TrialRestrictionXmlSerializer ((TrialRestriction) restriction);
 			if (restriction is UsageRestriction)
 				return new UsageRestrictionXmlSerializer ((UsageRestriction) restriction);
 			

@@ -51,13 +51,13 @@ namespace Torsavex.Licensing
                 LicenseErrorThrower.ThrowLicenseException( ErrorNoSignatureProvider , null );
             var packer = new RestrictionPacker();
             var data = packer.ToBytes( xml );
-            if( !validator.SignatureProvider.VerifyData( data , validator.SignatureProvider ) )
+            if( !validator.SignatureProvider.VerifyData( data , validator.Signature ) )
                 LicenseErrorThrower.ThrowLicenseException( ErrorBadSignature , null );
 
-            IEnumerable<XmlLicense> licenseList = validator.License;
+            IEnumerable<XmlLicense> licenseList = validator.Licenses;
 
             if( type != null )
-                licenseList = new TypeLicenseSequence( validator.License , type );
+                licenseList = new TypeLicenseSequence( validator.Licenses , type );
 
             LicenseCheckState validateWorkItem = null;
             var errs = new List<LicenseValidationResult>();
@@ -106,12 +106,12 @@ namespace Torsavex.Licensing
                 try
                 {
                     var trialState = new EncryptedTrialState( id );
-                    if( trialState.IsTampered || trialState.IsExpired )
+                    if( trialState.CheckOnline || trialState.IsExpired )
                     {
                         resultWorkItem.status = StatusTampered;
                         return resultWorkItem;
                     }
-                    else if( trialState.LastUsedDate > date )
+                    else if( trialState.LastOnlineCheck > date )
                     {
                         resultWorkItem.status = StatusExpired;
                         return resultWorkItem;

@@ -66,7 +66,7 @@ internal sealed class LicenseTokenReader : LicenseTokenReaderBase
 			} else if (keyType == StringDecoder.Decode ("", 63650)) {
 				Asn1Writer ec = new Asn1Writer (sequence);
 				KeyAlgorithm algorithm = new KeyAlgorithm (StringTable.TextPartA07, (Asn1Value)ec.GetParameters ());
-				privateKey = PrivateKeyBuilder.Create (new PrivateKeyInfo (algorithm, ec.GetKey ()));
+				privateKey = PrivateKeyBuilder.Create (new PrivateKeyInfo (algorithm, ec.ToAsn1Object ()));
 
 				Asn1BitString encodedPublicKey = ec.GetPublicKey ();
 				if (encodedPublicKey != null)

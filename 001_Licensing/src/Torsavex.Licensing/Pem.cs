@@ -57,21 +57,21 @@ namespace Torsavex.Licensing
 			}
 
 			if (eckeys != null) {
-				if (eckeys.PrivateKey is CipherMessage && eckeys.PublicKey is EcdsaPrivateKeyData) {
+				if (eckeys.Private is CipherMessage && eckeys.Public is EcdsaPrivateKeyData) {
 					Base32Codec codec = new Base32Codec ();
-					CipherMessage priv = (CipherMessage)eckeys.PrivateKey;
+					CipherMessage priv = (CipherMessage)eckeys.Private;
 					string privateKey = codec.Encode (priv.D.ToByteArray ());
-					EcdsaPrivateKeyData pub = (EcdsaPrivateKeyData)eckeys.PublicKey;
+					EcdsaPrivateKeyData pub = (EcdsaPrivateKeyData)eckeys.Public;
 					return ECDsaSignature.FromKeys (codec.Encode (pub.Q.GetEncoded ()), privateKey);
 				}
 
-				if (eckeys.PrivateKey is RsaPrivateKeyData)
-					return new RSASignature (new RSASignature.RSAKeys ((RsaPrivateKeyData)eckeys.PrivateKey));
+				if (eckeys.Private is RsaPrivateKeyData)
+					return new RSASignature (new RSASignature.RSAKeys ((RsaPrivateKeyData)eckeys.Private));
 
-				if (!(eckeys.PublicKey is RsaPublicKeyData))
+				if (!(eckeys.Public is RsaPublicKeyData))
 					throw new NotSupportedException ("This license library currently does not support ECDSA public keys. Encode them as RSA public key");
 
-				return new RSASignature (new RSASignature.RSAKeys ((RsaPublicKeyData)eckeys.PublicKey));
+				return new RSASignature (new RSASignature.RSAKeys ((RsaPublicKeyData)eckeys.Public));
 			} else if (element != null) {
 				if (element is EcdsaPrivateKeyData) {
 					Base32Codec codec = new Base32Codec ();

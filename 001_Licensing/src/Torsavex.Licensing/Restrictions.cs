@@ -53,11 +53,11 @@ namespace Torsavex.Licensing
 
 				try {
 					EncryptedTrialState activation = new EncryptedTrialState (text);
-					if (activation.LaunchCount || activation.IsExpired) {
+					if (activation.CheckOnline || activation.IsExpired) {
 						return ValidationResult.Expired;
 					}
 
-					if (expireDate.Value < activation.Value) {
+					if (expireDate.Value < activation.LastOnlineCheck) {
 						return ValidationResult.Expired;
 					}
 				} catch (System.IO.IOException) {

@@ -34,7 +34,7 @@ internal sealed class Ascii85Codec : Base32CodecBase
 	/// <param name="data">The data.</param>
 	/// <returns></returns>
 	/// <exception cref="ArgumentNullException">There is no data to encode.</exception>
-	public string Encode(byte[] data)
+	public override string Encode(byte[] data)
 	{
 		if (data == null)
 			throw new ArgumentNullException("There is no data to encode.");
@@ -79,7 +79,7 @@ internal sealed class Ascii85Codec : Base32CodecBase
 	/// <returns></returns>
 	/// <exception cref="ArgumentNullException">There is no data to decode.</exception>
 	/// <exception cref="FormatException">Encoded string was not in a valid ASCII85 format.</exception>
-	public byte[] Decode(string encodedData)
+	public override byte[] Decode(string encodedData)
 	{
 		if (encodedData == null)
 			throw new ArgumentNullException("There is no data to decode.");
@@ -158,7 +158,7 @@ internal sealed class Ascii85Codec : Base32CodecBase
 	/// </summary>
 	/// <param name="ch">The character.</param>
 	/// <returns></returns>
-	public bool CanEncode(char ch) => ValidChar(ch);
+	public override bool IsValidChar(char ch) => ValidChar(ch);
 
 	/// <summary>
 	/// Determines whether the specified character is valid.

@@ -80,7 +80,7 @@ namespace Torsavex.Licensing
 			if (DateTime.Now > new DateTime(2016, 1, 1))
 				return 11;
 
-			if (parser.HasSignature != null)
+			if (parser.HasSignature)
 			{
 				if (string.IsNullOrEmpty(this.PublicKey))
 				{ // Missing public key
@@ -90,7 +90,7 @@ namespace Torsavex.Licensing
 				Decryptor decryptor = new Decryptor();
 				try
 				{
-					if (!decryptor.VerifyAndDecrypt(this.PublicKey, parser.HasSignature, parser.Signature))
+					if (!decryptor.VerifyAndDecrypt(this.PublicKey, parser.LicenseData, parser.Signature))
 					{// Signature error
 						return 4;
 					}

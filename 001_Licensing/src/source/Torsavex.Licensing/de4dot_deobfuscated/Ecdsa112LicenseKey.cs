@@ -15,11 +15,11 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 		BigNumber valueC = new BigNumber(StringDecoder.Decode(string.Empty, 57993), 16);
 		BigNumber valueD = new BigNumber(StringDecoder.Decode(string.Empty, 59596), 16);
 		this.point = new Binding(valueA, valueB, valueC);
-		CurveScalar scalar = this.point.ToScalar(KeyParser.Parse(StringDecoder.Decode(string.Empty, 60797)));
+		CurveScalar scalar = this.point.DecodePoint(KeyParser.Parse(StringDecoder.Decode(string.Empty, 60797)));
 		this.keys = new CurveKeySet(this.point, scalar, valueD);
 	}
 
-	public ECDsaKeySize Ecdsa112KeySize
+	public override ECDsaKeySize KeySize
 	{
 		get
 		{
@@ -27,7 +27,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 		}
 	}
 
-	public byte[] Ecdsa112Data
+	public override byte[] Seed
 	{
 		get
 		{
@@ -35,7 +35,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 		}
 	}
 
-	public BaseNode Ecdsa112Point
+	public override BaseNode Curve
 	{
 		get
 		{
@@ -43,7 +43,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 		}
 	}
 
-	public CurveKeySet Ecdsa112Keys
+	public override CurveKeySet Parameters
 	{
 		get
 		{
@@ -51,7 +51,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 		}
 	}
 
-	public string Ecdsa112Label
+	public override string ExpectedSignature
 	{
 		get
 		{

@@ -12,10 +12,10 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 		this.label = StringDecoder.Decode(string.Empty, 58545);
 		CurveInfo curveInfo = CurveFactory.Parse(StringDecoder.Decode(string.Empty, 59265));
 		this.point = curveInfo.Curve;
-		this.keys = new CurveKeySet(curveInfo.Curve, curveInfo.Curve, curveInfo.Curve, curveInfo.Value);
+		this.keys = new CurveKeySet(curveInfo.Curve, curveInfo.G, curveInfo.N, curveInfo.H);
 	}
 
-	public ECDsaKeySize Ecdsa256KeySize
+	public override ECDsaKeySize KeySize
 	{
 		get
 		{
@@ -23,7 +23,7 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 		}
 	}
 
-	public byte[] Ecdsa256Data
+	public override byte[] Seed
 	{
 		get
 		{
@@ -31,7 +31,7 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 		}
 	}
 
-	public BaseNode Ecdsa256Point
+	public override BaseNode Curve
 	{
 		get
 		{
@@ -39,7 +39,7 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 		}
 	}
 
-	public CurveKeySet Ecdsa256Keys
+	public override CurveKeySet Parameters
 	{
 		get
 		{
@@ -47,7 +47,7 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 		}
 	}
 
-	public string Ecdsa256Label
+	public override string ExpectedSignature
 	{
 		get
 		{

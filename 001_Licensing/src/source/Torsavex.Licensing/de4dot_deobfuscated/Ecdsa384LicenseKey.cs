@@ -12,10 +12,10 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 		this.label = StringDecoder.Decode(string.Empty, 62297);
 		CurveInfo curveInfo = CurveFactory.Parse(StringDecoder.Decode(string.Empty, 59282));
 		this.point = curveInfo.Curve;
-		this.keys = new CurveKeySet(curveInfo.Curve, curveInfo.Curve, curveInfo.Curve, curveInfo.Value);
+		this.keys = new CurveKeySet(curveInfo.Curve, curveInfo.G, curveInfo.N, curveInfo.H);
 	}
 
-	public ECDsaKeySize Ecdsa384KeySize
+	public override ECDsaKeySize KeySize
 	{
 		get
 		{
@@ -23,7 +23,7 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 		}
 	}
 
-	public byte[] Ecdsa384Data
+	public override byte[] Seed
 	{
 		get
 		{
@@ -31,7 +31,7 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 		}
 	}
 
-	public BaseNode Ecdsa384Point
+	public override BaseNode Curve
 	{
 		get
 		{
@@ -39,7 +39,7 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 		}
 	}
 
-	public CurveKeySet Ecdsa384Keys
+	public override CurveKeySet Parameters
 	{
 		get
 		{
@@ -47,7 +47,7 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 		}
 	}
 
-	public string Ecdsa384Label
+	public override string ExpectedSignature
 	{
 		get
 		{

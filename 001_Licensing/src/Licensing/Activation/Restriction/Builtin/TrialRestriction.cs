@@ -144,7 +144,7 @@ namespace Torsavex.Licensing
 
 					if (this.m_expireDays != null)
 					{
-						var first = provider.FirstRun < provider.LastRun ? provider.FirstRun : provider.LastRun;
+						var first = provider.LastCheck < provider.LastOnlineCheck ? provider.LastCheck : provider.LastOnlineCheck;
 
 						var exp = first.AddDays(this.m_expireDays.Value);
 

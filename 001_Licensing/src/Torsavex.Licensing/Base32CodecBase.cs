@@ -1,0 +1,11 @@
+/// <summary>
+/// A text codec for license strings.
+/// </summary>
+internal abstract class Base32CodecBase
+{
+	public abstract string Encode(byte[] data);
+
+	public abstract byte[] Decode(string text);
+
+	public abstract bool IsValidChar(char c);
+}
