@@ -141,7 +141,7 @@ namespace Torsavex.Licensing
                 throw new InvalidOperationException("Private Key is null");
             }
 
-            return this.md.SignData(k, data);
+            return this.md.SignData(k, System.Security.Cryptography.SHA256.HashData(data));
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Torsavex.Licensing
                 throw new InvalidOperationException("Public Key is null");
             }
 
-            return this.md.VerifyData(pk, data, signature);
+            return this.md.VerifyData(pk, System.Security.Cryptography.SHA256.HashData(data), signature);
         }
 
 #region IXmlSerializable implementation
