@@ -22,7 +22,8 @@ namespace Torsavex.Licensing
 		Valid,
 		BadFormat,
 		Expired,
-		NotPassed
+		NotPassed,
+		IllegalState
 	}
 
 	/// <summary>
@@ -69,14 +70,5 @@ namespace Torsavex.Licensing
 		Hex,
 		Decimal,
 		Base32
-	}
-
-	/// <summary>
-	/// The text format of a string license.
-	/// </summary>
-	public enum StringFormat
-	{
-		Base32,
-		Ascii85
 	}
 }
