@@ -9,8 +9,8 @@ using Torsavex.Licensing;
 /// </summary>
 internal static class Fingerprints
 {
-	private const string Alphabet = "8FxQDUkaiVZwYjcRWLz1bNP96qyfl5ACs7ToBvp3t4dJheX2HGMSEOnKgImru0";
-	private const int Seed = 531495873;
+	internal const string Alphabet = "8FxQDUkaiVZwYjcRWLz1bNP96qyfl5ACs7ToBvp3t4dJheX2HGMSEOnKgImru0";
+	internal const int Seed = 531495873;
 
 	private static readonly int[] MixTable = new int[]
 	{
@@ -124,7 +124,7 @@ internal static class Fingerprints
 			&& Alphabet[check[15] % Alphabet.Length] == key[24];
 	}
 
-	private static char Symbol(int current)
+	internal static char Symbol(int current)
 	{
 		var mix = MixTable[current % MixTable.Length];
 		var b0 = current ^ (mix & 255);
