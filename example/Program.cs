@@ -35,6 +35,13 @@ catch (TorsavexLicenseException e)
 	Console.WriteLine("A changed license: " + e.Status);
 }
 
+#if PART_005 || PART_002 // 002 and 005 have no serial numbers: a string license, made and checked
+var strings = new StringLicenseBuilder(signer);
+strings.AddOrUpdate(new StringLicense { Id = "42", ExpireDate = new DateTime(2030, 1, 1) });
+strings.Sign();
+Console.WriteLine("String license: " + strings.ToReadableString());
+Console.WriteLine("StringLicenseBuilder.Validate: " + strings.Validate());
+#else
 // A serial number, made and checked.
 var serials = new SerialBuilder { LicenseId = 42, LicenseInfo = "Standard", ExpireDays = 30 };
 serials.CreateKeyPair();
@@ -44,4 +51,5 @@ Console.WriteLine("SerialBuilder.IsValid: " + serials.IsValid(serial));
 #if !PART_004 // 004 has no SerialManager
 Console.WriteLine("SerialManager.IsValid: " + new SerialManager { PublicKey = serials.PublicKey }.IsValid(serial)
 	+ " (this evaluation build refuses every serial after 2016-01-01)");
+#endif
 #endif
