@@ -80,11 +80,11 @@ namespace Torsavex.Licensing.Tests.Shared
 		public void XmlLicenseManagerReportsEachFailure()
 		{
 			string xml = NewSignedXml("L-failures");
-			XDocument unsigned = XDocument.Parse(xml);
-			unsigned.Root.Element("SignatureProvider").Remove();
+			var unsigned = new XmlLicenseBuilder();
+			unsigned.AddOrUpdate(new XmlLicense(new XElement("License")) { Id = "L-unsigned" });
 
 			AssertStatus(LicenseStatus.InvalidSignature, xml.Replace("L-failures", "L-changed"));
-			AssertStatus(LicenseStatus.NoSignature, unsigned.ToString());
+			AssertStatus(LicenseStatus.NoSignature, unsigned.ToXml());
 			AssertStatus(LicenseStatus.BadLicenseFormat, "not xml");
 			Assert.False(new XmlLicenseManager().IsValid(xml.Replace("L-failures", "L-changed")));
 		}
