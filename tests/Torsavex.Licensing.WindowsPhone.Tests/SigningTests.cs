@@ -56,6 +56,7 @@ public class SigningTests
         Assert.Equal("Ann Co", license.Licensee.Company);
         Assert.Equal("2.1", license.Product.Version);
         Assert.Equal(30, license.Restrictions.OfType<TrialRestriction>().Single().ExpireDays);
+        Assert.Matches("^RES[0-9A-F]{5}$", license.Restrictions.OfType<TrialRestriction>().Single().Id);
         Assert.Throws<InvalidOperationException>(() => license.WithField("Seats", new byte[0]));
 
         var builder = license.SignWithKeys(keys.PublicKey, keys.PrivateKey);

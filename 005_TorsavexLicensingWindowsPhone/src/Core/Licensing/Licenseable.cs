@@ -378,7 +378,7 @@ namespace Torsavex.Licensing
       }
 
       feature = new Feature(name);
-      feature.Id = IdGenerator.Create("FEA", 5);
+      feature.Id = IdGenerator.Create("FEA", 8);
       license.Features.Add(feature);
       feature.Description = description;
       feature.Data = data;
@@ -666,7 +666,7 @@ namespace Torsavex.Licensing
       if (restriction == null)
       {
         restriction = new TRestriction();
-        restriction.Id = IdGenerator.Create("RES", 5);
+        restriction.Id = IdGenerator.Create("RES", 8);
         license.Restrictions.Add(restriction);
       }
 
