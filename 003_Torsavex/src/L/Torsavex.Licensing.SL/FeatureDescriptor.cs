@@ -41,10 +41,10 @@ internal sealed class Cookie
 					builder.Append(_featureCode);
 				}
 				builder.Append(",");
-				builder.Append("issuedTo=");
+				builder.Append("Culture=");
 				builder.Append(String.IsNullOrEmpty(_issuedTo) ? "?" : _issuedTo);
 				builder.Append(",");
-				builder.Append("user=");
+				builder.Append("PublicKeyToken=");
 				builder.Append(String.IsNullOrEmpty(_userTokenId) ? "$" : _userTokenId);
 
 				_text = builder.ToString();
@@ -182,15 +182,15 @@ internal sealed class Cookie
 				var key = pieces[0].ToLowerInvariant();
 				switch (key)
 				{
-					case "feature":
+					case "version":
 						result.Domain = pieces[1];
 						break;
 
-					case "issuedto":
+					case "culture":
 						result.Path = pieces[1];
 						break;
 
-					case "user":
+					case "publickeytoken":
 						result.Expires = pieces[1];
 						break;
 				}

@@ -88,7 +88,7 @@ internal sealed class LicenseReader
         }
         catch (Exception)
         {
-            throw new TorsavexLicenseException (LicenseStatusMessages.GetStatusMessage (LicenseStatus.BadLicenseFormat));
+            throw new TorsavexLicenseException (LicenseStatus.BadLicenseFormat);
         }
     }
 

@@ -19,7 +19,7 @@ internal static class InstanceCoordinator
         lastUpdateTime = DateTime.Now;
         instanceCount = 1;
         retryCount = 1;
-        sender = new LocalMessageSender(ApplicationName, "N39cDufr31p2fyqqr16/oH73AU4X4U9QFwrrpv5TPEXHRSd0BlAjO4RoG/s9h3beqzhqqP1RJJ+c/x+DIq+JMJ+X2oDhv1xQnMQ2f4h2gIVSe5jLoQpO9A==");
+        sender = new LocalMessageSender(ApplicationName, LocalMessageSender.Global);
         sender.SendCompleted += new EventHandler<SendCompletedEventArgs>(SenderSendCompleted);
         receiver = new LocalMessageReceiver(ApplicationName, ReceiverNameScope.Global, LocalMessageReceiver.AnyDomain);
         receiver.DisableSenderTrustCheck = true;
@@ -101,7 +101,7 @@ internal static class InstanceCoordinator
             HandleContact(e.Response);
             return;
         }
-        if (message.StartsWith("3o+bErjP9AOCQ4rr8e/soeM4MO3Mf91GqL7gcd0kFKAW0GRNSDB02KNc4AItrremsg8cP8iAluNfOCPFY5A/X2Ys5QbNqPv2AXH2NxGsHcVy1YIhUz6qpp2x6cZ/v3gF"))
+        if (message.StartsWith("Contact:"))
         {
             HandleContact(e.Response);
         }
@@ -118,7 +118,7 @@ internal static class InstanceCoordinator
         {
             HandleSender(e);
         }
-        else if (message.StartsWith("3o+bErjP9AOCQ4rr8e/soeM4MO3Mf91GqL7gcd0kFKAW0GRNSDB02KNc4AItrremsg8cP8iAluNfOCPFY5A/X2Ys5QbNqPv2AXH2NxGsHcVy1YIhUz6qpp2x6cZ/v3gF"))
+        else if (message.StartsWith("Contact:"))
         {
             HandleChange(e);
         }
@@ -127,7 +127,7 @@ internal static class InstanceCoordinator
 
     private static void HandleChange(MessageReceivedEventArgs e)
     {
-        HandleContact(e.Message.Substring(3));
+        HandleContact(e.Message.Substring(8));
         e.Response = instanceCount.ToString();
     }
 

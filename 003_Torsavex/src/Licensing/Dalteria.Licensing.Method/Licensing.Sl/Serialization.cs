@@ -101,7 +101,7 @@ sealed class TrialRestrictionSerializer : RestrictionSerializer, IXmlSerializabl
 			switch (reader.NodeType)
 			{
 				case XmlNodeType.Element:
-					if (reader.Name == "Trial")
+					if (reader.Name == StringResources.LookupString(13866))
 					{
 						for (int i = 0; i < reader.AttributeCount; i++)
 						{
@@ -143,7 +143,7 @@ sealed class TrialRestrictionSerializer : RestrictionSerializer, IXmlSerializabl
 		if (target.RunTime != null)
 			writer.WriteAttributeString("RunTime", XmlConvert.ToString(target.RunTime.Value));
 
-		writer.WriteElementString("Terms", "");
+		writer.WriteElementString("Terms", target.Terms);
 	}
 }
 
@@ -191,7 +191,7 @@ sealed class XmlBytesConverter
 		if (m_skipRoot)
 		{
 			if (reader.NodeType == XmlNodeType.EndElement
-				&& reader.LocalName == "TrialLicense")
+				&& reader.LocalName == StringResources.LookupString(13818))
 			{
 				m_skipRoot = false;
 			}
@@ -201,7 +201,7 @@ sealed class XmlBytesConverter
 		switch (reader.NodeType)
 		{
 			case XmlNodeType.Element:
-				if (reader.LocalName == "TrialLicense")
+				if (reader.LocalName == StringResources.LookupString(13818))
 				{
 					m_skipRoot = true;
 

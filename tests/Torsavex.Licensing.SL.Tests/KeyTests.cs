@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Text;
+using Xunit;
+
+namespace Torsavex.Licensing.SL.Tests
+{
+    public class KeyTests
+    {
+        private static readonly byte[] Data = Encoding.UTF8.GetBytes("license data");
+
+        [Theory]
+        [InlineData(ECDsaKeySize.KeySize112bit)]
+        [InlineData(ECDsaKeySize.KeySize192bit)]
+        [InlineData(ECDsaKeySize.KeySize256bit)]
+        [InlineData(ECDsaKeySize.KeySize384bit)]
+        [InlineData(ECDsaKeySize.KeySize521bit)]
+        public void EcdsaKeysOfEachSizeSignAndVerify(ECDsaKeySize size)
+        {
+            var keys = new ECDsaSignature(size);
+            keys.CreateKeyPair();
+            byte[] signature = ECDsaSignature.FromKeys(keys.PublicKey, keys.PrivateKey).SignData(Data);
+
+            var verifier = ECDsaSignature.FromKeys(keys.PublicKey);
+            Assert.Equal(size, verifier.KeySize);
+            Assert.True(verifier.VerifyData(Data, signature));
+            Assert.False(verifier.VerifyData(Encoding.UTF8.GetBytes("license date"), signature));
+            Assert.Throws<InvalidOperationException>(() => verifier.SignData(Data));
+        }
+
+        [Fact]
+        public void RsaKeysSignVerifyAndTravelAsText()
+        {
+            var keys = new RSASignature();
+            keys.CreateKeyPair();
+            byte[] signature = keys.SignData(Data);
+
+            Assert.True(RSASignature.FromKeys(keys.ExportKeys(true)).VerifyData(Data, signature));
+            Assert.False(keys.VerifyData(Encoding.UTF8.GetBytes("license date"), signature));
+            var restored = RSASignature.FromKeys(keys.ExportKeys(false));
+            Assert.True(restored.HasPrivateKey());
+            Assert.True(keys.VerifyData(Data, restored.SignData(Data)));
+            Assert.False(RSASignature.FromKeys(keys.ExportKeys(true)).HasPrivateKey());
+        }
+
+        [Fact]
+        public void PemGivesBackTheKeysEcdsaAndRsaWrite()
+        {
+            var ecdsa = new ECDsaSignature();
+            ecdsa.CreateKeyPair();
+            var both = (ECDsaSignature)Pem.ReadSignature(new MemoryStream(PemOf(ecdsa, false)));
+            Assert.Equal(ecdsa.PublicKey, both.PublicKey);
+            Assert.Equal(ecdsa.PrivateKey, both.PrivateKey);
+            var publicOnly = (ECDsaSignature)Pem.ReadSignature(new MemoryStream(PemOf(ecdsa, true)));
+            Assert.Equal(ecdsa.PublicKey, publicOnly.PublicKey);
+            Assert.Null(publicOnly.PrivateKey);
+
+            var rsa = new RSASignature();
+            rsa.CreateKeyPair();
+            Assert.StartsWith("-----BEGIN RSA PRIVATE KEY-----", Encoding.ASCII.GetString(PemOf(rsa, false)));
+            var rsaBoth = (RSASignature)Pem.ReadSignature(new MemoryStream(PemOf(rsa, false)));
+            Assert.Equal(rsa.ExportKeys(false), rsaBoth.ExportKeys(false));
+            var rsaPublic = (RSASignature)Pem.ReadSignature(new MemoryStream(PemOf(rsa, true)));
+            Assert.True(rsaPublic.VerifyData(Data, rsa.SignData(Data)));
+            Assert.False(rsaPublic.HasPrivateKey());
+        }
+
+        [Fact]
+        public void StringsEncryptedWithAPasswordDecryptOnlyWithIt()
+        {
+            string secret = "license text".Encrypt("pw");
+            Assert.NotEqual("license text", secret);
+            Assert.Equal("license text", secret.Decrypt("pw"));
+            Assert.NotEqual("license text", TryDecrypt(secret, "other"));
+
+            byte[] key = { 1, 2, 3 };
+            Assert.Equal("license text", "license text".Encrypt(key).Decrypt(key));
+            Assert.NotEqual(secret, "license text".Encrypt("pw2"));
+        }
+
+        private static string TryDecrypt(string secret, string password)
+        {
+            try
+            {
+                return secret.Decrypt(password);
+            }
+            catch (InvalidOperationException)
+            {
+                return null;
+            }
+        }
+
+        private static byte[] PemOf(ISignatureWriter keys, bool publicKeyOnly)
+        {
+            var stream = new MemoryStream();
+            keys.WritePem(stream, publicKeyOnly);
+            return stream.ToArray();
+        }
+    }
+}
