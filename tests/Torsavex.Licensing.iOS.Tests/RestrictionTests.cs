@@ -191,6 +191,25 @@ public class RestrictionTests
 	}
 
 	[Fact]
+	public void RestrictionExpiresWhenUsedPastItsDateAfterAnEarlierFirstRun()
+	{
+		var beta = new BetaRestriction { Id = "B-" + Guid.NewGuid() };
+		var key = EnvironmentInformation.Instance.ApplicationName + beta.Name + beta.Id;
+		try
+		{
+			new TrialStore(key);
+			beta.ExpireDate = DateTime.Now;
+			System.Threading.Thread.Sleep(20);
+
+			Assert.Equal(ValidationResult.Expired, beta.Validate(LicenseServices.Current.LicenseContext, null, null));
+		}
+		finally
+		{
+			TrialFiles.Delete(key);
+		}
+	}
+
+	[Fact]
 	public void TypedValidationMatchesTheLicensedAssemblyAndComponents()
 	{
 		var assembly = typeof(RestrictionTests).Assembly;
