@@ -71,7 +71,7 @@ namespace Torsavex.Licensing
 		{
 			if (expireDate != null)
 			{
-				string key = ((IEnvironmentInformation)context.GetService(typeof(IEnvironmentInformation))).ApplicationName + this.Name + this.Id;
+				string key = ((IEnvironmentInformation)context.GetService(typeof(IEnvironmentInformation))).ApplicationName + this.Id;
 				if (key == null)
 				{
 					key = String.Empty;
