@@ -5,19 +5,20 @@ using System.Runtime.CompilerServices;
 namespace Torsavex.Licensing.Tests
 {
 	/// <summary>
-	/// Points the user's data folder, where IsolatedStorage keeps trial records, at a private folder
-	/// for this test run, and deletes that folder when the run ends.
+	/// Points the user's data folder, where IsolatedStorage keeps trial records, at a private folder beside
+	/// the test assembly (under artifacts/), emptied at the start of each run.
 	/// </summary>
 	internal static class PrivateStorage
 	{
-		internal static readonly string Root = Path.Combine(Path.GetTempPath(), "torsavex-tests-" + Guid.NewGuid().ToString("N"));
+		internal static readonly string Root = Path.Combine(AppContext.BaseDirectory, "test-storage");
 
 		[ModuleInitializer]
 		internal static void Initialize()
 		{
+			if (Directory.Exists(Root))
+				Directory.Delete(Root, true);
 			Directory.CreateDirectory(Root);
 			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Root);
-			AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Root, true);
 		}
 	}
 }

@@ -117,7 +117,7 @@ namespace Torsavex.Licensing
 		/// <returns>A unique string ID preceded by the optional prefix.</returns>
 		public string CreateId()
 		{
-			byte[] newId = new byte[(idLength / 2) + 1];
+			byte[] newId = new byte[idLength];
 
 			this.randomSource.NextBytes(newId);
 
@@ -157,7 +157,7 @@ namespace Torsavex.Licensing
 			StringBuilder sb = new StringBuilder(desiredByteArray.Length * 2);
 			for (int index = 0; index < desiredByteArray.Length; index++)
 			{
-				sb.AppendFormat("{0}", desiredByteArray[index]);
+				sb.AppendFormat("{0:x2}", desiredByteArray[index]);
 			}
 
 			return sb.ToString();

@@ -11,7 +11,7 @@ internal static class StringGuidFactory
 	/// <param name="str">string to get guid for</param>
 	public static Guid ComputeGuidFromString (string str)
 	{
-		GuidHashAlgorithm fnv = new GuidHashAlgorithm (str.GetHashCode ());
+		GuidHashAlgorithm fnv = new GuidHashAlgorithm (str.Length);
 		byte[] data = System.Text.Encoding.UTF8.GetBytes (str);
 		
 		fnv.TransformBlock (data, 0, data.Length);

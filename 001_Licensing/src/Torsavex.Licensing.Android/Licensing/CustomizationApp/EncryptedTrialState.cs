@@ -29,7 +29,7 @@ internal sealed class EncryptedTrialState {
 		Load(name);
 	}
 	private void Load(string name) {
-		string fileName = string.Format("SharedPrefs://{0}", StringGuidFactory.ComputeGuidFromString(name));
+		string fileName = string.Format("SharedPrefs_{0}", StringGuidFactory.ComputeGuidFromString(name));
 		using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForAssembly()) {
 			bool exists = new List<string>(store.GetFileNames(StringDecoder.Decode("", 60573))).Contains(fileName);
 			if (exists) {

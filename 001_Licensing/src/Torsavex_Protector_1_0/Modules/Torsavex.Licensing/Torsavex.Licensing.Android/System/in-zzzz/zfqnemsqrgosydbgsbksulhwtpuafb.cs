@@ -15,27 +15,27 @@ internal sealed class LicenseDescriptor
                 bool flag2 = payload != null;
                 if (flag2)
                 {
-                    stringBuilder.Append("},{");
-                    stringBuilder.Append("key=");
+                    stringBuilder.Append(", ");
+                    stringBuilder.Append("Version=");
                     stringBuilder.Append(payload);
                 }
-                stringBuilder.Append("},{");
-                stringBuilder.Append("location=");
+                stringBuilder.Append(", ");
+                stringBuilder.Append("Culture=");
                 bool flag3 = string.IsNullOrEmpty(alias);
                 if (flag3)
                 {
-                    stringBuilder.Append("NA");
+                    stringBuilder.Append("neutral");
                 }
                 else
                 {
                     stringBuilder.Append(alias);
                 }
-                stringBuilder.Append("},{");
-                stringBuilder.Append("domain=");
+                stringBuilder.Append(", ");
+                stringBuilder.Append("PublicKeyToken=");
                 bool flag4 = string.IsNullOrEmpty(contact);
                 if (flag4)
                 {
-                    stringBuilder.Append("NA");
+                    stringBuilder.Append("null");
                 }
                 else
                 {
@@ -138,21 +138,21 @@ internal sealed class LicenseDescriptor
                 }
                 string text2 = array2[0].ToLowerInvariant();
                 string text3 = text2;
-                bool flag6 = text3 == "key";
+                bool flag6 = text3 == "version";
                 if (flag6)
                 {
                     descriptor.Payload = array2[1];
                 }
                 else
                 {
-                    bool flag7 = text3 == "location";
+                    bool flag7 = text3 == "culture";
                     if (flag7)
                     {
                         descriptor.Alias = array2[1];
                     }
                     else
                     {
-                        bool flag8 = text3 == "domain";
+                        bool flag8 = text3 == "publickeytoken";
                         if (flag8)
                         {
                             descriptor.Contact = array2[1];

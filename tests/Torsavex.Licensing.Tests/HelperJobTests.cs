@@ -1,0 +1,52 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Torsavex.Licensing.Tests
+{
+	public class HelperJobTests
+	{
+		[Fact]
+		public void StringEncrypterDecryptsWithThePasswordOnly()
+		{
+			string encrypted = "text".Encrypt("pw");
+			string withOther = null;
+			try
+			{
+				withOther = encrypted.Decrypt("other");
+			}
+			catch (InvalidOperationException)
+			{
+			}
+
+			Assert.Equal("text", encrypted.Decrypt("pw"));
+			Assert.Equal("text", "text".Encrypt(new byte[] { 1, 2 }).Decrypt(new byte[] { 1, 2 }));
+			Assert.NotEqual("text", withOther);
+		}
+
+		[Theory]
+		[InlineData(IdFormat.Hex, "^ID-[0-9a-f]{13}$", "[a-f]")]
+		[InlineData(IdFormat.Decimal, "^ID-[0-9]{13}$", "[0-9]")]
+		[InlineData(IdFormat.Base32, "^ID-[A-Z2-7]{13}$", "[A-Z]")]
+		public void IdGeneratorGivesIdsOfTheAskedLength(IdFormat format, string pattern, string somewhere)
+		{
+			var generator = new IdGenerator("ID-", 16) { Format = format };
+			string[] ids = Enumerable.Range(0, 5).Select(i => generator.CreateId()).ToArray();
+
+			Assert.All(ids, id => Assert.Matches(pattern, id));
+			Assert.Matches(somewhere, string.Concat(ids));
+			Assert.Equal(5, ids.Distinct().Count());
+		}
+
+		[Fact]
+		public void KeyHelpersGroupsAKeyAndProductCopies()
+		{
+			var product = new Product { Id = "P", Name = "Name", Version = "1", Copyright = "C", Url = "U", Description = "D" };
+			var copy = new Product(product);
+
+			Assert.Equal("ABCD-EFGH-IJ", KeyHelpers.ToReadableKey("AB-CDEFGHIJ", 4));
+			Assert.Equal((product.Id, product.Name, product.Version, product.Copyright, product.Url, product.Description),
+				(copy.Id, copy.Name, copy.Version, copy.Copyright, copy.Url, copy.Description));
+		}
+	}
+}
