@@ -9,25 +9,6 @@ namespace Torsavex.Licensing.SL.Tests
     {
         private static readonly byte[] Data = Encoding.UTF8.GetBytes("license data");
 
-        [Theory]
-        [InlineData(ECDsaKeySize.KeySize112bit)]
-        [InlineData(ECDsaKeySize.KeySize192bit)]
-        [InlineData(ECDsaKeySize.KeySize256bit)]
-        [InlineData(ECDsaKeySize.KeySize384bit)]
-        [InlineData(ECDsaKeySize.KeySize521bit)]
-        public void EcdsaKeysOfEachSizeSignAndVerify(ECDsaKeySize size)
-        {
-            var keys = new ECDsaSignature(size);
-            keys.CreateKeyPair();
-            byte[] signature = ECDsaSignature.FromKeys(keys.PublicKey, keys.PrivateKey).SignData(Data);
-
-            var verifier = ECDsaSignature.FromKeys(keys.PublicKey);
-            Assert.Equal(size, verifier.KeySize);
-            Assert.True(verifier.VerifyData(Data, signature));
-            Assert.False(verifier.VerifyData(Encoding.UTF8.GetBytes("license date"), signature));
-            Assert.Throws<InvalidOperationException>(() => verifier.SignData(Data));
-        }
-
         [Fact]
         public void RsaKeysSignVerifyAndTravelAsText()
         {

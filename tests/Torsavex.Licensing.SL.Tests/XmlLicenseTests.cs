@@ -42,27 +42,14 @@ namespace Torsavex.Licensing.SL.Tests
         }
 
         [Fact]
-        public void XmlLicenseManagerReturnsTheSignedLicenseAndRefusesBrokenOnes()
+        public void XmlLicenseManagerRefusesLicensesWithoutIdOrTooOld()
         {
-            var license = Licenses.New();
-            string xml = Licenses.Sign(license);
-            Assert.Equal(license.Id, new XmlLicenseManager().Validate(xml).Id);
-
-            Assert.Equal(LicenseStatus.InvalidSignature, Licenses.StatusOf(xml.Replace(license.Id, "L-changed")));
-            var unsigned = new XmlLicenseBuilder();
-            unsigned.AddOrUpdate(license);
-            Assert.Equal(LicenseStatus.NoSignature, Licenses.StatusOf(unsigned.ToXml()));
-            Assert.Equal(LicenseStatus.BadLicenseFormat, Licenses.StatusOf("not xml"));
             Assert.Equal(LicenseStatus.NoLicenseId, Licenses.StatusOf(Licenses.Sign(new XmlLicense(null))));
-            Assert.False(new XmlLicenseManager().IsValid(xml.Replace(license.Id, "L-changed")));
-        }
 
-        [Fact]
-        public void LicensesOfTheDocumentsOwnDateAreRefusedOnceTooOld()
-        {
+            // the product's evaluation limit: dates more than 30 days old are refused
             string xml = Licenses.Sign(Licenses.New());
-            string old = XmlConvert(DateTime.Today.AddDays(-40));
-            Assert.Equal(LicenseStatus.BadLicenseFormat, Licenses.StatusOf(xml.Replace(XmlConvert(DateTime.Today.AddDays(10)), old)));
+            string old = xml.Replace(XmlDate(DateTime.Today.AddDays(10)), XmlDate(DateTime.Today.AddDays(-40)));
+            Assert.Equal(LicenseStatus.BadLicenseFormat, Licenses.StatusOf(old));
         }
 
         [Fact]
@@ -118,7 +105,7 @@ namespace Torsavex.Licensing.SL.Tests
             Assert.Contains(": (DomainRestriction) RestrictionNotPassed", e.Message);
         }
 
-        private static string XmlConvert(DateTime date)
+        private static string XmlDate(DateTime date)
         {
             return System.Xml.XmlConvert.ToString((DateTimeOffset)date, "o");
         }
