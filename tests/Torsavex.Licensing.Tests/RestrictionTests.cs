@@ -29,8 +29,9 @@ namespace Torsavex.Licensing.Tests
 		[Fact]
 		public void TrialRestrictionCountsRuns()
 		{
-			string xml = TestLicenses.SignNew(new TrialRestriction { RunCount = 1 });
+			string xml = TestLicenses.SignNew(new TrialRestriction { RunCount = 2 });
 
+			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(xml));
 			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(xml));
 			Assert.Equal(LicenseStatus.RestrictionExpired, TestLicenses.StatusOf(xml));
 		}

@@ -44,7 +44,7 @@ namespace Torsavex.Licensing
 		public virtual ValidationResult Validate (ILicenseContext context, Type type, object instance)
 		{
 			if (expireDate.HasValue) {
-				string value = string.Concat (((IEnvironmentInformation)context.GetService (typeof (IEnvironmentInformation))).ApplicationName, Name, Id);
+				string value = string.Concat (((IEnvironmentInformation)context.GetService (typeof (IEnvironmentInformation))).ApplicationName, Id);
 				if (value == null) {
 					value = string.Empty;
 				}
