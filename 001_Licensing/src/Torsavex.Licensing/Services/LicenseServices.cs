@@ -5,7 +5,8 @@ namespace Torsavex.Licensing
 {
 	/// <summary>
 	/// The services that restrictions ask for (environment, network and system information), and the
-	/// license context that serves them. The library registers its own services when it starts.
+	/// license context that serves them. The library registers its own services when it starts
+	/// (each part's LicenseServiceRegistrar; the context is each part's ChainedLicenseContext).
 	/// </summary>
 	public sealed class LicenseServices : IServiceProvider
 	{
@@ -17,7 +18,7 @@ namespace Torsavex.Licensing
 
 		static LicenseServices()
 		{
-			LicenseServiceRegistrar.RegisterServices(Current);
+			LicenseServiceRegistrar.RegisterServices();
 		}
 
 		private LicenseServices()
@@ -33,7 +34,7 @@ namespace Torsavex.Licensing
 			{
 				lock (SyncRoot)
 				{
-					return licenseContext ?? (licenseContext = new LicenseContext(this));
+					return licenseContext ?? (licenseContext = new ChainedLicenseContext());
 				}
 			}
 			set
