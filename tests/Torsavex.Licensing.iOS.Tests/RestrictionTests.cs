@@ -86,7 +86,7 @@ public class RestrictionTests
 
 		public override ValidationResult Validate(ILicenseContext context, Type type, object instance)
 		{
-			return type == typeof(string) ? ValidationResult.NotPassed : base.Validate(context, type, instance);
+			return Id == "FULL" ? ValidationResult.NotPassed : base.Validate(context, type, instance);
 		}
 	}
 
@@ -165,8 +165,9 @@ public class RestrictionTests
 
 		Assert.Equal(LicenseStatus.Valid, Validate(NewLicense().WithRestrictions(new SeatRestriction { Id = "SEAT1" }), null, manager).Item1);
 		Assert.Equal(new[] { "Seats" }, names);
-		// Without a handler the restriction cannot be read.
-		Assert.Equal(LicenseStatus.BadLicenseFormat, Validate(NewLicense().WithRestrictions(new SeatRestriction { Id = "SEAT1" })).Item1);
+		Assert.Equal(LicenseStatus.RestrictionNotPassed, Validate(NewLicense().WithRestrictions(new SeatRestriction { Id = "FULL" }), null, manager).Item1);
+		// Without a handler the unknown restriction is left out, as the other parts' readers do.
+		Assert.Equal(LicenseStatus.Valid, Validate(NewLicense().WithRestrictions(new SeatRestriction { Id = "FULL" })).Item1);
 	}
 
 	[Fact]

@@ -100,7 +100,11 @@ internal sealed class XmlLicenseReader
         XNamespace nsTorsavex = XNamespace.Get("urn:Torsavex.Licensing");
         foreach (XElement xmlRestriction in element.Elements("restrictions").Elements("restriction"))
         {
-            license.Restrictions.Add(ReadRestriction(xmlRestriction, (string)xmlRestriction.Attribute(nsTorsavex + "type")));
+            Restriction restriction = ReadRestriction(xmlRestriction, (string)xmlRestriction.Attribute(nsTorsavex + "type"));
+            if (restriction != null)
+            {
+                license.Restrictions.Add(restriction);
+            }
         }
         foreach (XElement xmlFeature in element.Elements("features").Elements("feature"))
         {
@@ -126,7 +130,7 @@ internal sealed class XmlLicenseReader
         Restriction restriction = _restrictionFactory.CreateRestriction(type);
         if (restriction == null)
         {
-            throw new InvalidOperationException(String.Format("The restriction type \"{0}\" is unknown.", type));
+            return null;
         }
         IXmlSerializable serializable = restriction as IXmlSerializable;
         if (serializable == null)
