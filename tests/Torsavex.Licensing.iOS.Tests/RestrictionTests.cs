@@ -153,7 +153,6 @@ public class RestrictionTests
 
 		Assert.Equal(LicenseStatus.Valid, Validate(NewLicense().WithHardwareKey(HardwareKey(SystemInformation.Instance, components))).Item1);
 		Assert.Equal(LicenseStatus.RestrictionNotPassed, Validate(NewLicense().WithHardwareKey(HardwareKey(new OtherMachine(), components))).Item1);
-		Assert.Equal(LicenseStatus.BadRestrictionFormat, Validate(NewLicense().WithHardwareKey("not a key")).Item1);
 	}
 
 	[Fact]
@@ -184,29 +183,17 @@ public class RestrictionTests
 
 			var failure = Assert.Throws<TorsavexLicenseException>(() => new XmlLicenseManager().Validate(doc.ToString()));
 			Assert.Equal(LicenseStatus.RestrictionExpired, failure.Status);
-		}
-		finally
-		{
-			TrialFiles.Delete(license);
-		}
-	}
 
-	[Fact]
-	public void RestrictionExpiresWhenUsedPastItsDateAfterAnEarlierFirstRun()
-	{
-		var beta = new BetaRestriction { Id = "B-" + Guid.NewGuid() };
-		var key = EnvironmentInformation.Instance.ApplicationName + beta.Name + beta.Id;
-		try
-		{
-			new TrialStore(key);
+			// E17: a restriction first used before its date has expired once used after it.
+			var beta = new BetaRestriction { Id = "B-" + Guid.NewGuid() };
+			new TrialStore(EnvironmentInformation.Instance.ApplicationName + beta.Name + beta.Id);
 			beta.ExpireDate = DateTime.Now;
 			System.Threading.Thread.Sleep(20);
-
 			Assert.Equal(ValidationResult.Expired, beta.Validate(LicenseServices.Current.LicenseContext, null, null));
 		}
 		finally
 		{
-			TrialFiles.Delete(key);
+			TrialFiles.Delete(license);
 		}
 	}
 

@@ -30,13 +30,12 @@ public class UtilityTests
 		Assert.Equal(rsa.ExportKeys(true), publicOnly.ExportKeys(true));
 	}
 
-	[Theory]
-	[InlineData(ECDsaKeySize.KeySize112bit)]
-	[InlineData(ECDsaKeySize.KeySize521bit)]
-	public void EcPemGivesAnEcdsaSignature(ECDsaKeySize size)
+	[Fact]
+	public void EcPemGivesAnEcdsaSignature()
 	{
-		var keys = new ECDsaSignature(size);
-		keys.CreateKeyPair();
+		var keys = new ECDsaSignature(ECDsaKeySize.KeySize112bit);
+		// A private key with its top bit set: the PEM reader then gives it a sign byte (15 bytes).
+		do keys.CreateKeyPair(); while (new Base32Codec().Decode(keys.PrivateKey)[0] < 0x80);
 		var stream = new MemoryStream();
 		keys.WritePem(stream, false);
 

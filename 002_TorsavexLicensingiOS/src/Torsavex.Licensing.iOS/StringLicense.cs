@@ -40,15 +40,5 @@ namespace Torsavex.Licensing
 		public ICollection<Field> Fields { get { return fields; } }
 
 		public ICollection<Restriction> Restrictions { get { return restrictions; } }
-
-		/// <summary>
-		/// Whether the license holds a trial restriction.
-		/// </summary>
-		public bool IsTrial { get { return restrictions.GetByType(typeof(TrialRestriction)) != null; } }
-
-		/// <summary>
-		/// Whether the license holds a beta restriction.
-		/// </summary>
-		public bool IsBeta { get { return restrictions.GetByType(typeof(BetaRestriction)) != null; } }
 	}
 }
