@@ -25,12 +25,12 @@ namespace Torsavex.Licensing.Tests
 		}
 
 		[Theory]
-		[InlineData(IdFormat.Hex, "^ID-[0-9a-f]{13}$", "[a-f]")]
-		[InlineData(IdFormat.Decimal, "^ID-[0-9]{13}$", "[0-9]")]
-		[InlineData(IdFormat.Base32, "^ID-[A-Z2-7]{13}$", "[A-Z]")]
+		[InlineData(IdFormat.Hex, "^[0-9a-f]{16}$", "[a-f]")]
+		[InlineData(IdFormat.Decimal, "^[0-9]{16}$", "[0-9]")]
+		[InlineData(IdFormat.Base32, "^[A-Z2-7]{16}$", "[A-Z]")]
 		public void IdGeneratorGivesIdsOfTheAskedLength(IdFormat format, string pattern, string somewhere)
 		{
-			var generator = new IdGenerator("ID-", 16) { Format = format };
+			var generator = new IdGenerator(string.Empty, 16) { Format = format };
 			string[] ids = Enumerable.Range(0, 5).Select(i => generator.CreateId()).ToArray();
 
 			Assert.All(ids, id => Assert.Matches(pattern, id));

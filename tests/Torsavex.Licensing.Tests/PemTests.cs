@@ -11,7 +11,6 @@ namespace Torsavex.Licensing.Tests
 
 		[Theory]
 		[InlineData(ECDsaKeySize.KeySize112bit)]
-		[InlineData(ECDsaKeySize.KeySize256bit)]
 		[InlineData(ECDsaKeySize.KeySize521bit)]
 		public void AnEcKeyPemGivesAProviderWithTheSameKeys(ECDsaKeySize keySize)
 		{

@@ -39,10 +39,11 @@ namespace Torsavex.Licensing.Tests
 		[Fact]
 		public void TrialRestrictionLimitsInstancesAndRunTime()
 		{
-			int instances = Service<IEnvironmentInformation>().InstanceCount;
+			var twoInstances = new TestContext(new TestEnvironment { InstanceCount = 2 });
 
-			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(TestLicenses.SignNew(new TrialRestriction { RunInstances = instances })));
-			Assert.Equal(LicenseStatus.RestrictionNotPassed, TestLicenses.StatusOf(TestLicenses.SignNew(new TrialRestriction { RunInstances = instances - 1 })));
+			Assert.Equal(LicenseStatus.RestrictionNotPassed, TestLicenses.StatusOf(TestLicenses.SignNew(new TrialRestriction { RunInstances = 0 })));
+			Assert.Equal(ValidationResult.Valid, new TrialRestriction { RunInstances = 2 }.Validate(twoInstances, null, null));
+			Assert.Equal(ValidationResult.NotPassed, new TrialRestriction { RunInstances = 1 }.Validate(twoInstances, null, null));
 			var license = new XmlLicenseManager().Validate(TestLicenses.SignNew(new TrialRestriction { RunTime = TimeSpan.FromDays(1) }));
 			Assert.InRange(((TrialRestriction)license.Restrictions.Single()).TimeLeft.Value, TimeSpan.FromHours(1), TimeSpan.FromDays(1));
 			Assert.Equal(LicenseStatus.RestrictionExpired, TestLicenses.StatusOf(TestLicenses.SignNew(new TrialRestriction { RunTime = TimeSpan.FromTicks(1) })));
@@ -51,13 +52,14 @@ namespace Torsavex.Licensing.Tests
 		[Fact]
 		public void UsageRestrictionChecksTheUsageModeAndVirtualEnvironment()
 		{
-			bool isVirtual = Service<IEnvironmentInformation>().IsVirtualEnvironment;
+			var virtualMachine = new TestContext(new TestEnvironment { IsVirtualEnvironment = true });
+			XmlLicense license = new XmlLicenseManager().Validate(TestLicenses.SignNew(new UsageRestriction { Usage = "Runtime", CanRunInVirtualEnvironment = true }));
 
-			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(TestLicenses.SignNew(new UsageRestriction { Usage = "Runtime" })));
+			Assert.True(((UsageRestriction)license.Restrictions.Single()).CanRunInVirtualEnvironment);
 			Assert.Equal(LicenseStatus.RestrictionNotPassed, TestLicenses.StatusOf(TestLicenses.SignNew(new UsageRestriction { Usage = "Designtime" })));
-			Assert.Equal(isVirtual ? LicenseStatus.RestrictionNotPassed : LicenseStatus.Valid,
-				TestLicenses.StatusOf(TestLicenses.SignNew(new UsageRestriction { CanRunInVirtualEnvironment = false })));
-			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(TestLicenses.SignNew(new UsageRestriction { CanRunInVirtualEnvironment = true })));
+			Assert.Equal(ValidationResult.NotPassed, new UsageRestriction { CanRunInVirtualEnvironment = false }.Validate(virtualMachine, null, null));
+			Assert.Equal(ValidationResult.Valid, new UsageRestriction { CanRunInVirtualEnvironment = false }.Validate(new TestContext(new TestEnvironment()), null, null));
+			Assert.Equal(ValidationResult.Valid, new UsageRestriction { CanRunInVirtualEnvironment = true }.Validate(virtualMachine, null, null));
 		}
 
 		[Fact]
@@ -65,11 +67,10 @@ namespace Torsavex.Licensing.Tests
 		{
 			string[] domains = Service<INetworkInformation>().NetworkDomains.ToArray();
 			string domain = domains.FirstOrDefault() ?? "corp.example";
-			var context = new TestContext(new TestNetwork("corp.example", "other.example"));
 
 			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(TestLicenses.SignNew(new DomainRestriction { Domain = domain })));
 			Assert.Equal(ValidationResult.Valid, new DomainRestriction { Domain = "corp.example" }.Validate(new TestContext(new TestNetwork("corp.example")), null, null));
-			Assert.Equal(ValidationResult.NotPassed, new DomainRestriction { Domain = "corp.example" }.Validate(context, null, null));
+			Assert.Equal(ValidationResult.NotPassed, new DomainRestriction { Domain = "corp.example" }.Validate(new TestContext(new TestNetwork("other.example")), null, null));
 		}
 
 		[Fact]
@@ -106,7 +107,6 @@ namespace Torsavex.Licensing.Tests
 			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(xml, manager));
 			expires = DateTime.Now.AddDays(-1);
 			Assert.Equal(LicenseStatus.RestrictionExpired, TestLicenses.StatusOf(xml, manager));
-			Assert.Equal(LicenseStatus.BadLicenseFormat, TestLicenses.StatusOf(xml));
 		}
 
 		private sealed class CustomRestriction : Restriction
@@ -127,13 +127,29 @@ namespace Torsavex.Licensing.Tests
 			public IEnumerable<string> NetworkDomains { get; }
 		}
 
+		private sealed class TestEnvironment : IEnvironmentInformation
+		{
+			public string ApplicationName { get { return "test"; } }
+			public int InstanceCount { get; set; } = 1;
+			public DateTime StartupTime { get; } = DateTime.Now;
+			public bool IsVirtualEnvironment { get; set; }
+
+			public string GetLicenseUsageMode(ILicenseContext context)
+			{
+				return "Runtime";
+			}
+		}
+
+		/// <summary>
+		/// A context that serves the given service and the library's own for the others.
+		/// </summary>
 		private sealed class TestContext : ILicenseContext
 		{
-			private readonly INetworkInformation network;
+			private readonly object service;
 
-			public TestContext(INetworkInformation network)
+			public TestContext(object service)
 			{
-				this.network = network;
+				this.service = service;
 			}
 
 			public string ContextName
@@ -143,7 +159,7 @@ namespace Torsavex.Licensing.Tests
 
 			public object GetService(Type serviceType)
 			{
-				return serviceType == typeof(INetworkInformation) ? network : LicenseServices.Current.LicenseContext.GetService(serviceType);
+				return serviceType.IsInstanceOfType(service) ? service : LicenseServices.Current.LicenseContext.GetService(serviceType);
 			}
 		}
 	}

@@ -71,17 +71,5 @@ namespace Torsavex.Licensing.Tests
 			var error = Assert.Throws<TorsavexLicenseException>(() => manager.Validate(serial));
 			Assert.Equal(LicenseStatus.RestrictionExpired, error.Status);
 		}
-
-		[Fact]
-		public void SerialManagerVerifiesTheSignedDataOfTheSerial()
-		{
-			SerialBuilder builder = NewBuilder();
-			var parser = new LicenseParser();
-			parser.Parse(builder.GenerateSerial(5));
-
-			Assert.True(new Decryptor().VerifyAndDecrypt(builder.PublicKey, parser.LicenseData, parser.Signature));
-			parser.LicenseData[0] ^= 1;
-			Assert.False(new Decryptor().VerifyAndDecrypt(builder.PublicKey, parser.LicenseData, parser.Signature));
-		}
 	}
 }

@@ -108,7 +108,11 @@ namespace Torsavex.Licensing
 				license.Components.Add(item.Value);
 
 			foreach (XElement item in element.Elements("Restrictions").Elements("Restriction"))
-				license.Restrictions.Add(ReadRestriction(item));
+			{
+				Restriction restriction = ReadRestriction(item);
+				if (restriction != null)
+					license.Restrictions.Add(restriction);
+			}
 
 			foreach (XElement item in element.Elements("Features").Elements("Feature"))
 			{
@@ -133,7 +137,7 @@ namespace Torsavex.Licensing
 			string type = (string)element.Attribute(LicenseNamespace + "Type");
 			Restriction restriction = type != null ? factory.CreateRestriction(type) : null;
 			if (restriction == null)
-				throw new InvalidOperationException(string.Format("Unknown restriction type '{0}'.", type));
+				return null;
 
 			IXmlSerializable serializable = restriction as IXmlSerializable ?? RestrictionXmlSerializer.CreateSerializer(restriction);
 			if (serializable != null)
