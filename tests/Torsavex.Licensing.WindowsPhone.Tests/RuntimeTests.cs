@@ -1,8 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Torsavex.Licensing;
 using Xunit;
 
+// Swaps a registered service for a while: runs alone, not beside the other test classes.
+[CollectionDefinition(nameof(RuntimeTests), DisableParallelization = true)]
+public class RuntimeTestsCollection
+{
+}
+
+[Collection(nameof(RuntimeTests))]
 public class RuntimeTests
 {
     private sealed class CustomRestriction : Restriction
@@ -15,6 +23,21 @@ public class RuntimeTests
         public override ValidationResult Validate(ILicenseContext context, Type type, object instance)
         {
             return ValidationResult.NotPassed;
+        }
+    }
+
+    private sealed class Network : INetworkInformation
+    {
+        private readonly string domain;
+
+        public Network(string domain)
+        {
+            this.domain = domain;
+        }
+
+        public IEnumerable<string> NetworkDomains
+        {
+            get { yield return domain; }
         }
     }
 
@@ -69,10 +92,12 @@ public class RuntimeTests
     [Fact]
     public void ExpiryStateOnTheLocalFolderCountsRunsAndExpires()
     {
-        var license = XmlLicenseTests.NewLicense().WithRestrictions(new TrialRestriction { Id = Unique(), RunCount = 1 });
+        var license = XmlLicenseTests.NewLicense().WithRestrictions(new TrialRestriction { Id = Unique(), RunCount = 2, ExpireDate = DateTime.Today.AddDays(2) });
         var xml = XmlLicenseTests.Sign(license, SigningTests.NewKeys());
         Assert.True(new XmlLicenseManager().IsValid(xml));
+        Assert.True(new XmlLicenseManager().IsValid(xml));
         Assert.Equal(LicenseStatus.RestrictionExpired, Assert.Throws<TorsavexLicenseException>(() => new XmlLicenseManager().Validate(xml)).Status);
+        Assert.Equal(LicenseStatus.RestrictionExpired, Refusal(XmlLicenseTests.NewLicense().WithRestrictions(new TrialRestriction { Id = Unique(), ExpireDays = 0 })).Status);
 
         Assert.Equal(LicenseStatus.LicenseExpired, Refusal(XmlLicenseTests.NewLicense().ExpiresAt(DateTime.Today.AddDays(-1))).Status);
         Assert.True(new XmlLicenseManager().IsValid(XmlLicenseTests.Sign(XmlLicenseTests.NewLicense().ExpiresAt(DateTime.Today.AddDays(2)), SigningTests.NewKeys())));
@@ -93,11 +118,23 @@ public class RuntimeTests
         var otherMachine = new HardwareId().ToMachineKey().ToCharArray();
         otherMachine[7] = otherMachine[7] == 'A' ? 'B' : 'A';
         Assert.Equal(LicenseStatus.RestrictionNotPassed, Refusal(XmlLicenseTests.NewLicense().WithHardwareKey(new string(otherMachine))).Status);
+    }
 
-        var domains = new NetworkInformationProvider().NetworkDomains.ToList();
-        var domainLicense = XmlLicenseTests.NewLicense().ToRestrictedDomain("licensed.example.invalid");
-        var xml = XmlLicenseTests.Sign(domainLicense, SigningTests.NewKeys());
-        Assert.Equal(domains.Count == 0, new XmlLicenseManager().IsValid(xml));
+    [Fact]
+    public void DomainRestrictionPassesOnlyOnTheDomainOfTheHost()
+    {
+        // This machine may have no DNS domain: the host names come from a network service given as a caller would.
+        LicenseServices.Current.AddService(typeof(INetworkInformation), new Network("licensed.example"));
+        try
+        {
+            Assert.True(new XmlLicenseManager().IsValid(XmlLicenseTests.Sign(XmlLicenseTests.NewLicense().ToRestrictedDomain("Licensed.Example"), SigningTests.NewKeys())));
+            var error = Refusal(XmlLicenseTests.NewLicense().ToRestrictedDomain("other.example"));
+            Assert.Equal((LicenseStatus.RestrictionNotPassed, "DomainRestriction"), (error.Status, error.ValidationResults.Single().Restriction));
+        }
+        finally
+        {
+            LicenseServices.Current.AddService(typeof(INetworkInformation), NetworkInformationProvider.Instance);
+        }
     }
 
     [Fact]

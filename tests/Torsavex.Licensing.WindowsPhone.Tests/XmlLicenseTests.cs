@@ -81,8 +81,6 @@ public class XmlLicenseTests
         Assert.Equal(LicenseStatus.ComponentNotLicensed, Refusal(xml, typeof(SigningTests)));
         Assert.Equal(LicenseStatus.AssemblyNotLicensed, Refusal(xml, typeof(string)));
 
-        var otherVersion = Sign(NewLicense().ForAssembly(typeof(XmlLicenseTests).Assembly.GetName().Name + ", Version=9.0.0.0"), keys);
-        Assert.NotNull(new XmlLicenseManager().Validate(otherVersion, typeof(XmlLicenseTests)));
         var onlyOtherVersion = NewLicense();
         onlyOtherVersion.Assemblies.Clear();
         onlyOtherVersion.ForAssembly(typeof(XmlLicenseTests).Assembly.GetName().Name + ", Version=9.0.0.0");

@@ -42,7 +42,7 @@ namespace Torsavex.Licensing
 			if (expireDate.HasValue)
 			{
 				var environment = (IEnvironmentInformation)context.GetService(typeof(IEnvironmentInformation));
-				var cache = new FileExpiryCache(environment.ApplicationName + Name + Id);
+				var cache = new FileExpiryCache(environment.ApplicationName + Id);
 
 				if (cache.Failed || cache.Backdated)
 					return ValidationResult.Expired;
