@@ -92,8 +92,12 @@ namespace Torsavex.Licensing.SL.Tests
         public void RestrictionExpiresOnItsDate()
         {
             var context = LicenseServices.Current.LicenseContext;
-            Assert.Equal(ValidationResult.Expired, new BetaRestriction { Id = Guid.NewGuid().ToString(), ExpireDate = DateTime.Now.AddDays(-1) }.Validate(context, null, null));
-            Assert.Equal(ValidationResult.Valid, new BetaRestriction { Id = Guid.NewGuid().ToString(), ExpireDate = DateTime.Now.AddDays(1) }.Validate(context, null, null));
+            var restriction = new BetaRestriction { Id = Guid.NewGuid().ToString(), ExpireDate = DateTime.Now.AddSeconds(1) };
+            Assert.Equal(ValidationResult.Valid, restriction.Validate(context, null, null));
+
+            // a later run, after the date: the first run was before it
+            Thread.Sleep(1500);
+            Assert.Equal(ValidationResult.Expired, restriction.Validate(context, null, null));
         }
 
         private static string Send(string message)

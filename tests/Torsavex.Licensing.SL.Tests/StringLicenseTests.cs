@@ -65,6 +65,10 @@ namespace Torsavex.Licensing.SL.Tests
             serials.CreateKeyPair();
             string serial = serials.GenerateSerial(format == StringFormat.Base32 ? 5 : -1);
             Assert.True(serials.IsValid(serial));
+            if (format == StringFormat.Base32)
+                Assert.All(serial.Split('-'), group => Assert.InRange(group.Length, 1, 5));
+            else
+                Assert.False(Base32Codec.IsValidEncodedText(serial));
             Assert.False(Accepts(serials, serial.Substring(0, 10) + (serial[10] == '2' ? '3' : '2') + serial.Substring(11)));
 
             var other = new SerialBuilder();
@@ -83,16 +87,6 @@ namespace Torsavex.Licensing.SL.Tests
             {
                 return false;
             }
-        }
-
-        [Fact]
-        public void SerialBuilderGroupsBase32Serials()
-        {
-            var serials = new SerialBuilder { LicenseId = 42 };
-            serials.CreateKeyPair(ECDsaKeySize.KeySize256bit);
-            string serial = serials.GenerateSerial(5);
-            Assert.All(serial.Split('-'), group => Assert.InRange(group.Length, 1, 5));
-            Assert.True(serials.IsValid(serial.Replace("-", "")));
         }
 
         [Fact]

@@ -7,6 +7,6 @@ internal sealed class LicenseServiceRegistrar
         LicenseServices services = LicenseServices.Current;
         services.AddService(typeof(IEnvironmentInformation), EnvironmentInformation.Instance);
         services.AddService(typeof(INetworkInformation), NetworkInformation.Instance);
-        services.AddService(typeof(ISystemInformation), SystemInformation.Instance);
+        services.AddService(typeof(ISystemInformation), new SystemInformation());
     }
 }
