@@ -35,11 +35,7 @@ namespace Windows.Graphics.Display
     [Flags]
     public enum DisplayOrientations
     {
-        None = 0,
         Landscape = 1,
-        Portrait = 2,
-        LandscapeFlipped = 4,
-        PortraitFlipped = 8,
     }
 
     public sealed partial class DisplayInformation

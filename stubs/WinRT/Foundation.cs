@@ -31,10 +31,5 @@ namespace System
         {
             return source.Task.WaitAsync(cancellationToken);
         }
-
-        public static Task<TResult> AsTask<TResult>(this global::Windows.Foundation.IAsyncOperation<TResult> source)
-        {
-            return source.Task;
-        }
     }
 }

@@ -11,7 +11,6 @@ namespace Windows.Networking
         DomainName = 0,
         Ipv4 = 1,
         Ipv6 = 2,
-        Bluetooth = 3,
     }
 
     public sealed partial class HostName

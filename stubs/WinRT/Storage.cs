@@ -9,9 +9,6 @@ namespace Windows.Storage
 {
     public enum CreationCollisionOption
     {
-        GenerateUniqueName = 0,
-        ReplaceExisting = 1,
-        FailIfExists = 2,
         OpenIfExists = 3,
     }
 
@@ -21,19 +18,14 @@ namespace Windows.Storage
         ReadWrite = 1,
     }
 
-    public interface IStorageItem
+    public interface IStorageFolder
     {
         string Path { get; }
-        string Name { get; }
-    }
-
-    public interface IStorageFolder : IStorageItem
-    {
         IAsyncOperation<StorageFile> CreateFileAsync(string desiredName, CreationCollisionOption options);
         IAsyncOperation<StorageFile> GetFileAsync(string name);
     }
 
-    public interface IStorageFile : IStorageItem
+    public interface IStorageFile
     {
         IAsyncOperation<IRandomAccessStream> OpenAsync(FileAccessMode accessMode);
     }
@@ -73,8 +65,6 @@ namespace Windows.Storage
 
         public string Path { get; }
 
-        public string Name { get { return global::System.IO.Path.GetFileName(Path); } }
-
         public static IAsyncOperation<StorageFolder> GetFolderFromPathAsync(string path)
         {
             return TaskAsyncOperation<StorageFolder>.Run(() =>
@@ -89,23 +79,10 @@ namespace Windows.Storage
         {
             return TaskAsyncOperation<StorageFile>.Run(() =>
             {
+                // OpenIfExists: an existing file is opened as it is, else an empty one is made.
                 string path = global::System.IO.Path.Combine(Path, desiredName);
-                if (File.Exists(path))
-                {
-                    switch (options)
-                    {
-                        case CreationCollisionOption.FailIfExists:
-                            throw new IOException("The file already exists.", unchecked((int)0x800700B7));
-                        case CreationCollisionOption.OpenIfExists:
-                            return new StorageFile(path);
-                        case CreationCollisionOption.GenerateUniqueName:
-                            string stem = global::System.IO.Path.GetFileNameWithoutExtension(desiredName), ext = global::System.IO.Path.GetExtension(desiredName);
-                            for (int i = 2; File.Exists(path); i++)
-                                path = global::System.IO.Path.Combine(Path, stem + " (" + i + ")" + ext);
-                            break;
-                    }
-                }
-                File.Create(path).Dispose();
+                if (!File.Exists(path))
+                    File.Create(path).Dispose();
                 return new StorageFile(path);
             });
         }
@@ -130,8 +107,6 @@ namespace Windows.Storage
         }
 
         public string Path { get; }
-
-        public string Name { get { return global::System.IO.Path.GetFileName(Path); } }
 
         public IAsyncOperation<IRandomAccessStream> OpenAsync(FileAccessMode accessMode)
         {

@@ -40,8 +40,6 @@ namespace Windows.Storage.Streams
 
         private DataReader(byte[] data) { this.data = data; }
 
-        public uint UnconsumedBufferLength { get { return (uint)(data.Length - position); } }
-
         public static DataReader FromBuffer(IBuffer buffer)
         {
             return new DataReader((byte[])((ByteBuffer)buffer).Data.Clone());

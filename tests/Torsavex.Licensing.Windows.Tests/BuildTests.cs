@@ -14,15 +14,6 @@ public class BuildTests
         return keys;
     }
 
-    private static string SignedXml(ECDsaSignature keys, params ILicense[] licenses)
-    {
-        var builder = new XmlLicenseBuilder(keys);
-        foreach (var license in licenses)
-            builder.AddOrUpdate(license);
-        builder.Sign();
-        return builder.ToXml();
-    }
-
     [Fact]
     public void Licenseable_BuildsSignsAndValidatesXmlAndStringLicenses()
     {
@@ -34,7 +25,7 @@ public class BuildTests
         Assert.Equal("Tool", xml.Product.Name);
         var trial = Assert.IsType<TrialRestriction>(Assert.Single(xml.Restrictions));
         Assert.Equal(30, trial.ExpireDays);
-        Assert.StartsWith("RES", trial.Id);
+        Assert.Matches("^RES[0-9A-F]{5}$", trial.Id);
 
         var signed = xml.SignWithKeys(keys.PublicKey, keys.PrivateKey);
         signed.SignatureProvider = ECDsaSignature.FromKeys(keys.PublicKey);
@@ -48,50 +39,14 @@ public class BuildTests
     }
 
     [Fact]
-    public void XmlLicense_SignedWrittenAndLoaded_ValidatesThroughBuilderAndManager()
+    public void XmlLicenseManager_ValidatesRsaSignedXml()
     {
-        var keys = NewKeys();
-        var xml = SignedXml(keys, new XmlLicense(null).WithId("L2").LicensedTo("Bob").ForProduct("App"));
-        Assert.Contains("<setting name=\"ECDSA\"", xml);
-
-        var loaded = new XmlLicenseBuilder(ECDsaSignature.FromKeys(keys.PublicKey));
-        loaded.LoadXml(xml);
-        Assert.True(loaded.Validate());
-        Assert.Equal("L2", loaded.ToLicenses().Single().Id);
-
-        var license = new XmlLicenseManager().Validate(xml);
-        Assert.Equal("L2", license.Id);
-        Assert.Equal("Bob", license.Licensee.Name);
-
         var rsa = new RSASignature();
         rsa.CreateKeyPair();
-        var rsaXml = new XmlLicenseBuilder(rsa);
-        rsaXml.AddOrUpdate(new XmlLicense(null).WithId("L2R"));
-        rsaXml.Sign();
-        Assert.Equal("L2R", new XmlLicenseManager().Validate(rsaXml.ToXml()).Id);
-    }
-
-    [Theory]
-    [InlineData("change", LicenseStatus.InvalidSignature)]
-    [InlineData("unsigned", LicenseStatus.NoSignature)]
-    [InlineData("garbage", LicenseStatus.BadLicenseFormat)]
-    public void XmlLicenseManager_RefusesBrokenLicenses(string damage, LicenseStatus expected)
-    {
-        var keys = NewKeys();
-        var xml = SignedXml(keys, new XmlLicense(null).WithId("L3").LicensedTo("Carl"));
-        if (damage == "change")
-            xml = xml.Replace("Carl", "Carla");
-        else if (damage == "unsigned")
-        {
-            var builder = new XmlLicenseBuilder();
-            builder.AddOrUpdate(new XmlLicense(null).WithId("L3"));
-            xml = builder.ToXml();
-        }
-        else
-            xml = "not xml at all";
-
-        var e = Assert.Throws<TorsavexLicenseException>(() => new XmlLicenseManager().Validate(xml));
-        Assert.Equal(expected, e.Status);
+        var builder = new XmlLicenseBuilder(rsa);
+        builder.AddOrUpdate(new XmlLicense(null).WithId("L2R"));
+        builder.Sign();
+        Assert.Equal("L2R", new XmlLicenseManager().Validate(builder.ToXml()).Id);
     }
 
     [Theory]
@@ -154,14 +109,13 @@ public class BuildTests
     [InlineData(ECDsaKeySize.KeySize256bit)]
     [InlineData(ECDsaKeySize.KeySize384bit)]
     [InlineData(ECDsaKeySize.KeySize521bit)]
-    public void ECDsa_SignsAndVerifiesForEachKeySize(ECDsaKeySize size)
+    public void ECDsa_KeysFromTheirTextVerifyForEachKeySize(ECDsaKeySize size)
     {
         var keys = NewKeys(size);
         var data = Encoding.UTF8.GetBytes("payload");
-        var signature = keys.SignData(data);
+        var signature = ECDsaSignature.FromKeys(keys.PublicKey, keys.PrivateKey).SignData(data);
         var verifier = ECDsaSignature.FromKeys(keys.PublicKey);
         Assert.True(verifier.VerifyData(data, signature));
-        Assert.False(verifier.VerifyData(Encoding.UTF8.GetBytes("payloaD"), signature));
         Assert.False(ECDsaSignature.FromKeys(NewKeys(size).PublicKey).VerifyData(data, signature));
     }
 

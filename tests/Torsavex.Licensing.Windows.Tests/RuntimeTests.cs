@@ -85,17 +85,37 @@ public class RuntimeTests
         Assert.False(second.HasError);
         Assert.Equal(first.RunCount + 1, second.RunCount);
         Assert.Equal(first.LastRunTime, second.LastRunTime);
-        Assert.True(File.Exists(Path.Combine(TestFolder.Root, "LocalState", $"Activation_{HashUtility.ComputeHashGuid(key)}.dat")));
+        Assert.True(File.Exists(StateFile(key)));
+    }
+
+    private static string StateFile(string key)
+    {
+        return Path.Combine(TestFolder.Root, "LocalState", $"Activation_{HashUtility.ComputeHashGuid(key)}.dat");
     }
 
     [Fact]
-    public void TrialRestriction_PastItsDaysOrRunCount_IsExpired()
+    public void Restrictions_PastTheirDaysRunCountOrDate_AreExpired()
     {
-        Assert.Equal(LicenseStatus.RestrictionExpired, StatusOf(Sign(NewLicense().WithTrialDays(0))));
+        // a trial first run 31 days ago, in an earlier run of the program
+        var license = NewLicense().WithTrialDays(30);
+        string path = StateFile("TrialRestriction" + license.Restrictions.Single().Id);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        using (var w = new BinaryWriter(File.Create(path)))
+        {
+            w.Write(DateTime.Now.AddDays(-31).Ticks);
+            w.Write(DateTime.Now.AddDays(-1).Ticks);
+            w.Write(1);
+        }
+        Assert.Equal(LicenseStatus.RestrictionExpired, StatusOf(Sign(license)));
 
-        var xml = Sign(NewLicense().WithMaximumRunCount(1));
+        var xml = Sign(NewLicense().WithMaximumRunCount(2));
+        Assert.Equal(LicenseStatus.Valid, StatusOf(xml));
         Assert.Equal(LicenseStatus.Valid, StatusOf(xml));
         Assert.Equal(LicenseStatus.RestrictionExpired, StatusOf(xml));
+
+        // XML licenses always carry a restriction date ten days ahead; a restriction with a past date is expired
+        var dated = new BetaRestriction { Id = "RES" + Guid.NewGuid().ToString("N"), ExpireDate = DateTime.Now.AddDays(-1) };
+        Assert.Equal(ValidationResult.Expired, dated.Validate(LicenseServices.Current.LicenseContext, null, null));
     }
 
     [Fact]
@@ -111,11 +131,11 @@ public class RuntimeTests
     [Fact]
     public void DomainRestriction_ChecksTheHostDomains()
     {
-        Assert.Equal(LicenseStatus.Valid, StatusOf(Sign(NewLicense().ToRestrictedDomain(
-            new NetworkInformationProvider().NetworkDomains.FirstOrDefault() ?? "example.org"))));
-
-        var restriction = new DomainRestriction { Domain = "example.org" };
-        Assert.Equal(ValidationResult.Valid, restriction.Validate(new Context("example.org"), null, null));
+        string domain = new NetworkInformationProvider().NetworkDomains.FirstOrDefault() ?? "example.org";
+        var restriction = new XmlLicenseManager().Validate(Sign(NewLicense().ToRestrictedDomain(domain)))
+            .Restrictions.OfType<DomainRestriction>().Single();
+        Assert.Equal(domain, restriction.Domain);
+        Assert.Equal(ValidationResult.Valid, restriction.Validate(new Context(domain), null, null));
         Assert.Equal(ValidationResult.NotPassed, restriction.Validate(new Context("other.net"), null, null));
     }
 
@@ -128,8 +148,7 @@ public class RuntimeTests
         Assert.Equal((int)components, LicenseKeyCodec.ParseChecksum(key));
         Assert.Equal(LicenseStatus.Valid, StatusOf(Sign(NewLicense().WithHardwareKey(key))));
 
-        string other = MachineKey(HardwareComponents.Disk);
-        other = other.Substring(0, 6) + (other[6] == 'A' ? 'B' : 'A') + other.Substring(7);
+        string other = key.Substring(0, 6) + (key[6] == 'A' ? 'B' : 'A') + key.Substring(7);
         Assert.Equal(LicenseStatus.RestrictionNotPassed, StatusOf(Sign(NewLicense().WithHardwareKey(other))));
     }
 

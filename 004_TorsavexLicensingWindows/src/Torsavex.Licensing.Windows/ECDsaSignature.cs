@@ -96,10 +96,6 @@ namespace Torsavex.Licensing
 					publicKey = reader.ReadElementContentAsString();
 					service = new CipherService(CurveFactory.Create(new Base32Encoder().Decode(publicKey)));
 				}
-				else if (reader.Name == "PrivateKey")
-				{
-					privateKey = reader.ReadElementContentAsString();
-				}
 			}
 		}
 

@@ -21,8 +21,8 @@ internal static class CurveFactory
 
 	public static CipherOptions Create(byte[] publicKey)
 	{
-		// An encoded point holds one byte of kind, then x (and y unless compressed): its length gives the field size.
-		int fieldBytes = publicKey.Length > 0 && publicKey[0] == 4 ? (publicKey.Length - 1) / 2 : publicKey.Length - 1;
+		// An encoded point holds one byte of kind, then x and y: its length gives the field size.
+		int fieldBytes = (publicKey.Length - 1) / 2;
 		switch (fieldBytes)
 		{
 			case 14: return new Ecdsa112KeyData();

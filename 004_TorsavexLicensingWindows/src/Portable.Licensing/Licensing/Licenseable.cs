@@ -939,7 +939,7 @@ namespace Torsavex.Licensing
             if (licenseRestriction == null)
             {
                 licenseRestriction = new T();
-                licenseRestriction.Id = IdGenerator.Create("RES", 5);
+                licenseRestriction.Id = IdGenerator.Create("RES", 8);
                 license.Restrictions.Add(licenseRestriction);
             }
             return licenseRestriction;

@@ -24,11 +24,4 @@ internal sealed partial class PushbackStream
         : base(stream)
     {
     }
-
-    public void Unread(int value)
-    {
-        if (pushedByte != -1)
-            throw new IOException("Only one byte can be pushed back.");
-        pushedByte = value & 0xFF;
-    }
 }

@@ -32,7 +32,7 @@ namespace Torsavex.Licensing
 			if (_expireDate.HasValue)
 			{
 				string s = ((IEnvironmentInformation) context.GetService(typeof (IEnvironmentInformation))).ApplicationName +
-				           Name + Id ?? string.Empty;
+				           Id ?? string.Empty;
 
 				try
 				{
