@@ -151,7 +151,7 @@ public class RestrictionTests
 	{
 		var components = HardwareComponents.Cpu | HardwareComponents.SystemName;
 
-		Assert.Equal(LicenseStatus.Valid, Validate(NewLicense().WithHardwareKey(HardwareKey(SystemInformation.Instance, components))).Item1);
+		Assert.Equal(LicenseStatus.Valid, Validate(NewLicense().WithHardwareKey(HardwareKey(new SystemInformation(), components))).Item1);
 		Assert.Equal(LicenseStatus.RestrictionNotPassed, Validate(NewLicense().WithHardwareKey(HardwareKey(new OtherMachine(), components))).Item1);
 	}
 

@@ -8,6 +8,6 @@ internal static class LicenseServiceRegistrar
 		Torsavex.Licensing.LicenseServices services = Torsavex.Licensing.LicenseServices.Current;
 		services.AddService(typeof(Torsavex.Licensing.IEnvironmentInformation), EnvironmentInformation.Instance);
 		services.AddService(typeof(Torsavex.Licensing.INetworkInformation), NetworkInformation.Instance);
-		services.AddService(typeof(Torsavex.Licensing.ISystemInformation), SystemInformation.Instance);
+		services.AddService(typeof(Torsavex.Licensing.ISystemInformation), new SystemInformation());
 	}
 }
