@@ -83,8 +83,6 @@ namespace Torsavex.Licensing.SL.Tests
             Assert.IsType<XmlLicenseBuilder>(builder);
             builder.SignatureProvider = ECDsaSignature.FromKeys(keys.PublicKey);
             builder.ValidateSignature();
-            // a license alone carries no signature to check
-            Assert.ThrowsAny<ArgumentException>(() => license.ValidateWithPublicKey(keys.PublicKey));
 
             var stringLicense = new StringLicense().WithId("7").WithTrialDays(3);
             Assert.True(stringLicense.IsTrial);

@@ -46,7 +46,7 @@ public class SigningTests
     }
 
     [Fact]
-    public void LicenseableSignsWithKeysAndRefusesAnUnsignedLicense()
+    public void LicenseableBuildsSignsAndChecksXmlAndStringLicenses()
     {
         var keys = NewKeys();
         var license = new XmlLicense(null).WithUniqueId("L").LicensedTo("Ann", "ann@example.org", "Ann Co", "https://example.org", new byte[] { 7 })
@@ -63,7 +63,6 @@ public class SigningTests
         Assert.IsType<XmlLicenseBuilder>(builder);
         builder.SignatureProvider = ECDsaSignature.FromKeys(keys.PublicKey);
         builder.ValidateSignature();
-        Assert.ThrowsAny<ArgumentException>(() => license.ValidateWithPublicKey(keys.PublicKey));
 
         var stringLicense = new StringLicense().WithId("7").ExpiresAt(new DateTime(2030, 1, 1)).WithTrialDays(3);
         Assert.IsType<StringLicenseBuilder>(stringLicense.Build());

@@ -19,6 +19,11 @@ namespace Torsavex.Licensing
 		private readonly List<Field> fields = new List<Field>();
 		private readonly RestrictionCollection restrictions = new RestrictionCollection();
 
+		/// <summary>
+		/// The license string this license was read from.
+		/// </summary>
+		public string LicenseKey { get; internal set; }
+
 		public string Id { get; set; }
 
 		public string Type { get; set; }

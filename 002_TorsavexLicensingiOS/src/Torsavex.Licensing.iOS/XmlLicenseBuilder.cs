@@ -294,6 +294,10 @@ namespace Torsavex.Licensing
         /// <seealso cref="RsaCryptoServiceProviderWrapper"/>
         public bool Validate()
         {
+            if (_signature == null)
+            {
+                return false;
+            }
             if (_signerFromDocument)
             {
                 throw new InvalidOperationException(Properties.Resources.EX_XMLLICENSE_NOSP);

@@ -129,7 +129,7 @@ internal sealed class LicenseParser2
 				switch (kind)
 				{
 				case 1:
-					stringLicense = new StringLicense();
+					stringLicense = new StringLicense { LicenseKey = text };
 					this.ReadLicenseHeader(stringLicense, reader);
 					licenses.Add(stringLicense);
 					break;
@@ -155,7 +155,7 @@ internal sealed class LicenseParser2
 					this.ReadRestriction(stringLicense, reader);
 					break;
 				case 9:
-					stringLicense = new StringLicense();
+					stringLicense = new StringLicense { LicenseKey = text };
 					this.ReadLegacyHeader(stringLicense, reader);
 					licenses.Add(stringLicense);
 					done = true;

@@ -147,6 +147,8 @@ namespace Torsavex.Licensing
 
 		public bool Validate()
 		{
+			if( this.signature == null )
+				return false;
 			ISignatureProvider signer = RequireSigner();
 			var xdoc = BuildDocument( false );
 			var data = new XmlBytesConverter().ToBytes( xdoc );

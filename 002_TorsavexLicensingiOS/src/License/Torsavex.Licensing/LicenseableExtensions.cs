@@ -754,6 +754,12 @@ namespace Torsavex.Licensing
 			{
 				builder = new StringLicenseBuilder();
 
+				string key = ((StringLicense)license).LicenseKey;
+				if (!string.IsNullOrEmpty(key))
+				{
+					((StringLicenseBuilder)builder).Parse(key);
+				}
+
 				builder.AddOrUpdate(license);
 				return builder;
 			}
@@ -761,6 +767,12 @@ namespace Torsavex.Licensing
 			if (license is XmlLicense)
 			{
 				builder = new XmlLicenseBuilder();
+
+				var document = ((XmlLicense)license).Element?.Document;
+				if (document != null)
+				{
+					((XmlLicenseBuilder)builder).LoadXml(document.ToString());
+				}
 
 				builder.AddOrUpdate(license);
 			}

@@ -177,14 +177,14 @@ internal sealed class LicenseReader
                 {
                     case 1:
                         {
-                            license = new StringLicense ();
+                            license = new StringLicense (serializedLicense, null, null);
                             DeserializeStringLicense (license, reader);
                             licenses.Add (license);
                         }
                         break;
                     case 9:
                         {
-                            license = new StringLicense ();
+                            license = new StringLicense (serializedLicense, null, null);
                             DeserializeLegacyLicense (license, reader);
                             licenses.Add (license);
                             lastBlock = true;

@@ -726,11 +726,16 @@ namespace Torsavex.Licensing
             if (sl != null)
             {
                 result = new StringLicenseBuilder();
+                if (!string.IsNullOrEmpty(sl.LicenseKey))
+                    ((StringLicenseBuilder)result).Parse(sl.LicenseKey);
                 result.AddOrUpdate(license);
             }
             else if (license is XmlLicense)
             {
                 result = new XmlLicenseBuilder();
+                var document = ((XmlLicense)license).Element?.Document;
+                if (document != null)
+                    ((XmlLicenseBuilder)result).LoadXml(document.ToString());
                 result.AddOrUpdate(license);
             }
 

@@ -798,11 +798,17 @@ namespace Torsavex.Licensing
             if (license as StringLicense != null)
             {
                 builder = new StringLicenseBuilder();
+                var key = ((StringLicense)license).LicenseKey;
+                if (!string.IsNullOrEmpty(key))
+                    ((StringLicenseBuilder)builder).Parse(key);
                 builder.AddOrUpdate(license);
             }
             else if (license is XmlLicense)
             {
                 builder = new XmlLicenseBuilder();
+                var document = ((XmlLicense)license).Element?.Document;
+                if (document != null)
+                    ((XmlLicenseBuilder)builder).LoadXml(document.ToString());
                 builder.AddOrUpdate(license);
             }
 

@@ -45,14 +45,14 @@ internal sealed class LicenseData
             {
                 try
                 {
-                    return Parse(new Base32Encoder().Decode(clean));
+                    return Parse(new Base32Encoder().Decode(clean), clean);
                 }
                 catch (Exception)
                 {
                     // a text of the other form may only hold Base32 letters
                 }
             }
-            return Parse(new AlternateEncoder().Decode(clean));
+            return Parse(new AlternateEncoder().Decode(clean), clean);
         }
         catch (Exception e)
         {
@@ -60,7 +60,7 @@ internal sealed class LicenseData
         }
     }
 
-    private List<ILicense> Parse(byte[] data)
+    private List<ILicense> Parse(byte[] data, string text)
     {
         if (data.Length <= MaskLength)
             throw new InvalidOperationException("The license is too short.");
@@ -83,7 +83,7 @@ internal sealed class LicenseData
         {
             if (kind == 1 || kind == 9)
             {
-                license = new StringLicense();
+                license = new StringLicense(text, null, null);
                 licenses.Add(license);
                 if (kind == 9)
                 {

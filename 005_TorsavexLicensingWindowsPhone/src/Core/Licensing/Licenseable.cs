@@ -769,10 +769,20 @@ namespace Torsavex.Licensing
       if (license is StringLicense)
       {
         builder = new StringLicenseBuilder();
+        var key = ((StringLicense)license).LicenseKey;
+        if (!string.IsNullOrEmpty(key))
+        {
+          ((StringLicenseBuilder)builder).Parse(key);
+        }
       }
       else if (license is XmlLicense)
       {
         builder = new XmlLicenseBuilder();
+        var document = ((XmlLicense)license).Element?.Document;
+        if (document != null)
+        {
+          ((XmlLicenseBuilder)builder).LoadXml(document.ToString());
+        }
       }
 
       builder?.AddOrUpdate(license);

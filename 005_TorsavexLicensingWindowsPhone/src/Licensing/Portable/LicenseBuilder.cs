@@ -145,7 +145,7 @@ internal sealed class LicenseParser
         switch (id)
         {
           case 1:
-            license = new StringLicense();
+            license = new StringLicense(text, null, null);
             this.BuildLicense(license, sr);
             licenses.Add(license);
             break;
@@ -171,7 +171,7 @@ internal sealed class LicenseParser
             BuildRestrictionsLicense(license, sr);
             break;
           case 9:
-            license = new StringLicense();
+            license = new StringLicense(text, null, null);
             BuildAssemblyVersionLicense(license, sr);
             licenses.Add(license);
             completed = true;

@@ -151,6 +151,7 @@ namespace Torsavex.Licensing {
     /// Validates license's signature with the signature algorithm.
     /// </summary>
     public bool Validate() {
+      if (_data == null) return false;
       var provider = ProvideSignatureProvider();
 
       var doc = GetXml(false);
