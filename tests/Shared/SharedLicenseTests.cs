@@ -55,6 +55,8 @@ namespace Torsavex.Licensing.Tests.Shared
 			var loaded = new XmlLicenseBuilder(builder.SignatureProvider);
 			loaded.LoadXml(xml);
 			Assert.True(loaded.Validate());
+			loaded.SignatureProvider = NewSigner();
+			Assert.False(loaded.Validate());
 			ILicense license = Assert.Single(loaded.ToLicenses());
 			Assert.Equal("L-built", license.Id);
 			Assert.Equal("ACME", license.Licensee.Company);
@@ -117,6 +119,7 @@ namespace Torsavex.Licensing.Tests.Shared
 			var license = new XmlLicense(new XElement("License"))
 			{
 				Id = id,
+				IssueDate = DateTime.UtcNow.AddDays(-1),
 				Licensee = new Licensee { Name = "Jane", Company = "ACME" },
 				Product = new Product { Name = "Product", Version = "1.0" }
 			};

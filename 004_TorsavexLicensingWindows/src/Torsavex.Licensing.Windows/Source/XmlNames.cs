@@ -93,7 +93,7 @@ internal static class XmlValueReader
 		XAttribute attribute = element.Attribute(name);
 		if (attribute == null)
 			return null;
-		return XmlConvert.ToDateTimeOffset(attribute.Value).DateTime;
+		return XmlConvert.ToDateTime(attribute.Value, XmlDateTimeSerializationMode.RoundtripKind);
 	}
 }
 
