@@ -81,6 +81,7 @@ public class StringLicenseTests
         Assert.Equal(3, back.Restrictions.OfType<TrialRestriction>().Single().ExpireDays);
 
         Assert.Throws<TorsavexLicenseException>(() => Read("not a license!", keys));
+        Assert.Equal(LicenseStatus.BadLicenseFormat, Assert.Throws<TorsavexLicenseException>(() => Read("AAAA", keys)).Status);
         Assert.Throws<ArgumentException>(() => builder.ToString("base64"));
     }
 }

@@ -36,10 +36,10 @@ internal static class ErrorMessages
 		}
 	}
 
-	/// <summary>The message of a code.</summary>
-	public static string r(int code)
+	/// <summary>The license state of a code.</summary>
+	public static LicenseStatus r(int code)
 	{
-		return LicenseMessages.GetStatusDescription(GetStatus(code));
+		return GetStatus(code);
 	}
 
 	public static void Raise(int code, Exception innerException)
