@@ -53,6 +53,8 @@ namespace Torsavex.Licensing.SL.Tests
             Assert.NotEqual("license text", secret);
             Assert.Equal("license text", secret.Decrypt("pw"));
             Assert.NotEqual("license text", TryDecrypt(secret, "other"));
+            Assert.Equal("payroll", "payroll".Encrypt("p\u00e4sswort").Decrypt("p\u00e4sswort"));
+            Assert.NotEqual("payroll", TryDecrypt("payroll".Encrypt("p\u00e4sswort"), "p\u00e4ssworX"));
 
             byte[] key = { 1, 2, 3 };
             Assert.Equal("license text", "license text".Encrypt(key).Decrypt(key));

@@ -19,9 +19,21 @@ namespace Torsavex.Licensing.Tests
 			{
 			}
 
+			string nonAscii = "payroll".Encrypt("p\u00e4sswort");
+			string withNearby = null;
+			try
+			{
+				withNearby = nonAscii.Decrypt("p\u00e4ssworX");
+			}
+			catch (InvalidOperationException)
+			{
+			}
+
 			Assert.Equal("text", encrypted.Decrypt("pw"));
 			Assert.Equal("text", "text".Encrypt(new byte[] { 1, 2 }).Decrypt(new byte[] { 1, 2 }));
 			Assert.NotEqual("text", withOther);
+			Assert.Equal("payroll", nonAscii.Decrypt("p\u00e4sswort"));
+			Assert.NotEqual("payroll", withNearby);
 		}
 
 		[Theory]

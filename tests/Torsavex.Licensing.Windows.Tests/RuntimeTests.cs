@@ -212,6 +212,8 @@ public class RuntimeTests
         Assert.Equal("text", secret.Decrypt("pw"));
         Assert.Equal("text", "text".Encrypt(new byte[] { 1, 2, 3 }).Decrypt(new byte[] { 1, 2, 3 }));
         Assert.Throws<InvalidOperationException>(() => secret.Decrypt("other"));
+        Assert.Equal("payroll", "payroll".Encrypt("p\u00e4sswort").Decrypt("p\u00e4sswort"));
+        Assert.Throws<InvalidOperationException>(() => "payroll".Encrypt("p\u00e4sswort").Decrypt("p\u00e4ssworX"));
     }
 
     [Fact]

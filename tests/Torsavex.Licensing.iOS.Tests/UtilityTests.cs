@@ -57,6 +57,13 @@ public class UtilityTests
 		try { other = encrypted.Decrypt("other"); }
 		catch (InvalidOperationException) { }
 		Assert.NotEqual("text", other);
+
+		var nonAscii = "payroll".Encrypt("p\u00e4sswort");
+		Assert.Equal("payroll", nonAscii.Decrypt("p\u00e4sswort"));
+		string nearby = null;
+		try { nearby = nonAscii.Decrypt("p\u00e4ssworX"); }
+		catch (InvalidOperationException) { }
+		Assert.NotEqual("payroll", nearby);
 	}
 
 	[Fact]

@@ -21,7 +21,7 @@ namespace Torsavex.Licensing
                 throw new ArgumentNullException("password");
 
             var xs = new KeyedCipher(0);
-            xs.Seed(Encoding.UTF8.GetBytes(password), 0, password.Length);
+            xs.Seed(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
             return textCipher.EncryptToBase64(self, xs.Buffer);
         }
 
@@ -36,7 +36,7 @@ namespace Torsavex.Licensing
                 throw new ArgumentNullException("password");
 
             var xs = new KeyedCipher(0);
-            xs.Seed(Encoding.UTF8.GetBytes(password), 0, password.Length);
+            xs.Seed(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
             return textCipher.DecryptFromBase64(self, xs.Buffer);
         }
 

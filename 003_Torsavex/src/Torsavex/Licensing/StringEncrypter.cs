@@ -22,7 +22,7 @@ namespace Torsavex.Licensing
             }
 
             var key = new Digest(0);
-            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, password.Length);
+            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
 
             return cipher.Encrypt(self, key.EncryptionDataset);
         }
@@ -41,7 +41,7 @@ namespace Torsavex.Licensing
             }
 
             var key = new Digest(0);
-            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, password.Length);
+            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
 
             return cipher.Decrypt(self, key.EncryptionDataset);
         }

@@ -28,7 +28,7 @@ namespace Torsavex.Licensing
 				throw new ArgumentNullException("password");
 
 			Cipher hash = new Cipher(0);
-			hash.TransformFinalBlock(UTF8Encoding.UTF8.GetBytes(password), 0, password.Length);
+			hash.TransformFinalBlock(UTF8Encoding.UTF8.GetBytes(password), 0, UTF8Encoding.UTF8.GetByteCount(password));
 
 			return s_symmetricCipher.Encrypt(self, hash.Hash);
 		}
@@ -45,7 +45,7 @@ namespace Torsavex.Licensing
 				throw new ArgumentNullException("password");
 
 			Cipher hash = new Cipher(0);
-			hash.TransformFinalBlock(UTF8Encoding.UTF8.GetBytes(password), 0, password.Length);
+			hash.TransformFinalBlock(UTF8Encoding.UTF8.GetBytes(password), 0, UTF8Encoding.UTF8.GetByteCount(password));
 
 			return s_symmetricCipher.Decrypt(self, hash.Hash);
 		}

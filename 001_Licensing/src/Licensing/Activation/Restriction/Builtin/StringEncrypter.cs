@@ -25,7 +25,7 @@ namespace Torsavex.Licensing
 
 			GuidHashAlgorithm k = new GuidHashAlgorithm(0);
 
-			k.Initialize(Encoding.UTF8.GetBytes(password), 0, password.Length);
+			k.Initialize(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
 
 			return rc4.Encrypt(self, k.Key);
 		}
@@ -45,7 +45,7 @@ namespace Torsavex.Licensing
 
 			GuidHashAlgorithm k = new GuidHashAlgorithm(0);
 
-			k.Initialize(Encoding.UTF8.GetBytes(password), 0, password.Length);
+			k.Initialize(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
 
 			return rc4.Decrypt(self, k.Key);
 		}
