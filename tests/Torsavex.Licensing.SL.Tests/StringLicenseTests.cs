@@ -63,7 +63,7 @@ namespace Torsavex.Licensing.SL.Tests
         {
             var serials = new SerialBuilder { LicenseId = 42, LicenseInfo = "Standard", ExpireDays = 30, RunInstances = 2, DomainName = "example.com", SerialFormat = format };
             serials.CreateKeyPair();
-            string serial = serials.GenerateSerial(format == StringFormat.Base32 ? 5 : -1);
+            string serial = serials.GenerateSerial(5);
             Assert.True(serials.IsValid(serial));
             if (format == StringFormat.Base32)
                 Assert.All(serial.Split('-'), group => Assert.InRange(group.Length, 1, 5));

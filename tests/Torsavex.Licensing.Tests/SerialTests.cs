@@ -54,10 +54,11 @@ namespace Torsavex.Licensing.Tests
 		public void TheSecondSerialFormatIsAscii85()
 		{
 			SerialBuilder builder = NewBuilder(StringFormat.Ascii85);
-			string serial = builder.GenerateSerial();
+			string serial = builder.GenerateSerial(5);
 
 			Assert.False(Base32Codec.IsValid(serial));
 			Assert.True(builder.IsValid(serial));
+			Assert.False(NewBuilder(StringFormat.Ascii85).IsValid(serial));
 		}
 
 		[Fact]

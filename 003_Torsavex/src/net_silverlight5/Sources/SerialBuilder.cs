@@ -192,7 +192,7 @@ namespace Torsavex.Licensing
             licenseBuilder.Sign();
 
 			string serial = licenseBuilder.ToString(SerialFormat == StringFormat.FormattedString ? "simple" : "full");
-            if (tokenLength > 0)
+            if (tokenLength > 0 && SerialFormat != StringFormat.FormattedString) // '-' is an Ascii85 character
                 serial = KeyHelpers.ToReadableKey(serial, tokenLength);
             return serial;
        }

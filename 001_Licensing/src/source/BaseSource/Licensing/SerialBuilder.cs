@@ -128,7 +128,7 @@ namespace Torsavex.Licensing
 				? BinaryLicenseBuilder.Base32 
 				: BinaryLicenseBuilder.Base64);
 
-			if (tokenLength > 0)
+			if (tokenLength > 0 && this.SerialFormat == StringFormat.Base32) // '-' is an ASCII85 character
 				serial = KeyHelpers.ToReadableKey(serial, tokenLength);
 			return serial;
 		}
