@@ -10,30 +10,25 @@ namespace Torsavex.Licensing.Tests
 		public void StringEncrypterDecryptsWithThePasswordOnly()
 		{
 			string encrypted = "text".Encrypt("pw");
-			string withOther = null;
-			try
-			{
-				withOther = encrypted.Decrypt("other");
-			}
-			catch (InvalidOperationException)
-			{
-			}
-
 			string nonAscii = "payroll".Encrypt("p\u00e4sswort");
-			string withNearby = null;
-			try
-			{
-				withNearby = nonAscii.Decrypt("p\u00e4ssworX");
-			}
-			catch (InvalidOperationException)
-			{
-			}
 
 			Assert.Equal("text", encrypted.Decrypt("pw"));
 			Assert.Equal("text", "text".Encrypt(new byte[] { 1, 2 }).Decrypt(new byte[] { 1, 2 }));
-			Assert.NotEqual("text", withOther);
+			Assert.NotEqual("text", TryDecrypt(encrypted, "other"));
 			Assert.Equal("payroll", nonAscii.Decrypt("p\u00e4sswort"));
-			Assert.NotEqual("payroll", withNearby);
+			Assert.NotEqual("payroll", TryDecrypt(nonAscii, "p\u00e4ssworX"));
+		}
+
+		private static string TryDecrypt(string encrypted, string password)
+		{
+			try
+			{
+				return encrypted.Decrypt(password);
+			}
+			catch (InvalidOperationException)
+			{
+				return null;
+			}
 		}
 
 		[Theory]

@@ -53,17 +53,17 @@ public class UtilityTests
 		Assert.Equal("text", encrypted.Decrypt("pw"));
 		Assert.Equal("text", "text".Encrypt(new byte[] { 1, 2 }).Decrypt(new byte[] { 1, 2 }));
 
-		string other = null;
-		try { other = encrypted.Decrypt("other"); }
-		catch (InvalidOperationException) { }
-		Assert.NotEqual("text", other);
+		Assert.NotEqual("text", TryDecrypt(encrypted, "other"));
 
 		var nonAscii = "payroll".Encrypt("p\u00e4sswort");
 		Assert.Equal("payroll", nonAscii.Decrypt("p\u00e4sswort"));
-		string nearby = null;
-		try { nearby = nonAscii.Decrypt("p\u00e4ssworX"); }
-		catch (InvalidOperationException) { }
-		Assert.NotEqual("payroll", nearby);
+		Assert.NotEqual("payroll", TryDecrypt(nonAscii, "p\u00e4ssworX"));
+	}
+
+	private static string TryDecrypt(string encrypted, string password)
+	{
+		try { return encrypted.Decrypt(password); }
+		catch (InvalidOperationException) { return null; }
 	}
 
 	[Fact]

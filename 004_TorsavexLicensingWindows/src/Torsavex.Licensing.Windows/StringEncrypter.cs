@@ -21,7 +21,8 @@ namespace Torsavex.Licensing
                 throw new ArgumentNullException("password");
 
             var xs = new KeyedCipher(0);
-            xs.Seed(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
+            var passwordBytes = Encoding.UTF8.GetBytes(password);
+            xs.Seed(passwordBytes, 0, passwordBytes.Length);
             return textCipher.EncryptToBase64(self, xs.Buffer);
         }
 
@@ -36,7 +37,8 @@ namespace Torsavex.Licensing
                 throw new ArgumentNullException("password");
 
             var xs = new KeyedCipher(0);
-            xs.Seed(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
+            var passwordBytes = Encoding.UTF8.GetBytes(password);
+            xs.Seed(passwordBytes, 0, passwordBytes.Length);
             return textCipher.DecryptFromBase64(self, xs.Buffer);
         }
 

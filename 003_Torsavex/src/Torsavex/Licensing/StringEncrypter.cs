@@ -22,7 +22,8 @@ namespace Torsavex.Licensing
             }
 
             var key = new Digest(0);
-            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
+            var passwordBytes = Encoding.UTF8.GetBytes(password);
+            key.AddEntropy(passwordBytes, 0, passwordBytes.Length);
 
             return cipher.Encrypt(self, key.EncryptionDataset);
         }
@@ -41,7 +42,8 @@ namespace Torsavex.Licensing
             }
 
             var key = new Digest(0);
-            key.AddEntropy(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
+            var passwordBytes = Encoding.UTF8.GetBytes(password);
+            key.AddEntropy(passwordBytes, 0, passwordBytes.Length);
 
             return cipher.Decrypt(self, key.EncryptionDataset);
         }

@@ -28,7 +28,8 @@ namespace Torsavex.Licensing
 				throw new ArgumentNullException("password");
 
 			Cipher hash = new Cipher(0);
-			hash.TransformFinalBlock(UTF8Encoding.UTF8.GetBytes(password), 0, UTF8Encoding.UTF8.GetByteCount(password));
+			byte[] passwordBytes = UTF8Encoding.UTF8.GetBytes(password);
+			hash.TransformFinalBlock(passwordBytes, 0, passwordBytes.Length);
 
 			return s_symmetricCipher.Encrypt(self, hash.Hash);
 		}
@@ -45,7 +46,8 @@ namespace Torsavex.Licensing
 				throw new ArgumentNullException("password");
 
 			Cipher hash = new Cipher(0);
-			hash.TransformFinalBlock(UTF8Encoding.UTF8.GetBytes(password), 0, UTF8Encoding.UTF8.GetByteCount(password));
+			byte[] passwordBytes = UTF8Encoding.UTF8.GetBytes(password);
+			hash.TransformFinalBlock(passwordBytes, 0, passwordBytes.Length);
 
 			return s_symmetricCipher.Decrypt(self, hash.Hash);
 		}

@@ -25,7 +25,8 @@ namespace Torsavex.Licensing
 
 			GuidHashAlgorithm k = new GuidHashAlgorithm(0);
 
-			k.Initialize(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
+			byte[] passwordBytes = Encoding.UTF8.GetBytes(password);
+			k.Initialize(passwordBytes, 0, passwordBytes.Length);
 
 			return rc4.Encrypt(self, k.Key);
 		}
@@ -45,7 +46,8 @@ namespace Torsavex.Licensing
 
 			GuidHashAlgorithm k = new GuidHashAlgorithm(0);
 
-			k.Initialize(Encoding.UTF8.GetBytes(password), 0, Encoding.UTF8.GetByteCount(password));
+			byte[] passwordBytes = Encoding.UTF8.GetBytes(password);
+			k.Initialize(passwordBytes, 0, passwordBytes.Length);
 
 			return rc4.Decrypt(self, k.Key);
 		}
