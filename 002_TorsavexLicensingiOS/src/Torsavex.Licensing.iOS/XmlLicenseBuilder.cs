@@ -250,9 +250,9 @@ namespace Torsavex.Licensing
             int index = GetLicenseIndex(license);
             if (index != -1)
             {
-                _licenses.RemoveAt(index);
+                _licenses[index] = license;
             }
-            _licenses.Add(license);
+            else _licenses.Add(license);
         }
         /// <summary>
         ///     Removes the specified license from the builder.

@@ -117,9 +117,9 @@ namespace Torsavex.Licensing
 
 			int index = this.FindLicense( license );
 			if( index != -1 )
-				this.licenses.RemoveAt( index );
-
-			this.licenses.Add( license );
+				this.licenses[ index ] = license;
+			else
+				this.licenses.Add( license );
 		}
 
 		public bool Remove( ILicense license )

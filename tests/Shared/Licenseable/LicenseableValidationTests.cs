@@ -20,6 +20,7 @@ namespace Torsavex.Licensing.Tests.Shared
 
 			var xml = new XmlLicenseBuilder(signer);
 			xml.AddOrUpdate(new XmlLicense(new XElement("License")) { Id = "L1" });
+			xml.AddOrUpdate(new XmlLicense(new XElement("License")) { Id = "L3" });
 			xml.Sign();
 			var loaded = new XmlLicenseBuilder();
 			loaded.LoadXml(xml.ToXml());
@@ -30,7 +31,7 @@ namespace Torsavex.Licensing.Tests.Shared
 			var parsed = new StringLicenseBuilder();
 			parsed.Parse(text.ToReadableString());
 
-			foreach (ILicense license in new[] { loaded.ToLicenses().Single(), parsed.ToLicenses().Single() })
+			foreach (ILicense license in new[] { loaded.ToLicenses().First(), parsed.ToLicenses().Single() })
 			{
 				Assert.True(license.ValidateWithPublicKey(signer.PublicKey).Validate());
 				Assert.Throws<ArgumentException>(() => license.ValidateWithPublicKey(other.PublicKey));

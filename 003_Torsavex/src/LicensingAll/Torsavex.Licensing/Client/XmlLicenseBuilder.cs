@@ -121,8 +121,8 @@ namespace Torsavex.Licensing {
     public void AddOrUpdate(ILicense license) {
       if (license == null) throw new ArgumentNullException(Resources.ArgumentNullException_License);
       var i = FindLicenseIndex(license);
-      if (i != -1) _licenses.RemoveAt(i);
-      _licenses.Add(license);
+      if (i != -1) _licenses[i] = license;
+      else _licenses.Add(license);
     }
     /// <summary>
     /// Removes <see cref="ILicense" /> element from <see cref="LicenseBuilder" />. The element is identified by matching ID.
