@@ -8,6 +8,12 @@ namespace Torsavex.Licensing.SL.Tests
     public class XmlLicenseTests
     {
         [Fact]
+        public void SignedBytesKeepWhatFollowsAnEmptySignatureElement()
+        {
+            Assert.NotEqual(new XmlBytesConverter().SerializeString("<a><Signature/><b>1</b></a>"), new XmlBytesConverter().SerializeString("<a><Signature/><b>2</b></a>"));
+        }
+
+        [Fact]
         public void XmlLicenseComesBackFromItsSignedXmlWithEveryRestriction()
         {
             var license = Licenses.New(
@@ -66,6 +72,8 @@ namespace Torsavex.Licensing.SL.Tests
             Assert.Equal(LicenseStatus.AssemblyNotLicensed, Licenses.StatusOf(otherVersion, type: typeof(XmlLicenseTests)));
             string anyVersion = Licenses.Sign(Licenses.New().ForAssembly("Torsavex.Licensing.SL.Tests, Version=1.*, Culture=neutral, PublicKeyToken=null"));
             Assert.Equal(LicenseStatus.Valid, Licenses.StatusOf(anyVersion, type: typeof(XmlLicenseTests)));
+            string noVersion = Licenses.Sign(Licenses.New().ForAssembly("Torsavex.Licensing.SL.Tests, Culture=neutral, PublicKeyToken=null"));
+            Assert.Equal(LicenseStatus.Valid, Licenses.StatusOf(noVersion, type: typeof(XmlLicenseTests)));
         }
 
         [Fact]

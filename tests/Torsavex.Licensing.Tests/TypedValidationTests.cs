@@ -22,6 +22,9 @@ namespace Torsavex.Licensing.Tests
 			Assert.True(manager.IsValid(xml, typeof(LicensedComponent), new LicensedComponent()));
 			Assert.Equal(LicenseStatus.ComponentNotLicensed, TestLicenses.StatusOf(xml, manager, typeof(TypedValidationTests)));
 			Assert.Equal(LicenseStatus.AssemblyNotLicensed, TestLicenses.StatusOf(xml, manager, typeof(string)));
+			license.Assemblies.Clear();
+			license.Assemblies.Add(typeof(LicensedComponent).Assembly.GetName().Name + ", Culture=neutral, PublicKeyToken=null");
+			Assert.Equal(LicenseStatus.Valid, TestLicenses.StatusOf(TestLicenses.Sign(license), manager, typeof(LicensedComponent)));
 		}
 	}
 }

@@ -176,6 +176,8 @@ public class RuntimeTests
         Assert.NotNull(new XmlLicenseManager().Validate(xml, typeof(RuntimeTests)));
         Assert.Equal(LicenseStatus.ComponentNotLicensed, StatusOf(xml, type: typeof(Context)));
         Assert.Equal(LicenseStatus.AssemblyNotLicensed, StatusOf(xml, type: typeof(string)));
+        var noVersion = Sign(NewLicense().ForAssembly(typeof(RuntimeTests).Assembly.GetName().Name + ", Culture=neutral, PublicKeyToken=null").WithComponents(typeof(RuntimeTests).FullName));
+        Assert.NotNull(new XmlLicenseManager().Validate(noVersion, typeof(RuntimeTests)));
     }
 
     [Fact]

@@ -6,6 +6,12 @@ using Xunit;
 
 public class XmlLicenseTests
 {
+    [Fact]
+    public void SignedBytesKeepWhatFollowsAnEmptySignatureElement()
+    {
+        Assert.NotEqual(new XmlBytesConverter().ToBytes("<a><Signature/><b>1</b></a>"), new XmlBytesConverter().ToBytes("<a><Signature/><b>2</b></a>"));
+    }
+
     internal static XmlLicense NewLicense()
     {
         return new XmlLicense(null).WithId(Guid.NewGuid().ToString("N")).IssuedAt(DateTime.Today)
@@ -85,5 +91,8 @@ public class XmlLicenseTests
         onlyOtherVersion.Assemblies.Clear();
         onlyOtherVersion.ForAssembly(typeof(XmlLicenseTests).Assembly.GetName().Name + ", Version=9.0.0.0");
         Assert.Equal(LicenseStatus.AssemblyNotLicensed, Refusal(Sign(onlyOtherVersion, keys), typeof(XmlLicenseTests)));
+        onlyOtherVersion.Assemblies.Clear();
+        onlyOtherVersion.ForAssembly(typeof(XmlLicenseTests).Assembly.GetName().Name + ", Culture=neutral, PublicKeyToken=null");
+        Assert.NotNull(new XmlLicenseManager().Validate(Sign(onlyOtherVersion, keys), typeof(XmlLicenseTests)));
     }
 }

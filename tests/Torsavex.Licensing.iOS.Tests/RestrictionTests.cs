@@ -205,6 +205,7 @@ public class RestrictionTests
 		Assert.Equal(LicenseStatus.AssemblyNotLicensed, Validate(NewLicense().ForAssembly(assembly), typeof(XmlLicense)).Item1);
 		Assert.Equal(LicenseStatus.Valid, Validate(NewLicense().ForAssembly(assembly.GetName().Name + ", Version=1.*").WithComponents("*"), typeof(RestrictionTests)).Item1);
 		Assert.Equal(LicenseStatus.AssemblyNotLicensed, Validate(NewLicense().ForAssembly(assembly.GetName().Name + ", Version=2.*").WithComponents("*"), typeof(RestrictionTests)).Item1);
+		Assert.Equal(LicenseStatus.Valid, Validate(NewLicense().ForAssembly(assembly.GetName().Name).WithComponents("*"), typeof(RestrictionTests)).Item1);
 		Assert.Equal(LicenseStatus.ComponentNotLicensed, Validate(NewLicense().ForAssembly(assembly).WithComponents("Other.Type"), typeof(RestrictionTests)).Item1);
 
 		var license = NewLicense().ForAssembly(assembly).WithComponents(typeof(RestrictionTests).FullName);

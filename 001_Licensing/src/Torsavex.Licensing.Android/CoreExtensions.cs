@@ -44,13 +44,13 @@ internal static class NumberBaseConverter
 	/// <param name="s">The encoded string to decode.</param>
 	/// <param name="symbolify">A linear-indexed symbol table string.</param>
 	/// <param name="result">The decoded 32-bit integer.</param>
-	/// <returns><c>true</c> if the string was encoded correctly; otherwise, <c>false</c>.</returns>
+	/// <returns><c>true</c> if the string was encoded correctly and fits in 32 bits; otherwise, <c>false</c>.</returns>
 	public static bool TryParseNumber(string s, string symbolify, out Int32 result)
 	{
 		result = 0;
 
 		ulong val;
-		if (TryParseNumberWide(s, symbolify, out val))
+		if (TryParseNumberWide(s, symbolify, out val) && val <= Int32.MaxValue)
 		{
 			result = (int)val;
 			return true;

@@ -219,7 +219,9 @@ namespace Torsavex.Licensing
                         if( currentAsmProp.Contact != null )
                             if( !currentAsmProp.Contact.Equals( data.Contact , StringComparison.OrdinalIgnoreCase ) )
                                 continue;
-                        if( currentAsmProp.Payload != null )
+                        if( currentAsmProp.Payload == null || data.Payload == null )
+                            return true;
+                        else
                         {
                             StrongNameKey key;
                             if( StrongNameKey.TryParse( data.Payload , out key ) )

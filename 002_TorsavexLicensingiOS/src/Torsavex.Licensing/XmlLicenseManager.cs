@@ -268,7 +268,9 @@ namespace Torsavex.Licensing
 					if ( task.QuaternaryValue != null && !task.QuaternaryValue.Equals( other.QuaternaryValue, StringComparison.OrdinalIgnoreCase ) )
 						continue;
 					
-					if ( task.TertiaryValue != null )
+					if ( task.TertiaryValue == null || other.TertiaryValue == null )
+						return true;
+					else
 					{   VersionPattern value;
 						
 						if ( VersionPattern.TryParse( other.TertiaryValue, out value ) )

@@ -196,7 +196,8 @@ namespace Torsavex.Licensing
                         {
                             continue;
                         }
-                        if (component.Domain != null)
+                        if (component.Domain == null || String.IsNullOrEmpty(licensedAssembly.Domain)) { return true; }
+                        else
                         {
                             VersionRestriction licensedVersion;
                             if (VersionRestriction.TryParse(licensedAssembly.Domain, out licensedVersion))

@@ -258,7 +258,9 @@ namespace Torsavex.Licensing
                             continue;
                     }
 
-                    if (targetAss.Customer != null)
+                    if (targetAss.Customer == null || a.Customer == null)
+                        return true;
+                    else
                     {
                         VersionRange t;
                         if (VersionRange.TryParse(a.Customer, out t))

@@ -301,7 +301,11 @@ namespace Torsavex.Licensing
                             continue;
                         }
                     }
-                    if (fullyName.Licensee != null)
+                    if (fullyName.Licensee == null || String.IsNullOrEmpty(ainfo.Licensee))
+                    {
+                        return true;
+                    }
+                    else
                     {
                         VersionPattern range;
                         if (VersionPattern.TryParse(ainfo.Licensee, out range))

@@ -83,7 +83,7 @@ internal sealed class Base32Codec : ITextEncoder {
 			data[0] = (byte)(DecodeBase32(s[0]) | (DecodeBase32(s[1]) << 5));
 		} else if (s.Length == 1) {
 			// take 5 bits from first character
-			data[0] = (byte)DecodeBase32(s[0]);
+			data = new[] { (byte)DecodeBase32(s[0]) };
 		}
 
 		return data;

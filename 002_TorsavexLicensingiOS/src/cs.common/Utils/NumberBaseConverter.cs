@@ -21,7 +21,7 @@ internal static class NumberBaseConverter {
 	public static bool TryParseBase(string encoded, string replacements, out int o) {
 		ulong x;
 		o = 0;
-		if (TryParseBase(encoded, replacements, out x)) {
+		if (TryParseBase(encoded, replacements, out x) && x <= int.MaxValue) {
 			o = (int) x;
 			return true;
 		} else {
