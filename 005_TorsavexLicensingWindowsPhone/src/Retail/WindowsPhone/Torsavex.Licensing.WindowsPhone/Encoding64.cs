@@ -70,7 +70,7 @@ internal sealed class Base32Codec : BaseCodec
                     | (Base32Codec.CharToValue(a[1]) << 5));
             }
             else if (a.Length == 1) {
-                r[0] = (byte) Base32Codec.CharToValue(a[0]);
+                r = new byte[] { (byte) Base32Codec.CharToValue(a[0]) };
             }
 
             return r;
