@@ -7,6 +7,12 @@ namespace Torsavex.Licensing.Tests
 	public class HelperJobTests
 	{
 		[Fact]
+		public void SignedBytesKeepWhatFollowsAnEmptySignatureElement()
+		{
+			Assert.NotEqual(new RestrictionPacker().ToBytes("<a><SignatureProvider/><b>1</b></a>"), new RestrictionPacker().ToBytes("<a><SignatureProvider/><b>2</b></a>"));
+		}
+
+		[Fact]
 		public void StringEncrypterDecryptsWithThePasswordOnly()
 		{
 			string encrypted = "text".Encrypt("pw");

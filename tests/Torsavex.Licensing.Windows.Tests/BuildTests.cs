@@ -7,6 +7,12 @@ using Xunit;
 
 public class BuildTests
 {
+    [Fact]
+    public void SignedBytesKeepWhatFollowsAnEmptySignatureElement()
+    {
+        Assert.NotEqual(new RestrictionXmlConverter().ToBytes("<a><licensing/><b>1</b></a>"), new RestrictionXmlConverter().ToBytes("<a><licensing/><b>2</b></a>"));
+    }
+
     private static ECDsaSignature NewKeys(ECDsaKeySize size = ECDsaKeySize.KeySize256bit)
     {
         var keys = new ECDsaSignature(size);

@@ -7,6 +7,12 @@ using Xunit;
 public class UtilityTests
 {
 	[Fact]
+	public void SignedBytesKeepWhatFollowsAnEmptySignatureElement()
+	{
+		Assert.NotEqual(new XmlByteConverter().ToBytes("<a><signature/><b>1</b></a>"), new XmlByteConverter().ToBytes("<a><signature/><b>2</b></a>"));
+	}
+
+	[Fact]
 	public void RsaPemFilesGiveBackTheKeys()
 	{
 		var rsa = new RSASignature(1024);

@@ -83,7 +83,7 @@ internal sealed class Base32Codec : Base32CodecBase
 			if (val.Length == 2)
 				final[0] = (byte)(ValueOf(val[0]) | (ValueOf(val[1]) << 5));
 			else if (val.Length == 1)
-				final[0] = (byte)ValueOf(val[0]);
+				final = new byte[] { (byte)ValueOf(val[0]) };
 
 			return final;
 		}

@@ -58,7 +58,7 @@ namespace Torsavex.Licensing
 			switch (reader.NodeType) {
 			case XmlNodeType.Element:
 				if (reader.LocalName == LicenseConstants.LicenseElement) {
-					performingTransform = true;
+					performingTransform = !reader.IsEmptyElement;
 					return;
 				}
 				writer.WriteStartElement (reader.Prefix, reader.LocalName, reader.NamespaceURI);

@@ -178,7 +178,7 @@ internal sealed class RestrictionXmlConverter
                     if (reader.IsEmptyElement)
                         writer.WriteEndElement();
                 }
-                else containsNewLine = true;
+                else containsNewLine = !reader.IsEmptyElement;
 
                 break;
             case XmlNodeType.Text: writer.WriteString(reader.Value); break;

@@ -203,7 +203,7 @@ sealed class XmlBytesConverter
 			case XmlNodeType.Element:
 				if (reader.LocalName == StringResources.LookupString(13818))
 				{
-					m_skipRoot = true;
+					m_skipRoot = !reader.IsEmptyElement;
 
 					return;
 				}

@@ -77,7 +77,7 @@ internal sealed class XmlBytesConverter
 			{
 				if (reader.LocalName == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 58225))
 				{
-					skipping = true;
+					skipping = !reader.IsEmptyElement;
 					return;
 				}
 

@@ -144,7 +144,7 @@ internal sealed class XmlByteConverter
             case XmlNodeType.Element:
                 if (pIn.LocalName == "signature")
                 {
-                    _bFoundRoot = true;
+                    _bFoundRoot = !pIn.IsEmptyElement;
                     return;
                 }
                 pOut.WriteStartElement(pIn.Prefix, pIn.LocalName, pIn.NamespaceURI);
