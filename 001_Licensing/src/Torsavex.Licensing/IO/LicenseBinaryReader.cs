@@ -27,7 +27,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Gets the underlying stream.
 	/// </summary>
-	public Stream rbpquvuhprnmnhhhjpfqqhulmjbdgl
+	public Stream BaseStream
 	{
 		get { return stream; }
 	}
@@ -35,7 +35,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Skips the mask bytes at the start of the data.
 	/// </summary>
-	public void al(int count)
+	public void SkipBytes(int count)
 	{
 		for (int i = 0; i < count; i++)
 			ReadByte();
@@ -44,26 +44,26 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Reads an unsigned value of the given number of bits.
 	/// </summary>
-	public uint slfxrrvmbnififjxxmngcskfettpvq(int bits)
+	public uint ReadBits(int bits)
 	{
 		uint value = 0;
 		for (int i = 0; i < bits; i++)
-			value = (value << 1) | (ad() ? 1u : 0u);
+			value = (value << 1) | (ReadBit() ? 1u : 0u);
 		return value;
 	}
 
 	/// <summary>
 	/// Reads a date and time.
 	/// </summary>
-	public DateTime slfxrrvmbnififjxxmngcskfettqvq()
+	public DateTime ReadDate()
 	{
-		return new DateTime(af());
+		return new DateTime(ReadTicks());
 	}
 
 	/// <summary>
 	/// Reads a string.
 	/// </summary>
-	public string ah()
+	public string ReadString()
 	{
 		ulong length = ReadNumber();
 		if (length == 0)
@@ -76,7 +76,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Reads an unsigned integer.
 	/// </summary>
-	public uint aj()
+	public uint ReadUInt32()
 	{
 		return checked((uint)ReadNumber());
 	}
@@ -84,15 +84,15 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Reads a legacy date (a day).
 	/// </summary>
-	public DateTime ai()
+	public DateTime ReadLegacyDate()
 	{
-		return LegacyEpoch.AddDays(aj());
+		return LegacyEpoch.AddDays(ReadUInt32());
 	}
 
 	/// <summary>
 	/// Reads a byte array.
 	/// </summary>
-	public byte[] ak()
+	public byte[] ReadByteArray()
 	{
 		return ReadBytes(ReadNumber());
 	}
@@ -100,7 +100,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Reads a tick count.
 	/// </summary>
-	public long af()
+	public long ReadTicks()
 	{
 		return (long)ReadNumber();
 	}
@@ -108,7 +108,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Reads one bit.
 	/// </summary>
-	public bool ad()
+	public bool ReadBit()
 	{
 		if (bitsLeft == 0)
 		{
@@ -123,7 +123,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	/// Skips the bits left in the current byte.
 	/// </summary>
-	public void ac()
+	public void AlignToByte()
 	{
 		bitsLeft = 0;
 	}
@@ -138,7 +138,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 		ulong value = 0;
 		for (int shift = 0; shift < 64; shift += 7)
 		{
-			uint group = slfxrrvmbnififjxxmngcskfettpvq(8);
+			uint group = ReadBits(8);
 			value |= (ulong)(group & 0x7F) << shift;
 			if ((group & 0x80) == 0)
 				return value;
@@ -154,7 +154,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 
 		byte[] bytes = new byte[count];
 		for (int i = 0; i < bytes.Length; i++)
-			bytes[i] = (byte)slfxrrvmbnififjxxmngcskfettpvq(8);
+			bytes[i] = (byte)ReadBits(8);
 		return bytes;
 	}
 

@@ -123,8 +123,8 @@ internal sealed class LicenseParser
         }
         
         using (LicenseBinaryReader lr = new LicenseBinaryReader(new MemoryStream(lc))) {
-            lr.al(MaskSize);
-            int id = (int) lr.slfxrrvmbnififjxxmngcskfettpvq(4);
+            lr.SkipBytes(MaskSize);
+            int id = (int) lr.ReadBits(4);
             
             StringLicense ksip = new StringLicense();
             
@@ -163,7 +163,7 @@ internal sealed class LicenseParser
                 
                 if (lastLicense) break;
                 
-                id = (int) lr.slfxrrvmbnififjxxmngcskfettpvq(4);
+                id = (int) lr.ReadBits(4);
             }
             
             int pp = ReadSignature(ksip, lr);
@@ -179,20 +179,20 @@ internal sealed class LicenseParser
                                                        LicenseBinaryReader reader)
     {
         int str =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(4);
+            (int) reader.ReadBits(4);
         if (IsBitSet(str, 0)) {
-            license.Id = reader.ah();
+            license.Id = reader.ReadString();
         }
         if (IsBitSet(str, 1)) {
             license.IssueDate =
-                new DateTime?(reader.slfxrrvmbnififjxxmngcskfettqvq());
+                new DateTime?(reader.ReadDate());
         }
         if (IsBitSet(str, 2)) {
             license.ExpireDate =
-                new DateTime?(reader.slfxrrvmbnififjxxmngcskfettqvq());
+                new DateTime?(reader.ReadDate());
         }
         if (IsBitSet(str, 3)) {
-            license.Type = reader.ah();
+            license.Type = reader.ReadString();
         }
     }
 
@@ -201,34 +201,34 @@ internal sealed class LicenseParser
                                                        LicenseBinaryReader reader)
     {
         int str =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(4);
+            (int) reader.ReadBits(4);
         if (IsBitSet(str, 0)) {
-            license.Id = reader.aj().ToString();
+            license.Id = reader.ReadUInt32().ToString();
         }
         if (IsBitSet(str, 1)) {
             license.ExpireDate =
-                new DateTime?(reader.ai());
+                new DateTime?(reader.ReadLegacyDate());
         }
         var ll = new TrialRestriction();
         if (IsBitSet(str, 2)) {
-            ll.ExpireDays = new int?((int) reader.aj());
+            ll.ExpireDays = new int?((int) reader.ReadUInt32());
         }
         if (IsBitSet(str, 2)) {
             license.Restrictions.Add(ll);
         }
         if (IsBitSet(str, 3)) {
-            license.Type = reader.ah();
+            license.Type = reader.ReadString();
         }
     }
     
     private void ReadVersionInfo(StringLicense license,
                                                    LicenseBinaryReader reader)
     {
-        string name = reader.ah();
-        string vr = reader.ah();
+        string name = reader.ReadString();
+        string vr = reader.ReadString();
         var info = new LicenseDescriptor(name, vr) {
-            Alias = reader.ah(),
-            Contact = reader.ah()
+            Alias = reader.ReadString(),
+            Contact = reader.ReadString()
         };
         
         string vs = info.ToString();
@@ -241,19 +241,19 @@ internal sealed class LicenseParser
     private void ReadLicensee(StringLicense license,
                                                     LicenseBinaryReader reader)
     {
-        int flags = (int) reader.slfxrrvmbnififjxxmngcskfettpvq(4);
+        int flags = (int) reader.ReadBits(4);
         var licensee = new Licensee();
         if (IsBitSet(flags, 0)) {
-            licensee.Id = reader.ah();
+            licensee.Id = reader.ReadString();
         }
         if (IsBitSet(flags, 1)) {
-            licensee.Name = reader.ah();
+            licensee.Name = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            licensee.ContactInfo = reader.ah();
+            licensee.ContactInfo = reader.ReadString();
         }
         if (IsBitSet(flags, 3)) {
-            licensee.Company = reader.ah();
+            licensee.Company = reader.ReadString();
         }
         license.Licensee = licensee;
     }
@@ -261,25 +261,25 @@ internal sealed class LicenseParser
     private void ReadLicenseeDetails(StringLicense license,
                                                        LicenseBinaryReader reader)
     {
-        int flags = (int) reader.slfxrrvmbnififjxxmngcskfettpvq(6);
+        int flags = (int) reader.ReadBits(6);
         var licensee = new Licensee();
         if (IsBitSet(flags, 0)) {
-            licensee.Id = reader.ah();
+            licensee.Id = reader.ReadString();
         }
         if (IsBitSet(flags, 1)) {
-            licensee.Name = reader.ah();
+            licensee.Name = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            licensee.ContactInfo = reader.ah();
+            licensee.ContactInfo = reader.ReadString();
         }
         if (IsBitSet(flags, 3)) {
-            licensee.Company = reader.ah();
+            licensee.Company = reader.ReadString();
         }
         if (IsBitSet(flags, 4)) {
-            licensee.Url = reader.ah();
+            licensee.Url = reader.ReadString();
         }
         if (IsBitSet(flags, 5)) {
-            licensee.Data = reader.ak();
+            licensee.Data = reader.ReadByteArray();
         }
         license.Licensee = licensee;
     }
@@ -287,25 +287,25 @@ internal sealed class LicenseParser
     private void ReadProduct(StringLicense license,
                                                    LicenseBinaryReader reader)
     {
-        int flags = (int) reader.slfxrrvmbnififjxxmngcskfettpvq(6);
+        int flags = (int) reader.ReadBits(6);
         var product = new Product();
         if (IsBitSet(flags, 0)) {
-            product.Id = reader.ah();
+            product.Id = reader.ReadString();
         }
         if (IsBitSet(flags, 1)) {
-            product.Name = reader.ah();
+            product.Name = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            product.Version = reader.ah();
+            product.Version = reader.ReadString();
         }
         if (IsBitSet(flags, 3)) {
-            product.Copyright = reader.ah();
+            product.Copyright = reader.ReadString();
         }
         if (IsBitSet(flags, 4)) {
-            product.Url = reader.ah();
+            product.Url = reader.ReadString();
         }
         if (IsBitSet(flags, 5)) {
-            product.Description = reader.ah();
+            product.Description = reader.ReadString();
         }
         license.Product = product;
     }
@@ -313,7 +313,7 @@ internal sealed class LicenseParser
     private void ReadComponent(StringLicense license,
                                                   LicenseBinaryReader reader)
     {
-        string component = reader.ah();
+        string component = reader.ReadString();
         
         if (String.IsNullOrEmpty(component) == false) {
             license.Components.Add(component);
@@ -323,16 +323,16 @@ internal sealed class LicenseParser
     private void ReadField(StringLicense license,
                                               LicenseBinaryReader reader)
     {
-        int flags = (int) reader.slfxrrvmbnififjxxmngcskfettpvq(2);
+        int flags = (int) reader.ReadBits(2);
         string id = String.Empty;
         if (IsBitSet(flags, 0)) {
-            id = reader.ah();
+            id = reader.ReadString();
         }
         string name = String.Empty;
         if (IsBitSet(flags, 1)) {
-            name = reader.ah();
+            name = reader.ReadString();
         }
-        byte[] data = reader.ak();
+        byte[] data = reader.ReadByteArray();
         var field = new Field(name, data);
         field.Id = id;
         license.Fields.Add(field);
@@ -342,24 +342,24 @@ internal sealed class LicenseParser
                                                       LicenseBinaryReader reader)
     {
         int str =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(5);
+            (int) reader.ReadBits(5);
         var feature =
-            new Feature(reader.ah());
+            new Feature(reader.ReadString());
         if (IsBitSet(str, 0)) {
-            feature.Id = reader.ah();
+            feature.Id = reader.ReadString();
         }
         if (IsBitSet(str, 1)) {
             feature.ExpireDate =
-                new DateTime?(reader.slfxrrvmbnififjxxmngcskfettqvq());
+                new DateTime?(reader.ReadDate());
         }
         if (IsBitSet(str, 2)) {
-            feature.Description = reader.ah();
+            feature.Description = reader.ReadString();
         }
         if (IsBitSet(str, 3)) {
-            feature.Key = reader.ak();
+            feature.Key = reader.ReadByteArray();
         }
         if (IsBitSet(str, 4)) {
-            feature.Data = reader.ak();
+            feature.Data = reader.ReadByteArray();
         }
         license.Features.Add(
             feature);
@@ -371,7 +371,7 @@ internal sealed class LicenseParser
         Restriction r = null;
         
         int type =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(3);
+            (int) reader.ReadBits(3);
         switch (type) {
             
             case 1: r = this.ReadBetaRestriction(reader); break;
@@ -396,7 +396,7 @@ internal sealed class LicenseParser
         Restriction r = null;
         
         int type =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(3);
+            (int) reader.ReadBits(3);
         switch (type) {
             
             case 1: r = this.ReadBetaRestriction(reader); break;
@@ -419,16 +419,16 @@ internal sealed class LicenseParser
     {
         var rjp = new BetaRestriction();
         int flags =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(3);
+            (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
             this.ReadRestrictionBase(reader, rjp);
         }
         if (IsBitSet(flags, 1)) {
-            rjp.BuildType = reader.ah();
+            rjp.BuildType = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
             rjp.RecentChanges =
-                reader.ah();
+                reader.ReadString();
         }
         return rjp;
     }
@@ -437,15 +437,15 @@ internal sealed class LicenseParser
     {
         var sip = new DomainRestriction();
         int flags =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(3);
+            (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
             this.ReadRestrictionBase(reader, sip);
         }
         if (IsBitSet(flags, 1)) {
-            sip.Domain = reader.ah();
+            sip.Domain = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            sip.Role = reader.ah();
+            sip.Role = reader.ReadString();
         }
         return sip;
     }
@@ -454,15 +454,15 @@ internal sealed class LicenseParser
     {
         var uip = new HardwareRestriction();
         int flags =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(3);
+            (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
             this.ReadRestrictionBase(reader, uip);
         }
         if (IsBitSet(flags, 1)) {
-            uip.HardwareKey = reader.ah();
+            uip.HardwareKey = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            uip.Data = reader.ak();
+            uip.Data = reader.ReadByteArray();
         }
         return uip;
     }
@@ -471,29 +471,29 @@ internal sealed class LicenseParser
     {
         var oap = new TrialRestriction();
         int flags =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(6);
+            (int) reader.ReadBits(6);
         if (IsBitSet(flags, 0)) {
             this.ReadRestrictionBase(reader, oap);
         }
         if (IsBitSet(flags, 1)) {
             oap.ExpireDays =
-                new int?((int) reader.aj());
+                new int?((int) reader.ReadUInt32());
         }
         if (IsBitSet(flags, 2)) {
             oap.RunCount =
-                new int?((int) reader.aj());
+                new int?((int) reader.ReadUInt32());
         }
         if (IsBitSet(flags, 3)) {
             oap.RunInstances =
-                new int?((int) reader.aj());
+                new int?((int) reader.ReadUInt32());
         }
         if (IsBitSet(flags, 4)) {
             oap.RunTime =
-                new TimeSpan?(TimeSpan.FromTicks(reader.af()));
+                new TimeSpan?(TimeSpan.FromTicks(reader.ReadTicks()));
         }
         if (IsBitSet(flags, 5)) {
             oap.Terms =
-                reader.ah();
+                reader.ReadString();
         }
         return oap;
     }
@@ -502,16 +502,16 @@ internal sealed class LicenseParser
     {
         var lrp = new UsageRestriction();
         int flags =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(3);
+            (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
             this.ReadRestrictionBase(reader, lrp);
         }
         if (IsBitSet(flags, 1)) {
-            lrp.Usage = reader.ad() ? StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 62477) : StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 63437);
+            lrp.Usage = reader.ReadBit() ? StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 62477) : StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 63437);
         }
         if (IsBitSet(flags, 2)) {
             lrp.CanRunInVirtualEnvironment =
-                new bool?(reader.ad());
+                new bool?(reader.ReadBit());
         }
         return lrp;
     }
@@ -520,26 +520,26 @@ internal sealed class LicenseParser
                                                     Restriction restriction)
     {
         int str =
-            (int) reader.slfxrrvmbnififjxxmngcskfettpvq(3);
+            (int) reader.ReadBits(3);
         if (IsBitSet(str, 0)) {
-            restriction.Id = reader.ah();
+            restriction.Id = reader.ReadString();
         }
         if (IsBitSet(str, 1)) {
-            reader.ad();
+            reader.ReadBit();
         }
         if (IsBitSet(str, 2)) {
             restriction.ExpireDate =
-                new DateTime?(reader.slfxrrvmbnififjxxmngcskfettqvq());
+                new DateTime?(reader.ReadDate());
         }
     }
     
     private int ReadSignature(StringLicense license,
                               LicenseBinaryReader reader)
     {
-        reader.ac();
+        reader.AlignToByte();
         int pp =
-            (int) reader.rbpquvuhprnmnhhhjpfqqhulmjbdgl.Position;
-        signature = reader.ak();
+            (int) reader.BaseStream.Position;
+        signature = reader.ReadByteArray();
         return pp;
     }
     
