@@ -55,7 +55,7 @@ internal static class LicenseCodec {
     }
 
     public static int DecodeChecksum(string key) {
-        key = key.Replace(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 59057), string.Empty);
+        key = key.Replace(StringDecoder.Decode("", 59057), string.Empty);
         if (key.Length != 25) {
             return -1;
         }
@@ -72,7 +72,7 @@ internal static class LicenseCodec {
     }
 
     public static bool VerifyKey(string key, byte[] data) {
-        int num = (key = key.Replace(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 59057), string.Empty)).Length;
+        int num = (key = key.Replace(StringDecoder.Decode("", 59057), string.Empty)).Length;
         if (num != 25)
             return false;
         byte[] array = new byte[data.Length + 4];
@@ -131,37 +131,37 @@ internal static class LicenseCodec {
         if ((components & HardwareComponents.Cpu) == HardwareComponents.Cpu) {
             string processorId = systemInformation.ProcessorId;
             if (processorId.Length == 0)
-                throw new InvalidOperationException(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 63612));
+                throw new InvalidOperationException(StringDecoder.Decode("", 63612));
             list.Add(processorId);
         }
         if ((components & HardwareComponents.Ethernet) == HardwareComponents.Ethernet) {
             string[] ethernetCards = systemInformation.EthernetCards;
             if (ethernetCards.Length == 0)
-                throw new InvalidOperationException(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 62600));
+                throw new InvalidOperationException(StringDecoder.Decode("", 62600));
             list.AddRange(ethernetCards);
         }
         if ((components & HardwareComponents.Disk) == HardwareComponents.Disk) {
             string[] diskSerialNumbers = systemInformation.DiskSerialNumbers;
             if (diskSerialNumbers.Length == 0)
-                throw new InvalidOperationException(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 58371));
+                throw new InvalidOperationException(StringDecoder.Decode("", 58371));
             list.AddRange(diskSerialNumbers);
         }
         if ((components & HardwareComponents.Motherboard) == HardwareComponents.Motherboard) {
             string motherboardSerialNumber = systemInformation.MotherboardSerialNumber;
             if (motherboardSerialNumber.Length == 0)
-                throw new InvalidOperationException(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 60099));
+                throw new InvalidOperationException(StringDecoder.Decode("", 60099));
             list.Add(motherboardSerialNumber);
         }
         if ((components & HardwareComponents.Bios) == HardwareComponents.Bios) {
             string biosSerialNumber = systemInformation.BiosSerialNumber;
             if (biosSerialNumber.Length == 0)
-                throw new InvalidOperationException(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 61392));
+                throw new InvalidOperationException(StringDecoder.Decode("", 61392));
             list.Add(biosSerialNumber);
         }
         if ((components & HardwareComponents.SystemName) == HardwareComponents.SystemName) {
             string systemName = systemInformation.SystemName;
             if (systemName.Length == 0)
-                throw new InvalidOperationException(StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 63740));
+                throw new InvalidOperationException(StringDecoder.Decode("", 63740));
             list.Add(systemName);
         }
         return HashStrings(list.ToArray());
@@ -176,7 +176,7 @@ internal static class LicenseCodec {
     }
 
     static LicenseCodec() {
-        Alphabet = StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 60722);
+        Alphabet = StringDecoder.Decode("", 60722);
         MixTable = new int[100] {
             -442414006, 936636726, -1679596603, 1350301598, -1140100757, 506191622, -96360328, -1755418106, 1657219311, -1980732419,
             1105230800, -846161360, 1680005145, -1250649290, -1362257003, 1580698664, 462081679, -1384156985, 1029727464, 1516366450,

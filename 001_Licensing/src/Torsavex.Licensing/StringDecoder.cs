@@ -95,9 +95,4 @@ internal static class StringDecoder
 	{
 		return Decode(unused, id);
 	}
-
-	public static string oyhuvlktmpxemmbkwptlxnwvkfpyrb(string unused, int id)
-	{
-		return Decode(unused, id);
-	}
 }

@@ -507,7 +507,7 @@ internal sealed class LicenseParser
             this.ReadRestrictionBase(reader, lrp);
         }
         if (IsBitSet(flags, 1)) {
-            lrp.Usage = reader.ReadBit() ? StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 62477) : StringDecoder.oyhuvlktmpxemmbkwptlxnwvkfpyrb("", 63437);
+            lrp.Usage = reader.ReadBit() ? StringDecoder.Decode("", 62477) : StringDecoder.Decode("", 63437);
         }
         if (IsBitSet(flags, 2)) {
             lrp.CanRunInVirtualEnvironment =
