@@ -45,7 +45,7 @@ internal sealed class GuidHashAlgorithm
 	/// <summary>
 	/// Computes the 16-byte hash of data, starting from the seed.
 	/// </summary>
-	public byte[] hrqidcyyxjhvuabprjjbrcimbmskjw(byte[] data, int offset, int count)
+	public byte[] ComputeHash(byte[] data, int offset, int count)
 	{
 		state = seed;
 		TransformBlock(data, offset, count);
@@ -57,7 +57,7 @@ internal sealed class GuidHashAlgorithm
 	/// </summary>
 	public void Initialize(byte[] data, int offset, int count)
 	{
-		Key = hrqidcyyxjhvuabprjjbrcimbmskjw(data, offset, count);
+		Key = ComputeHash(data, offset, count);
 	}
 
 	private static byte[] ToBytes(UInt128 value)

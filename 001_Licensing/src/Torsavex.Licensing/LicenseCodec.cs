@@ -14,7 +14,7 @@ internal static class LicenseCodec {
         for (int i = 0; i < values.Length; i++) {
             string value = values[i];
             array2 = System.Text.Encoding.UTF8.GetBytes(value);
-            array3 = hashAlgorithm.hrqidcyyxjhvuabprjjbrcimbmskjw(array2, 0, array2.Length);
+            array3 = hashAlgorithm.ComputeHash(array2, 0, array2.Length);
             array = XorBytes(array, array3);
         }
         return array;
@@ -45,7 +45,7 @@ internal static class LicenseCodec {
             stringBuilder.Append(c2);
         }
         GuidHashAlgorithm hashAlgorithm = new GuidHashAlgorithm(531495873);
-        byte[] array2 = hashAlgorithm.hrqidcyyxjhvuabprjjbrcimbmskjw(array, 0, array.Length);
+        byte[] array2 = hashAlgorithm.ComputeHash(array, 0, array.Length);
         stringBuilder.Append(Alphabet[((int)array2[0]) % alphabetLength]);
         stringBuilder.Append(Alphabet[((int)array2[4]) % alphabetLength]);
         stringBuilder.Append(Alphabet[((int)array2[9]) % alphabetLength]);
@@ -94,7 +94,7 @@ internal static class LicenseCodec {
             array[data.Length + i] = (byte)((int)key[data.Length + i] & 0xFF);
         }
         GuidHashAlgorithm hashAlgorithm = new GuidHashAlgorithm(531495873);
-        byte[] array2 = hashAlgorithm.hrqidcyyxjhvuabprjjbrcimbmskjw(array, 0, array.Length);
+        byte[] array2 = hashAlgorithm.ComputeHash(array, 0, array.Length);
         if (Alphabet[((int)array2[0]) % Alphabet.Length] != key[20])
             return false;
         if (Alphabet[((int)array2[4]) % Alphabet.Length] != key[21])
