@@ -30,12 +30,6 @@ global using PrivateKeyInfo = Org.BouncyCastle.Asn1.Pkcs.PrivateKeyInfo;
 global using PublicKeyInfo = Org.BouncyCastle.Asn1.X509.SubjectPublicKeyInfo;
 global using SignatureFactory = Org.BouncyCastle.Security.PublicKeyFactory;
 global using Base64KeyParts = Org.BouncyCastle.Asn1.X509.RsaPublicKeyStructure;
-global using fnryaggliawyusyeqbmcaclkzoilnj = Org.BouncyCastle.Crypto.Modes.IBlockCipherMode;
-global using fnryaggliawyusyeqbmcadlkaoitnj = Org.BouncyCastle.Crypto.Paddings.IBlockCipherPadding;
-global using fnryaggliawyusyeqbmcadlkaoivnj = Org.BouncyCastle.Crypto.Paddings.Pkcs7Padding;
-global using fnryaggliawyusyeqbmcadlkaoiunj = Org.BouncyCastle.Crypto.Paddings.PaddedBufferedBlockCipher;
-global using fnryaggliawyusyeqbmcadlkaoifnj = Org.BouncyCastle.Crypto.Parameters.KeyParameter;
-global using fnryaggliawyusyeqbmcaclkzoiinj = Org.BouncyCastle.Crypto.CryptoException;
 
 using System;
 using System.Collections;
@@ -112,16 +106,6 @@ internal sealed class Asn1Writer : ECPrivateKeyStructure
 	}
 
 	private Asn1Writer(ECPrivateKeyStructure key) : base(key.PrivateKey, key.Parameters, key.PublicKey)
-	{
-	}
-}
-
-/// <summary>
-/// The block cipher of <see cref="StringCipher"/>: AES, one block after another.
-/// </summary>
-internal sealed class fnryaggliawyusyeqbmcadlkaoiynj : EcbBlockCipher
-{
-	public fnryaggliawyusyeqbmcadlkaoiynj() : base(new AesEngine())
 	{
 	}
 }
@@ -226,19 +210,6 @@ internal static class BouncyCastleExtensions
 		public static RsaPublicKeyStructure FromAsn1(Asn1Object value)
 		{
 			return RsaPublicKeyStructure.GetInstance(value);
-		}
-	}
-
-	extension(PaddedBufferedBlockCipher cipher)
-	{
-		public void wdslqrqtmbcfujlujsgqyrqdbavjqo(bool forEncryption, ICipherParameters parameters)
-		{
-			cipher.Init(forEncryption, parameters);
-		}
-
-		public byte[] wdslqrqtmbcfujlujsgqyrqdbavkqs(byte[] input)
-		{
-			return cipher.DoFinal(input);
 		}
 	}
 }

@@ -1,12 +1,17 @@
 using System;
 using System.Text;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Modes;
+using Org.BouncyCastle.Crypto.Paddings;
+using Org.BouncyCastle.Crypto.Parameters;
 
 internal sealed class StringCipher
 {
     public StringCipher()
     {
-        engine = new fnryaggliawyusyeqbmcadlkaoiynj();
-        padding = new fnryaggliawyusyeqbmcadlkaoivnj();
+        engine = new EcbBlockCipher(new AesEngine());
+        padding = new Pkcs7Padding();
         encoding = Encoding.UTF8;
     }
 
@@ -26,11 +31,11 @@ internal sealed class StringCipher
         byte[] result;
         try
         {
-            cipher = ((padding == null) ? new fnryaggliawyusyeqbmcadlkaoiunj(engine) : new fnryaggliawyusyeqbmcadlkaoiunj(engine, padding));
-            cipher.wdslqrqtmbcfujlujsgqyrqdbavjqo(forEncryption, new fnryaggliawyusyeqbmcadlkaoifnj(key));
-            result = cipher.wdslqrqtmbcfujlujsgqyrqdbavkqs(input);
+            cipher = ((padding == null) ? new PaddedBufferedBlockCipher(engine) : new PaddedBufferedBlockCipher(engine, padding));
+            cipher.Init(forEncryption, new KeyParameter(key));
+            result = cipher.DoFinal(input);
         }
-        catch (fnryaggliawyusyeqbmcaclkzoiinj ex)
+        catch (CryptoException ex)
         {
             throw new InvalidOperationException(ex.Message);
         }
@@ -39,9 +44,9 @@ internal sealed class StringCipher
 
     private readonly Encoding encoding;
 
-    private readonly fnryaggliawyusyeqbmcaclkzoilnj engine;
+    private readonly IBlockCipherMode engine;
 
-    private fnryaggliawyusyeqbmcadlkaoiunj cipher;
+    private PaddedBufferedBlockCipher cipher;
 
-    private fnryaggliawyusyeqbmcadlkaoitnj padding;
+    private IBlockCipherPadding padding;
 }
