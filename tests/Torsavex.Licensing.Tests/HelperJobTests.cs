@@ -9,7 +9,7 @@ namespace Torsavex.Licensing.Tests
 		[Fact]
 		public void SignedBytesKeepWhatFollowsAnEmptySignatureElement()
 		{
-			Assert.NotEqual(new RestrictionPacker().ToBytes("<a><SignatureProvider/><b>1</b></a>"), new RestrictionPacker().ToBytes("<a><SignatureProvider/><b>2</b></a>"));
+			Assert.NotEqual(new SignedXmlPacker().ToBytes("<a><SignatureProvider/><b>1</b></a>"), new SignedXmlPacker().ToBytes("<a><SignatureProvider/><b>2</b></a>"));
 		}
 
 		[Fact]

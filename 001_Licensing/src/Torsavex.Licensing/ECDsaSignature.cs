@@ -10,7 +10,7 @@ namespace Torsavex.Licensing
 	public sealed class ECDsaSignature : ISignatureProvider, System.Xml.Serialization.IXmlSerializable, ISignatureWriter {
 		private string publicKey;
 		private string privateKey;
-		private AesCipher cipher;
+		private EcdsaSigner cipher;
 
 		public static ECDsaSignature FromKeys(string publicKey, string privateKey = null) {
 			if (String.IsNullOrEmpty(publicKey) && privateKey == null) {
@@ -67,7 +67,7 @@ namespace Torsavex.Licensing
 			internal set { privateKey = value; }
 		}
 
-		internal AesCipher Context {
+		internal EcdsaSigner Context {
 			get { return cipher; }
 		}
 
@@ -81,11 +81,11 @@ namespace Torsavex.Licensing
 		/// </summary>
 		/// <param name="keySize">The key size.</param>
 		public ECDsaSignature(ECDsaKeySize keySize) {
-			cipher = new AesCipher(KeyConverter.Create(keySize));
+			cipher = new EcdsaSigner(KeyConverter.Create(keySize));
 		}
 
 		private ECDsaSignature(CipherSettings settings) {
-			cipher = new AesCipher(settings);
+			cipher = new EcdsaSigner(settings);
 		}
 
 		public string AlgorithmName { get { return "ECDSA"; } }
@@ -143,7 +143,7 @@ namespace Torsavex.Licensing
 								var key = reader.ReadContentAsString();
 
 								var codec = new Base32Codec();
-								cipher = new AesCipher(KeyConverter.Create(codec.Decode(key)));
+								cipher = new EcdsaSigner(KeyConverter.Create(codec.Decode(key)));
 								publicKey = key;
 							}
 						} else if (reader.Name == "PrivateKey" && reader.Read()) {

@@ -36,7 +36,7 @@ internal static class KeyConverter
 			case ECDsaKeySize.KeySize384bit:
 				return new Ecdsa384LicenseKey();
 			case ECDsaKeySize.KeySize521bit:
-				return new LicenseKeyInfo();
+				return new Ecdsa521LicenseKey();
 		}
 
 		throw new ArgumentException("Unknown key size", "keySize");
@@ -57,7 +57,7 @@ internal static class KeyConverter
 		if (length == 96 || length == 97)
 			return new Ecdsa384LicenseKey();
 		if (length >= 130 && length <= 133)
-			return new LicenseKeyInfo();
+			return new Ecdsa521LicenseKey();
 
 		throw new ArgumentException("Unknown public key length", "publicKey");
 	}
@@ -77,7 +77,7 @@ internal static class KeyConverter
 		if (length > 33 && length <= 49)
 			return new Ecdsa384LicenseKey();
 		if (length > 49 && length <= 66)
-			return new LicenseKeyInfo();
+			return new Ecdsa521LicenseKey();
 
 		throw new ArgumentException("Unknown private key length", "privateKey");
 	}

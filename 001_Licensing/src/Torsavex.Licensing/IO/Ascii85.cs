@@ -6,7 +6,7 @@ using System.Text;
 /// <summary>
 /// Provides basic ASCII85 encoding and decoding functionality.
 /// </summary>
-internal sealed class Ascii85Codec : Base32CodecBase
+internal sealed class Ascii85Codec : TextCodec
 {
 	/// <summary>
 	/// Determines whether every character of the specified text belongs to ASCII85.

@@ -6,7 +6,7 @@ using System.Text;
 /// arbitrary binary data into ASCII text. The encoder uses uppercase
 /// characters and digits 2–7; the decoder also accepts lowercase characters.
 /// </summary>
-internal sealed class Base32Codec : Base32CodecBase
+internal sealed class Base32Codec : TextCodec
 {
 	/// <summary>
 	/// Determines whether a string is a valid Base32 string.

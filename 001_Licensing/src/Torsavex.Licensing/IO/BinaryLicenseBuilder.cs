@@ -23,7 +23,7 @@ internal static class BinaryLicenseBuilder
 	/// <summary>
 	/// Gets the codec of a text format name.
 	/// </summary>
-	public static Base32CodecBase GetCodec(string format)
+	public static TextCodec GetCodec(string format)
 	{
 		switch (format.ToLowerInvariant())
 		{

@@ -8,7 +8,7 @@ using Torsavex.Licensing;
 
 internal sealed class LicenseParser
 {
-    private Base32CodecBase codec;
+    private TextCodec codec;
     private byte[] licenseData;
     private byte[] signature;
     private int maskSize;

@@ -227,7 +227,7 @@ namespace Torsavex.Licensing
 			var signer = GetSignatureProviderOrFail();
 			var doc = this.CreateXDocument(false);
 
-			RestrictionPacker packer = new RestrictionPacker();
+			SignedXmlPacker packer = new SignedXmlPacker();
 			this.signature = signer.SignData(packer.ToBytes(doc));
 		}
 
@@ -240,7 +240,7 @@ namespace Torsavex.Licensing
 			var signer = this.GetSignatureProviderOrFail();
 			var doc = this.CreateXDocument(false);
 
-			RestrictionPacker packer = new RestrictionPacker();
+			SignedXmlPacker packer = new SignedXmlPacker();
 			return signer.VerifyData(packer.ToBytes(doc), this.signature);
 		}
 

@@ -49,7 +49,7 @@ namespace Torsavex.Licensing
             var verifier = validator.SignatureProvider;
             if( verifier == null )
                 LicenseErrorThrower.ThrowLicenseException( ErrorNoSignatureProvider , null );
-            var packer = new RestrictionPacker();
+            var packer = new SignedXmlPacker();
             var data = packer.ToBytes( xml );
             if( !validator.SignatureProvider.VerifyData( data , validator.Signature ) )
                 LicenseErrorThrower.ThrowLicenseException( ErrorBadSignature , null );

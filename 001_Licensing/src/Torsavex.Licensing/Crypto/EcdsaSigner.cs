@@ -1,6 +1,6 @@
 #pragma warning disable
 
-internal sealed class AesCipher
+internal sealed class EcdsaSigner
 {
     private RandomSource random;
 
@@ -11,7 +11,7 @@ internal sealed class AesCipher
         get { return settings; }
     }
 
-    public AesCipher(CipherSettings settings)
+    public EcdsaSigner(CipherSettings settings)
     {
         random = new RandomSource();
         this.settings = settings;

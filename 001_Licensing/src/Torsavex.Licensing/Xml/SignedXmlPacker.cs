@@ -6,7 +6,7 @@ using System.Xml.Linq;
 
 namespace Torsavex.Licensing
 {
-	internal sealed class RestrictionPacker
+	internal sealed class SignedXmlPacker
 	{
 		private bool performingTransform;
 		

@@ -1,6 +1,6 @@
 using Torsavex.Licensing;
 
-internal sealed class LicenseKeyInfo : CipherSettings
+internal sealed class Ecdsa521LicenseKey : CipherSettings
 {
 	private byte[] keyBytes;
 	private BaseNode publicParameters;
@@ -13,7 +13,7 @@ internal sealed class LicenseKeyInfo : CipherSettings
 	public override CurveKeySet Parameters => publicPoint;
 	public override string ExpectedSignature => label;
 
-	public LicenseKeyInfo()
+	public Ecdsa521LicenseKey()
 	{
 		keyBytes = KeyEncoder.Encode(new BigNumber(StringDecoder.GetString("", 59769), 16));
 		label = StringDecoder.GetString("", 63118);

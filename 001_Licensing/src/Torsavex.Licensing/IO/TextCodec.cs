@@ -1,7 +1,7 @@
 /// <summary>
 /// A text codec for license strings.
 /// </summary>
-internal abstract class Base32CodecBase
+internal abstract class TextCodec
 {
 	public abstract string Encode(byte[] data);
 
