@@ -66,7 +66,7 @@ namespace Torsavex.Licensing.Tests
 			builder.AddOrUpdate(new StringLicense { Id = "SL-2" });
 			builder.Sign();
 			var reader = new StringLicenseBuilder(signer);
-			reader.Parse(builder.ToString(BinaryLicenseBuilder.Base64));
+			reader.Parse(builder.ToString(BinaryLicenseBuilder.Ascii85));
 
 			((StringLicense)reader.ToLicenses().Single()).Id = "SL-3";
 			Assert.False(reader.Validate());

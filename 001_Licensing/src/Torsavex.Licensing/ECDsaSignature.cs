@@ -110,7 +110,7 @@ namespace Torsavex.Licensing
             if (String.IsNullOrEmpty(key))
 				throw new InvalidOperationException("The private key is not set; unable to sign the data.");
 
-			return cipher.Encrypt(key, data);
+			return cipher.Sign(key, data);
 		}
 
 		/// <summary>
@@ -127,7 +127,7 @@ namespace Torsavex.Licensing
             if (String.IsNullOrEmpty(key))
 				throw new InvalidOperationException("The public key is not set; unable to verify the data.");
 
-			return cipher.TryDecrypt(key, data, signature);
+			return cipher.Verify(key, data, signature);
 		}
 
 		System.Xml.Schema.XmlSchema System.Xml.Serialization.IXmlSerializable.GetSchema() {

@@ -126,7 +126,7 @@ namespace Torsavex.Licensing
 			sb.Sign();
 			serial = sb.ToString(this.SerialFormat == StringFormat.Base32
 				? BinaryLicenseBuilder.Base32 
-				: BinaryLicenseBuilder.Base64);
+				: BinaryLicenseBuilder.Ascii85);
 
 			if (tokenLength > 0 && this.SerialFormat == StringFormat.Base32) // '-' is an ASCII85 character
 				serial = KeyHelpers.ToReadableKey(serial, tokenLength);

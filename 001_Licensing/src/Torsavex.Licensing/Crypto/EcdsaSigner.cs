@@ -32,7 +32,7 @@ internal sealed class EcdsaSigner
         return pair;
     }
 
-    public byte[] Encrypt(string privateKey, byte[] data)
+    public byte[] Sign(string privateKey, byte[] data)
     {
         if (privateKey == null)
         {
@@ -60,7 +60,7 @@ internal sealed class EcdsaSigner
         return signature[1].ToByteArray();
     }
 
-    public bool TryDecrypt(string publicKey, byte[] data, byte[] signature)
+    public bool Verify(string publicKey, byte[] data, byte[] signature)
     {
         if (publicKey == null)
         {

@@ -18,7 +18,7 @@ internal static class BinaryLicenseBuilder
 	/// <summary>
 	/// The name of the second text format, ASCII85: denser than Base32 and told apart from it by LicenseParser.
 	/// </summary>
-	public const string Base64 = "ascii85";
+	public const string Ascii85 = "ascii85";
 
 	/// <summary>
 	/// Gets the codec of a text format name.
@@ -29,7 +29,7 @@ internal static class BinaryLicenseBuilder
 		{
 			case Base32:
 				return new Base32Codec();
-			case Base64:
+			case Ascii85:
 				return new Ascii85Codec();
 		}
 

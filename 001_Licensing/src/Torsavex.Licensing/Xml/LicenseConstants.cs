@@ -8,7 +8,7 @@ namespace Torsavex.Licensing
 		/// <summary>
 		/// The element that holds the signature provider and the signature; it is left out of the signed data.
 		/// </summary>
-		public const string LicenseElement = "SignatureProvider";
+		public const string SignatureElement = "SignatureProvider";
 
 		public const string IdAttribute = "Id";
 

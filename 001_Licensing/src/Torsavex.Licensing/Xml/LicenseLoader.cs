@@ -53,7 +53,7 @@ namespace Torsavex.Licensing
 			foreach (XElement element in root.Elements("License"))
 				licenses.Add(ReadLicense(element));
 
-			XElement provider = root.Element(LicenseConstants.LicenseElement);
+			XElement provider = root.Element(LicenseConstants.SignatureElement);
 			if (provider != null)
 				ReadSignatureProvider(provider);
 		}

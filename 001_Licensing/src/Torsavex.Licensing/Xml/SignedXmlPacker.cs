@@ -8,7 +8,7 @@ namespace Torsavex.Licensing
 {
 	internal sealed class SignedXmlPacker
 	{
-		private bool performingTransform;
+		private bool skippingSignature;
 		
 		public byte [] ToBytes (XContainer element)
 		{
@@ -47,18 +47,18 @@ namespace Torsavex.Licensing
 		
 		private void WriteNode (XmlReader reader, XmlWriter writer)
 		{
-			if (performingTransform) {
+			if (skippingSignature) {
 				if (reader.NodeType == XmlNodeType.EndElement &&
-				    reader.LocalName == LicenseConstants.LicenseElement) {
-					performingTransform = false;
+				    reader.LocalName == LicenseConstants.SignatureElement) {
+					skippingSignature = false;
 				}
 				return;
 			}
 			
 			switch (reader.NodeType) {
 			case XmlNodeType.Element:
-				if (reader.LocalName == LicenseConstants.LicenseElement) {
-					performingTransform = !reader.IsEmptyElement;
+				if (reader.LocalName == LicenseConstants.SignatureElement) {
+					skippingSignature = !reader.IsEmptyElement;
 					return;
 				}
 				writer.WriteStartElement (reader.Prefix, reader.LocalName, reader.NamespaceURI);

@@ -8,7 +8,7 @@ namespace Torsavex.Licensing
 	/// </summary>
 	public static class StringEncrypter
 	{
-		private static StringCipher rc4 = new StringCipher();
+		private static StringCipher cipher = new StringCipher();
 
 		/// <summary>
 		/// Encrypts the string with specified password.
@@ -28,7 +28,7 @@ namespace Torsavex.Licensing
 			byte[] passwordBytes = Encoding.UTF8.GetBytes(password);
 			k.Initialize(passwordBytes, 0, passwordBytes.Length);
 
-			return rc4.Encrypt(self, k.Key);
+			return cipher.Encrypt(self, k.Key);
 		}
 
 		/// <summary>
@@ -49,7 +49,7 @@ namespace Torsavex.Licensing
 			byte[] passwordBytes = Encoding.UTF8.GetBytes(password);
 			k.Initialize(passwordBytes, 0, passwordBytes.Length);
 
-			return rc4.Decrypt(self, k.Key);
+			return cipher.Decrypt(self, k.Key);
 		}
 
 		/// <summary>
@@ -69,7 +69,7 @@ namespace Torsavex.Licensing
 
 			k.Initialize(password, 0, password.Length);
 
-			return rc4.Encrypt(self, k.Key);
+			return cipher.Encrypt(self, k.Key);
 		}
 
 		/// <summary>
@@ -89,7 +89,7 @@ namespace Torsavex.Licensing
 
 			k.Initialize(password, 0, password.Length);
 
-			return rc4.Decrypt(self, k.Key);
+			return cipher.Decrypt(self, k.Key);
 		}
 	}
 }
