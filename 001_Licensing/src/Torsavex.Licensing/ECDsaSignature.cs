@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Xml;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.OpenSsl;
 
 namespace Torsavex.Licensing
 {
@@ -10,7 +13,7 @@ namespace Torsavex.Licensing
 	public sealed class ECDsaSignature : ISignatureProvider, System.Xml.Serialization.IXmlSerializable, ISignatureWriter {
 		private string publicKey;
 		private string privateKey;
-		private EcdsaSigner cipher;
+		private LicenseSigner cipher;
 
 		public static ECDsaSignature FromKeys(string publicKey, string privateKey = null) {
 			if (String.IsNullOrEmpty(publicKey) && privateKey == null) {
@@ -67,7 +70,7 @@ namespace Torsavex.Licensing
 			internal set { privateKey = value; }
 		}
 
-		internal EcdsaSigner Context {
+		internal LicenseSigner Context {
 			get { return cipher; }
 		}
 
@@ -81,11 +84,11 @@ namespace Torsavex.Licensing
 		/// </summary>
 		/// <param name="keySize">The key size.</param>
 		public ECDsaSignature(ECDsaKeySize keySize) {
-			cipher = new EcdsaSigner(KeyConverter.Create(keySize));
+			cipher = new LicenseSigner(KeyConverter.Create(keySize));
 		}
 
 		private ECDsaSignature(CipherSettings settings) {
-			cipher = new EcdsaSigner(settings);
+			cipher = new LicenseSigner(settings);
 		}
 
 		public string AlgorithmName { get { return "ECDSA"; } }
@@ -143,7 +146,7 @@ namespace Torsavex.Licensing
 								var key = reader.ReadContentAsString();
 
 								var codec = new Base32Codec();
-								cipher = new EcdsaSigner(KeyConverter.Create(codec.Decode(key)));
+								cipher = new LicenseSigner(KeyConverter.Create(codec.Decode(key)));
 								publicKey = key;
 							}
 						} else if (reader.Name == "PrivateKey" && reader.Read()) {
@@ -198,15 +201,15 @@ namespace Torsavex.Licensing
 					throw new InvalidOperationException("PublicKey has not been set");
 				var codec = new Base32Codec();
 				var settings = Context.Settings;
-				var keyData = new EcdsaPrivateKeyData(settings.Curve.DecodePoint(codec.Decode(PublicKey)), settings.Parameters);
-				pemWriter.WriteObject(new PemKeyBlock(keyData));
+				var keyData = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(PublicKey)), settings.Parameters);
+				pemWriter.WriteObject(new MiscPemGenerator(keyData));
 			} else {
                 if (String.IsNullOrEmpty(PrivateKey))
 					throw new InvalidOperationException("PrivateKey has not been set");
 				var codec = new Base32Codec();
 				var settings = Context.Settings;
-				var message = new CipherMessage(new BigNumber(codec.Decode(PrivateKey)), settings.Parameters);
-				pemWriter.WriteObject(new PemKeyBlock(message));
+				var message = new ECPrivateKeyParameters(new BigInteger(codec.Decode(PrivateKey)), settings.Parameters);
+				pemWriter.WriteObject(new MiscPemGenerator(message));
 			}
 		}
 	}

@@ -2,8 +2,18 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Asn1.Pkcs;
+using Org.BouncyCastle.Asn1.Sec;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities.IO.Pem;
 
-internal sealed class LicenseTokenReader : LicenseTokenReaderBase
+internal sealed class LicenseTokenReader : PemReader
 {
 	public LicenseTokenReader (TextReader reader) : base (reader)
 	{
@@ -11,7 +21,7 @@ internal sealed class LicenseTokenReader : LicenseTokenReaderBase
 
 	public object ReadObject ()
 	{
-		LicenseToken token = ReadToken ();
+		PemObject token = ReadPemObject ();
 		if (token == null)
 			return null;
 
@@ -28,58 +38,58 @@ internal sealed class LicenseTokenReader : LicenseTokenReaderBase
 		throw new IOException (string.Concat (StringDecoder.Decode ("", 57595), token.Type));
 	}
 
-	private KeyBlock ReadRsaPublicKey (LicenseToken token)
+	private AsymmetricKeyParameter ReadRsaPublicKey (PemObject token)
 	{
-		Base64KeyParts parts = Base64KeyParts.FromAsn1 (Asn1Parser.Parse (token.Content));
-		return new RsaPublicKeyData (false, parts.Modulus, parts.PublicExponent);
+		RsaPublicKeyStructure parts = RsaPublicKeyStructure.GetInstance (Asn1Object.FromByteArray (token.Content));
+		return new RsaKeyParameters (false, parts.Modulus, parts.PublicExponent);
 	}
 
-	private KeyBlock ReadPublicKey (LicenseToken token)
+	private AsymmetricKeyParameter ReadPublicKey (PemObject token)
 	{
-		return SignatureFactory.CreateKey (token.Content);
+		return PublicKeyFactory.CreateKey (token.Content);
 	}
 
-	private object ReadPrivateKey (LicenseToken token)
+	private object ReadPrivateKey (PemObject token)
 	{
-		KeyBlock publicKey = null;
-		KeyBlock privateKey = null;
+		AsymmetricKeyParameter publicKey = null;
+		AsymmetricKeyParameter privateKey = null;
 		string keyType = token.Type.Substring (0, token.Type.Length - StringDecoder.Decode ("", 63283).Length).Trim ();
 		byte[] content = token.Content;
 
 		IDictionary headers = new Dictionary<object, object> ();
-		foreach (LicenseTokenHeader header in token.Headers)
+		foreach (PemHeader header in token.Headers)
 			headers[header.Name] = header.Value;
 
 		if ((string)headers[StringDecoder.Decode ("", 62943)] == StringDecoder.Decode ("", 62515))
 			throw new NotSupportedException (StringDecoder.Decode ("", 61055));
 
 		try {
-			Asn1Sequence sequence = (Asn1Sequence)Asn1Parser.Parse (content);
+			Asn1Sequence sequence = (Asn1Sequence)Asn1Object.FromByteArray (content);
 
 			if (keyType == StringDecoder.Decode ("", 63610)) {
 				if (sequence.Count != 9)
 					throw new InvalidOperationException (StringDecoder.Decode ("", 61528));
 
-				Asn1Reader rsa = new Asn1Reader (sequence);
-				publicKey = new RsaPublicKeyData (false, rsa.Modulus, rsa.PublicExponent);
-				privateKey = new RsaPrivateKeyData (rsa.Modulus, rsa.PublicExponent, rsa.PrivateExponent, rsa.Prime1, rsa.Prime2, rsa.Exponent1, rsa.Exponent2, rsa.Coefficient);
+				RsaPrivateKeyStructure rsa = RsaPrivateKeyStructure.GetInstance (sequence);
+				publicKey = new RsaKeyParameters (false, rsa.Modulus, rsa.PublicExponent);
+				privateKey = new RsaPrivateCrtKeyParameters (rsa.Modulus, rsa.PublicExponent, rsa.PrivateExponent, rsa.Prime1, rsa.Prime2, rsa.Exponent1, rsa.Exponent2, rsa.Coefficient);
 			} else if (keyType == StringDecoder.Decode ("", 63650)) {
-				Asn1Writer ec = new Asn1Writer (sequence);
-				KeyAlgorithm algorithm = new KeyAlgorithm (StringTable.TextPartA07, (Asn1Value)ec.GetParameters ());
-				privateKey = PrivateKeyBuilder.Create (new PrivateKeyInfo (algorithm, ec.ToAsn1Object ()));
+				ECPrivateKeyStructure ec = ECPrivateKeyStructure.GetInstance (sequence);
+				AlgorithmIdentifier algorithm = new AlgorithmIdentifier (X9ObjectIdentifiers.IdECPublicKey, ec.GetParameters ());
+				privateKey = PrivateKeyFactory.CreateKey (new PrivateKeyInfo (algorithm, ec.ToAsn1Object ()));
 
-				Asn1BitString encodedPublicKey = ec.GetPublicKey ();
+				DerBitString encodedPublicKey = ec.GetPublicKey ();
 				if (encodedPublicKey != null)
-					publicKey = SignatureFactory.CreateKey (new PublicKeyInfo (algorithm, encodedPublicKey.GetBytes ()));
+					publicKey = PublicKeyFactory.CreateKey (new SubjectPublicKeyInfo (algorithm, encodedPublicKey.GetBytes ()));
 				else
-					publicKey = KeyGenerator.DerivePublicKey ((CipherMessage)privateKey);
+					publicKey = ECKeyPairGenerator.DerivePublicKey ((ECPrivateKeyParameters)privateKey);
 			} else if (string.IsNullOrEmpty (keyType)) {
-				return PrivateKeyBuilder.Create (PrivateKeyInfo.FromSequence (sequence));
+				return PrivateKeyFactory.CreateKey (PrivateKeyInfo.GetInstance (sequence));
 			} else {
 				throw new ArgumentException (string.Concat (StringDecoder.Decode ("", 61587), keyType), StringDecoder.Decode ("", 58818));
 			}
 
-			return new KeyResult (publicKey, privateKey);
+			return new AsymmetricCipherKeyPair (publicKey, privateKey);
 		} catch (IOException) {
 			throw;
 		} catch (Exception e) {

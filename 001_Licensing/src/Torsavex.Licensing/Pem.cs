@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using Torsavex.Licensing;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Parameters;
 
 namespace Torsavex.Licensing
 {
@@ -41,48 +43,48 @@ namespace Torsavex.Licensing
 		/// <returns>Signature provider for the key found in the reader.</returns>
 		private static ISignatureProvider ReadSignature (TextReader reader)
 		{
-			KeyBlock element = null;
-			KeyResult eckeys = null;
+			AsymmetricKeyParameter element = null;
+			AsymmetricCipherKeyPair eckeys = null;
 			object eles;
 			LicenseTokenReader pemReader = new LicenseTokenReader(reader);
 			while ((eles = pemReader.ReadObject ()) != null) {
-				if (eles is KeyBlock) {
-					element = (KeyBlock)eles;
+				if (eles is AsymmetricKeyParameter) {
+					element = (AsymmetricKeyParameter)eles;
 				} else {
-					if (eles is KeyResult) {
-						eckeys = (KeyResult)eles;
+					if (eles is AsymmetricCipherKeyPair) {
+						eckeys = (AsymmetricCipherKeyPair)eles;
 						break;
 					}
 				}
 			}
 
 			if (eckeys != null) {
-				if (eckeys.Private is CipherMessage && eckeys.Public is EcdsaPrivateKeyData) {
+				if (eckeys.Private is ECPrivateKeyParameters && eckeys.Public is ECPublicKeyParameters) {
 					Base32Codec codec = new Base32Codec ();
-					CipherMessage priv = (CipherMessage)eckeys.Private;
+					ECPrivateKeyParameters priv = (ECPrivateKeyParameters)eckeys.Private;
 					string privateKey = codec.Encode (priv.D.ToByteArray ());
-					EcdsaPrivateKeyData pub = (EcdsaPrivateKeyData)eckeys.Public;
+					ECPublicKeyParameters pub = (ECPublicKeyParameters)eckeys.Public;
 					return ECDsaSignature.FromKeys (codec.Encode (pub.Q.GetEncoded ()), privateKey);
 				}
 
-				if (eckeys.Private is RsaPrivateKeyData)
-					return new RSASignature (new RSASignature.RSAKeys ((RsaPrivateKeyData)eckeys.Private));
+				if (eckeys.Private is RsaPrivateCrtKeyParameters)
+					return new RSASignature (new RSASignature.RSAKeys ((RsaPrivateCrtKeyParameters)eckeys.Private));
 
-				if (!(eckeys.Public is RsaPublicKeyData))
+				if (!(eckeys.Public is RsaKeyParameters))
 					throw new NotSupportedException ("This license library currently does not support ECDSA public keys. Encode them as RSA public key");
 
-				return new RSASignature (new RSASignature.RSAKeys ((RsaPublicKeyData)eckeys.Public));
+				return new RSASignature (new RSASignature.RSAKeys ((RsaKeyParameters)eckeys.Public));
 			} else if (element != null) {
-				if (element is EcdsaPrivateKeyData) {
+				if (element is ECPublicKeyParameters) {
 					Base32Codec codec = new Base32Codec ();
-					EcdsaPrivateKeyData pub = (EcdsaPrivateKeyData)element;
+					ECPublicKeyParameters pub = (ECPublicKeyParameters)element;
 					return ECDsaSignature.FromKeys (codec.Encode (pub.Q.GetEncoded ()), null);
 				}
 
-				if (!(element is RsaPublicKeyData))
+				if (!(element is RsaKeyParameters))
 					throw new NotSupportedException ("This license library currently does not support ECDSA public keys. Encode them as RSA public key");
 
-				return new RSASignature (new RSASignature.RSAKeys ((RsaPublicKeyData)element));
+				return new RSASignature (new RSASignature.RSAKeys ((RsaKeyParameters)element));
 			}
 
 			throw new InvalidOperationException ("PEM did not specify a valid private or public key");

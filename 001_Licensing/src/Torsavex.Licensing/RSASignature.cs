@@ -1,6 +1,7 @@
 using System;
 using Org.BouncyCastle.Crypto.Digests;
 using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Crypto.Parameters;
 
 namespace Torsavex.Licensing
 {
@@ -55,16 +56,16 @@ namespace Torsavex.Licensing
 		/// </summary>
 		internal sealed class RSAKeys
 		{
-			public readonly RsaPublicKeyData Public;
-			public readonly RsaPrivateKeyData Private;
+			public readonly RsaKeyParameters Public;
+			public readonly RsaPrivateCrtKeyParameters Private;
 
-			public RSAKeys(RsaPrivateKeyData privateKey)
+			public RSAKeys(RsaPrivateCrtKeyParameters privateKey)
 			{
-				Public = new RsaPublicKeyData(false, privateKey.Modulus, privateKey.PublicExponent);
+				Public = new RsaKeyParameters(false, privateKey.Modulus, privateKey.PublicExponent);
 				Private = privateKey;
 			}
 
-			public RSAKeys(RsaPublicKeyData publicKey)
+			public RSAKeys(RsaKeyParameters publicKey)
 			{
 				Public = publicKey;
 			}

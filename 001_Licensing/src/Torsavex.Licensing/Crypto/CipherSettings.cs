@@ -1,5 +1,7 @@
 using System;
 using Torsavex.Licensing;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math.EC;
 
 /// <summary>
 /// A key profile of the fixed-k ECDSA scheme: its curve, its domain parameters,
@@ -11,9 +13,9 @@ internal abstract class CipherSettings
 
 	public abstract byte[] Seed { get; }
 
-	public abstract BaseNode Curve { get; }
+	public abstract ECCurve Curve { get; }
 
-	public abstract CurveKeySet Parameters { get; }
+	public abstract ECDomainParameters Parameters { get; }
 
 	public abstract string ExpectedSignature { get; }
 }

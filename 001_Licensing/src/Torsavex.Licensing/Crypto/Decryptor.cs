@@ -1,5 +1,9 @@
 #pragma warning disable
 
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+
 internal sealed class Decryptor
 {
     public Decryptor()
@@ -11,12 +15,12 @@ internal sealed class Decryptor
         Base32Codec codec = new Base32Codec();
         byte[] keyBytes = codec.Decode(publicKey);
         CipherSettings settings = KeyConverter.Create(keyBytes);
-        EcdsaPrivateKeyData keyData = new EcdsaPrivateKeyData(settings.Curve.DecodePoint(keyBytes),
+        ECPublicKeyParameters keyData = new ECPublicKeyParameters(settings.Curve.DecodePoint(keyBytes),
             settings.Parameters);
-        BlockCipher cipher = new BlockCipher();
+        ECDsaSigner cipher = new ECDsaSigner();
         cipher.Init(false, keyData);
         return cipher.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
-            new BigNumber(codec.Decode(settings.ExpectedSignature)),
-            new BigNumber(signature));
+            new BigInteger(codec.Decode(settings.ExpectedSignature)),
+            new BigInteger(signature));
     }
 }

@@ -1,22 +1,25 @@
-using System.Security.Cryptography;
-
 using Torsavex;
 
 using Torsavex.Licensing;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
+using Org.BouncyCastle.Utilities.Encoders;
 
 internal sealed class Ecdsa112LicenseKey : CipherSettings
 {
 	public Ecdsa112LicenseKey()
 	{
-		this.data = KeyEncoder.Encode(new BigNumber(StringDecoder.Decode(string.Empty, 57549)));
+		this.data = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 57549)));
 		this.label = StringDecoder.Decode(string.Empty, 59514);
-		BigNumber valueA = new BigNumber(StringDecoder.Decode(string.Empty, 62572), 16);
-		BigNumber valueB = new BigNumber(StringDecoder.Decode(string.Empty, 62025), 16);
-		BigNumber valueC = new BigNumber(StringDecoder.Decode(string.Empty, 57993), 16);
-		BigNumber valueD = new BigNumber(StringDecoder.Decode(string.Empty, 59596), 16);
-		this.point = new Binding(valueA, valueB, valueC);
-		CurveScalar scalar = this.point.DecodePoint(KeyParser.Parse(StringDecoder.Decode(string.Empty, 60797)));
-		this.keys = new CurveKeySet(this.point, scalar, valueD);
+		BigInteger valueA = new BigInteger(StringDecoder.Decode(string.Empty, 62572), 16);
+		BigInteger valueB = new BigInteger(StringDecoder.Decode(string.Empty, 62025), 16);
+		BigInteger valueC = new BigInteger(StringDecoder.Decode(string.Empty, 57993), 16);
+		BigInteger valueD = new BigInteger(StringDecoder.Decode(string.Empty, 59596), 16);
+		this.point = new FpCurve(valueA, valueB, valueC);
+		ECPoint scalar = this.point.DecodePoint(Hex.Decode(StringDecoder.Decode(string.Empty, 60797)));
+		this.keys = new ECDomainParameters(this.point, scalar, valueD);
 	}
 
 	public override ECDsaKeySize KeySize
@@ -35,7 +38,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 		}
 	}
 
-	public override BaseNode Curve
+	public override ECCurve Curve
 	{
 		get
 		{
@@ -43,7 +46,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 		}
 	}
 
-	public override CurveKeySet Parameters
+	public override ECDomainParameters Parameters
 	{
 		get
 		{
@@ -61,9 +64,9 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 
 	private byte[] data;
 
-	private BaseNode point;
+	private ECCurve point;
 
-	private CurveKeySet keys;
+	private ECDomainParameters keys;
 
 	private string label;
 }

@@ -1,18 +1,21 @@
-using System.Security.Cryptography;
-
 using Torsavex;
 
 using Torsavex.Licensing;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
 
 internal sealed class Ecdsa384LicenseKey : CipherSettings
 {
 	public Ecdsa384LicenseKey()
 	{
-		this.data = KeyEncoder.Encode(new BigNumber(StringDecoder.Decode(string.Empty, 62334), 16));
+		this.data = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 62334), 16));
 		this.label = StringDecoder.Decode(string.Empty, 62297);
-		CurveInfo curveInfo = CurveFactory.Parse(StringDecoder.Decode(string.Empty, 59282));
+		X9ECParameters curveInfo = ECNamedCurveTable.GetByName(StringDecoder.Decode(string.Empty, 59282));
 		this.point = curveInfo.Curve;
-		this.keys = new CurveKeySet(curveInfo.Curve, curveInfo.G, curveInfo.N, curveInfo.H);
+		this.keys = new ECDomainParameters(curveInfo.Curve, curveInfo.G, curveInfo.N, curveInfo.H);
 	}
 
 	public override ECDsaKeySize KeySize
@@ -31,7 +34,7 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 		}
 	}
 
-	public override BaseNode Curve
+	public override ECCurve Curve
 	{
 		get
 		{
@@ -39,7 +42,7 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 		}
 	}
 
-	public override CurveKeySet Parameters
+	public override ECDomainParameters Parameters
 	{
 		get
 		{
@@ -57,9 +60,9 @@ internal sealed class Ecdsa384LicenseKey : CipherSettings
 
 	private byte[] data;
 
-	private BaseNode point;
+	private ECCurve point;
 
-	private CurveKeySet keys;
+	private ECDomainParameters keys;
 
 	private string label;
 }

@@ -1,24 +1,29 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
 
 internal sealed class Ecdsa521LicenseKey : CipherSettings
 {
 	private byte[] keyBytes;
-	private BaseNode publicParameters;
-	private CurveKeySet publicPoint;
+	private ECCurve publicParameters;
+	private ECDomainParameters publicPoint;
 	private string label;
 
 	public override ECDsaKeySize KeySize => ECDsaKeySize.KeySize521bit;
 	public override byte[] Seed => keyBytes;
-	public override BaseNode Curve => publicParameters;
-	public override CurveKeySet Parameters => publicPoint;
+	public override ECCurve Curve => publicParameters;
+	public override ECDomainParameters Parameters => publicPoint;
 	public override string ExpectedSignature => label;
 
 	public Ecdsa521LicenseKey()
 	{
-		keyBytes = KeyEncoder.Encode(new BigNumber(StringDecoder.GetString("", 59769), 16));
+		keyBytes = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.GetString("", 59769), 16));
 		label = StringDecoder.GetString("", 63118);
-		CurveInfo curve = CurveFactory.Parse(StringDecoder.GetString("", 62509));
+		X9ECParameters curve = ECNamedCurveTable.GetByName(StringDecoder.GetString("", 62509));
 		publicParameters = curve.Curve;
-		publicPoint = new CurveKeySet(curve.Curve, curve.G, curve.N, curve.H);
+		publicPoint = new ECDomainParameters(curve.Curve, curve.G, curve.N, curve.H);
 	}
 }

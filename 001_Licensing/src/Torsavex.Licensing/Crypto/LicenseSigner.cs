@@ -1,6 +1,12 @@
 #pragma warning disable
 
-internal sealed class EcdsaSigner
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+
+internal sealed class LicenseSigner
 {
     private RandomSource random;
 
@@ -11,7 +17,7 @@ internal sealed class EcdsaSigner
         get { return settings; }
     }
 
-    public EcdsaSigner(CipherSettings settings)
+    public LicenseSigner(CipherSettings settings)
     {
         random = new RandomSource();
         this.settings = settings;
@@ -19,15 +25,15 @@ internal sealed class EcdsaSigner
 
     public GeneratedKeyPair DeriveKeys()
     {
-        KeyGenerator generator = new KeyGenerator();
-        KeyDerivation derivation = new KeyDerivation(settings.Parameters, random);
+        ECKeyPairGenerator generator = new ECKeyPairGenerator();
+        ECKeyGenerationParameters derivation = new ECKeyGenerationParameters(settings.Parameters, random);
         generator.Init(derivation);
-        KeyResult result = generator.GenerateKeyPair();
+        AsymmetricCipherKeyPair result = generator.GenerateKeyPair();
         GeneratedKeyPair pair = new GeneratedKeyPair();
         Base32Codec codec = new Base32Codec();
-        CipherMessage privateKey = (CipherMessage)result.Private;
+        ECPrivateKeyParameters privateKey = (ECPrivateKeyParameters)result.Private;
         pair.PrivateKey = codec.Encode(privateKey.D.ToByteArray());
-        EcdsaPrivateKeyData publicKey = (EcdsaPrivateKeyData)result.Public;
+        ECPublicKeyParameters publicKey = (ECPublicKeyParameters)result.Public;
         pair.PublicKey = codec.Encode(publicKey.Q.GetEncoded());
         return pair;
     }
@@ -45,13 +51,13 @@ internal sealed class EcdsaSigner
         }
 
         Base32Codec codec = new Base32Codec();
-        CipherMessage message = new CipherMessage(new BigNumber(codec.Decode(privateKey)),
+        ECPrivateKeyParameters message = new ECPrivateKeyParameters(new BigInteger(codec.Decode(privateKey)),
             settings.Parameters);
         RandomSource fixedRandom = FixedRandom.Concat(new byte[][] { settings.Seed });
-        EncryptedPackage package = new EncryptedPackage(message, fixedRandom);
-        BlockCipher cipher = new BlockCipher();
+        ParametersWithRandom package = new ParametersWithRandom(message, fixedRandom);
+        ECDsaSigner cipher = new ECDsaSigner();
         cipher.Init(true, package);
-        BigNumber[] signature = cipher.GenerateSignature(System.Security.Cryptography.SHA256.HashData(data));
+        BigInteger[] signature = cipher.GenerateSignature(System.Security.Cryptography.SHA256.HashData(data));
         if (codec.Encode(signature[0].ToByteArray()) != settings.ExpectedSignature)
         {
             throw new System.InvalidOperationException(StringDecoder.Decode("", 60548));
@@ -83,13 +89,13 @@ internal sealed class EcdsaSigner
         }
 
         Base32Codec codec = new Base32Codec();
-        EcdsaPrivateKeyData keyData = new EcdsaPrivateKeyData(
+        ECPublicKeyParameters keyData = new ECPublicKeyParameters(
             settings.Curve.DecodePoint(codec.Decode(publicKey)),
             settings.Parameters);
-        BlockCipher cipher = new BlockCipher();
+        ECDsaSigner cipher = new ECDsaSigner();
         cipher.Init(false, keyData);
         return cipher.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
-            new BigNumber(codec.Decode(settings.ExpectedSignature)),
-            new BigNumber(signature));
+            new BigInteger(codec.Decode(settings.ExpectedSignature)),
+            new BigInteger(signature));
     }
 }
