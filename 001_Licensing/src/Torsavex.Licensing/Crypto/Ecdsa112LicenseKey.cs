@@ -13,13 +13,13 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 	{
 		this.data = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 57549)));
 		this.label = StringDecoder.Decode(string.Empty, 59514);
-		BigInteger valueA = new BigInteger(StringDecoder.Decode(string.Empty, 62572), 16);
-		BigInteger valueB = new BigInteger(StringDecoder.Decode(string.Empty, 62025), 16);
-		BigInteger valueC = new BigInteger(StringDecoder.Decode(string.Empty, 57993), 16);
-		BigInteger valueD = new BigInteger(StringDecoder.Decode(string.Empty, 59596), 16);
-		this.point = new FpCurve(valueA, valueB, valueC);
-		ECPoint scalar = this.point.DecodePoint(Hex.Decode(StringDecoder.Decode(string.Empty, 60797)));
-		this.keys = new ECDomainParameters(this.point, scalar, valueD);
+		BigInteger p = new BigInteger(StringDecoder.Decode(string.Empty, 62572), 16);
+		BigInteger a = new BigInteger(StringDecoder.Decode(string.Empty, 62025), 16);
+		BigInteger b = new BigInteger(StringDecoder.Decode(string.Empty, 57993), 16);
+		BigInteger n = new BigInteger(StringDecoder.Decode(string.Empty, 59596), 16);
+		this.curve = new FpCurve(p, a, b);
+		ECPoint g = this.curve.DecodePoint(Hex.Decode(StringDecoder.Decode(string.Empty, 60797)));
+		this.parameters = new ECDomainParameters(this.curve, g, n);
 	}
 
 	public override ECDsaKeySize KeySize
@@ -42,7 +42,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.point;
+			return this.curve;
 		}
 	}
 
@@ -50,7 +50,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.keys;
+			return this.parameters;
 		}
 	}
 
@@ -64,9 +64,9 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 
 	private byte[] data;
 
-	private ECCurve point;
+	private ECCurve curve;
 
-	private ECDomainParameters keys;
+	private ECDomainParameters parameters;
 
 	private string label;
 }

@@ -14,8 +14,8 @@ internal sealed class Ecdsa192LicenseKey : CipherSettings
 		this.data = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 57549)));
 		this.label = StringDecoder.Decode(string.Empty, 60333);
 		X9ECParameters curveInfo = ECNamedCurveTable.GetByName(StringDecoder.Decode(string.Empty, 58106));
-		this.point = curveInfo.Curve;
-		this.keys = new ECDomainParameters(curveInfo.Curve, curveInfo.G, curveInfo.N, curveInfo.H);
+		this.curve = curveInfo.Curve;
+		this.parameters = new ECDomainParameters(curveInfo.Curve, curveInfo.G, curveInfo.N, curveInfo.H);
 	}
 
 	public override ECDsaKeySize KeySize
@@ -38,7 +38,7 @@ internal sealed class Ecdsa192LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.point;
+			return this.curve;
 		}
 	}
 
@@ -46,7 +46,7 @@ internal sealed class Ecdsa192LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.keys;
+			return this.parameters;
 		}
 	}
 
@@ -60,9 +60,9 @@ internal sealed class Ecdsa192LicenseKey : CipherSettings
 
 	private byte[] data;
 
-	private ECCurve point;
+	private ECCurve curve;
 
-	private ECDomainParameters keys;
+	private ECDomainParameters parameters;
 
 	private string label;
 }

@@ -8,22 +8,22 @@ using Org.BouncyCastle.Utilities;
 internal sealed class Ecdsa521LicenseKey : CipherSettings
 {
 	private byte[] keyBytes;
-	private ECCurve publicParameters;
-	private ECDomainParameters publicPoint;
+	private ECCurve curve;
+	private ECDomainParameters parameters;
 	private string label;
 
 	public override ECDsaKeySize KeySize => ECDsaKeySize.KeySize521bit;
 	public override byte[] Seed => keyBytes;
-	public override ECCurve Curve => publicParameters;
-	public override ECDomainParameters Parameters => publicPoint;
+	public override ECCurve Curve => curve;
+	public override ECDomainParameters Parameters => parameters;
 	public override string ExpectedSignature => label;
 
 	public Ecdsa521LicenseKey()
 	{
 		keyBytes = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.GetString("", 59769), 16));
 		label = StringDecoder.GetString("", 63118);
-		X9ECParameters curve = ECNamedCurveTable.GetByName(StringDecoder.GetString("", 62509));
-		publicParameters = curve.Curve;
-		publicPoint = new ECDomainParameters(curve.Curve, curve.G, curve.N, curve.H);
+		X9ECParameters namedCurve = ECNamedCurveTable.GetByName(StringDecoder.GetString("", 62509));
+		curve = namedCurve.Curve;
+		parameters = new ECDomainParameters(namedCurve.Curve, namedCurve.G, namedCurve.N, namedCurve.H);
 	}
 }

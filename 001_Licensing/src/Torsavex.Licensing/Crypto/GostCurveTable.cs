@@ -7,11 +7,11 @@ using Org.BouncyCastle.Math.EC;
 
 internal sealed class GostCurveTable
 {
-	internal static readonly System.Collections.IDictionary ValueTable;
+	internal static readonly System.Collections.IDictionary ObjectIds;
 
-	internal static readonly System.Collections.IDictionary HandlerMap;
+	internal static readonly System.Collections.IDictionary Parameters;
 
-	internal static readonly System.Collections.IDictionary TextTable;
+	internal static readonly System.Collections.IDictionary Names;
 
 	private GostCurveTable()
 	{
@@ -19,60 +19,60 @@ internal sealed class GostCurveTable
 
 	static GostCurveTable()
 	{
-		BigInteger first;
+		BigInteger prime;
 		BigInteger order;
-		FpCurve binding;
-		ECDomainParameters keySet;
+		FpCurve curve;
+		ECDomainParameters parameters;
 
-		ValueTable = new Hashtable();
-		HandlerMap = new Hashtable();
-		TextTable = new Hashtable();
+		ObjectIds = new Hashtable();
+		Parameters = new Hashtable();
+		Names = new Hashtable();
 
-		first = new BigInteger(StringDecoder.Decode("", 63377));
+		prime = new BigInteger(StringDecoder.Decode("", 63377));
 		order = new BigInteger(StringDecoder.Decode("", 60621));
-		binding = new FpCurve(first, new BigInteger(StringDecoder.Decode("", 58426)), new BigInteger(StringDecoder.Decode("", 58926)));
-		keySet = new ECDomainParameters(binding, binding.CreatePoint(BigInteger.One, new BigInteger(StringDecoder.Decode("", 62965))), order);
-		HandlerMap[CryptoProObjectIdentifiers.GostR3410x2001CryptoProA] = keySet;
+		curve = new FpCurve(prime, new BigInteger(StringDecoder.Decode("", 58426)), new BigInteger(StringDecoder.Decode("", 58926)));
+		parameters = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.One, new BigInteger(StringDecoder.Decode("", 62965))), order);
+		Parameters[CryptoProObjectIdentifiers.GostR3410x2001CryptoProA] = parameters;
 
-		first = new BigInteger(StringDecoder.Decode("", 63377));
+		prime = new BigInteger(StringDecoder.Decode("", 63377));
 		order = new BigInteger(StringDecoder.Decode("", 60621));
-		binding = new FpCurve(first, new BigInteger(StringDecoder.Decode("", 58426)), new BigInteger(StringDecoder.Decode("", 58926)));
-		keySet = new ECDomainParameters(binding, binding.CreatePoint(BigInteger.One, new BigInteger(StringDecoder.Decode("", 62965))), order);
-		HandlerMap[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA] = keySet;
+		curve = new FpCurve(prime, new BigInteger(StringDecoder.Decode("", 58426)), new BigInteger(StringDecoder.Decode("", 58926)));
+		parameters = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.One, new BigInteger(StringDecoder.Decode("", 62965))), order);
+		Parameters[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA] = parameters;
 
-		first = new BigInteger(StringDecoder.Decode("", 58625));
+		prime = new BigInteger(StringDecoder.Decode("", 58625));
 		order = new BigInteger(StringDecoder.Decode("", 58431));
-		binding = new FpCurve(first, new BigInteger(StringDecoder.Decode("", 61152)), new BigInteger(StringDecoder.Decode("", 63732)));
-		keySet = new ECDomainParameters(binding, binding.CreatePoint(BigInteger.One, new BigInteger(StringDecoder.Decode("", 63712))), order);
-		HandlerMap[CryptoProObjectIdentifiers.GostR3410x2001CryptoProB] = keySet;
+		curve = new FpCurve(prime, new BigInteger(StringDecoder.Decode("", 61152)), new BigInteger(StringDecoder.Decode("", 63732)));
+		parameters = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.One, new BigInteger(StringDecoder.Decode("", 63712))), order);
+		Parameters[CryptoProObjectIdentifiers.GostR3410x2001CryptoProB] = parameters;
 
-		first = new BigInteger(StringDecoder.Decode("", 63343));
+		prime = new BigInteger(StringDecoder.Decode("", 63343));
 		order = new BigInteger(StringDecoder.Decode("", 61179));
-		binding = new FpCurve(first, new BigInteger(StringDecoder.Decode("", 59646)), new BigInteger(StringDecoder.Decode("", 62771)));
-		keySet = new ECDomainParameters(binding, binding.CreatePoint(BigInteger.Zero, new BigInteger(StringDecoder.Decode("", 62194))), order);
-		HandlerMap[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB] = keySet;
+		curve = new FpCurve(prime, new BigInteger(StringDecoder.Decode("", 59646)), new BigInteger(StringDecoder.Decode("", 62771)));
+		parameters = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.Zero, new BigInteger(StringDecoder.Decode("", 62194))), order);
+		Parameters[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB] = parameters;
 
-		first = new BigInteger(StringDecoder.Decode("", 63343));
+		prime = new BigInteger(StringDecoder.Decode("", 63343));
 		order = new BigInteger(StringDecoder.Decode("", 61179));
-		binding = new FpCurve(first, new BigInteger(StringDecoder.Decode("", 59646)), new BigInteger(StringDecoder.Decode("", 62771)));
-		keySet = new ECDomainParameters(binding, binding.CreatePoint(BigInteger.Zero, new BigInteger(StringDecoder.Decode("", 62194))), order);
-		HandlerMap[CryptoProObjectIdentifiers.GostR3410x2001CryptoProC] = keySet;
+		curve = new FpCurve(prime, new BigInteger(StringDecoder.Decode("", 59646)), new BigInteger(StringDecoder.Decode("", 62771)));
+		parameters = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.Zero, new BigInteger(StringDecoder.Decode("", 62194))), order);
+		Parameters[CryptoProObjectIdentifiers.GostR3410x2001CryptoProC] = parameters;
 
-		ValueTable[StringDecoder.Decode("", 58453)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProA;
-		ValueTable[StringDecoder.Decode("", 63577)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProB;
-		ValueTable[StringDecoder.Decode("", 60654)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProC;
-		ValueTable[StringDecoder.Decode("", 58668)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA;
-		ValueTable[StringDecoder.Decode("", 63656)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB;
+		ObjectIds[StringDecoder.Decode("", 58453)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProA;
+		ObjectIds[StringDecoder.Decode("", 63577)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProB;
+		ObjectIds[StringDecoder.Decode("", 60654)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProC;
+		ObjectIds[StringDecoder.Decode("", 58668)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA;
+		ObjectIds[StringDecoder.Decode("", 63656)] = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB;
 
-		TextTable[CryptoProObjectIdentifiers.GostR3410x2001CryptoProA] = StringDecoder.Decode("", 58453);
-		TextTable[CryptoProObjectIdentifiers.GostR3410x2001CryptoProB] = StringDecoder.Decode("", 63577);
-		TextTable[CryptoProObjectIdentifiers.GostR3410x2001CryptoProC] = StringDecoder.Decode("", 60654);
-		TextTable[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA] = StringDecoder.Decode("", 58668);
-		TextTable[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB] = StringDecoder.Decode("", 63656);
+		Names[CryptoProObjectIdentifiers.GostR3410x2001CryptoProA] = StringDecoder.Decode("", 58453);
+		Names[CryptoProObjectIdentifiers.GostR3410x2001CryptoProB] = StringDecoder.Decode("", 63577);
+		Names[CryptoProObjectIdentifiers.GostR3410x2001CryptoProC] = StringDecoder.Decode("", 60654);
+		Names[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA] = StringDecoder.Decode("", 58668);
+		Names[CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB] = StringDecoder.Decode("", 63656);
 	}
 
-	public static ECDomainParameters GetCurveKeySet(DerObjectIdentifier key)
+	public static ECDomainParameters GetByOid(DerObjectIdentifier key)
 	{
-		return (ECDomainParameters)HandlerMap[key];
+		return (ECDomainParameters)Parameters[key];
 	}
 }
