@@ -26,11 +26,11 @@ internal sealed class LicenseEntry
             throw new ArgumentException("Invalid constraint header column");
         }
         entry.Name = column.Substring(0, num).Trim();
-        entry.Descriptor = LicenseDescriptor.ParseDescriptor(column.Substring(num + 1));
+        entry.Descriptor = AssemblyDescriptor.ParseDescriptor(column.Substring(num + 1));
         return entry;
     }
 
-    public LicenseDescriptor Descriptor
+    public AssemblyDescriptor Descriptor
     {
         get
         {
@@ -54,7 +54,7 @@ internal sealed class LicenseEntry
 
     private string name;
 
-    private LicenseDescriptor descriptor;
+    private AssemblyDescriptor descriptor;
 
     private string serialized;
 }

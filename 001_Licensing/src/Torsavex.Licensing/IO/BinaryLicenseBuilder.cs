@@ -86,12 +86,12 @@ internal static class BinaryLicenseBuilder
 
 		foreach (string item in license.Assemblies)
 		{
-			var assembly = LicenseDescriptor.ParseDescriptor(item);
+			var assembly = AssemblyDescriptor.ParseDescriptor(item);
 			writer.WriteBits(2, 4);
-			writer.WriteString(assembly.Restriction);
-			writer.WriteString(assembly.Payload);
-			writer.WriteString(assembly.Alias);
-			writer.WriteString(assembly.Contact);
+			writer.WriteString(assembly.Name);
+			writer.WriteString(assembly.Version);
+			writer.WriteString(assembly.Culture);
+			writer.WriteString(assembly.PublicKeyToken);
 		}
 
 		Licensee licensee = license.Licensee;

@@ -226,9 +226,9 @@ internal sealed class LicenseParser
     {
         string name = reader.ReadString();
         string vr = reader.ReadString();
-        var info = new LicenseDescriptor(name, vr) {
-            Alias = reader.ReadString(),
-            Contact = reader.ReadString()
+        var info = new AssemblyDescriptor(name, vr) {
+            Culture = reader.ReadString(),
+            PublicKeyToken = reader.ReadString()
         };
         
         string vs = info.ToString();

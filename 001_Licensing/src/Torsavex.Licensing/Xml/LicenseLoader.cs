@@ -68,10 +68,10 @@ namespace Torsavex.Licensing
 
 			foreach (XElement item in element.Elements("Assembly"))
 			{
-				var assembly = new LicenseDescriptor(item.GetAttributeValue("Name"), item.GetAttributeValue("Version", null))
+				var assembly = new AssemblyDescriptor(item.GetAttributeValue("Name"), item.GetAttributeValue("Version", null))
 				{
-					Alias = item.GetAttributeValue("Culture", null),
-					Contact = item.GetAttributeValue("PublicKeyToken", null)
+					Culture = item.GetAttributeValue("Culture", null),
+					PublicKeyToken = item.GetAttributeValue("PublicKeyToken", null)
 				};
 				license.Assemblies.Add(assembly.ToString());
 			}

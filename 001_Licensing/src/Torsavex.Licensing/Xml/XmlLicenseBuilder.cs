@@ -314,18 +314,18 @@ namespace Torsavex.Licensing
 
 			foreach (var item in license.Assemblies)
 			{
-				var assembly = LicenseDescriptor.ParseDescriptor(item);
+				var assembly = AssemblyDescriptor.ParseDescriptor(item);
 				var newItem = new XElement("Assembly");
-				newItem.Add(new XAttribute("Name", assembly.Restriction));
+				newItem.Add(new XAttribute("Name", assembly.Name));
 
-				if (assembly.Payload != null)
-					newItem.Add(new XAttribute("Version", assembly.Payload));
+				if (assembly.Version != null)
+					newItem.Add(new XAttribute("Version", assembly.Version));
 
-				if (assembly.Alias != null)
-					newItem.Add(new XAttribute("Culture", assembly.Alias));
+				if (assembly.Culture != null)
+					newItem.Add(new XAttribute("Culture", assembly.Culture));
 
-				if (assembly.Contact != null)
-					newItem.Add(new XAttribute("PublicKeyToken", assembly.Contact));
+				if (assembly.PublicKeyToken != null)
+					newItem.Add(new XAttribute("PublicKeyToken", assembly.PublicKeyToken));
 
 				el.Add(newItem);
 			}

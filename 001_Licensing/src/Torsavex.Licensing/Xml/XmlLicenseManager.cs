@@ -210,23 +210,23 @@ namespace Torsavex.Licensing
                     throw new ArgumentNullException( "x" );
                 if( currentAsm == null )
                     throw new ArgumentNullException( "currentAsm" );
-                var currentAsmProp = LicenseDescriptor.ParseDescriptor( currentAsm );
+                var currentAsmProp = AssemblyDescriptor.ParseDescriptor( currentAsm );
                 foreach( var theAsm in x.Assemblies )
                 {
-                    var data = LicenseDescriptor.ParseDescriptor( theAsm );
-                    if( currentAsmProp.Restriction.Equals( data.Restriction , StringComparison.OrdinalIgnoreCase ) )
+                    var data = AssemblyDescriptor.ParseDescriptor( theAsm );
+                    if( currentAsmProp.Name.Equals( data.Name , StringComparison.OrdinalIgnoreCase ) )
                     {
-                        if( currentAsmProp.Contact != null )
-                            if( !currentAsmProp.Contact.Equals( data.Contact , StringComparison.OrdinalIgnoreCase ) )
+                        if( currentAsmProp.PublicKeyToken != null )
+                            if( !currentAsmProp.PublicKeyToken.Equals( data.PublicKeyToken , StringComparison.OrdinalIgnoreCase ) )
                                 continue;
-                        if( currentAsmProp.Payload == null || data.Payload == null )
+                        if( currentAsmProp.Version == null || data.Version == null )
                             return true;
                         else
                         {
                             StrongNameKey key;
-                            if( StrongNameKey.TryParse( data.Payload , out key ) )
+                            if( StrongNameKey.TryParse( data.Version , out key ) )
                             {
-                                if( key.Matches( currentAsmProp.Payload ) )
+                                if( key.Matches( currentAsmProp.Version ) )
                                     return true;
                             }
                         }

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-internal sealed class LicenseDescriptor
+internal sealed class AssemblyDescriptor
 {
     public string Serialized
     {
@@ -11,35 +11,35 @@ internal sealed class LicenseDescriptor
             if (flag)
             {
                 StringBuilder stringBuilder = new StringBuilder();
-                stringBuilder.Append(restriction);
-                bool flag2 = payload != null;
+                stringBuilder.Append(name);
+                bool flag2 = version != null;
                 if (flag2)
                 {
                     stringBuilder.Append(", ");
                     stringBuilder.Append("Version=");
-                    stringBuilder.Append(payload);
+                    stringBuilder.Append(version);
                 }
                 stringBuilder.Append(", ");
                 stringBuilder.Append("Culture=");
-                bool flag3 = string.IsNullOrEmpty(alias);
+                bool flag3 = string.IsNullOrEmpty(culture);
                 if (flag3)
                 {
                     stringBuilder.Append("neutral");
                 }
                 else
                 {
-                    stringBuilder.Append(alias);
+                    stringBuilder.Append(culture);
                 }
                 stringBuilder.Append(", ");
                 stringBuilder.Append("PublicKeyToken=");
-                bool flag4 = string.IsNullOrEmpty(contact);
+                bool flag4 = string.IsNullOrEmpty(publicKeyToken);
                 if (flag4)
                 {
                     stringBuilder.Append("null");
                 }
                 else
                 {
-                    stringBuilder.Append(contact);
+                    stringBuilder.Append(publicKeyToken);
                 }
                 serialized = stringBuilder.ToString();
             }
@@ -47,59 +47,59 @@ internal sealed class LicenseDescriptor
         }
     }
 
-    public string Restriction
+    public string Name
     {
         get
         {
-            return restriction;
+            return name;
         }
         set
         {
-            restriction = value;
+            name = value;
             serialized = null;
         }
     }
 
-    public string Alias
+    public string Culture
     {
         get
         {
-            return alias;
+            return culture;
         }
         set
         {
-            alias = value;
+            culture = value;
             serialized = null;
         }
     }
 
-    public string Payload
+    public string Version
     {
         get
         {
-            return payload;
+            return version;
         }
         set
         {
-            payload = value;
+            version = value;
             serialized = null;
         }
     }
 
-    public string Contact
+    public string PublicKeyToken
     {
         get
         {
-            return contact;
+            return publicKeyToken;
         }
         set
         {
-            contact = value;
+            publicKeyToken = value;
             serialized = null;
         }
     }
 
-    public static LicenseDescriptor ParseDescriptor(string token)
+    public static AssemblyDescriptor ParseDescriptor(string token)
     {
         bool flag = token == null;
         if (flag)
@@ -111,7 +111,7 @@ internal sealed class LicenseDescriptor
         {
             throw new ArgumentException("token must not be empty");
         }
-        LicenseDescriptor descriptor = new LicenseDescriptor();
+        AssemblyDescriptor descriptor = new AssemblyDescriptor();
         string[] array = token.Split(new char[]
         {
             ','
@@ -123,7 +123,7 @@ internal sealed class LicenseDescriptor
             bool flag4 = i == 0;
             if (flag4)
             {
-                descriptor.Restriction = text;
+                descriptor.Name = text;
             }
             else
             {
@@ -141,21 +141,21 @@ internal sealed class LicenseDescriptor
                 bool flag6 = text3 == "version";
                 if (flag6)
                 {
-                    descriptor.Payload = array2[1];
+                    descriptor.Version = array2[1];
                 }
                 else
                 {
                     bool flag7 = text3 == "culture";
                     if (flag7)
                     {
-                        descriptor.Alias = array2[1];
+                        descriptor.Culture = array2[1];
                     }
                     else
                     {
                         bool flag8 = text3 == "publickeytoken";
                         if (flag8)
                         {
-                            descriptor.Contact = array2[1];
+                            descriptor.PublicKeyToken = array2[1];
                         }
                     }
                 }
@@ -165,18 +165,18 @@ internal sealed class LicenseDescriptor
         return descriptor;
     }
 
-    public LicenseDescriptor(string restriction, string payload)
+    public AssemblyDescriptor(string name, string version)
     {
-        bool flag = restriction == null;
+        bool flag = name == null;
         if (flag)
         {
             throw new ArgumentNullException("publicModulus");
         }
-        this.restriction = restriction;
-        this.payload = payload;
+        this.name = name;
+        this.version = version;
     }
 
-    internal LicenseDescriptor()
+    internal AssemblyDescriptor()
     {
     }
 
@@ -185,13 +185,13 @@ internal sealed class LicenseDescriptor
         return this.Serialized;
     }
 
-    private string restriction;
+    private string name;
 
-    private string alias;
+    private string culture;
 
-    private string payload;
+    private string version;
 
-    private string contact;
+    private string publicKeyToken;
 
     private string serialized;
 }
