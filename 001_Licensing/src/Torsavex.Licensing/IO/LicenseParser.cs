@@ -109,24 +109,24 @@ internal sealed class LicenseParser
     private void DecodeLicenses(IList<ILicense> licenses,
                                             string text)
     {
-        byte[] lc;
-        lc = codec.Decode(text);
+        byte[] bytes;
+        bytes = codec.Decode(text);
         
-        if (lc.Length <= MaskSize) {
+        if (bytes.Length <= MaskSize) {
             throw new InvalidOperationException();
         }
         
         if (MaskSize > 0) {
             byte[] mask = new byte[MaskSize];
-            Array.Copy(lc, mask, MaskSize);
-            ByteUtils.XorInPlace(lc, mask, MaskSize, lc.Length - MaskSize);
+            Array.Copy(bytes, mask, MaskSize);
+            ByteUtils.XorInPlace(bytes, mask, MaskSize, bytes.Length - MaskSize);
         }
         
-        using (LicenseBinaryReader lr = new LicenseBinaryReader(new MemoryStream(lc))) {
+        using (LicenseBinaryReader lr = new LicenseBinaryReader(new MemoryStream(bytes))) {
             lr.SkipBytes(MaskSize);
             int id = (int) lr.ReadBits(4);
             
-            StringLicense ksip = new StringLicense();
+            StringLicense license = new StringLicense();
             
             while (id != 0) {
                 bool lastLicense = false;
@@ -134,28 +134,28 @@ internal sealed class LicenseParser
                 switch (id) {
                     
                     case 1:
-                        ksip = new StringLicense();
-                        ReadStandardLicense(ksip, lr);
-                        licenses.Add(ksip);
+                        license = new StringLicense();
+                        ReadStandardLicense(license, lr);
+                        licenses.Add(license);
                         break;
                     
                     case 2:
-                        ReadVersionInfo(ksip, lr);
+                        ReadVersionInfo(license, lr);
                         break;
-                    case 3: ReadLicensee(ksip, lr); break;
-                    case 4: ReadProduct(ksip, lr); break;
-                    case 5: ReadComponent(ksip, lr); break;
-                    case 6: ReadField(ksip, lr); break;
-                    case 7: ReadFeature(ksip, lr); break;
-                    case 8: ReadRestrictions(ksip, lr); break;
+                    case 3: ReadLicensee(license, lr); break;
+                    case 4: ReadProduct(license, lr); break;
+                    case 5: ReadComponent(license, lr); break;
+                    case 6: ReadField(license, lr); break;
+                    case 7: ReadFeature(license, lr); break;
+                    case 8: ReadRestrictions(license, lr); break;
                     case 9:
-                        ksip = new StringLicense();
-                        ReadTrialLicense(ksip, lr);
-                        licenses.Add(ksip);
+                        license = new StringLicense();
+                        ReadTrialLicense(license, lr);
+                        licenses.Add(license);
                         lastLicense = true;
                         break;
-                    case 10: ReadLicenseeDetails(ksip, lr); break;
-                    case 11: ReadRestrictionsExtended(ksip, lr); break;
+                    case 10: ReadLicenseeDetails(license, lr); break;
+                    case 11: ReadRestrictionsExtended(license, lr); break;
                     
                     default:
                         throw new InvalidOperationException();
@@ -166,11 +166,11 @@ internal sealed class LicenseParser
                 id = (int) lr.ReadBits(4);
             }
             
-            int pp = ReadSignature(ksip, lr);
-            int le = pp - MaskSize;
+            int signatureStart = ReadSignature(license, lr);
+            int length = signatureStart - MaskSize;
             
-            licenseData = new byte[le];
-            Array.Copy(lc, MaskSize, licenseData, 0, le);
+            licenseData = new byte[length];
+            Array.Copy(bytes, MaskSize, licenseData, 0, length);
         }
     }
 
@@ -178,20 +178,20 @@ internal sealed class LicenseParser
     private void ReadStandardLicense(StringLicense license,
                                                        LicenseBinaryReader reader)
     {
-        int str =
+        int flags =
             (int) reader.ReadBits(4);
-        if (IsBitSet(str, 0)) {
+        if (IsBitSet(flags, 0)) {
             license.Id = reader.ReadString();
         }
-        if (IsBitSet(str, 1)) {
+        if (IsBitSet(flags, 1)) {
             license.IssueDate =
                 new DateTime?(reader.ReadDate());
         }
-        if (IsBitSet(str, 2)) {
+        if (IsBitSet(flags, 2)) {
             license.ExpireDate =
                 new DateTime?(reader.ReadDate());
         }
-        if (IsBitSet(str, 3)) {
+        if (IsBitSet(flags, 3)) {
             license.Type = reader.ReadString();
         }
     }
@@ -200,23 +200,23 @@ internal sealed class LicenseParser
     private void ReadTrialLicense(StringLicense license,
                                                        LicenseBinaryReader reader)
     {
-        int str =
+        int flags =
             (int) reader.ReadBits(4);
-        if (IsBitSet(str, 0)) {
+        if (IsBitSet(flags, 0)) {
             license.Id = reader.ReadUInt32().ToString();
         }
-        if (IsBitSet(str, 1)) {
+        if (IsBitSet(flags, 1)) {
             license.ExpireDate =
                 new DateTime?(reader.ReadLegacyDate());
         }
-        var ll = new TrialRestriction();
-        if (IsBitSet(str, 2)) {
-            ll.ExpireDays = new int?((int) reader.ReadUInt32());
+        var trial = new TrialRestriction();
+        if (IsBitSet(flags, 2)) {
+            trial.ExpireDays = new int?((int) reader.ReadUInt32());
         }
-        if (IsBitSet(str, 2)) {
-            license.Restrictions.Add(ll);
+        if (IsBitSet(flags, 2)) {
+            license.Restrictions.Add(trial);
         }
-        if (IsBitSet(str, 3)) {
+        if (IsBitSet(flags, 3)) {
             license.Type = reader.ReadString();
         }
     }
@@ -225,16 +225,16 @@ internal sealed class LicenseParser
                                                    LicenseBinaryReader reader)
     {
         string name = reader.ReadString();
-        string vr = reader.ReadString();
-        var info = new AssemblyDescriptor(name, vr) {
+        string version = reader.ReadString();
+        var info = new AssemblyDescriptor(name, version) {
             Culture = reader.ReadString(),
             PublicKeyToken = reader.ReadString()
         };
         
-        string vs = info.ToString();
+        string assemblyName = info.ToString();
         
-        if (String.IsNullOrEmpty(vs) == false) {
-            license.Assemblies.Add(vs);
+        if (String.IsNullOrEmpty(assemblyName) == false) {
+            license.Assemblies.Add(assemblyName);
         }
     }
     
@@ -341,24 +341,24 @@ internal sealed class LicenseParser
     private void ReadFeature(StringLicense license,
                                                       LicenseBinaryReader reader)
     {
-        int str =
+        int flags =
             (int) reader.ReadBits(5);
         var feature =
             new Feature(reader.ReadString());
-        if (IsBitSet(str, 0)) {
+        if (IsBitSet(flags, 0)) {
             feature.Id = reader.ReadString();
         }
-        if (IsBitSet(str, 1)) {
+        if (IsBitSet(flags, 1)) {
             feature.ExpireDate =
                 new DateTime?(reader.ReadDate());
         }
-        if (IsBitSet(str, 2)) {
+        if (IsBitSet(flags, 2)) {
             feature.Description = reader.ReadString();
         }
-        if (IsBitSet(str, 3)) {
+        if (IsBitSet(flags, 3)) {
             feature.Key = reader.ReadByteArray();
         }
-        if (IsBitSet(str, 4)) {
+        if (IsBitSet(flags, 4)) {
             feature.Data = reader.ReadByteArray();
         }
         license.Features.Add(
@@ -417,117 +417,117 @@ internal sealed class LicenseParser
     
     private Restriction ReadBetaRestriction(LicenseBinaryReader reader)
     {
-        var rjp = new BetaRestriction();
+        var beta = new BetaRestriction();
         int flags =
             (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
-            this.ReadRestrictionBase(reader, rjp);
+            this.ReadRestrictionBase(reader, beta);
         }
         if (IsBitSet(flags, 1)) {
-            rjp.BuildType = reader.ReadString();
+            beta.BuildType = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            rjp.RecentChanges =
+            beta.RecentChanges =
                 reader.ReadString();
         }
-        return rjp;
+        return beta;
     }
     
     private Restriction ReadDomainRestriction(LicenseBinaryReader reader)
     {
-        var sip = new DomainRestriction();
+        var domain = new DomainRestriction();
         int flags =
             (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
-            this.ReadRestrictionBase(reader, sip);
+            this.ReadRestrictionBase(reader, domain);
         }
         if (IsBitSet(flags, 1)) {
-            sip.Domain = reader.ReadString();
+            domain.Domain = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            sip.Role = reader.ReadString();
+            domain.Role = reader.ReadString();
         }
-        return sip;
+        return domain;
     }
     
     private Restriction ReadHardwareRestriction(LicenseBinaryReader reader)
     {
-        var uip = new HardwareRestriction();
+        var hardware = new HardwareRestriction();
         int flags =
             (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
-            this.ReadRestrictionBase(reader, uip);
+            this.ReadRestrictionBase(reader, hardware);
         }
         if (IsBitSet(flags, 1)) {
-            uip.HardwareKey = reader.ReadString();
+            hardware.HardwareKey = reader.ReadString();
         }
         if (IsBitSet(flags, 2)) {
-            uip.Data = reader.ReadByteArray();
+            hardware.Data = reader.ReadByteArray();
         }
-        return uip;
+        return hardware;
     }
     
     private Restriction ReadTrialRestriction(LicenseBinaryReader reader)
     {
-        var oap = new TrialRestriction();
+        var trial = new TrialRestriction();
         int flags =
             (int) reader.ReadBits(6);
         if (IsBitSet(flags, 0)) {
-            this.ReadRestrictionBase(reader, oap);
+            this.ReadRestrictionBase(reader, trial);
         }
         if (IsBitSet(flags, 1)) {
-            oap.ExpireDays =
+            trial.ExpireDays =
                 new int?((int) reader.ReadUInt32());
         }
         if (IsBitSet(flags, 2)) {
-            oap.RunCount =
+            trial.RunCount =
                 new int?((int) reader.ReadUInt32());
         }
         if (IsBitSet(flags, 3)) {
-            oap.RunInstances =
+            trial.RunInstances =
                 new int?((int) reader.ReadUInt32());
         }
         if (IsBitSet(flags, 4)) {
-            oap.RunTime =
+            trial.RunTime =
                 new TimeSpan?(TimeSpan.FromTicks(reader.ReadTicks()));
         }
         if (IsBitSet(flags, 5)) {
-            oap.Terms =
+            trial.Terms =
                 reader.ReadString();
         }
-        return oap;
+        return trial;
     }
     
     private Restriction ReadUsageRestriction(LicenseBinaryReader reader)
     {
-        var lrp = new UsageRestriction();
+        var usage = new UsageRestriction();
         int flags =
             (int) reader.ReadBits(3);
         if (IsBitSet(flags, 0)) {
-            this.ReadRestrictionBase(reader, lrp);
+            this.ReadRestrictionBase(reader, usage);
         }
         if (IsBitSet(flags, 1)) {
-            lrp.Usage = reader.ReadBit() ? StringDecoder.Decode("", 62477) : StringDecoder.Decode("", 63437);
+            usage.Usage = reader.ReadBit() ? StringDecoder.Decode("", 62477) : StringDecoder.Decode("", 63437);
         }
         if (IsBitSet(flags, 2)) {
-            lrp.CanRunInVirtualEnvironment =
+            usage.CanRunInVirtualEnvironment =
                 new bool?(reader.ReadBit());
         }
-        return lrp;
+        return usage;
     }
     
     private void ReadRestrictionBase(LicenseBinaryReader reader,
                                                     Restriction restriction)
     {
-        int str =
+        int flags =
             (int) reader.ReadBits(3);
-        if (IsBitSet(str, 0)) {
+        if (IsBitSet(flags, 0)) {
             restriction.Id = reader.ReadString();
         }
-        if (IsBitSet(str, 1)) {
+        if (IsBitSet(flags, 1)) {
             reader.ReadBit();
         }
-        if (IsBitSet(str, 2)) {
+        if (IsBitSet(flags, 2)) {
             restriction.ExpireDate =
                 new DateTime?(reader.ReadDate());
         }
@@ -537,10 +537,10 @@ internal sealed class LicenseParser
                               LicenseBinaryReader reader)
     {
         reader.AlignToByte();
-        int pp =
+        int signatureStart =
             (int) reader.BaseStream.Position;
         signature = reader.ReadByteArray();
-        return pp;
+        return signatureStart;
     }
     
     private static bool IsBitSet(int flags, int bit)
