@@ -32,7 +32,7 @@ namespace Torsavex.Licensing
 		public static ISignatureProvider ReadSignature (Stream stream)
 		{
 			using (StreamReader reader = new StreamReader (stream)) {
-				return ReadSignature (reader as TextReader);
+				return ReadSignature (reader);
 			}
 		}
 

@@ -41,12 +41,10 @@ internal sealed class Ascii85Codec : TextCodec
 
 		StringBuilder buffer = new StringBuilder(data.Length * 5 / 4);
 
-		byte[] bytes = data;
-
 		int position = 0;
 		uint tuple = 0;
 
-		foreach (byte b in bytes)
+		foreach (byte b in data)
 		{
 			tuple |= (uint)(b << (24 - (position * 8)));
 
@@ -107,7 +105,7 @@ internal sealed class Ascii85Codec : TextCodec
 
 				try
 				{
-					tuple = checked(tuple + ((uint)POW85[position] * (uint)(ch - '!')));
+					tuple = checked(tuple + (POW85[position] * (uint)(ch - '!')));
 				}
 				catch (OverflowException oe)
 				{
@@ -149,7 +147,7 @@ internal sealed class Ascii85Codec : TextCodec
 		finally
 		{
 			if (stream != null)
-				((IDisposable)stream).Dispose();
+				stream.Dispose();
 		}
 	}
 
