@@ -13,7 +13,7 @@ namespace Torsavex.Licensing
 	public sealed class ECDsaSignature : ISignatureProvider, System.Xml.Serialization.IXmlSerializable, ISignatureWriter {
 		private string publicKey;
 		private string privateKey;
-		private LicenseSigner cipher;
+		private LicenseSigner signer;
 
 		public static ECDsaSignature FromKeys(string publicKey, string privateKey = null) {
 			if (String.IsNullOrEmpty(publicKey) && privateKey == null) {
@@ -26,32 +26,32 @@ namespace Torsavex.Licensing
 
 			var codec = new Base32Codec();
 
-			CipherSettings publicKeyOnly = null;
+			CipherSettings publicKeySettings = null;
 			if (!String.IsNullOrEmpty(publicKey)) {
-				publicKeyOnly = KeyConverter.Create(codec.Decode(publicKey));
+				publicKeySettings = KeyConverter.Create(codec.Decode(publicKey));
 			}
 
-			CipherSettings federated = null;
+			CipherSettings privateKeySettings = null;
 			if (!String.IsNullOrEmpty(privateKey)) {
-				federated = KeyConverter.CreateFromPrivateKey(codec.Decode(privateKey));
+				privateKeySettings = KeyConverter.CreateFromPrivateKey(codec.Decode(privateKey));
 			}
 
-			if (publicKeyOnly != null && federated != null) {
-				if(publicKeyOnly.KeySize != federated.KeySize){
+			if (publicKeySettings != null && privateKeySettings != null) {
+				if(publicKeySettings.KeySize != privateKeySettings.KeySize){
 					throw new ArgumentException("Keys do not match key size");
 				}
 			}
 
-		    var utility = federated ?? publicKeyOnly;
+		    var settings = privateKeySettings ?? publicKeySettings;
 
-            return new ECDsaSignature(utility) { PublicKey = publicKey, PrivateKey = privateKey };
+            return new ECDsaSignature(settings) { PublicKey = publicKey, PrivateKey = privateKey };
 		}
 
 		/// <summary>
 		/// The size of the generated key pair.
 		/// </summary>
 		public ECDsaKeySize KeySize {
-			get { return cipher.Settings.KeySize; }
+			get { return signer.Settings.KeySize; }
 		}
 
 		/// <summary>
@@ -70,8 +70,8 @@ namespace Torsavex.Licensing
 			internal set { privateKey = value; }
 		}
 
-		internal LicenseSigner Context {
-			get { return cipher; }
+		internal LicenseSigner Signer {
+			get { return signer; }
 		}
 
 		/// <summary>
@@ -84,11 +84,11 @@ namespace Torsavex.Licensing
 		/// </summary>
 		/// <param name="keySize">The key size.</param>
 		public ECDsaSignature(ECDsaKeySize keySize) {
-			cipher = new LicenseSigner(KeyConverter.Create(keySize));
+			signer = new LicenseSigner(KeyConverter.Create(keySize));
 		}
 
 		private ECDsaSignature(CipherSettings settings) {
-			cipher = new LicenseSigner(settings);
+			signer = new LicenseSigner(settings);
 		}
 
 		public string AlgorithmName { get { return "ECDSA"; } }
@@ -97,7 +97,7 @@ namespace Torsavex.Licensing
 		/// Creates a ECDSA key pair. The current <see cref="PublicKey"/> and <see cref="PrivateKey"/> will be replaced.
 		/// </summary>
 		public void CreateKeyPair() {
-			var keyPair = cipher.DeriveKeys();
+			var keyPair = signer.DeriveKeys();
 			publicKey = keyPair.PublicKey;
 			privateKey = keyPair.PrivateKey;
 		}
@@ -113,7 +113,7 @@ namespace Torsavex.Licensing
             if (String.IsNullOrEmpty(key))
 				throw new InvalidOperationException("The private key is not set; unable to sign the data.");
 
-			return cipher.Sign(key, data);
+			return signer.Sign(key, data);
 		}
 
 		/// <summary>
@@ -130,7 +130,7 @@ namespace Torsavex.Licensing
             if (String.IsNullOrEmpty(key))
 				throw new InvalidOperationException("The public key is not set; unable to verify the data.");
 
-			return cipher.Verify(key, data, signature);
+			return signer.Verify(key, data, signature);
 		}
 
 		System.Xml.Schema.XmlSchema System.Xml.Serialization.IXmlSerializable.GetSchema() {
@@ -146,7 +146,7 @@ namespace Torsavex.Licensing
 								var key = reader.ReadContentAsString();
 
 								var codec = new Base32Codec();
-								cipher = new LicenseSigner(KeyConverter.Create(codec.Decode(key)));
+								signer = new LicenseSigner(KeyConverter.Create(codec.Decode(key)));
 								publicKey = key;
 							}
 						} else if (reader.Name == "PrivateKey" && reader.Read()) {
@@ -200,14 +200,14 @@ namespace Torsavex.Licensing
                 if (String.IsNullOrEmpty(PublicKey))
 					throw new InvalidOperationException("PublicKey has not been set");
 				var codec = new Base32Codec();
-				var settings = Context.Settings;
+				var settings = Signer.Settings;
 				var keyData = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(PublicKey)), settings.Parameters);
 				pemWriter.WriteObject(new MiscPemGenerator(keyData));
 			} else {
                 if (String.IsNullOrEmpty(PrivateKey))
 					throw new InvalidOperationException("PrivateKey has not been set");
 				var codec = new Base32Codec();
-				var settings = Context.Settings;
+				var settings = Signer.Settings;
 				var message = new ECPrivateKeyParameters(new BigInteger(codec.Decode(PrivateKey)), settings.Parameters);
 				pemWriter.WriteObject(new MiscPemGenerator(message));
 			}

@@ -17,9 +17,9 @@ internal sealed class Decryptor
         CipherSettings settings = KeyConverter.Create(keyBytes);
         ECPublicKeyParameters keyData = new ECPublicKeyParameters(settings.Curve.DecodePoint(keyBytes),
             settings.Parameters);
-        ECDsaSigner cipher = new ECDsaSigner();
-        cipher.Init(false, keyData);
-        return cipher.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
+        ECDsaSigner signer = new ECDsaSigner();
+        signer.Init(false, keyData);
+        return signer.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
             new BigInteger(codec.Decode(settings.ExpectedSignature)),
             new BigInteger(signature));
     }

@@ -51,13 +51,13 @@ internal sealed class LicenseSigner
         }
 
         Base32Codec codec = new Base32Codec();
-        ECPrivateKeyParameters message = new ECPrivateKeyParameters(new BigInteger(codec.Decode(privateKey)),
+        ECPrivateKeyParameters keyParameters = new ECPrivateKeyParameters(new BigInteger(codec.Decode(privateKey)),
             settings.Parameters);
         RandomSource fixedRandom = FixedRandom.Concat(new byte[][] { settings.Seed });
-        ParametersWithRandom package = new ParametersWithRandom(message, fixedRandom);
-        ECDsaSigner cipher = new ECDsaSigner();
-        cipher.Init(true, package);
-        BigInteger[] signature = cipher.GenerateSignature(System.Security.Cryptography.SHA256.HashData(data));
+        ParametersWithRandom parameters = new ParametersWithRandom(keyParameters, fixedRandom);
+        ECDsaSigner signer = new ECDsaSigner();
+        signer.Init(true, parameters);
+        BigInteger[] signature = signer.GenerateSignature(System.Security.Cryptography.SHA256.HashData(data));
         if (codec.Encode(signature[0].ToByteArray()) != settings.ExpectedSignature)
         {
             throw new System.InvalidOperationException(StringDecoder.Decode("", 60548));
@@ -92,9 +92,9 @@ internal sealed class LicenseSigner
         ECPublicKeyParameters keyData = new ECPublicKeyParameters(
             settings.Curve.DecodePoint(codec.Decode(publicKey)),
             settings.Parameters);
-        ECDsaSigner cipher = new ECDsaSigner();
-        cipher.Init(false, keyData);
-        return cipher.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
+        ECDsaSigner signer = new ECDsaSigner();
+        signer.Init(false, keyData);
+        return signer.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
             new BigInteger(codec.Decode(settings.ExpectedSignature)),
             new BigInteger(signature));
     }
