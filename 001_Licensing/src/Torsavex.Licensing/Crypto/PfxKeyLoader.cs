@@ -99,25 +99,25 @@ internal sealed class PfxKeyLoader : IDisposable
 			throw new InvalidOperationException (string.Format ("An error occurred while loading the license key file \"{0}\". Make sure you select the correct file.", certPath));
 		}
 
-		IntPtr store = Marshal.SecureStringToCoTaskMemUnicode (password);
+		IntPtr passwordPointer = Marshal.SecureStringToCoTaskMemUnicode (password);
 
-		IntPtr certContext = IntPtr.Zero;
+		IntPtr certStore = IntPtr.Zero;
 
 		try {
-			certContext = PFXImportCertStore (ref blob, store, 0x1001);
+			certStore = PFXImportCertStore (ref blob, passwordPointer, 0x1001);
 
-			if (certContext == IntPtr.Zero) {
+			if (certStore == IntPtr.Zero) {
 				throw new Win32Exception (Marshal.GetLastWin32Error ());
 			}
 		} finally {
 			Marshal.FreeHGlobal (blob.Data);
 
-			Marshal.ZeroFreeCoTaskMemUnicode (store);
+			Marshal.ZeroFreeCoTaskMemUnicode (passwordPointer);
 		}
 
 		IntPtr enumerator = IntPtr.Zero;
 		try {
-			while ((enumerator = CertEnumCertificatesInStore (certContext, enumerator)) != IntPtr.Zero) {
+			while ((enumerator = CertEnumCertificatesInStore (certStore, enumerator)) != IntPtr.Zero) {
 				uint containerNameSz = 0;
 				// Get container name.
 				if (CertGetCertificateContextProperty (enumerator, 2, IntPtr.Zero, ref containerNameSz)) {
@@ -146,8 +146,8 @@ internal sealed class PfxKeyLoader : IDisposable
 			if (enumerator != IntPtr.Zero) {
 				CertFreeCertificateContext (enumerator);
 			}
-			if (certContext != IntPtr.Zero) {
-				CertCloseStore (certContext, 0);
+			if (certStore != IntPtr.Zero) {
+				CertCloseStore (certStore, 0);
 			}
 		}
 	}
