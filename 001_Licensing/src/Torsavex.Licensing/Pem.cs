@@ -46,7 +46,7 @@ namespace Torsavex.Licensing
 			AsymmetricKeyParameter element = null;
 			AsymmetricCipherKeyPair eckeys = null;
 			object eles;
-			LicenseTokenReader pemReader = new LicenseTokenReader(reader);
+			PemKeyReader pemReader = new PemKeyReader(reader);
 			while ((eles = pemReader.ReadObject ()) != null) {
 				if (eles is AsymmetricKeyParameter) {
 					element = (AsymmetricKeyParameter)eles;

@@ -13,9 +13,9 @@ using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities.IO.Pem;
 
-internal sealed class LicenseTokenReader : PemReader
+internal sealed class PemKeyReader : PemReader
 {
-	public LicenseTokenReader (TextReader reader) : base (reader)
+	public PemKeyReader (TextReader reader) : base (reader)
 	{
 	}
 
