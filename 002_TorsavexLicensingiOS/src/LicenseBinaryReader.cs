@@ -4,7 +4,7 @@ using System.Text;
 
 /// <summary>
 ///     Reads the bit fields of the binary license format that <see cref="LicenseWriter"/> writes.
-///     It takes a byte from the stream only when it needs its first bit, so after <see cref="ab"/>
+///     It takes a byte from the stream only when it needs its first bit, so after <see cref="AlignToByte"/>
 ///     the stream stands on the first byte not read.
 /// </summary>
 internal sealed class LicenseBinaryReader : IDisposable
@@ -25,7 +25,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	///     The stream read.
 	/// </summary>
-	public Stream dtbnojdxajkmeenckwdwcixiqfcfgv
+	public Stream BaseStream
 	{
 		get { return _stream; }
 	}
@@ -33,9 +33,9 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	///     Skips whole bytes.
 	/// </summary>
-	public void ak(int count)
+	public void SkipBytes(int count)
 	{
-		ab();
+		AlignToByte();
 		for (int i = 0; i < count; i++)
 		{
 			ReadByte();
@@ -45,7 +45,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	///     Reads a number of the given bit width.
 	/// </summary>
-	public long hlysvofccjugndkddjueasbdngrwdx(int bits)
+	public long ReadBits(int bits)
 	{
 		long value = 0;
 		for (int i = 0; i < bits; i++)
@@ -64,28 +64,28 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	///     Reads a full date.
 	/// </summary>
-	public DateTime hlysvofccjugndkddjueasbdngrxdx()
+	public DateTime ReadDate()
 	{
-		return DateTime.FromBinary(ae());
+		return DateTime.FromBinary(ReadInt64());
 	}
 
 	/// <summary>
 	///     Reads a compact date.
 	/// </summary>
-	public DateTime ah()
+	public DateTime ReadCompactDate()
 	{
-		int year = 2000 + (int)hlysvofccjugndkddjueasbdngrwdx(7);
-		int month = (int)hlysvofccjugndkddjueasbdngrwdx(4);
-		int day = (int)hlysvofccjugndkddjueasbdngrwdx(5);
+		int year = 2000 + (int)ReadBits(7);
+		int month = (int)ReadBits(4);
+		int day = (int)ReadBits(5);
 		return new DateTime(year, month, day);
 	}
 
 	/// <summary>
 	///     Reads a string.
 	/// </summary>
-	public string ag()
+	public string ReadString()
 	{
-		uint length = ai();
+		uint length = ReadUInt32();
 		if (length == 0)
 		{
 			return null;
@@ -96,12 +96,12 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	///     Reads an unsigned number.
 	/// </summary>
-	public uint ai()
+	public uint ReadUInt32()
 	{
 		uint value = 0;
 		for (int shift = 0; ; shift += 7)
 		{
-			long group = hlysvofccjugndkddjueasbdngrwdx(8);
+			long group = ReadBits(8);
 			value |= (uint)(group & 0x7F) << shift;
 			if ((group & 0x80) == 0)
 			{
@@ -113,31 +113,31 @@ internal sealed class LicenseBinaryReader : IDisposable
 	/// <summary>
 	///     Reads a byte array.
 	/// </summary>
-	public byte[] aj()
+	public byte[] ReadByteArray()
 	{
-		return ReadBytes(ai());
+		return ReadBytes(ReadUInt32());
 	}
 
 	/// <summary>
 	///     Reads a bit.
 	/// </summary>
-	public bool ac()
+	public bool ReadBoolean()
 	{
-		return hlysvofccjugndkddjueasbdngrwdx(1) != 0;
+		return ReadBits(1) != 0;
 	}
 
 	/// <summary>
 	///     Reads a 64-bit number (ticks).
 	/// </summary>
-	public long ae()
+	public long ReadInt64()
 	{
-		return hlysvofccjugndkddjueasbdngrwdx(64);
+		return ReadBits(64);
 	}
 
 	/// <summary>
 	///     Drops the bits left in the current byte.
 	/// </summary>
-	public void ab()
+	public void AlignToByte()
 	{
 		_count = 0;
 	}
@@ -147,7 +147,7 @@ internal sealed class LicenseBinaryReader : IDisposable
 		byte[] bytes = new byte[length];
 		for (int i = 0; i < bytes.Length; i++)
 		{
-			bytes[i] = (byte)hlysvofccjugndkddjueasbdngrwdx(8);
+			bytes[i] = (byte)ReadBits(8);
 		}
 		return bytes;
 	}

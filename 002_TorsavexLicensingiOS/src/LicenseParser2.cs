@@ -120,8 +120,8 @@ internal sealed class LicenseParser2
 		}
 		using (LicenseBinaryReader reader = new LicenseBinaryReader(new MemoryStream(array)))
 		{
-			reader.ak(this.MaskSize);
-			int kind = (int)reader.hlysvofccjugndkddjueasbdngrwdx(4);
+			reader.SkipBytes(this.MaskSize);
+			int kind = (int)reader.ReadBits(4);
 			StringLicense stringLicense = new StringLicense();
 			while (kind != 0)
 			{
@@ -173,7 +173,7 @@ internal sealed class LicenseParser2
 				{
 					break;
 				}
-				kind = (int)reader.hlysvofccjugndkddjueasbdngrwdx(4);
+				kind = (int)reader.ReadBits(4);
 			}
 			int length = this.ReadSignature(stringLicense, reader) - this.MaskSize;
 			this.content = new byte[length];
@@ -182,39 +182,39 @@ internal sealed class LicenseParser2
 	}
 	private void ReadLicenseHeader(StringLicense license, LicenseBinaryReader reader)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(4);
+		int num = (int)reader.ReadBits(4);
 		if (IsBitSet(num, 0))
 		{
-			license.Id = reader.ag();
+			license.Id = reader.ReadString();
 		}
 		if (IsBitSet(num, 1))
 		{
-			license.IssueDate = new DateTime?(reader.hlysvofccjugndkddjueasbdngrxdx());
+			license.IssueDate = new DateTime?(reader.ReadDate());
 		}
 		if (IsBitSet(num, 2))
 		{
-			license.ExpireDate = new DateTime?(reader.hlysvofccjugndkddjueasbdngrxdx());
+			license.ExpireDate = new DateTime?(reader.ReadDate());
 		}
 		if (IsBitSet(num, 3))
 		{
-			license.Type = reader.ag();
+			license.Type = reader.ReadString();
 		}
 	}
 	private void ReadLegacyHeader(StringLicense license, LicenseBinaryReader reader)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(4);
+		int num = (int)reader.ReadBits(4);
 		if (IsBitSet(num, 0))
 		{
-			license.Id = reader.ai().ToString();
+			license.Id = reader.ReadUInt32().ToString();
 		}
 		if (IsBitSet(num, 1))
 		{
-			license.ExpireDate = new DateTime?(reader.ah());
+			license.ExpireDate = new DateTime?(reader.ReadCompactDate());
 		}
 		TrialRestriction trialRestriction = new TrialRestriction();
 		if (IsBitSet(num, 2))
 		{
-			trialRestriction.ExpireDays = new int?((int)reader.ai());
+			trialRestriction.ExpireDays = new int?((int)reader.ReadUInt32());
 		}
 		if (IsBitSet(num, 2))
 		{
@@ -222,17 +222,17 @@ internal sealed class LicenseParser2
 		}
 		if (IsBitSet(num, 3))
 		{
-			license.Type = reader.ag();
+			license.Type = reader.ReadString();
 		}
 	}
 	private void ReadAssembly(StringLicense license, LicenseBinaryReader reader)
 	{
-		string text = reader.ag();
-		string version = reader.ag();
+		string text = reader.ReadString();
+		string version = reader.ReadString();
 		string key = new LicenseData(text, version)
 		{
-			SecondaryValue = reader.ag(), 
-			QuaternaryValue = reader.ag()
+			SecondaryValue = reader.ReadString(), 
+			QuaternaryValue = reader.ReadString()
 		}.ToString();
 		if (!string.IsNullOrEmpty(key))
 		{
@@ -241,89 +241,89 @@ internal sealed class LicenseParser2
 	}
 	private void ReadLicensee(StringLicense license, LicenseBinaryReader reader)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(4);
+		int num = (int)reader.ReadBits(4);
 		Licensee licensee = new Licensee();
 		if (IsBitSet(num, 0))
 		{
-			licensee.Id = reader.ag();
+			licensee.Id = reader.ReadString();
 		}
 		if (IsBitSet(num, 1))
 		{
-			licensee.Name = reader.ag();
+			licensee.Name = reader.ReadString();
 		}
 		if (IsBitSet(num, 2))
 		{
-			licensee.ContactInfo = reader.ag();
+			licensee.ContactInfo = reader.ReadString();
 		}
 		if (IsBitSet(num, 3))
 		{
-			licensee.Company = reader.ag();
+			licensee.Company = reader.ReadString();
 		}
 		license.Licensee = licensee;
 	}
 	private void ReadLicenseeExtended(StringLicense license, LicenseBinaryReader reader)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(6);
+		int num = (int)reader.ReadBits(6);
 		Licensee licensee = new Licensee();
 		if (IsBitSet(num, 0))
 		{
-			licensee.Id = reader.ag();
+			licensee.Id = reader.ReadString();
 		}
 		if (IsBitSet(num, 1))
 		{
-			licensee.Name = reader.ag();
+			licensee.Name = reader.ReadString();
 		}
 		if (IsBitSet(num, 2))
 		{
-			licensee.ContactInfo = reader.ag();
+			licensee.ContactInfo = reader.ReadString();
 		}
 		if (IsBitSet(num, 3))
 		{
-			licensee.Company = reader.ag();
+			licensee.Company = reader.ReadString();
 		}
 		if (IsBitSet(num, 4))
 		{
-			licensee.Url = reader.ag();
+			licensee.Url = reader.ReadString();
 		}
 		if (IsBitSet(num, 5))
 		{
-			licensee.Data = reader.aj();
+			licensee.Data = reader.ReadByteArray();
 		}
 		license.Licensee = licensee;
 	}
 	private void ReadProduct(StringLicense license, LicenseBinaryReader reader)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(6);
+		int num = (int)reader.ReadBits(6);
 		Product product = new Product();
 		if (IsBitSet(num, 0))
 		{
-			product.Id = reader.ag();
+			product.Id = reader.ReadString();
 		}
 		if (IsBitSet(num, 1))
 		{
-			product.Name = reader.ag();
+			product.Name = reader.ReadString();
 		}
 		if (IsBitSet(num, 2))
 		{
-			product.Version = reader.ag();
+			product.Version = reader.ReadString();
 		}
 		if (IsBitSet(num, 3))
 		{
-			product.Copyright = reader.ag();
+			product.Copyright = reader.ReadString();
 		}
 		if (IsBitSet(num, 4))
 		{
-			product.Url = reader.ag();
+			product.Url = reader.ReadString();
 		}
 		if (IsBitSet(num, 5))
 		{
-			product.Description = reader.ag();
+			product.Description = reader.ReadString();
 		}
 		license.Product = product;
 	}
 	private void ReadComponent(StringLicense license, LicenseBinaryReader reader)
 	{
-		string text = reader.ag();
+		string text = reader.ReadString();
 		if (!string.IsNullOrEmpty(text))
 		{
 			license.Components.Add(text);
@@ -331,14 +331,14 @@ internal sealed class LicenseParser2
 	}
 	private void ReadField(StringLicense license, LicenseBinaryReader reader)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(2);
-		string text2 = reader.ag();
+		int num = (int)reader.ReadBits(2);
+		string text2 = reader.ReadString();
 		string text = string.Empty;
 		if (IsBitSet(num, 0))
 		{
-			text = reader.ag();
+			text = reader.ReadString();
 		}
-		byte[] result = reader.aj();
+		byte[] result = reader.ReadByteArray();
 		if (IsBitSet(num, 1))
 		{
 			result = RunLengthCodec.Decompress(result);
@@ -349,34 +349,34 @@ internal sealed class LicenseParser2
 	}
 	private void ReadFeature(StringLicense license, LicenseBinaryReader reader)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(5);
-		Feature feature = new Feature(reader.ag());
+		int num = (int)reader.ReadBits(5);
+		Feature feature = new Feature(reader.ReadString());
 		if (IsBitSet(num, 0))
 		{
-			feature.Id = reader.ag();
+			feature.Id = reader.ReadString();
 		}
 		if (IsBitSet(num, 1))
 		{
-			feature.ExpireDate = new DateTime?(reader.hlysvofccjugndkddjueasbdngrxdx());
+			feature.ExpireDate = new DateTime?(reader.ReadDate());
 		}
 		if (IsBitSet(num, 2))
 		{
-			feature.Description = reader.ag();
+			feature.Description = reader.ReadString();
 		}
 		if (IsBitSet(num, 3))
 		{
-			feature.Key = reader.aj();
+			feature.Key = reader.ReadByteArray();
 		}
 		if (IsBitSet(num, 4))
 		{
-			feature.Data = reader.aj();
+			feature.Data = reader.ReadByteArray();
 		}
 		license.Features.Add(feature);
 	}
 	private void ReadRestriction(StringLicense license, LicenseBinaryReader reader)
 	{
 		Restriction restriction = null;
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(3);
+		int num = (int)reader.ReadBits(3);
 		switch (num)
 		{
 		case 1:
@@ -403,7 +403,7 @@ internal sealed class LicenseParser2
 	private void ReadRestrictionEx(StringLicense license, LicenseBinaryReader reader)
 	{
 		Restriction restriction = null;
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(3);
+		int num = (int)reader.ReadBits(3);
 		switch (num)
 		{
 		case 1:
@@ -430,126 +430,126 @@ internal sealed class LicenseParser2
 	private Restriction ReadBetaRestriction(LicenseBinaryReader reader)
 	{
 		BetaRestriction betaRestriction = new BetaRestriction();
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(3);
+		int num = (int)reader.ReadBits(3);
 		if (IsBitSet(num, 0))
 		{
 			this.ReadRestrictionBase(reader, betaRestriction);
 		}
 		if (IsBitSet(num, 1))
 		{
-			betaRestriction.BuildType = reader.ag();
+			betaRestriction.BuildType = reader.ReadString();
 		}
 		if (IsBitSet(num, 2))
 		{
-			betaRestriction.RecentChanges = reader.ag();
+			betaRestriction.RecentChanges = reader.ReadString();
 		}
 		return betaRestriction;
 	}
 	private Restriction ReadDomainRestriction(LicenseBinaryReader reader)
 	{
 		DomainRestriction domainRestriction = new DomainRestriction();
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(3);
+		int num = (int)reader.ReadBits(3);
 		if (IsBitSet(num, 0))
 		{
 			this.ReadRestrictionBase(reader, domainRestriction);
 		}
 		if (IsBitSet(num, 1))
 		{
-			domainRestriction.Domain = reader.ag();
+			domainRestriction.Domain = reader.ReadString();
 		}
 		if (IsBitSet(num, 2))
 		{
-			domainRestriction.Role = reader.ag();
+			domainRestriction.Role = reader.ReadString();
 		}
 		return domainRestriction;
 	}
 	private Restriction ReadHardwareRestriction(LicenseBinaryReader reader)
 	{
 		HardwareRestriction hardwareRestriction = new HardwareRestriction();
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(3);
+		int num = (int)reader.ReadBits(3);
 		if (IsBitSet(num, 0))
 		{
 			this.ReadRestrictionBase(reader, hardwareRestriction);
 		}
 		if (IsBitSet(num, 1))
 		{
-			hardwareRestriction.HardwareKey = reader.ag();
+			hardwareRestriction.HardwareKey = reader.ReadString();
 		}
 		if (IsBitSet(num, 2))
 		{
-			hardwareRestriction.Data = reader.aj();
+			hardwareRestriction.Data = reader.ReadByteArray();
 		}
 		return hardwareRestriction;
 	}
 	private Restriction ReadTrialRestriction(LicenseBinaryReader reader)
 	{
 		TrialRestriction trialRestriction = new TrialRestriction();
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(6);
+		int num = (int)reader.ReadBits(6);
 		if (IsBitSet(num, 0))
 		{
 			this.ReadRestrictionBase(reader, trialRestriction);
 		}
 		if (IsBitSet(num, 1))
 		{
-			trialRestriction.ExpireDays = new int?((int)reader.ai());
+			trialRestriction.ExpireDays = new int?((int)reader.ReadUInt32());
 		}
 		if (IsBitSet(num, 2))
 		{
-			trialRestriction.RunCount = new int?((int)reader.ai());
+			trialRestriction.RunCount = new int?((int)reader.ReadUInt32());
 		}
 		if (IsBitSet(num, 3))
 		{
-			trialRestriction.RunInstances = new int?((int)reader.ai());
+			trialRestriction.RunInstances = new int?((int)reader.ReadUInt32());
 		}
 		if (IsBitSet(num, 4))
 		{
-			trialRestriction.RunTime = new TimeSpan?(TimeSpan.FromTicks(reader.ae()));
+			trialRestriction.RunTime = new TimeSpan?(TimeSpan.FromTicks(reader.ReadInt64()));
 		}
 		if (IsBitSet(num, 5))
 		{
-			trialRestriction.Terms = reader.ag();
+			trialRestriction.Terms = reader.ReadString();
 		}
 		return trialRestriction;
 	}
 	private Restriction ReadUsageRestriction(LicenseBinaryReader reader)
 	{
 		UsageRestriction usageRestriction = new UsageRestriction();
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(3);
+		int num = (int)reader.ReadBits(3);
 		if (IsBitSet(num, 0))
 		{
 			this.ReadRestrictionBase(reader, usageRestriction);
 		}
 		if (IsBitSet(num, 1))
 		{
-			usageRestriction.Usage = (reader.ac() ? LiteralDecoder.DecodeLiteral("u@kg`cvtat%ge<?=_2AP:\u007fh:", 60514) : LiteralDecoder.DecodeLiteral("<->PRK[*x>añ£\u009dÂË‡’", 62839));
+			usageRestriction.Usage = (reader.ReadBoolean() ? LiteralDecoder.DecodeLiteral("u@kg`cvtat%ge<?=_2AP:\u007fh:", 60514) : LiteralDecoder.DecodeLiteral("<->PRK[*x>añ£\u009dÂË‡’", 62839));
 		}
 		if (IsBitSet(num, 2))
 		{
-			usageRestriction.CanRunInVirtualEnvironment = new bool?(reader.ac());
+			usageRestriction.CanRunInVirtualEnvironment = new bool?(reader.ReadBoolean());
 		}
 		return usageRestriction;
 	}
 	private void ReadRestrictionBase(LicenseBinaryReader reader, Restriction restriction)
 	{
-		int num = (int)reader.hlysvofccjugndkddjueasbdngrwdx(3);
+		int num = (int)reader.ReadBits(3);
 		if (IsBitSet(num, 0))
 		{
-			restriction.Id = reader.ag();
+			restriction.Id = reader.ReadString();
 		}
 		if (IsBitSet(num, 1))
 		{
-			reader.ac();
+			reader.ReadBoolean();
 		}
 		if (IsBitSet(num, 2))
 		{
-			restriction.ExpireDate = new DateTime?(reader.hlysvofccjugndkddjueasbdngrxdx());
+			restriction.ExpireDate = new DateTime?(reader.ReadDate());
 		}
 	}
 	private int ReadSignature(StringLicense license, LicenseBinaryReader reader)
 	{
-		reader.ab();
-		int position = (int)reader.dtbnojdxajkmeenckwdwcixiqfcfgv.Position;
-		this.signature = reader.aj();
+		reader.AlignToByte();
+		int position = (int)reader.BaseStream.Position;
+		this.signature = reader.ReadByteArray();
 		return position;
 	}
 	private static bool IsBitSet(int flags, int bit)
