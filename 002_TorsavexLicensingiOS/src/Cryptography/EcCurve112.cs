@@ -6,18 +6,18 @@ internal sealed class EcCurve112 : ILicenseSigningKey
 
     public EcCurve112()
     {
-        EncodedCurve = BigNumberEncoder.Encode(new BigNumber(LiteralDecoder.DecodeLiteral("", 58136)));
+        EncodedCurve = BigIntegers.AsUnsignedByteArray(new BigInteger(LiteralDecoder.DecodeLiteral("", 58136)));
         curveName = "TTYLD5QCUVQS2AX2IYFC3ID";
 
-        var prime = new BigNumber("DB7C2ABF62E35E668076BEAD208B", 16);
-        var a = new BigNumber("DB7C2ABF62E35E668076BEAD2088", 16);
-        var b = new BigNumber("659EF8BA043916EEDE8911702B22", 16);
-        var order = new BigNumber("DB7C2ABF62E35E7628DFAC6561C5", 16);
+        var prime = new BigInteger("DB7C2ABF62E35E668076BEAD208B", 16);
+        var a = new BigInteger("DB7C2ABF62E35E668076BEAD2088", 16);
+        var b = new BigInteger("659EF8BA043916EEDE8911702B22", 16);
+        var order = new BigInteger("DB7C2ABF62E35E7628DFAC6561C5", 16);
 
-        curve = new CompositeKey(prime, a, b);
-        var generator = curve.DecodePoint(OidConverter.ToBytes("0209487239995A5EE76B55F9C2F098"));
+        curve = new FpCurve(prime, a, b);
+        var generator = curve.DecodePoint(Hex.Decode("0209487239995A5EE76B55F9C2F098"));
 
-        domainParameters = new Binding(curve, generator, order);
+        domainParameters = new ECDomainParameters(curve, generator, order);
     }
 
     #endregion
@@ -34,12 +34,12 @@ internal sealed class EcCurve112 : ILicenseSigningKey
         get { return EncodedCurve; }
     }
 
-    public BindingBase Parameters
+    public ECCurve Curve
     {
         get { return curve; }
     }
 
-    public Binding Policy
+    public ECDomainParameters DomainParameters
     {
         get { return domainParameters; }
     }
@@ -52,8 +52,8 @@ internal sealed class EcCurve112 : ILicenseSigningKey
     #region variables
 
     private byte[] EncodedCurve;
-    private BindingBase curve;
-    private Binding domainParameters;
+    private ECCurve curve;
+    private ECDomainParameters domainParameters;
     private string curveName;
     #endregion
 }

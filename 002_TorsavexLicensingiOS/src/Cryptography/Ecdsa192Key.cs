@@ -2,9 +2,9 @@ internal sealed class Ecdsa192Key : ILicenseSigningKey
 {
 	private byte[] keyBlob;
 
-	private BindingBase parameters;
+	private ECCurve curve;
 
-	private Binding policy;
+	private ECDomainParameters domainParameters;
 
 	private string name;
 
@@ -12,18 +12,18 @@ internal sealed class Ecdsa192Key : ILicenseSigningKey
 
 	public byte[] KeyBlob => keyBlob;
 
-	public BindingBase Parameters => parameters;
+	public ECCurve Curve => curve;
 
-	public Binding Policy => policy;
+	public ECDomainParameters DomainParameters => domainParameters;
 
 	public string Name => name;
 
 	public Ecdsa192Key()
 	{
-		keyBlob = BigNumberEncoder.vwneivyqvmosggflxispplrxdmuiko(new BigNumber(LiteralDecoder.DecodeLiteral("", 58136)));
+		keyBlob = BigIntegers.AsUnsignedByteArray(new BigInteger(LiteralDecoder.DecodeLiteral("", 58136)));
 		name = LiteralDecoder.DecodeLiteral("", 62140);
-		KeyRecord record = KeyRecordLoader.cm(LiteralDecoder.DecodeLiteral("", 57912));
-		parameters = record.ideveqfqhxfsdrrapasfcunqyhfavf;
-		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.G, record.N, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
+		X9ECParameters record = ECNamedCurveTable.GetByName(LiteralDecoder.DecodeLiteral("", 57912));
+		curve = record.Curve;
+		domainParameters = new ECDomainParameters(record.Curve, record.G, record.N, record.H);
 	}
 }

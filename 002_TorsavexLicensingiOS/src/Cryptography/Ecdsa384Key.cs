@@ -2,9 +2,9 @@ internal sealed class Ecdsa384Key : ILicenseSigningKey
 {
 	private byte[] keyBlob;
 
-	private BindingBase parameters;
+	private ECCurve curve;
 
-	private Binding policy;
+	private ECDomainParameters domainParameters;
 
 	private string name;
 
@@ -12,18 +12,18 @@ internal sealed class Ecdsa384Key : ILicenseSigningKey
 
 	public byte[] KeyBlob => keyBlob;
 
-	public BindingBase Parameters => parameters;
+	public ECCurve Curve => curve;
 
-	public Binding Policy => policy;
+	public ECDomainParameters DomainParameters => domainParameters;
 
 	public string Name => name;
 
 	public Ecdsa384Key()
 	{
-		keyBlob = BigNumberEncoder.vwneivyqvmosggflxispplrxdmuiko(new BigNumber(LiteralDecoder.DecodeLiteral("", 61394), 16));
+		keyBlob = BigIntegers.AsUnsignedByteArray(new BigInteger(LiteralDecoder.DecodeLiteral("", 61394), 16));
 		name = LiteralDecoder.DecodeLiteral("", 63008);
-		KeyRecord record = KeyRecordLoader.cm(LiteralDecoder.DecodeLiteral("", 59674));
-		parameters = record.ideveqfqhxfsdrrapasfcunqyhfavf;
-		policy = new Binding(record.ideveqfqhxfsdrrapasfcunqyhfavf, record.G, record.N, record.ideveqfqhxfsdrrapasfcunqyhfbvf);
+		X9ECParameters record = ECNamedCurveTable.GetByName(LiteralDecoder.DecodeLiteral("", 59674));
+		curve = record.Curve;
+		domainParameters = new ECDomainParameters(record.Curve, record.G, record.N, record.H);
 	}
 }

@@ -8,9 +8,9 @@ internal interface ILicenseSigningKey
 
 	byte[] KeyBlob { get; }
 
-	BindingBase Parameters { get; }
+	ECCurve Curve { get; }
 
-	Binding Policy { get; }
+	ECDomainParameters DomainParameters { get; }
 
 	string Name { get; }
 }

@@ -10,7 +10,7 @@ using System.Text;
 /// <summary>
 /// Key file reader.
 /// </summary>
-internal sealed class LicenseParser : LicenseTokenizer
+internal sealed class LicenseParser : PemReader
 {
 	/// <summary>
 	/// Creates a new key file reader.
@@ -27,7 +27,7 @@ internal sealed class LicenseParser : LicenseTokenizer
 	/// <returns>The object.</returns>
 	public object ReadItem()
 	{
-		BlockReader @object = ReadPemObject();
+		PemObject @object = ReadPemObject();
 
 		if (@object == null)
 		{
@@ -57,15 +57,15 @@ internal sealed class LicenseParser : LicenseTokenizer
 	/// </summary>
 	/// <returns>The data.</returns>
 	/// <param name="pemObject">Object.</param>
-	private AsymmetricKeyBase ProcessDataRSA(BlockReader pemObject)
+	private AsymmetricKeyParameter ProcessDataRSA(PemObject pemObject)
 	{
-		RsaValues values = RsaValues.GetInstance(Asn1Parser.Parse(pemObject.Content));
-		return new PublicKeyParameters(false, values.Modulus, values.Exponent);
+		RsaPublicKeyStructure values = RsaPublicKeyStructure.GetInstance(Asn1Object.FromByteArray(pemObject.Content));
+		return new RsaKeyParameters(false, values.Modulus, values.PublicExponent);
 	}
 
-	private AsymmetricKeyBase ProcessDataEd25519(BlockReader pemObject)
+	private AsymmetricKeyParameter ProcessDataEd25519(PemObject pemObject)
 	{
-		return KeyBlobDecoder.CreateKey(pemObject.Content);
+		return PublicKeyFactory.CreateKey(pemObject.Content);
 	}
 
 	/// <summary>
@@ -73,17 +73,17 @@ internal sealed class LicenseParser : LicenseTokenizer
 	/// </summary>
 	/// <returns>The data.</returns>
 	/// <param name="pemObject">Object.</param>
-	private object ProcessSignature(BlockReader pemObject)
+	private object ProcessSignature(PemObject pemObject)
 	{
-		AsymmetricKeyBase publicKey = null;
-		AsymmetricKeyBase privateKey = null;
-		AlgorithmInfo algorithm = null;
-		EcPoint2 point = null;
+		AsymmetricKeyParameter publicKey = null;
+		AsymmetricKeyParameter privateKey = null;
+		AlgorithmIdentifier algorithm = null;
+		DerBitString point = null;
 		string keyType = pemObject.Type.Substring(0, pemObject.Type.Length - "PRIVATE KEY".Length).Trim();
 		byte[] content = pemObject.Content;
 		IDictionary headers = new Dictionary<object, object>();
 
-		foreach (ConfigEntry entry in pemObject.Headers)
+		foreach (PemHeader entry in pemObject.Headers)
 		{
 			headers[entry.Name] = entry.Value;
 		}
@@ -95,7 +95,7 @@ internal sealed class LicenseParser : LicenseTokenizer
 
 		try
 		{
-			Asn1Sequence sequence = (Asn1Sequence)Asn1Parser.Parse(content);
+			Asn1Sequence sequence = (Asn1Sequence)Asn1Object.FromByteArray(content);
 
 			if (keyType == LiteralDecoder.DecodeLiteral("", 60759))
 			{
@@ -104,9 +104,9 @@ internal sealed class LicenseParser : LicenseTokenizer
 					throw new InvalidOperationException("Invalid RSA key sequence.");
 				}
 
-				Asn1SequenceReader keyPair = new Asn1SequenceReader(sequence);
-				publicKey = new PublicKeyParameters(false, keyPair.Modulus, keyPair.PublicExponent);
-				privateKey = new PrivateKeyParameters(
+				RsaPrivateKeyStructure keyPair = RsaPrivateKeyStructure.GetInstance(sequence);
+				publicKey = new RsaKeyParameters(false, keyPair.Modulus, keyPair.PublicExponent);
+				privateKey = new RsaPrivateCrtKeyParameters(
 					keyPair.Modulus,
 					keyPair.PublicExponent,
 					keyPair.PrivateExponent,
@@ -118,30 +118,30 @@ internal sealed class LicenseParser : LicenseTokenizer
 			}
 			else if (keyType == LiteralDecoder.DecodeLiteral("", 60486))
 			{
-				EcKeyReader keyReader = new EcKeyReader(sequence);
-				algorithm = new AlgorithmInfo(ResourceKeys.LookupKey07, (RestrictionNode)keyReader.GetParameters());
-				privateKey = KeyFactory.CreateKey(new RsaSequence(algorithm, keyReader));
+				ECPrivateKeyStructure keyReader = ECPrivateKeyStructure.GetInstance(sequence);
+				algorithm = new AlgorithmIdentifier(ResourceKeys.LookupKey07, keyReader.GetParameters());
+				privateKey = PrivateKeyFactory.CreateKey(new PrivateKeyInfo(algorithm, keyReader));
 				point = keyReader.GetPublicKey();
 
 				if (point != null)
 				{
-					publicKey = KeyBlobDecoder.CreateKey(new SubjectPublicKeyInfo(algorithm, point.GetBytes()));
+					publicKey = PublicKeyFactory.CreateKey(new SubjectPublicKeyInfo(algorithm, point.GetBytes()));
 				}
 				else
 				{
-					publicKey = PublicKeyFactory.CreatePublicKey((EcPublicPoint)privateKey);
+					publicKey = EcPublicKeyFactory.CreatePublicKey((ECPrivateKeyParameters)privateKey);
 				}
 			}
 			else if (string.IsNullOrEmpty(keyType))
 			{
-				return KeyFactory.CreateKey(RsaSequence.GetInstance(sequence));
+				return PrivateKeyFactory.CreateKey(PrivateKeyInfo.GetInstance(sequence));
 			}
 			else
 			{
 				throw new ArgumentException("Unkown data format: " + keyType, "pemObject");
 			}
 
-			return new RsaKeyPair(publicKey, privateKey);
+			return new AsymmetricCipherKeyPair(publicKey, privateKey);
 		}
 		catch (IOException)
 		{

@@ -7,41 +7,41 @@ internal sealed class ResourceRegistry {
     private ResourceRegistry() {
     }
     static ResourceRegistry() {
-        BigNumber modulus = null;
-        CompositeKey key = null;
-        Binding binding = null;
-        PrimaryTable = TableFactory.bz();
-        SecondaryTable = TableFactory.bz();
-        TertiaryTable = TableFactory.bz();
+        BigInteger modulus = null;
+        FpCurve key = null;
+        ECDomainParameters binding = null;
+        PrimaryTable = new Hashtable();
+        SecondaryTable = new Hashtable();
+        TertiaryTable = new Hashtable();
 
-        BigNumber first = new BigNumber(LiteralDecoder.DecodeLiteral("", 59840));
-        modulus = new BigNumber(LiteralDecoder.DecodeLiteral("", 57911));
-        key = new CompositeKey(first, new BigNumber(LiteralDecoder.DecodeLiteral("", 60266)), new BigNumber(LiteralDecoder.DecodeLiteral("", 57352)));
-        binding = new Binding((BindingBase)key, key.ysybhdxtkiwcnxilsgrggnaadatnec(BigNumber.sbanjlwlrsqohhsrqxxuwddancdymw, new BigNumber(LiteralDecoder.DecodeLiteral("", 59726)), false), modulus);
+        BigInteger first = new BigInteger(LiteralDecoder.DecodeLiteral("", 59840));
+        modulus = new BigInteger(LiteralDecoder.DecodeLiteral("", 57911));
+        key = new FpCurve(first, new BigInteger(LiteralDecoder.DecodeLiteral("", 60266)), new BigInteger(LiteralDecoder.DecodeLiteral("", 57352)));
+        binding = new ECDomainParameters(key, key.CreatePoint(BigInteger.One, new BigInteger(LiteralDecoder.DecodeLiteral("", 59726))), modulus);
         SecondaryTable[(object)StringTable3.Item15] = (object)binding;
 
-        BigNumber second = new BigNumber(LiteralDecoder.DecodeLiteral("", 59840));
-        modulus = new BigNumber(LiteralDecoder.DecodeLiteral("", 57911));
-        key = new CompositeKey(second, new BigNumber(LiteralDecoder.DecodeLiteral("", 60266)), new BigNumber(LiteralDecoder.DecodeLiteral("", 57352)));
-        binding = new Binding((BindingBase)key, key.ysybhdxtkiwcnxilsgrggnaadatnec(BigNumber.sbanjlwlrsqohhsrqxxuwddancdymw, new BigNumber(LiteralDecoder.DecodeLiteral("", 59726)), false), modulus);
+        BigInteger second = new BigInteger(LiteralDecoder.DecodeLiteral("", 59840));
+        modulus = new BigInteger(LiteralDecoder.DecodeLiteral("", 57911));
+        key = new FpCurve(second, new BigInteger(LiteralDecoder.DecodeLiteral("", 60266)), new BigInteger(LiteralDecoder.DecodeLiteral("", 57352)));
+        binding = new ECDomainParameters(key, key.CreatePoint(BigInteger.One, new BigInteger(LiteralDecoder.DecodeLiteral("", 59726))), modulus);
         SecondaryTable[(object)StringTable3.Item18] = (object)binding;
 
-        BigNumber third = new BigNumber(LiteralDecoder.DecodeLiteral("", 59219));
-        modulus = new BigNumber(LiteralDecoder.DecodeLiteral("", 58521));
-        key = new CompositeKey(third, new BigNumber(LiteralDecoder.DecodeLiteral("", 60494)), new BigNumber(LiteralDecoder.DecodeLiteral("", 58353)));
-        binding = new Binding((BindingBase)key, key.ysybhdxtkiwcnxilsgrggnaadatnec(BigNumber.sbanjlwlrsqohhsrqxxuwddancdymw, new BigNumber(LiteralDecoder.DecodeLiteral("", 61705)), false), modulus);
+        BigInteger third = new BigInteger(LiteralDecoder.DecodeLiteral("", 59219));
+        modulus = new BigInteger(LiteralDecoder.DecodeLiteral("", 58521));
+        key = new FpCurve(third, new BigInteger(LiteralDecoder.DecodeLiteral("", 60494)), new BigInteger(LiteralDecoder.DecodeLiteral("", 58353)));
+        binding = new ECDomainParameters(key, key.CreatePoint(BigInteger.One, new BigInteger(LiteralDecoder.DecodeLiteral("", 61705))), modulus);
         SecondaryTable[(object)StringTable3.Item16] = (object)binding;
 
-        BigNumber fourth = new BigNumber(LiteralDecoder.DecodeLiteral("", 59054));
-        modulus = new BigNumber(LiteralDecoder.DecodeLiteral("", 62901));
-        key = new CompositeKey(fourth, new BigNumber(LiteralDecoder.DecodeLiteral("", 61966)), new BigNumber(LiteralDecoder.DecodeLiteral("", 62110)));
-        binding = new Binding((BindingBase)key, key.ysybhdxtkiwcnxilsgrggnaadatnec(BigNumber.sbanjlwlrsqohhsrqxxuwddancdxmw, new BigNumber(LiteralDecoder.DecodeLiteral("", 62355)), false), modulus);
+        BigInteger fourth = new BigInteger(LiteralDecoder.DecodeLiteral("", 59054));
+        modulus = new BigInteger(LiteralDecoder.DecodeLiteral("", 62901));
+        key = new FpCurve(fourth, new BigInteger(LiteralDecoder.DecodeLiteral("", 61966)), new BigInteger(LiteralDecoder.DecodeLiteral("", 62110)));
+        binding = new ECDomainParameters(key, key.CreatePoint(BigInteger.Zero, new BigInteger(LiteralDecoder.DecodeLiteral("", 62355))), modulus);
         SecondaryTable[(object)StringTable3.Item19] = (object)binding;
 
-        BigNumber fifth = new BigNumber(LiteralDecoder.DecodeLiteral("", 59054));
-        modulus = new BigNumber(LiteralDecoder.DecodeLiteral("", 62901));
-        key = new CompositeKey(fifth, new BigNumber(LiteralDecoder.DecodeLiteral("", 61966)), new BigNumber(LiteralDecoder.DecodeLiteral("", 62110)));
-        binding = new Binding((BindingBase)key, key.ysybhdxtkiwcnxilsgrggnaadatnec(BigNumber.sbanjlwlrsqohhsrqxxuwddancdxmw, new BigNumber(LiteralDecoder.DecodeLiteral("", 62355)), false), modulus);
+        BigInteger fifth = new BigInteger(LiteralDecoder.DecodeLiteral("", 59054));
+        modulus = new BigInteger(LiteralDecoder.DecodeLiteral("", 62901));
+        key = new FpCurve(fifth, new BigInteger(LiteralDecoder.DecodeLiteral("", 61966)), new BigInteger(LiteralDecoder.DecodeLiteral("", 62110)));
+        binding = new ECDomainParameters(key, key.CreatePoint(BigInteger.Zero, new BigInteger(LiteralDecoder.DecodeLiteral("", 62355))), modulus);
         SecondaryTable[(object)StringTable3.Item17] = (object)binding;
 
         PrimaryTable[(object)LiteralDecoder.DecodeLiteral("", 61972)] = (object)StringTable3.Item15;
@@ -56,7 +56,7 @@ internal sealed class ResourceRegistry {
         TertiaryTable[(object)StringTable3.Item18] = (object)LiteralDecoder.DecodeLiteral("", 58010);
         TertiaryTable[(object)StringTable3.Item19] = (object)LiteralDecoder.DecodeLiteral("", 63428);
     }
-    public static Binding GetBinding(LookupKey lookupKey) {
-        return (Binding)SecondaryTable[(object)lookupKey];
+    public static ECDomainParameters GetBinding(LookupKey lookupKey) {
+        return (ECDomainParameters)SecondaryTable[(object)lookupKey];
     }
 }

@@ -6,44 +6,44 @@ internal sealed class RsaKeyConverter
     {
     }
 
-    public static RsaKeyPair ToKeyPair(RSA rsa)
+    public static AsymmetricCipherKeyPair ToKeyPair(RSA rsa)
     {
         return ToKeyPair(rsa.ExportParameters(true));
     }
 
-    public static RsaKeyPair ToKeyPair(RSAParameters parameters)
+    public static AsymmetricCipherKeyPair ToKeyPair(RSAParameters parameters)
     {
-        BigNumber modulus = new BigNumber(1, parameters.Modulus);
-        BigNumber exponent = new BigNumber(1, parameters.Exponent);
+        BigInteger modulus = new BigInteger(1, parameters.Modulus);
+        BigInteger exponent = new BigInteger(1, parameters.Exponent);
 
-        PublicKeyParameters publicKey = new PublicKeyParameters(false, modulus, exponent);
-        PrivateKeyParameters privateKey = new PrivateKeyParameters(
+        RsaKeyParameters publicKey = new RsaKeyParameters(false, modulus, exponent);
+        RsaPrivateCrtKeyParameters privateKey = new RsaPrivateCrtKeyParameters(
             modulus,
             exponent,
-            new BigNumber(1, parameters.D),
-            new BigNumber(1, parameters.P),
-            new BigNumber(1, parameters.Q),
-            new BigNumber(1, parameters.DP),
-            new BigNumber(1, parameters.DQ),
-            new BigNumber(1, parameters.InverseQ));
+            new BigInteger(1, parameters.D),
+            new BigInteger(1, parameters.P),
+            new BigInteger(1, parameters.Q),
+            new BigInteger(1, parameters.DP),
+            new BigInteger(1, parameters.DQ),
+            new BigInteger(1, parameters.InverseQ));
 
-        return new RsaKeyPair(publicKey, privateKey);
+        return new AsymmetricCipherKeyPair(publicKey, privateKey);
     }
 
-    public static PublicKeyParameters ExportPublicKey(RSA rsa)
+    public static RsaKeyParameters ExportPublicKey(RSA rsa)
     {
         return ToPublicKey(rsa.ExportParameters(false));
     }
 
-    public static PublicKeyParameters ToPublicKey(RSAParameters parameters)
+    public static RsaKeyParameters ToPublicKey(RSAParameters parameters)
     {
-        return new PublicKeyParameters(
+        return new RsaKeyParameters(
             false,
-            new BigNumber(1, parameters.Modulus),
-            new BigNumber(1, parameters.Exponent));
+            new BigInteger(1, parameters.Modulus),
+            new BigInteger(1, parameters.Exponent));
     }
 
-    public static RSA ToRsa(PublicKeyParameters key)
+    public static RSA ToRsa(RsaKeyParameters key)
     {
         RSAParameters parameters = ReadPublicParameters(key);
         RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
@@ -51,7 +51,7 @@ internal sealed class RsaKeyConverter
         return rsa;
     }
 
-    public static RSA ToRsa(PrivateKeyParameters key)
+    public static RSA ToRsa(RsaPrivateCrtKeyParameters key)
     {
         RSAParameters parameters = ReadPrivateParameters(key);
         RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
@@ -59,7 +59,7 @@ internal sealed class RsaKeyConverter
         return rsa;
     }
 
-    public static RSAParameters ReadPublicParameters(PublicKeyParameters key)
+    public static RSAParameters ReadPublicParameters(RsaKeyParameters key)
     {
         RSAParameters parameters = new RSAParameters();
         parameters.Modulus = key.Modulus.ToByteArrayUnsigned();
@@ -76,7 +76,7 @@ internal sealed class RsaKeyConverter
         return parameters;
     }
 
-    public static RSAParameters ReadPrivateParameters(PrivateKeyParameters key)
+    public static RSAParameters ReadPrivateParameters(RsaPrivateCrtKeyParameters key)
     {
         RSAParameters parameters = new RSAParameters();
         parameters.Modulus = key.Modulus.ToByteArrayUnsigned();

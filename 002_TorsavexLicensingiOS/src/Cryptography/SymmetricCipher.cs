@@ -4,15 +4,15 @@ using System.Text;
 internal sealed class SymmetricCipher
 {
 	private readonly Encoding _encoding;
-	private readonly IStreamCipher _keyProvider;
-	private BlockCipher _cipher;
-	private IKeyWrapper _keyWrapper;
+	private readonly IBlockCipher _keyProvider;
+	private PaddedBufferedBlockCipher _cipher;
+	private IBlockCipherPadding _keyWrapper;
 
 	public SymmetricCipher ()
 	{
-		_keyProvider = new DefaultKeyProvider ();
+		_keyProvider = new AesEngine ();
 		_encoding = Encoding.UTF8;
-		_keyWrapper = new RandomInitVector ();
+		_keyWrapper = new ISO10126d2Padding ();
 	}
 
 	//
@@ -37,9 +37,9 @@ internal sealed class SymmetricCipher
 	{
 		try
 		{
-			_cipher = (_keyWrapper == null) ? new BlockCipher(_keyProvider) : new BlockCipher(_keyProvider, _keyWrapper);
-			_cipher.Init(encrypt, new KeyParameters(key));
-			return _cipher.Process(data);
+			_cipher = (_keyWrapper == null) ? new PaddedBufferedBlockCipher(_keyProvider, new Pkcs7Padding()) : new PaddedBufferedBlockCipher(_keyProvider, _keyWrapper);
+			_cipher.Init(encrypt, new KeyParameter(key));
+			return _cipher.DoFinal(data);
 		}
 		catch (CryptoException e)
 		{

@@ -82,12 +82,12 @@ namespace Torsavex.Licensing
 		public void CreateKeyPair()
 		{
 			var generator = new ECKeyPairGenerator();
-			generator.Init(new ECKeyGenerationParameters(key.Policy, new SecureRandom()));
-			RsaKeyPair pair = generator.GenerateKeyPair();
+			generator.Init(new ECKeyGenerationParameters(key.DomainParameters, new SecureRandom()));
+			AsymmetricCipherKeyPair pair = generator.GenerateKeyPair();
 
 			var codec = new Base32Codec();
-			publicKey = codec.Encode(((EcPrivateKeyNode)pair.Public).Q.GetEncoded(false));
-			privateKey = codec.Encode(BigIntegers.AsUnsignedByteArray((key.Policy.N.BitLength + 7) / 8, ((EcPublicPoint)pair.Private).D));
+			publicKey = codec.Encode(((ECPublicKeyParameters)pair.Public).Q.GetEncoded(false));
+			privateKey = codec.Encode(BigIntegers.AsUnsignedByteArray((key.DomainParameters.N.BitLength + 7) / 8, ((ECPrivateKeyParameters)pair.Private).D));
 		}
 
 		public byte[] SignData(byte[] data)
@@ -100,10 +100,10 @@ namespace Torsavex.Licensing
 
 			var codec = new Base32Codec();
 			var signer = new ECDsaSigner();
-			var secret = new EcPublicPoint(new BigNumber(1, codec.Decode(privateKey)), key.Policy);
+			var secret = new ECPrivateKeyParameters(new BigInteger(1, codec.Decode(privateKey)), key.DomainParameters);
 			signer.Init(true, new ParametersWithRandom(secret, new FixedRandom(key.KeyBlob)));
 
-			BigNumber[] signature = signer.GenerateSignature(SHA256.HashData(data));
+			BigInteger[] signature = signer.GenerateSignature(SHA256.HashData(data));
 
 			if (codec.Encode(signature[0].ToByteArray()) != key.Name)
 				throw new InvalidOperationException("The signature does not match the key profile.");
@@ -127,9 +127,9 @@ namespace Torsavex.Licensing
 
 			var codec = new Base32Codec();
 			var signer = new ECDsaSigner();
-			signer.Init(false, new EcPrivateKeyNode(key.Parameters.DecodePoint(codec.Decode(publicKey)), key.Policy));
+			signer.Init(false, new ECPublicKeyParameters(key.Curve.DecodePoint(codec.Decode(publicKey)), key.DomainParameters));
 
-			return signer.VerifySignature(SHA256.HashData(data), new BigNumber(codec.Decode(key.Name)), new BigNumber(signature));
+			return signer.VerifySignature(SHA256.HashData(data), new BigInteger(codec.Decode(key.Name)), new BigInteger(signature));
 		}
 
 		XmlSchema IXmlSerializable.GetSchema()
@@ -192,14 +192,14 @@ namespace Torsavex.Licensing
 				if (string.IsNullOrEmpty(publicKey))
 					throw new InvalidOperationException("PublicKey has not been set");
 
-				pemWriter.WriteObject(new PemPublicKeyObject(new EcPrivateKeyNode(key.Parameters.DecodePoint(codec.Decode(publicKey)), key.Policy)));
+				pemWriter.WriteObject(new MiscPemGenerator(new ECPublicKeyParameters(key.Curve.DecodePoint(codec.Decode(publicKey)), key.DomainParameters)));
 			}
 			else
 			{
 				if (string.IsNullOrEmpty(privateKey))
 					throw new InvalidOperationException("PrivateKey has not been set");
 
-				pemWriter.WriteObject(new PemPublicKeyObject(new EcPublicPoint(new BigNumber(1, codec.Decode(privateKey)), key.Policy)));
+				pemWriter.WriteObject(new MiscPemGenerator(new ECPrivateKeyParameters(new BigInteger(1, codec.Decode(privateKey)), key.DomainParameters)));
 			}
 		}
 	}

@@ -38,19 +38,19 @@ namespace Torsavex.Licensing
 		private static ISignatureProvider ReadSignature(TextReader reader)
 		{
 			LicenseParser pemReader = new LicenseParser(reader);
-			AsymmetricKeyBase algo = null;
-			RsaKeyPair privateAlgo = null;
+			AsymmetricKeyParameter algo = null;
+			AsymmetricCipherKeyPair privateAlgo = null;
 			object pemObject = pemReader.ReadItem();
 
 			while (pemObject != null)
 			{
-				if (pemObject is AsymmetricKeyBase)
+				if (pemObject is AsymmetricKeyParameter)
 				{
-					algo = (AsymmetricKeyBase)pemObject;
+					algo = (AsymmetricKeyParameter)pemObject;
 				}
-				else if (pemObject is RsaKeyPair)
+				else if (pemObject is AsymmetricCipherKeyPair)
 				{
-					privateAlgo = (RsaKeyPair)pemObject;
+					privateAlgo = (AsymmetricCipherKeyPair)pemObject;
 					break;
 				}
 
@@ -59,21 +59,21 @@ namespace Torsavex.Licensing
 
 			if (privateAlgo != null)
 			{
-				if (privateAlgo.Private is EcPublicPoint && privateAlgo.Public is EcPrivateKeyNode)
+				if (privateAlgo.Private is ECPrivateKeyParameters && privateAlgo.Public is ECPublicKeyParameters)
 				{
 					Base32Codec encoder = new Base32Codec();
-					EcPublicPoint privateKey = (EcPublicPoint)privateAlgo.Private;
-					string privateKeyText = encoder.Encode(privateKey.Value.ToByteArray());
-					EcPrivateKeyNode publicKey = (EcPrivateKeyNode)privateAlgo.Public;
-					return ECDsaSignature.FromKeys(encoder.Encode(publicKey.Point.GetEncoded()), privateKeyText);
+					ECPrivateKeyParameters privateKey = (ECPrivateKeyParameters)privateAlgo.Private;
+					string privateKeyText = encoder.Encode(privateKey.D.ToByteArray());
+					ECPublicKeyParameters publicKey = (ECPublicKeyParameters)privateAlgo.Public;
+					return ECDsaSignature.FromKeys(encoder.Encode(publicKey.Q.GetEncoded()), privateKeyText);
 				}
-				else if (privateAlgo.Private is PrivateKeyParameters)
+				else if (privateAlgo.Private is RsaPrivateCrtKeyParameters)
 				{
-					return new RSASignature(new RSASignature.RSAKeys((PrivateKeyParameters)privateAlgo.Private));
+					return new RSASignature(new RSASignature.RSAKeys((RsaPrivateCrtKeyParameters)privateAlgo.Private));
 				}
-				else if (privateAlgo.Public is PublicKeyParameters)
+				else if (privateAlgo.Public is RsaKeyParameters)
 				{
-					return new RSASignature(new RSASignature.RSAKeys((PublicKeyParameters)privateAlgo.Public));
+					return new RSASignature(new RSASignature.RSAKeys((RsaKeyParameters)privateAlgo.Public));
 				}
 
 				throw new NotSupportedException("Key type not supported.");
@@ -84,15 +84,15 @@ namespace Torsavex.Licensing
 				throw new InvalidOperationException("No public key or private key was provided.");
 			}
 
-			if (algo is EcPrivateKeyNode)
+			if (algo is ECPublicKeyParameters)
 			{
 				Base32Codec encoder = new Base32Codec();
-				EcPrivateKeyNode publicKey = (EcPrivateKeyNode)algo;
-				return ECDsaSignature.FromKeys(encoder.Encode(publicKey.Point.GetEncoded()), null);
+				ECPublicKeyParameters publicKey = (ECPublicKeyParameters)algo;
+				return ECDsaSignature.FromKeys(encoder.Encode(publicKey.Q.GetEncoded()), null);
 			}
-			else if (algo is PublicKeyParameters)
+			else if (algo is RsaKeyParameters)
 			{
-				return new RSASignature(new RSASignature.RSAKeys((PublicKeyParameters)algo));
+				return new RSASignature(new RSASignature.RSAKeys((RsaKeyParameters)algo));
 			}
 			else
 			{

@@ -114,9 +114,9 @@ namespace Torsavex.Licensing
     /// </summary>
     public void CreateKeyPair()
     {
-      KeyPairGenerator pairGenerator = new KeyPairGenerator();
-      pairGenerator.Init(new KeyGenParameters(BigNumber.ValueOf(3L), new SecureRandom(), this.keySize, 25));
-      RsaKeyPair keyPair = pairGenerator.GenerateKeyPair();
+      RsaKeyPairGenerator pairGenerator = new RsaKeyPairGenerator();
+      pairGenerator.Init(new RsaKeyGenerationParameters(BigInteger.ValueOf(3L), new SecureRandom(), this.keySize, 25));
+      AsymmetricCipherKeyPair keyPair = pairGenerator.GenerateKeyPair();
       this.keys = new RSASignature.RSAKeys(keyPair);
     }
 
@@ -131,7 +131,7 @@ namespace Torsavex.Licensing
         throw new ArgumentNullException(LiteralDecoder.DecodeLiteral("", 57476));
       if (this.keys == null || this.keys.Private == null)
         throw new InvalidOperationException(LiteralDecoder.DecodeLiteral("", 60630));
-      Signer rsaDigestSigner = new Signer(new DigestAlgorithm());
+      RsaDigestSigner rsaDigestSigner = new RsaDigestSigner(new Sha256Digest());
       rsaDigestSigner.Init(true, this.keys.Private);
       rsaDigestSigner.BlockUpdate(data, 0, data.Length);
       return rsaDigestSigner.GenerateSignature();
@@ -151,7 +151,7 @@ namespace Torsavex.Licensing
         throw new ArgumentNullException(LiteralDecoder.DecodeLiteral("", 58984));
       if (this.keys == null || this.keys.Public == null)
         throw new InvalidOperationException(LiteralDecoder.DecodeLiteral("", 58496));
-      Signer rsaDigestSigner = new Signer(new DigestAlgorithm());
+      RsaDigestSigner rsaDigestSigner = new RsaDigestSigner(new Sha256Digest());
       rsaDigestSigner.Init(false, this.keys.Public);
       rsaDigestSigner.BlockUpdate(data, 0, data.Length);
       return rsaDigestSigner.VerifySignature(signature);
@@ -239,9 +239,9 @@ namespace Torsavex.Licensing
     {
       PemWriter pemWriter = new PemWriter(writer);
       if (publicKeyOnly)
-        pemWriter.WriteObject((IReaderFactory) new PemPublicKeyObject(this.keys.Public));
+        pemWriter.WriteObject(new MiscPemGenerator(this.keys.Public));
       else
-        pemWriter.WriteObject((IReaderFactory) new PemPublicKeyObject(this.keys.Private));
+        pemWriter.WriteObject(new MiscPemGenerator(this.keys.Private));
     }
 
     /// <summary>
@@ -299,7 +299,7 @@ namespace Torsavex.Licensing
 
     private void ImportPublicKey(byte[] data)
     {
-      PublicKeyParameters publicKey = (PublicKeyParameters) KeyBlobDecoder.CreateKey(data);
+      RsaKeyParameters publicKey = (RsaKeyParameters) PublicKeyFactory.CreateKey(data);
       this.keys = new RSASignature.RSAKeys(publicKey);
     }
 
@@ -308,13 +308,13 @@ namespace Torsavex.Licensing
     /// </summary>
     private void ImportKeyPair(byte[] data)
     {
-      Asn1Sequence asn1Sequence = (Asn1Sequence) Asn1Parser.FromByteArray(data);
+      Asn1Sequence asn1Sequence = (Asn1Sequence) Asn1Object.FromByteArray(data);
       if (asn1Sequence.Count != 9)
         throw new InvalidOperationException(LiteralDecoder.DecodeLiteral("", 62233));
-      Asn1SequenceReader privateKeyStructure = new Asn1SequenceReader(asn1Sequence);
-      PublicKeyParameters publicKey1 = new PublicKeyParameters(false, privateKeyStructure.Modulus, privateKeyStructure.PublicExponent);
-      PrivateKeyParameters privateKey = new PrivateKeyParameters(privateKeyStructure.Modulus, privateKeyStructure.PublicExponent, privateKeyStructure.PrivateExponent, privateKeyStructure.Prime1, privateKeyStructure.Prime2, privateKeyStructure.Exponent1, privateKeyStructure.Exponent2, privateKeyStructure.Coefficient);
-      this.keys = new RSASignature.RSAKeys(new RsaKeyPair((AsymmetricKeyBase) publicKey1, (AsymmetricKeyBase) privateKey));
+      RsaPrivateKeyStructure privateKeyStructure = RsaPrivateKeyStructure.GetInstance(asn1Sequence);
+      RsaKeyParameters publicKey1 = new RsaKeyParameters(false, privateKeyStructure.Modulus, privateKeyStructure.PublicExponent);
+      RsaPrivateCrtKeyParameters privateKey = new RsaPrivateCrtKeyParameters(privateKeyStructure.Modulus, privateKeyStructure.PublicExponent, privateKeyStructure.PrivateExponent, privateKeyStructure.Prime1, privateKeyStructure.Prime2, privateKeyStructure.Exponent1, privateKeyStructure.Exponent2, privateKeyStructure.Coefficient);
+      this.keys = new RSASignature.RSAKeys(new AsymmetricCipherKeyPair(publicKey1, privateKey));
     }
 
     private void EnsureKeys()
@@ -331,10 +331,10 @@ namespace Torsavex.Licensing
     {
       this.EnsureKeys();
       if (publicKeyOnly)
-        return SubjectPublicKeyEncoder.CreateSubjectPublicKeyInfo((AsymmetricKeyBase) this.keys.Public).GetDerEncoded();
+        return SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(this.keys.Public).GetDerEncoded();
       if (this.keys.Private == null)
         throw new InvalidOperationException(LiteralDecoder.DecodeLiteral("", 61760));
-      return PrivateKeyEncoder.CreatePrivateKeyInfo(this.keys.Private).ParsePrivateKey().GetEncoded();
+      return PrivateKeyInfoFactory.CreatePrivateKeyInfo(this.keys.Private).ParsePrivateKey().GetEncoded();
     }
     #endregion
 
@@ -347,29 +347,29 @@ namespace Torsavex.Licensing
       /// <summary>
       /// Public key
       /// </summary>
-      public PublicKeyParameters Public;
+      public RsaKeyParameters Public;
       /// <summary>
       /// Private key
       /// </summary>
-      public PrivateKeyParameters Private;
+      public RsaPrivateCrtKeyParameters Private;
 
       /// <summary>
       /// Constructor
       /// </summary>
       /// <param name="keyPair">RSA keys</param>
-      public RSAKeys(RsaKeyPair keyPair)
+      public RSAKeys(AsymmetricCipherKeyPair keyPair)
       {
-        this.Public = (PublicKeyParameters) keyPair.Public;
-        this.Private = (PrivateKeyParameters) keyPair.Private;
+        this.Public = (RsaKeyParameters) keyPair.Public;
+        this.Private = (RsaPrivateCrtKeyParameters) keyPair.Private;
       }
 
       /// <summary>
       /// Constructor
       /// </summary>
       /// <param name="privateKey">Private key</param>
-      public RSAKeys(PrivateKeyParameters privateKey)
+      public RSAKeys(RsaPrivateCrtKeyParameters privateKey)
       {
-        this.Public = new PublicKeyParameters(false, privateKey.Modulus, privateKey.PublicExponent);
+        this.Public = new RsaKeyParameters(false, privateKey.Modulus, privateKey.PublicExponent);
         this.Private = privateKey;
       }
 
@@ -377,7 +377,7 @@ namespace Torsavex.Licensing
       /// Constructor
       /// </summary>
       /// <param name="publicKey">Public key</param>
-      public RSAKeys(PublicKeyParameters publicKey)
+      public RSAKeys(RsaKeyParameters publicKey)
       {
         this.Public = publicKey;
       }
