@@ -10,9 +10,9 @@ internal sealed class LicenseSerializer
 {
 	#region Private fields
 
-	private byte[] _licenseKey;
+	private byte[] _header;
 
-	private byte[] _proof;
+	private byte[] _payload;
 
 	#endregion
 
@@ -20,13 +20,13 @@ internal sealed class LicenseSerializer
 	///     Gets the serialized licenses without the signature.
 	/// </summary>
 	/// <value>The serialized licenses.</value>
-	public byte[] Header => _licenseKey;
+	public byte[] Header => _header;
 
 	/// <summary>
 	///     Gets the complete serialized data.
 	/// </summary>
 	/// <value>The serialized data.</value>
-	public byte[] Payload => _proof;
+	public byte[] Payload => _payload;
 
 	/// <summary>
 	///     Gets or sets the signature appended to the serialized licenses.
@@ -45,9 +45,9 @@ internal sealed class LicenseSerializer
 	/// </summary>
 	public LicenseSerializer()
 	{
-		_licenseKey = new byte[0];
+		_header = new byte[0];
 		this.Extra = new byte[0];
-		_proof = new byte[0];
+		_payload = new byte[0];
 	}
 
 	internal void SerializeLicenses(IList<ILicense> licenses)
@@ -75,7 +75,7 @@ internal sealed class LicenseSerializer
 				writer.Write(0L, 4);
 			}
 			writer.Write();
-			_licenseKey = stream.ToArray();
+			_header = stream.ToArray();
 			byte[] signature = GetSignature();
 			writer.WriteValue(signature);
 		}
@@ -95,7 +95,7 @@ internal sealed class LicenseSerializer
 			CipherHelpers.XorInPlace(combined, this.Extra, this.Extra.Length, data.Length);
 			data = combined;
 		}
-		_proof = data;
+		_payload = data;
 	}
 
 	private bool CanWriteCompact(ILicense license)

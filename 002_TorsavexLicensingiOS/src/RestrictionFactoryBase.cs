@@ -32,7 +32,7 @@ internal abstract class RestrictionFactoryBase : IRestrictionFactory
             restriction = new UsageRestriction();
 
         else
-            restriction = CreateCustomRestriction2(type);
+            restriction = CreateCustomRestriction(type);
 
         return restriction;
     }
@@ -42,5 +42,5 @@ internal abstract class RestrictionFactoryBase : IRestrictionFactory
     /// </summary>
     /// <param name="type">The restriction type name.</param>
     /// <returns>The restriction.</returns>
-    public abstract Restriction CreateCustomRestriction2(string type);
+    public abstract Restriction CreateCustomRestriction(string type);
 }

@@ -100,16 +100,16 @@ namespace Torsavex.Licensing {
 			if (reader == null) throw new ArgumentNullException(LiteralDecoder.DecodeLiteral("", 60964));
 			var contents = reader.ReadToEnd();
 
-			LicenseParser2 v = new LicenseParser2();
-			v.MaskSize = mask.Length;
-			licenses = v.Parse(contents);
-			signature = v.Signature;
+			StringLicenseParser parser = new StringLicenseParser();
+			parser.MaskSize = mask.Length;
+			licenses = parser.Parse(contents);
+			signature = parser.Signature;
 		}
 
 		/// <summary>Deserializes a license string using the specified string value.</summary>
 		/// <param name="license">A license string value.</param>
 		public void Parse(string license) {
-			LicenseParser2 reader = new LicenseParser2();
+			StringLicenseParser reader = new StringLicenseParser();
 
 			reader.MaskSize = mask.Length;
 			licenses = reader.Parse(license);

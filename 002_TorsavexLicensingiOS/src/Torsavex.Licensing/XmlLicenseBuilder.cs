@@ -625,7 +625,7 @@ namespace Torsavex.Licensing
             {
                 return base.CreateRestriction(type);
             }
-            public override Restriction CreateCustomRestriction2(string type)
+            public override Restriction CreateCustomRestriction(string type)
             {
                 CreateCustomRestrictionEventArgs e = new CreateCustomRestrictionEventArgs(type);
                 builder.OnCreateRestriction(e);

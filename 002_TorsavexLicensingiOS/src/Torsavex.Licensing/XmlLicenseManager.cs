@@ -214,7 +214,7 @@ namespace Torsavex.Licensing
 				_owner = owner;
 			}
 
-			public override Restriction CreateCustomRestriction2( string value )
+			public override Restriction CreateCustomRestriction( string value )
 			{
 				var args = new CreateCustomRestrictionEventArgs( value );
 				

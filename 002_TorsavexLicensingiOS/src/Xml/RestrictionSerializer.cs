@@ -17,7 +17,7 @@ internal class RestrictionSerializer
             return new DomainRestrictionWriter((DomainRestriction)restriction);
 
         if (restriction is HardwareRestriction)
-            return new Arithmetic((HardwareRestriction)restriction);
+            return new HardwareRestrictionWriter((HardwareRestriction)restriction);
 
         if (restriction is TrialRestriction)
             return new TrialRestrictionSerializer((TrialRestriction)restriction);

@@ -99,11 +99,11 @@ internal sealed class DomainRestrictionWriter : RestrictionSerializer, IXmlSeria
 /// <summary>
 /// Reads and writes a <see cref="HardwareRestriction"/>.
 /// </summary>
-internal sealed class Arithmetic : RestrictionSerializer, IXmlSerializable
+internal sealed class HardwareRestrictionWriter : RestrictionSerializer, IXmlSerializable
 {
 	private readonly HardwareRestriction _restriction;
 
-	public Arithmetic(HardwareRestriction restriction) : base(restriction)
+	public HardwareRestrictionWriter(HardwareRestriction restriction) : base(restriction)
 	{
 		_restriction = restriction;
 	}

@@ -37,7 +37,7 @@ namespace Torsavex.Licensing
 		/// <returns>Signature.</returns>
 		private static ISignatureProvider ReadSignature(TextReader reader)
 		{
-			LicenseParser pemReader = new LicenseParser(reader);
+			PemKeyReader pemReader = new PemKeyReader(reader);
 			AsymmetricKeyParameter algo = null;
 			AsymmetricCipherKeyPair privateAlgo = null;
 			object pemObject = pemReader.ReadItem();

@@ -10,13 +10,13 @@ using System.Text;
 /// <summary>
 /// Key file reader.
 /// </summary>
-internal sealed class LicenseParser : PemReader
+internal sealed class PemKeyReader : PemReader
 {
 	/// <summary>
 	/// Creates a new key file reader.
 	/// </summary>
 	/// <param name="reader">Reader.</param>
-	public LicenseParser(TextReader reader)
+	public PemKeyReader(TextReader reader)
 		: base(reader)
 	{
 	}
@@ -36,15 +36,15 @@ internal sealed class LicenseParser : PemReader
 
 		if (@object.Type.EndsWith("PRIVATE KEY"))
 		{
-			return ProcessSignature(@object);
+			return ProcessPrivateKey(@object);
 		}
 		else if (@object.Type == "PUBLIC KEY")
 		{
-			return ProcessDataEd25519(@object);
+			return ProcessPublicKey(@object);
 		}
 		else if (@object.Type == "RSA PUBLIC KEY")
 		{
-			return ProcessDataRSA(@object);
+			return ProcessRsaPublicKey(@object);
 		}
 		else
 		{
@@ -57,13 +57,13 @@ internal sealed class LicenseParser : PemReader
 	/// </summary>
 	/// <returns>The data.</returns>
 	/// <param name="pemObject">Object.</param>
-	private AsymmetricKeyParameter ProcessDataRSA(PemObject pemObject)
+	private AsymmetricKeyParameter ProcessRsaPublicKey(PemObject pemObject)
 	{
 		RsaPublicKeyStructure values = RsaPublicKeyStructure.GetInstance(Asn1Object.FromByteArray(pemObject.Content));
 		return new RsaKeyParameters(false, values.Modulus, values.PublicExponent);
 	}
 
-	private AsymmetricKeyParameter ProcessDataEd25519(PemObject pemObject)
+	private AsymmetricKeyParameter ProcessPublicKey(PemObject pemObject)
 	{
 		return PublicKeyFactory.CreateKey(pemObject.Content);
 	}
@@ -73,7 +73,7 @@ internal sealed class LicenseParser : PemReader
 	/// </summary>
 	/// <returns>The data.</returns>
 	/// <param name="pemObject">Object.</param>
-	private object ProcessSignature(PemObject pemObject)
+	private object ProcessPrivateKey(PemObject pemObject)
 	{
 		AsymmetricKeyParameter publicKey = null;
 		AsymmetricKeyParameter privateKey = null;

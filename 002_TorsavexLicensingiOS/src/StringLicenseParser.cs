@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using Torsavex.Licensing;
 
-internal sealed class LicenseParser2
+internal sealed class StringLicenseParser
 {
 	private ITextEncoder encoder;
 	private byte[] content;
@@ -42,7 +42,7 @@ internal sealed class LicenseParser2
 			this.maskSize = value;
 		}
 	}
-	public LicenseParser2()
+	public StringLicenseParser()
 	{
 		this.MaskSize = StringLicense.DefaultMaskSize;
 	}
