@@ -119,7 +119,7 @@ internal sealed class PemKeyReader : PemReader
 			else if (keyType == LiteralDecoder.DecodeLiteral("", 60486))
 			{
 				ECPrivateKeyStructure keyReader = ECPrivateKeyStructure.GetInstance(sequence);
-				algorithm = new AlgorithmIdentifier(ResourceKeys.LookupKey07, keyReader.GetParameters());
+				algorithm = new AlgorithmIdentifier(X9ObjectIdentifiers.LookupKey07, keyReader.GetParameters());
 				privateKey = PrivateKeyFactory.CreateKey(new PrivateKeyInfo(algorithm, keyReader));
 				point = keyReader.GetPublicKey();
 

@@ -54,7 +54,7 @@ internal static class LiteralDecoder
 			60853 => ".3.2",
 			60556 => ".3.2.8",
 
-			// X9 (ResourceKeys), NIST (KeyTable) and TeleTrusT (StringTable) object identifiers.
+			// X9, NIST and TeleTrusT object identifiers (X9ObjectIdentifiers, NistObjectIdentifiers, TeleTrusTObjectIdentifiers).
 			58606 => "1.2.840.10045.1.1",
 			58517 => "1.2.840.10045.1.2",
 			61341 => "1.2.840.10045.1.2.3.1",
@@ -72,7 +72,7 @@ internal static class LiteralDecoder
 			61172 => "2.16.840.1.101.3.4",
 			62213 => "1.3.36.3",
 
-			// CryptoPro object identifiers (StringTable3).
+			// CryptoPro object identifiers (CryptoProObjectIdentifiers).
 			62680 => "1.2.643.2.2.9",
 			62088 => "1.2.643.2.2.21",
 			58012 => "1.2.643.2.2.20",
@@ -93,7 +93,7 @@ internal static class LiteralDecoder
 			63324 => "1.2.643.2.2.36.0",
 			57841 => "1.2.643.2.2.36.1",
 
-			// GOST R 34.10-2001 CryptoPro curves (ResourceRegistry): p, n, a, b, Gy.
+			// GOST R 34.10-2001 CryptoPro curves (ECGost3410NamedCurves): p, n, a, b, Gy.
 			59840 => "115792089237316195423570985008687907853269984665640564039457584007913129639319",
 			57911 => "115792089237316195423570985008687907853073762908499243225378155805079068850323",
 			60266 => "115792089237316195423570985008687907853269984665640564039457584007913129639316",

@@ -1,6 +1,6 @@
-abstract class StringTable3
+abstract class CryptoProObjectIdentifiers
 {
-	static StringTable3()
+	static CryptoProObjectIdentifiers()
 	{
 		Item01 = new LookupKey(LiteralDecoder.DecodeLiteral("", 62680));
 		Item02 = new LookupKey(LiteralDecoder.DecodeLiteral("暀崀攀崀攀", 62088));

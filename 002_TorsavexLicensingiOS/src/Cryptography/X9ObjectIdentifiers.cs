@@ -1,4 +1,4 @@
-internal abstract class ResourceKeys
+internal abstract class X9ObjectIdentifiers
 {
 	public static readonly LookupKey LookupKey01;
 
@@ -116,11 +116,11 @@ internal abstract class ResourceKeys
 
 	public static readonly LookupKey LookupKey58;
 
-	protected ResourceKeys()
+	protected X9ObjectIdentifiers()
 	{
 	}
 
-	static ResourceKeys()
+	static X9ObjectIdentifiers()
 	{
 		LookupKey01 = new LookupKey(LiteralDecoder.DecodeLiteral("الًحَ.س.پْأ.ّش’وَىْ.قُءً.ًكْبِؤَأ.فْذِؤَّء.زاٌى.ّضْௗي.ّؤًشْ.دِأًما.دُلٌى.فِ.نُ.صُلٌى.قْسئ.شْځس.ةاڕص.ٌَءِ.ؤًڕص", 58606));
 

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 
-internal sealed class StringTable
+internal sealed class TeleTrusTObjectIdentifiers
 {
 	public static readonly LookupKey Segment01;
 
@@ -58,11 +58,11 @@ internal sealed class StringTable
 
 	public static readonly LookupKey Segment28;
 
-	private StringTable()
+	private TeleTrusTObjectIdentifiers()
 	{
 	}
 
-	static StringTable()
+	static TeleTrusTObjectIdentifiers()
 	{
 		Segment01 = new LookupKey(LiteralDecoder.DecodeLiteral("", 62213));
 		Segment02 = new LookupKey(Segment01 + LiteralDecoder.DecodeLiteral("", 58746));
