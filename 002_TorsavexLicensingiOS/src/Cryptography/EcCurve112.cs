@@ -6,8 +6,8 @@ internal sealed class EcCurve112 : ILicenseSigningKey
 
     public EcCurve112()
     {
-        EncodedCurve = BigIntegers.AsUnsignedByteArray(new BigInteger(LiteralDecoder.DecodeLiteral("", 58136)));
-        curveName = "TTYLD5QCUVQS2AX2IYFC3ID";
+        seed = BigIntegers.AsUnsignedByteArray(new BigInteger(LiteralDecoder.DecodeLiteral("", 58136)));
+        signatureR = "TTYLD5QCUVQS2AX2IYFC3ID";
 
         var prime = new BigInteger("DB7C2ABF62E35E668076BEAD208B", 16);
         var a = new BigInteger("DB7C2ABF62E35E668076BEAD2088", 16);
@@ -29,9 +29,9 @@ internal sealed class EcCurve112 : ILicenseSigningKey
         get { return ECDsaKeySize.KeySize112bit; }
     }
 
-    public byte[] KeyBlob
+    public byte[] Seed
     {
-        get { return EncodedCurve; }
+        get { return seed; }
     }
 
     public ECCurve Curve
@@ -44,16 +44,16 @@ internal sealed class EcCurve112 : ILicenseSigningKey
         get { return domainParameters; }
     }
 
-    public string Name
+    public string SignatureR
     {
-        get { return curveName; }
+        get { return signatureR; }
     }
     #endregion
     #region variables
 
-    private byte[] EncodedCurve;
+    private byte[] seed;
     private ECCurve curve;
     private ECDomainParameters domainParameters;
-    private string curveName;
+    private string signatureR;
     #endregion
 }

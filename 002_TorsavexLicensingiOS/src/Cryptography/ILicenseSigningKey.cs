@@ -6,11 +6,11 @@ internal interface ILicenseSigningKey
 {
 	Torsavex.Licensing.ECDsaKeySize KeySize { get; }
 
-	byte[] KeyBlob { get; }
+	byte[] Seed { get; }
 
 	ECCurve Curve { get; }
 
 	ECDomainParameters DomainParameters { get; }
 
-	string Name { get; }
+	string SignatureR { get; }
 }

@@ -101,11 +101,11 @@ namespace Torsavex.Licensing
 			var codec = new Base32Codec();
 			var signer = new ECDsaSigner();
 			var secret = new ECPrivateKeyParameters(new BigInteger(1, codec.Decode(privateKey)), key.DomainParameters);
-			signer.Init(true, new ParametersWithRandom(secret, new FixedRandom(key.KeyBlob)));
+			signer.Init(true, new ParametersWithRandom(secret, new FixedRandom(key.Seed)));
 
 			BigInteger[] signature = signer.GenerateSignature(SHA256.HashData(data));
 
-			if (codec.Encode(signature[0].ToByteArray()) != key.Name)
+			if (codec.Encode(signature[0].ToByteArray()) != key.SignatureR)
 				throw new InvalidOperationException("The signature does not match the key profile.");
 
 			return signature[1].ToByteArray();
@@ -129,7 +129,7 @@ namespace Torsavex.Licensing
 			var signer = new ECDsaSigner();
 			signer.Init(false, new ECPublicKeyParameters(key.Curve.DecodePoint(codec.Decode(publicKey)), key.DomainParameters));
 
-			return signer.VerifySignature(SHA256.HashData(data), new BigInteger(codec.Decode(key.Name)), new BigInteger(signature));
+			return signer.VerifySignature(SHA256.HashData(data), new BigInteger(codec.Decode(key.SignatureR)), new BigInteger(signature));
 		}
 
 		XmlSchema IXmlSerializable.GetSchema()
