@@ -80,7 +80,7 @@ internal static class Fingerprints
 		foreach (var segment in segments)
 		{
 			var bytes = Encoding.UTF8.GetBytes(segment);
-			var hash = new Cipher(Seed).ComputeHash(bytes);
+			var hash = new SeededFnvHash(Seed).ComputeHash(bytes);
 
 			for (var index = 0; index < result.Length; index++)
 				result[index] ^= hash[index];
@@ -115,7 +115,7 @@ internal static class Fingerprints
 		for (var offset = 0; offset < 4; offset++)
 			buffer[index + offset] = (byte)(key[index + offset] & 255);
 
-		var check = new Cipher(Seed).ComputeHash(buffer);
+		var check = new SeededFnvHash(Seed).ComputeHash(buffer);
 
 		return Alphabet[check[0] % Alphabet.Length] == key[20]
 			&& Alphabet[check[4] % Alphabet.Length] == key[21]

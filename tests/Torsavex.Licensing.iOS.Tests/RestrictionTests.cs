@@ -57,7 +57,7 @@ public class RestrictionTests
 			key.Append(Fingerprints.Symbol(value));
 		var mask = BitConverter.ToInt32(Encoding.ASCII.GetBytes(key.ToString(0, 4)), 0) & 1048575;
 		key.Append(NumberBaseConverter.ConvertToBase((int)components ^ mask, Fingerprints.Alphabet).PadLeft(4, Fingerprints.Alphabet[0]));
-		var check = new Cipher(Fingerprints.Seed).ComputeHash(Encoding.ASCII.GetBytes(key.ToString()));
+		var check = new SeededFnvHash(Fingerprints.Seed).ComputeHash(Encoding.ASCII.GetBytes(key.ToString()));
 		foreach (var index in new[] { 0, 4, 9, 13, 15 })
 			key.Append(Fingerprints.Alphabet[check[index] % Fingerprints.Alphabet.Length]);
 		return KeyHelpers.ToReadableKey(key.ToString(), 5);

@@ -27,7 +27,7 @@ namespace Torsavex.Licensing
 			if(password == null)
 				throw new ArgumentNullException("password");
 
-			Cipher hash = new Cipher(0);
+			SeededFnvHash hash = new SeededFnvHash(0);
 			byte[] passwordBytes = UTF8Encoding.UTF8.GetBytes(password);
 			hash.TransformFinalBlock(passwordBytes, 0, passwordBytes.Length);
 
@@ -45,7 +45,7 @@ namespace Torsavex.Licensing
 			if(password == null)
 				throw new ArgumentNullException("password");
 
-			Cipher hash = new Cipher(0);
+			SeededFnvHash hash = new SeededFnvHash(0);
 			byte[] passwordBytes = UTF8Encoding.UTF8.GetBytes(password);
 			hash.TransformFinalBlock(passwordBytes, 0, passwordBytes.Length);
 
@@ -63,7 +63,7 @@ namespace Torsavex.Licensing
 			if(password == null)
 				throw new ArgumentNullException("password");
 
-			Cipher hash = new Cipher(0);
+			SeededFnvHash hash = new SeededFnvHash(0);
 			hash.TransformFinalBlock(password, 0, password.Length);
 
 			return s_symmetricCipher.Encrypt(self, hash.Hash);
@@ -80,7 +80,7 @@ namespace Torsavex.Licensing
 			if(password == null)
 				throw new ArgumentNullException("password");
 
-			Cipher hash = new Cipher(0);
+			SeededFnvHash hash = new SeededFnvHash(0);
 			hash.TransformFinalBlock(password, 0, password.Length);
 
 			return s_symmetricCipher.Decrypt(self, hash.Hash);

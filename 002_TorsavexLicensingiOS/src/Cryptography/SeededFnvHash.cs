@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 /// <summary>
 /// A seeded 128-bit FNV-1a hash: the key of the string encryption and the digest of hardware keys.
 /// </summary>
-internal sealed class Cipher : HashAlgorithm
+internal sealed class SeededFnvHash : HashAlgorithm
 {
 	private static readonly UInt128 Prime = new UInt128(0x0000000001000000, 0x000000000000013B);
 	private static readonly UInt128 OffsetBasis = new UInt128(0x6C62272E07BB0142, 0x62B821756295C58D);
@@ -13,7 +13,7 @@ internal sealed class Cipher : HashAlgorithm
 	private readonly int seed;
 	private UInt128 fnv;
 
-	public Cipher(int seed)
+	public SeededFnvHash(int seed)
 	{
 		this.seed = seed;
 		HashSizeValue = 128;
