@@ -332,19 +332,19 @@ internal sealed class StringLicenseParser
 	private void ReadField(StringLicense license, LicenseBinaryReader reader)
 	{
 		int num = (int)reader.ReadBits(2);
-		string text2 = reader.ReadString();
-		string text = string.Empty;
+		string name = reader.ReadString();
+		string id = string.Empty;
 		if (IsBitSet(num, 0))
 		{
-			text = reader.ReadString();
+			id = reader.ReadString();
 		}
 		byte[] result = reader.ReadByteArray();
 		if (IsBitSet(num, 1))
 		{
 			result = RunLengthCodec.Decompress(result);
 		}
-		Field field = new Field(text2, result);
-		field.Id = text;
+		Field field = new Field(name, result);
+		field.Id = id;
 		license.Fields.Add(field);
 	}
 	private void ReadFeature(StringLicense license, LicenseBinaryReader reader)

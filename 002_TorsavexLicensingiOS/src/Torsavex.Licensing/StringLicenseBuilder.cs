@@ -49,14 +49,14 @@ namespace Torsavex.Licensing {
 		public string ToString(string format) {
 			if(format == null) throw new ArgumentNullException(LiteralDecoder.DecodeLiteral("", 58633));
 
-			ITextEncoder v;
+			ITextEncoder encoder;
 			var name = format.ToLowerInvariant();
-			if(name == LiteralDecoder.DecodeLiteral("", 61992)) v = new Base32Codec();
-			else if(name == LiteralDecoder.DecodeLiteral("", 62767)) v = new Ascii85Codec();
+			if(name == LiteralDecoder.DecodeLiteral("", 61992)) encoder = new Base32Codec();
+			else if(name == LiteralDecoder.DecodeLiteral("", 62767)) encoder = new Ascii85Codec();
 			else throw new ArgumentException(LiteralDecoder.DecodeLiteral("", 59258));
 
 			var licenseBytes = GetSignedBytes();
-			return v.Encode(licenseBytes);
+			return encoder.Encode(licenseBytes);
 		}
 
 		/// <summary>Gets the textual representation of this license string.</summary>
