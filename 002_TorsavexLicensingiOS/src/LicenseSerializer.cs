@@ -74,7 +74,7 @@ internal sealed class LicenseSerializer
 			{
 				writer.Write(0L, 4);
 			}
-			writer.Write();
+			writer.AlignToByte();
 			_header = stream.ToArray();
 			byte[] signature = GetSignature();
 			writer.WriteValue(signature);

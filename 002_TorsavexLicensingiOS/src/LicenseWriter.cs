@@ -39,7 +39,7 @@ internal sealed class LicenseWriter : IDisposable
 	/// <summary>
 	///     Fills the current byte with zero bits.
 	/// </summary>
-	public void Write()
+	public void AlignToByte()
 	{
 		if (_count > 0)
 		{
@@ -102,7 +102,7 @@ internal sealed class LicenseWriter : IDisposable
 
 	public void Dispose()
 	{
-		Write();
+		AlignToByte();
 		_stream.Flush();
 	}
 }
