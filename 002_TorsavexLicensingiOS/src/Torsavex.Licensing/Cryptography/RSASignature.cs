@@ -285,16 +285,16 @@ namespace Torsavex.Licensing
     {
       if (keyFile == null)
         throw new ArgumentNullException(LiteralDecoder.DecodeLiteral("", 58084));
-      using (KeyFileLoader certificateDecoding = new KeyFileLoader())
-        return new RSASignature((RSA) certificateDecoding.DecodeKey(keyFile, (string) null, password));
+      using (KeyFileLoader loader = new KeyFileLoader())
+        return new RSASignature((RSA) loader.DecodeKey(keyFile, null, password));
     }
 
     public static RSASignature CreateFromKeyContainer(string container)
     {
       if (container == null)
         throw new ArgumentNullException(LiteralDecoder.DecodeLiteral("", 59421));
-      using (KeyFileLoader certificateDecoding = new KeyFileLoader())
-        return new RSASignature((RSA) certificateDecoding.DecodeKey((string) null, container, (SecureString) null));
+      using (KeyFileLoader loader = new KeyFileLoader())
+        return new RSASignature((RSA) loader.DecodeKey(null, container, null));
     }
 
     private void ImportPublicKey(byte[] data)
@@ -312,9 +312,9 @@ namespace Torsavex.Licensing
       if (asn1Sequence.Count != 9)
         throw new InvalidOperationException(LiteralDecoder.DecodeLiteral("", 62233));
       RsaPrivateKeyStructure privateKeyStructure = RsaPrivateKeyStructure.GetInstance(asn1Sequence);
-      RsaKeyParameters publicKey1 = new RsaKeyParameters(false, privateKeyStructure.Modulus, privateKeyStructure.PublicExponent);
+      RsaKeyParameters publicKey = new RsaKeyParameters(false, privateKeyStructure.Modulus, privateKeyStructure.PublicExponent);
       RsaPrivateCrtKeyParameters privateKey = new RsaPrivateCrtKeyParameters(privateKeyStructure.Modulus, privateKeyStructure.PublicExponent, privateKeyStructure.PrivateExponent, privateKeyStructure.Prime1, privateKeyStructure.Prime2, privateKeyStructure.Exponent1, privateKeyStructure.Exponent2, privateKeyStructure.Coefficient);
-      this.keys = new RSASignature.RSAKeys(new AsymmetricCipherKeyPair(publicKey1, privateKey));
+      this.keys = new RSASignature.RSAKeys(new AsymmetricCipherKeyPair(publicKey, privateKey));
     }
 
     private void EnsureKeys()
