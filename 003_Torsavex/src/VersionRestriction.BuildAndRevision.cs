@@ -1,0 +1,26 @@
+using System;
+
+internal sealed partial class VersionRestriction
+{
+    public VersionRestriction(int major, int minor, int build)
+        : this(major, minor)
+    {
+        if (build < -1)
+        {
+            throw new ArgumentOutOfRangeException("build");
+        }
+
+        this.build = new int?(build);
+    }
+
+    public VersionRestriction(int major, int minor, int build, int revision)
+        : this(major, minor, build)
+    {
+        if (revision < -1)
+        {
+            throw new ArgumentOutOfRangeException("revision");
+        }
+
+        this.revision = new int?(revision);
+    }
+}
