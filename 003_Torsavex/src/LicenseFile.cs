@@ -19,7 +19,7 @@ internal sealed class LicenseBinaryReader : IDisposable
         this.stream = stream;
     }
 
-    public Stream wwtghtdujlqirjctaexhnmntwftyit
+    public Stream BaseStream
     {
         get { return stream; }
     }
@@ -27,7 +27,7 @@ internal sealed class LicenseBinaryReader : IDisposable
     /// <summary>
     /// Reads a number of the given bit count.
     /// </summary>
-    public long neqgncrjfdhioxcgeuasurgbixspcl(int bits)
+    public long ReadBits(int bits)
     {
         long value = 0;
         for (int index = 0; index < bits; index++)
@@ -45,67 +45,67 @@ internal sealed class LicenseBinaryReader : IDisposable
         return value;
     }
 
-    public DateTime? neqgncrjfdhioxcgeuasurgbixsqcl()
+    public DateTime? ReadNullableDateTime()
     {
-        return ab();
+        return ReadDateTime();
     }
 
-    public string aa()
+    public string ReadString()
     {
-        return Encoding.UTF8.GetString(ad());
+        return Encoding.UTF8.GetString(ReadBytes());
     }
 
-    public DateTime ab()
+    public DateTime ReadDateTime()
     {
-        return new DateTime(y());
+        return new DateTime(ReadInt64());
     }
 
-    public long ac()
+    public long ReadNumber()
     {
         long value = 0;
         for (int shift = 0; ; shift += 7)
         {
-            long group = neqgncrjfdhioxcgeuasurgbixspcl(8);
+            long group = ReadBits(8);
             value |= (group & 0x7F) << shift;
             if ((group & 0x80) == 0)
                 return value;
         }
     }
 
-    public byte[] ad()
+    public byte[] ReadBytes()
     {
-        long length = ac();
+        long length = ReadNumber();
         if (length < 0 || length > stream.Length)
             throw new InvalidDataException();
         var data = new byte[length];
         for (int index = 0; index < data.Length; index++)
-            data[index] = (byte)neqgncrjfdhioxcgeuasurgbixspcl(8);
+            data[index] = (byte)ReadBits(8);
         return data;
     }
 
-    public bool w()
+    public bool ReadFlag()
     {
-        return neqgncrjfdhioxcgeuasurgbixspcl(1) == 1;
+        return ReadBits(1) == 1;
     }
 
-    public long y()
+    public long ReadInt64()
     {
-        return neqgncrjfdhioxcgeuasurgbixspcl(64);
+        return ReadBits(64);
     }
 
     /// <summary>
     /// Skips the given number of bytes.
     /// </summary>
-    public void ae(int count)
+    public void SkipBytes(int count)
     {
         for (int index = 0; index < count; index++)
-            neqgncrjfdhioxcgeuasurgbixspcl(8);
+            ReadBits(8);
     }
 
     /// <summary>
     /// Skips to the next byte boundary.
     /// </summary>
-    public void v()
+    public void Align()
     {
         remaining = 0;
     }

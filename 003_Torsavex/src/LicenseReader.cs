@@ -163,9 +163,9 @@ internal sealed class LicenseReader
 
         using (var reader = new LicenseBinaryReader (new MemoryStream (dataBuf)))
         {
-            reader.ae (MaskSize);
+            reader.SkipBytes (MaskSize);
 
-            int nextLicenseBlock = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+            int nextLicenseBlock = (int)reader.ReadBits (4);
 
             StringLicense license = new StringLicense ();
 
@@ -232,7 +232,7 @@ internal sealed class LicenseReader
                     break;
                 }
 
-                nextLicenseBlock = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+                nextLicenseBlock = (int)reader.ReadBits (4);
             }
 
             var serializedDataLength = ReadSerializedLicense (license, reader) - MaskSize;
@@ -244,66 +244,66 @@ internal sealed class LicenseReader
 
     void DeserializeStringLicense(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+        var s0 = (int)reader.ReadBits (4);
 
         if (HasFlag (s0, 0))
         {
-            license.Id = reader.aa ();
+            license.Id = reader.ReadString ();
         }
 
         if (HasFlag (s0, 1))
         {
-            license.IssueDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+            license.IssueDate = reader.ReadNullableDateTime ();
         }
 
         if (HasFlag (s0, 2))
         {
-            license.ExpireDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+            license.ExpireDate = reader.ReadNullableDateTime ();
         }
 
         if (HasFlag (s0, 3))
         {
-            license.Type = reader.aa ();
+            license.Type = reader.ReadString ();
         }
     }
 
     void DeserializeLegacyLicense(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+        var s0 = (int)reader.ReadBits (4);
 
         if (HasFlag (s0, 0))
         {
-            license.Id = reader.ac ().ToString ();
+            license.Id = reader.ReadNumber ().ToString ();
         }
 
         if (HasFlag (s0, 1))
         {
-            license.ExpireDate = reader.ab ();
+            license.ExpireDate = reader.ReadDateTime ();
         }
 
         var trial = new TrialRestriction ();
 
         if (HasFlag (s0, 2))
         {
-            trial.ExpireDays = (int)reader.ac ();
+            trial.ExpireDays = (int)reader.ReadNumber ();
             license.Restrictions.Add (trial);
         }
 
         if (HasFlag (s0, 3))
         {
-            license.Type = reader.aa ();
+            license.Type = reader.ReadString ();
         }
     }
 
     void DeserializeAssembly(StringLicense license, LicenseBinaryReader reader)
     {
-        var name = reader.aa ();
-        var value = reader.aa ();
+        var name = reader.ReadString ();
+        var value = reader.ReadString ();
 
         var assembly = new Cookie (name, value)
         {
-            Path = reader.aa (),
-            Expires = reader.aa ()
+            Path = reader.ReadString (),
+            Expires = reader.ReadString ()
         }.ToString ();
 
         if (!String.IsNullOrEmpty (assembly))
@@ -314,28 +314,28 @@ internal sealed class LicenseReader
 
     void DeserializeLicensee(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (4);
+        var s0 = (int)reader.ReadBits (4);
 
         var licensee = new Licensee ();
 
         if (HasFlag (s0, 0))
         {
-            licensee.Id = reader.aa ();
+            licensee.Id = reader.ReadString ();
         }
 
         if (HasFlag (s0, 1))
         {
-            licensee.Name = reader.aa ();
+            licensee.Name = reader.ReadString ();
         }
 
         if (HasFlag (s0, 2))
         {
-            licensee.ContactInfo = reader.aa ();
+            licensee.ContactInfo = reader.ReadString ();
         }
 
         if (HasFlag (s0, 3))
         {
-            licensee.Company = reader.aa ();
+            licensee.Company = reader.ReadString ();
         }
 
         license.Licensee = licensee;
@@ -343,38 +343,38 @@ internal sealed class LicenseReader
 
     void DeserializeLicenseeDetails(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (6);
+        var s0 = (int)reader.ReadBits (6);
 
         var licensee = new Licensee ();
 
         if (HasFlag (s0, 0))
         {
-            licensee.Id = reader.aa ();
+            licensee.Id = reader.ReadString ();
         }
 
         if (HasFlag (s0, 1))
         {
-            licensee.Name = reader.aa ();
+            licensee.Name = reader.ReadString ();
         }
 
         if (HasFlag (s0, 2))
         {
-            licensee.ContactInfo = reader.aa ();
+            licensee.ContactInfo = reader.ReadString ();
         }
 
         if (HasFlag (s0, 3))
         {
-            licensee.Company = reader.aa ();
+            licensee.Company = reader.ReadString ();
         }
 
         if (HasFlag (s0, 4))
         {
-            licensee.Url = reader.aa ();
+            licensee.Url = reader.ReadString ();
         }
 
         if (HasFlag (s0, 5))
         {
-            licensee.Data = reader.ad ();
+            licensee.Data = reader.ReadBytes ();
         }
 
         license.Licensee = licensee;
@@ -382,38 +382,38 @@ internal sealed class LicenseReader
 
     void DeserializeProduct(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (6);
+        var s0 = (int)reader.ReadBits (6);
 
         var product = new Product();
 
         if (HasFlag (s0, 0))
         {
-            product.Id = reader.aa ();
+            product.Id = reader.ReadString ();
         }
 
         if (HasFlag (s0, 1))
         {
-            product.Name = reader.aa ();
+            product.Name = reader.ReadString ();
         }
 
         if (HasFlag (s0, 2))
         {
-            product.Version = reader.aa ();
+            product.Version = reader.ReadString ();
         }
 
         if (HasFlag (s0, 3))
         {
-            product.Copyright = reader.aa ();
+            product.Copyright = reader.ReadString ();
         }
 
         if (HasFlag (s0, 4))
         {
-            product.Url = reader.aa ();
+            product.Url = reader.ReadString ();
         }
 
         if (HasFlag (s0, 5))
         {
-            product.Description = reader.aa ();
+            product.Description = reader.ReadString ();
         }
 
         license.Product = product;
@@ -421,7 +421,7 @@ internal sealed class LicenseReader
 
     void DeserializeComponents(StringLicense license, LicenseBinaryReader reader)
     {
-        var component = reader.aa ();
+        var component = reader.ReadString ();
 
         if (!String.IsNullOrEmpty (component))
         {
@@ -432,23 +432,23 @@ internal sealed class LicenseReader
     void DeserializeFields(StringLicense license, LicenseBinaryReader reader)
     {
         Field field;
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (2);
+        var s0 = (int)reader.ReadBits (2);
 
         var fieldId = string.Empty;
 
         if (HasFlag (s0, 0))
         {
-            fieldId = reader.aa ();
+            fieldId = reader.ReadString ();
         }
 
         var fieldType = string.Empty;
 
         if (HasFlag (s0, 1))
         {
-            fieldType = reader.aa ();
+            fieldType = reader.ReadString ();
         }
 
-        var data = reader.ad ();
+        var data = reader.ReadBytes ();
 
         field = new Torsavex.Licensing.Field (fieldType, data);
         field.Id = fieldId;
@@ -458,33 +458,33 @@ internal sealed class LicenseReader
 
     void DeserializeFeature(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (5);
+        var s0 = (int)reader.ReadBits (5);
 
-        var feature = new Torsavex.Licensing.Feature(reader.aa());
+        var feature = new Torsavex.Licensing.Feature(reader.ReadString());
 
         if (HasFlag (s0, 0))
         {
-            feature.Id = reader.aa ();
+            feature.Id = reader.ReadString ();
         }
 
         if (HasFlag (s0, 1))
         {
-            feature.ExpireDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+            feature.ExpireDate = reader.ReadNullableDateTime ();
         }
 
         if (HasFlag (s0, 2))
         {
-            feature.Description = reader.aa ();
+            feature.Description = reader.ReadString ();
         }
 
         if (HasFlag (s0, 3))
         {
-            feature.Key = reader.ad ();
+            feature.Key = reader.ReadBytes ();
         }
 
         if (HasFlag (s0, 4))
         {
-            feature.Data = reader.ad ();
+            feature.Data = reader.ReadBytes ();
         }
 
         license.Features.Add (feature);
@@ -494,7 +494,7 @@ internal sealed class LicenseReader
 
     void DeserializeRestrictions(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+        var s0 = (int)reader.ReadBits (3);
 
         Restriction restriction = null;
         switch (s0)
@@ -526,7 +526,7 @@ internal sealed class LicenseReader
     {
         var restriction = new BetaRestriction ();
 
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+        var s0 = (int)reader.ReadBits (3);
 
         if (HasFlag(s0, 0))
         {
@@ -535,12 +535,12 @@ internal sealed class LicenseReader
 
         if (HasFlag (s0, 1))
         {
-            restriction.BuildType = reader.aa ();
+            restriction.BuildType = reader.ReadString ();
         }
 
         if (HasFlag (s0, 2))
         {
-            restriction.RecentChanges = reader.aa ();
+            restriction.RecentChanges = reader.ReadString ();
         }
 
         return restriction;
@@ -550,7 +550,7 @@ internal sealed class LicenseReader
     {
         var restriction = new DomainRestriction ();
 
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+        var s0 = (int)reader.ReadBits (3);
 
         if (HasFlag(s0, 0))
         {
@@ -559,12 +559,12 @@ internal sealed class LicenseReader
 
         if (HasFlag (s0, 1))
         {
-            restriction.Domain = reader.aa ();
+            restriction.Domain = reader.ReadString ();
         }
 
         if (HasFlag (s0, 2))
         {
-            restriction.Role = reader.aa ();
+            restriction.Role = reader.ReadString ();
         }
 
         return restriction;
@@ -574,7 +574,7 @@ internal sealed class LicenseReader
     {
         var restriction = new HardwareRestriction ();
 
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+        var s0 = (int)reader.ReadBits (3);
 
         if (HasFlag(s0, 0))
         {
@@ -583,12 +583,12 @@ internal sealed class LicenseReader
         
         if (HasFlag (s0, 1))
         {
-            restriction.HardwareKey = reader.aa ();
+            restriction.HardwareKey = reader.ReadString ();
         }
 
         if (HasFlag (s0, 2))
         {
-            restriction.Data = reader.ad ();
+            restriction.Data = reader.ReadBytes ();
         }
 
         return restriction;
@@ -598,7 +598,7 @@ internal sealed class LicenseReader
     {
         var restriction = new TrialRestriction ();
 
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (6);
+        var s0 = (int)reader.ReadBits (6);
 
         if (HasFlag(s0, 0))
         {
@@ -607,27 +607,27 @@ internal sealed class LicenseReader
 
         if (HasFlag (s0, 1))
         {
-            restriction.ExpireDays = (int)reader.ac ();
+            restriction.ExpireDays = (int)reader.ReadNumber ();
         }
 
         if (HasFlag (s0, 2))
         {
-            restriction.RunCount = (int)reader.ac ();
+            restriction.RunCount = (int)reader.ReadNumber ();
         }
 
         if (HasFlag (s0, 3))
         {
-            restriction.RunInstances = (int)reader.ac ();
+            restriction.RunInstances = (int)reader.ReadNumber ();
         }
 
         if (HasFlag (s0, 4))
         {
-            restriction.RunTime = TimeSpan.FromTicks (reader.y ());
+            restriction.RunTime = TimeSpan.FromTicks (reader.ReadInt64 ());
         }
 
         if (HasFlag (s0, 5))
         {
-            restriction.Terms = reader.aa ();
+            restriction.Terms = reader.ReadString ();
         }
 
         return restriction;
@@ -637,7 +637,7 @@ internal sealed class LicenseReader
     {
         var restriction = new UsageRestriction ();
 
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+        var s0 = (int)reader.ReadBits (3);
 
         if (HasFlag(s0, 0))
         {
@@ -647,14 +647,14 @@ internal sealed class LicenseReader
         if (HasFlag (s0, 1))
         {
             restriction.Usage =
-                reader.w ()
+                reader.ReadFlag ()
                 ? StringResources.LookupString (12394)
                 : StringResources.LookupString (12386);
         }
 
         if (HasFlag(s0, 2))
         {
-            restriction.CanRunInVirtualEnvironment = reader.w();
+            restriction.CanRunInVirtualEnvironment = reader.ReadFlag();
         }
 
         return restriction;
@@ -664,29 +664,29 @@ internal sealed class LicenseReader
 
     void DeserializeRestriction(LicenseBinaryReader reader, Restriction restriction)
     {
-        var s0 = (int)reader.neqgncrjfdhioxcgeuasurgbixspcl (3);
+        var s0 = (int)reader.ReadBits (3);
 
         if (HasFlag(s0, 0))
         {
-            restriction.Id = reader.aa ();
+            restriction.Id = reader.ReadString ();
         }
 
         if (HasFlag(s0, 1 ))
         {
-            reader.w ();
+            reader.ReadFlag ();
         }
 
         if (HasFlag(s0, 2))
         {
-            restriction.ExpireDate = reader.neqgncrjfdhioxcgeuasurgbixsqcl ();
+            restriction.ExpireDate = reader.ReadNullableDateTime ();
         }
     }
 
     int ReadSerializedLicense(StringLicense result, LicenseBinaryReader reader)
     {
-        reader.v ();
-        var serializedDataLength = (int)reader.wwtghtdujlqirjctaexhnmntwftyit.Position;
-        maskData = reader.ad ();
+        reader.Align ();
+        var serializedDataLength = (int)reader.BaseStream.Position;
+        maskData = reader.ReadBytes ();
         return serializedDataLength;
     }
 
