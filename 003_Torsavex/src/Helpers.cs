@@ -20,7 +20,7 @@ internal static class ArrayHelper
     /// <summary>
     /// XORs count bytes of buffer from offset with the mask, repeated.
     /// </summary>
-    public static void dwoitctnexwgixjvavkuecdwwcnvog(byte[] buffer, byte[] mask, int offset, int count)
+    public static void XorWithMask(byte[] buffer, byte[] mask, int offset, int count)
     {
         for (int index = 0; index < count; index++)
             buffer[offset + index] ^= mask[index % mask.Length];
@@ -30,9 +30,9 @@ internal static class ArrayHelper
 /// <summary>
 /// Writes and reads numbers in the base of an alphabet (most significant digit first).
 /// </summary>
-internal static class ArrayLookup
+internal static class NumberBaseConverter
 {
-    public static string uxpywwbguaxtwfyustmmbwgfjpdoec(int value, string alphabet)
+    public static string FormatNumber(int value, string alphabet)
     {
         var digits = new StringBuilder();
         do
@@ -44,7 +44,7 @@ internal static class ArrayLookup
         return digits.ToString();
     }
 
-    public static bool uxpywwbguaxtwfyustmmbwgfjpdoec(string text, string alphabet, out int value)
+    public static bool TryParseNumber(string text, string alphabet, out int value)
     {
         value = 0;
         foreach (char c in text)

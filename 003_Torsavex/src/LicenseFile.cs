@@ -214,7 +214,7 @@ internal sealed class LicenseFile
             serializedLicense.CopyTo(data, mask.Length);
             signature.CopyTo(data, mask.Length + serializedLicense.Length);
             if (mask.Length > 0)
-                ArrayHelper.dwoitctnexwgixjvavkuecdwwcnvog(data, mask, mask.Length, data.Length - mask.Length);
+                ArrayHelper.XorWithMask(data, mask, mask.Length, data.Length - mask.Length);
             return data;
         }
     }

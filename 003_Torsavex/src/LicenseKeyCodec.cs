@@ -15,7 +15,7 @@ internal static class LicenseKeyCodec
         for (var index = 0; index < segments.Length; index++)
         {
             var bytes = Encoding.UTF8.GetBytes(segments[index]);
-            var hash = digest.txtrntwlpruvjdolceusdgfvhopqcy(bytes, 0, bytes.Length);
+            var hash = digest.ComputeHash(bytes, 0, bytes.Length);
             result = XorBytes(result, hash);
         }
 
@@ -44,7 +44,7 @@ internal static class LicenseKeyCodec
         }
 
         var mask = BitConverter.ToInt32(buffer, 0) & 1048575;
-        var encoded = ArrayLookup.uxpywwbguaxtwfyustmmbwgfjpdoec(value ^ mask, Alphabet).PadLeft(4, Alphabet[0]);
+        var encoded = NumberBaseConverter.FormatNumber(value ^ mask, Alphabet).PadLeft(4, Alphabet[0]);
 
         for (var offset = 0; offset < 4; offset++)
         {
@@ -53,7 +53,7 @@ internal static class LicenseKeyCodec
             a.Append(symbol);
         }
 
-        var hash = new Digest(531495873).txtrntwlpruvjdolceusdgfvhopqcy(buffer, 0, buffer.Length);
+        var hash = new Digest(531495873).ComputeHash(buffer, 0, buffer.Length);
 
         a.Append(Alphabet[hash[0] % alphabetLength]);
         a.Append(Alphabet[hash[4] % alphabetLength]);
@@ -82,7 +82,7 @@ internal static class LicenseKeyCodec
         var mask = BitConverter.ToInt32(a, 0) & 1048575;
 
         int encoded;
-        if (!ArrayLookup.uxpywwbguaxtwfyustmmbwgfjpdoec(key.Substring(16, 4), Alphabet, out encoded))
+        if (!NumberBaseConverter.TryParseNumber(key.Substring(16, 4), Alphabet, out encoded))
             return -1;
 
         return encoded ^ mask;
@@ -119,7 +119,7 @@ internal static class LicenseKeyCodec
         for (var offset = 0; offset < 4; offset++)
             buffer[index + offset] = (byte)(key[index + offset] & 255);
 
-        var hash = new Digest(531495873).txtrntwlpruvjdolceusdgfvhopqcy(buffer, 0, buffer.Length);
+        var hash = new Digest(531495873).ComputeHash(buffer, 0, buffer.Length);
 
         if (Alphabet[hash[0] % alphabetLength] != key[20])
             return false;

@@ -158,7 +158,7 @@ internal sealed class LicenseReader
             var dataPart = new byte[MaskSize];
             Array.Copy (dataBuf, dataPart, MaskSize);
 
-            ArrayHelper.dwoitctnexwgixjvavkuecdwwcnvog (dataBuf, dataPart, MaskSize, dataBuf.Length - MaskSize);
+            ArrayHelper.XorWithMask (dataBuf, dataPart, MaskSize, dataBuf.Length - MaskSize);
         }
 
         using (var reader = new LicenseBinaryReader (new MemoryStream (dataBuf)))

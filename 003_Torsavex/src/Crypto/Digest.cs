@@ -46,7 +46,7 @@ internal sealed class Digest
     /// <summary>
     /// The seeded hash of the given data alone.
     /// </summary>
-    public byte[] txtrntwlpruvjdolceusdgfvhopqcy(byte[] data, int offset, int count)
+    public byte[] ComputeHash(byte[] data, int offset, int count)
     {
         using (var single = IncrementalHash.CreateHash(HashAlgorithmName.SHA256))
         {
