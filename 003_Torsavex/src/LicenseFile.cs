@@ -240,12 +240,12 @@ internal sealed class LicenseFile
 
         foreach (var assembly in license.Assemblies)
         {
-            var name = Cookie.Parse(assembly);
+            var name = AssemblyIdentity.Parse(assembly);
             writer.Bits(2, 4);
             writer.Text(name.Name);
-            writer.Text(name.Domain);
-            writer.Text(name.Path);
-            writer.Text(name.Expires);
+            writer.Text(name.Version);
+            writer.Text(name.Culture);
+            writer.Text(name.PublicKeyToken);
         }
 
         var licensee = license.Licensee;

@@ -167,11 +167,11 @@ internal sealed class LicenseManager : ILicenseContainer
     {
         foreach (XElement node in licenseNode.Descendants(StringResources.LookupString(13643)))
         {
-            Cookie asm = new Cookie();
+            AssemblyIdentity asm = new AssemblyIdentity();
             asm.Name = XmlExtensions.GetAttributeValue(node, StringResources.LookupString(13311), "");
-            asm.Path = XmlExtensions.GetAttributeValue(node, StringResources.LookupString(14303), "");
-            asm.Domain = XmlExtensions.GetAttributeValue(node, StringResources.LookupString(14295), "");
-            asm.Expires = XmlExtensions.GetAttributeValue(node, StringResources.LookupString(13650), "");
+            asm.Culture = XmlExtensions.GetAttributeValue(node, StringResources.LookupString(14303), "");
+            asm.Version = XmlExtensions.GetAttributeValue(node, StringResources.LookupString(14295), "");
+            asm.PublicKeyToken = XmlExtensions.GetAttributeValue(node, StringResources.LookupString(13650), "");
 
             destCollection.Add(asm.ToString());
         }

@@ -300,10 +300,10 @@ internal sealed class LicenseReader
         var name = reader.ReadString ();
         var value = reader.ReadString ();
 
-        var assembly = new Cookie (name, value)
+        var assembly = new AssemblyIdentity (name, value)
         {
-            Path = reader.ReadString (),
-            Expires = reader.ReadString ()
+            Culture = reader.ReadString (),
+            PublicKeyToken = reader.ReadString ()
         }.ToString ();
 
         if (!String.IsNullOrEmpty (assembly))

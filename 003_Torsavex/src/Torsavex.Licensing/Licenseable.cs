@@ -63,8 +63,8 @@ namespace Torsavex.Licensing
             if (license == null)
                 throw new ArgumentNullException("license");
 
-            var an = Cookie.Parse(fullName);
-            license.Assemblies.Add(an.Header);
+            var an = AssemblyIdentity.Parse(fullName);
+            license.Assemblies.Add(an.FullName);
 
             return license;
         }

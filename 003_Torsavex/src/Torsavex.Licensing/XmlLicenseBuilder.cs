@@ -213,16 +213,16 @@ namespace Torsavex.Licensing {
       root.Add(new XAttribute(XmlLicenseManager.AttributeExpiryDate, XmlExtensions.ToXmlDateTime(DateTime.Today.AddDays(10))));
       root.Add(new XAttribute(XmlLicenseManager.AttributeFormat, XmlLicenseManager.format));
       foreach (var assembly in license.Assemblies) {
-        var asm = Cookie.Parse(assembly);
+        var asm = AssemblyIdentity.Parse(assembly);
         var tag = new XElement(XmlLicenseManager.TagAssemblyName);
 
         tag.Add(new XAttribute(XmlLicenseManager.AttributeName, asm.Name));
-        if (asm.Domain != null)
-          tag.Add(new XAttribute(XmlLicenseManager.AttributeVersion, asm.Domain));
-        if (asm.Path != null)
-          tag.Add(new XAttribute(StringResources.LookupString(14303), asm.Path));
-        if (asm.Expires != null)
-          tag.Add(new XAttribute(StringResources.LookupString(13650), asm.Expires));
+        if (asm.Version != null)
+          tag.Add(new XAttribute(XmlLicenseManager.AttributeVersion, asm.Version));
+        if (asm.Culture != null)
+          tag.Add(new XAttribute(StringResources.LookupString(14303), asm.Culture));
+        if (asm.PublicKeyToken != null)
+          tag.Add(new XAttribute(StringResources.LookupString(13650), asm.PublicKeyToken));
 
         root.Add(tag);
       }

@@ -167,8 +167,8 @@ namespace Torsavex.Licensing
             public LicenseEnumerable(IList<XmlLicense> licenses, Type type)
             {
                 _licenses = licenses;
-                CookieHeader component = CookieHeader.Parse(type.AssemblyQualifiedName);
-                _assemblyName = component.Descriptor.Header;
+                QualifiedTypeName component = QualifiedTypeName.Parse(type.AssemblyQualifiedName);
+                _assemblyName = component.Assembly.FullName;
             }
             public IEnumerator<XmlLicense> GetEnumerator()
             {
@@ -186,23 +186,23 @@ namespace Torsavex.Licensing
                 if (null == license) { throw new ArgumentNullException(Resources.LicenseIsNull); }
                 if (null == assemblyName) { throw new ArgumentNullException(Resources.TypeIsNull); }
 
-                Cookie component = Cookie.Parse(assemblyName);
+                AssemblyIdentity component = AssemblyIdentity.Parse(assemblyName);
                 foreach (string assembly in license.Assemblies)
                 {
-                    Cookie licensedAssembly = Cookie.Parse(assembly);
+                    AssemblyIdentity licensedAssembly = AssemblyIdentity.Parse(assembly);
                     if (component.Name.Equals(licensedAssembly.Name, StringComparison.OrdinalIgnoreCase))
                     {
-                        if (component.Path != null && !component.Path.Equals(licensedAssembly.Path, StringComparison.OrdinalIgnoreCase))
+                        if (component.Culture != null && !component.Culture.Equals(licensedAssembly.Culture, StringComparison.OrdinalIgnoreCase))
                         {
                             continue;
                         }
-                        if (component.Domain == null || String.IsNullOrEmpty(licensedAssembly.Domain)) { return true; }
+                        if (component.Version == null || String.IsNullOrEmpty(licensedAssembly.Version)) { return true; }
                         else
                         {
                             VersionRestriction licensedVersion;
-                            if (VersionRestriction.TryParse(licensedAssembly.Domain, out licensedVersion))
+                            if (VersionRestriction.TryParse(licensedAssembly.Version, out licensedVersion))
                             {
-                                if (licensedVersion.Matches(component.Domain)) { return true; }
+                                if (licensedVersion.Matches(component.Version)) { return true; }
                             }
                         }
                     }

@@ -1,13 +1,13 @@
 using System;
 
 /// <summary>
-/// Splits a text into a leading part and a parsed descriptor.
+/// Splits an assembly-qualified type name into the type name and the parsed assembly name.
 /// </summary>
-internal sealed class CookieHeader
+internal sealed class QualifiedTypeName
 {
 	#region Fields
 
-	private Cookie _descriptor;
+	private AssemblyIdentity _assembly;
 	private string _text;
 	private string _formatted;
 
@@ -28,17 +28,17 @@ internal sealed class CookieHeader
 	}
 
 	/// <summary>
-	/// Gets or sets the descriptor.
+	/// Gets or sets the assembly name.
 	/// </summary>
-	public Cookie Descriptor
+	public AssemblyIdentity Assembly
 	{
 		get
 		{
-			return _descriptor;
+			return _assembly;
 		}
 		set
 		{
-			_descriptor = value;
+			_assembly = value;
 			_formatted = null;
 		}
 	}
@@ -47,7 +47,7 @@ internal sealed class CookieHeader
 
 	#region Methods
 
-	internal CookieHeader()
+	internal QualifiedTypeName()
 	{
 	}
 
@@ -59,7 +59,7 @@ internal sealed class CookieHeader
 	/// and the descriptor text.
 	/// </param>
 	/// <returns>The header instance.</returns>
-	public static CookieHeader Parse(string text)
+	public static QualifiedTypeName Parse(string text)
 	{
 		if (text == null)
 		{
@@ -70,14 +70,14 @@ internal sealed class CookieHeader
 			throw new ArgumentException("Cannot be an empty string.");
 		}
 
-		CookieHeader result = new CookieHeader();
+		QualifiedTypeName result = new QualifiedTypeName();
 		int barPos = text.IndexOf(',');
 		if (barPos == -1)
 		{
 			throw new ArgumentException("Missing '|' separator.");
 		}
 		result.Text = text.Substring(0, barPos).Trim();
-		result.Descriptor = Cookie.Parse(text.Substring(barPos + 1));
+		result.Assembly = AssemblyIdentity.Parse(text.Substring(barPos + 1));
 
 		return result;
 	}

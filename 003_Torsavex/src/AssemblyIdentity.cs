@@ -3,16 +3,16 @@ using System.Linq;
 using System.Text;
 
 /// <summary>
-/// Holds a named descriptor with optional terms and its text form.
+/// An assembly name: its simple name, version, culture and public key token, and its text form.
 /// </summary>
-internal sealed class Cookie
+internal sealed class AssemblyIdentity
 {
 	#region Fields
 
-	private string _productCode;
-	private string _featureCode;
-	private string _issuedTo;
-	private string _userTokenId;
+	private string _name;
+	private string _version;
+	private string _culture;
+	private string _publicKeyToken;
 	private string _text;
 
 	#endregion
@@ -20,32 +20,32 @@ internal sealed class Cookie
 	#region Properties
 
 	/// <summary>
-	/// Gets the text version of the descriptor.
+	/// Gets the full name of the assembly.
 	/// The text is lazy-evaluated from the individual properties.
 	/// </summary>
 	/// <value>
-	/// The text version of the descriptor.
+	/// The full name of the assembly.
 	/// </value>
-	public string Header
+	public string FullName
 	{
 		get
 		{
 			if (_text == null)
 			{
 				var builder = new StringBuilder();
-				builder.Append(_productCode);
-				if (_featureCode != null)
+				builder.Append(_name);
+				if (_version != null)
 				{
 					builder.Append(",");
 					builder.Append(StringResources.LookupString(12380));
-					builder.Append(_featureCode);
+					builder.Append(_version);
 				}
 				builder.Append(",");
 				builder.Append("Culture=");
-				builder.Append(String.IsNullOrEmpty(_issuedTo) ? "?" : _issuedTo);
+				builder.Append(String.IsNullOrEmpty(_culture) ? "?" : _culture);
 				builder.Append(",");
 				builder.Append("PublicKeyToken=");
-				builder.Append(String.IsNullOrEmpty(_userTokenId) ? "$" : _userTokenId);
+				builder.Append(String.IsNullOrEmpty(_publicKeyToken) ? "$" : _publicKeyToken);
 
 				_text = builder.ToString();
 			}
@@ -58,55 +58,55 @@ internal sealed class Cookie
 	/// </summary>
 	public string Name
 	{
-		get { return _productCode; }
+		get { return _name; }
 		set
 		{
-			_productCode = value;
+			_name = value;
 			_text = null;
 		}
 	}
 
 	/// <summary>
-	/// Gets or sets the domain.
+	/// Gets or sets the version.
 	/// </summary>
-	public string Domain
+	public string Version
 	{
-		get { return _featureCode; }
+		get { return _version; }
 		set
 		{
-			_featureCode = value;
+			_version = value;
 			_text = null;
 		}
 	}
 
 	/// <summary>
-	/// Gets or sets the path.
-	/// </summary>
-	/// <value>
-	/// The path or an empty string if it is not set.
-	/// </value>
-	public string Path
-	{
-		get { return _issuedTo; }
-		set
-		{
-			_issuedTo = value;
-			_text = null;
-		}
-	}
-
-	/// <summary>
-	/// Gets or sets the expiry.
+	/// Gets or sets the culture.
 	/// </summary>
 	/// <value>
-	/// The expiry or an empty string if it is not set.
+	/// The culture or an empty string if it is not set.
 	/// </value>
-	public string Expires
+	public string Culture
 	{
-		get { return _userTokenId; }
+		get { return _culture; }
 		set
 		{
-			_userTokenId = value;
+			_culture = value;
+			_text = null;
+		}
+	}
+
+	/// <summary>
+	/// Gets or sets the public key token.
+	/// </summary>
+	/// <value>
+	/// The public key token or an empty string if it is not set.
+	/// </value>
+	public string PublicKeyToken
+	{
+		get { return _publicKeyToken; }
+		set
+		{
+			_publicKeyToken = value;
 			_text = null;
 		}
 	}
@@ -115,24 +115,24 @@ internal sealed class Cookie
 
 	#region Methods
 
-	internal Cookie()
+	internal AssemblyIdentity()
 	{
 	}
 
 	/// <summary>
-	/// Initializes a new instance of the <see cref="Cookie"/> class.
+	/// Initializes a new instance of the <see cref="AssemblyIdentity"/> class.
 	/// </summary>
 	/// <param name="productCode">The name.</param>
-	/// <param name="featureCode">The domain.</param>
-	public Cookie(string productCode, string featureCode)
+	/// <param name="featureCode">The version.</param>
+	public AssemblyIdentity(string productCode, string featureCode)
 	{
 		if (productCode == null)
 		{
 			throw new ArgumentNullException("productCode");
 		}
 
-		_productCode = productCode;
-		_featureCode = featureCode;
+		_name = productCode;
+		_version = featureCode;
 	}
 
 	/// <summary>
@@ -141,7 +141,7 @@ internal sealed class Cookie
 	/// <returns>Text representation of the descriptor.</returns>
 	public override string ToString()
 	{
-		return this.Header;
+		return this.FullName;
 	}
 
 	/// <summary>
@@ -150,7 +150,7 @@ internal sealed class Cookie
 	/// </summary>
 	/// <param name="text">The text to convert.</param>
 	/// <returns>The descriptor.</returns>
-	public static Cookie Parse(string text)
+	public static AssemblyIdentity Parse(string text)
 	{
 		if (text == null)
 		{
@@ -162,7 +162,7 @@ internal sealed class Cookie
 			throw new ArgumentException("Cannot be an empty string.");
 		}
 
-		Cookie result = new Cookie();
+		AssemblyIdentity result = new AssemblyIdentity();
 		string[] parts = text.Split(',');
 		int index = 0;
 		while (index < parts.Length)
@@ -183,15 +183,15 @@ internal sealed class Cookie
 				switch (key)
 				{
 					case "version":
-						result.Domain = pieces[1];
+						result.Version = pieces[1];
 						break;
 
 					case "culture":
-						result.Path = pieces[1];
+						result.Culture = pieces[1];
 						break;
 
 					case "publickeytoken":
-						result.Expires = pieces[1];
+						result.PublicKeyToken = pieces[1];
 						break;
 				}
 			}
