@@ -1,55 +1,14 @@
-// The renamed crypto types of this part, joined to the BouncyCastle.Cryptography package they were taken from:
-// type names the part's callers use, mapped to the package types, and thin adapters where the callers use another
-// shape than the package has now.
-global using BigNumber = Org.BouncyCastle.Math.BigInteger;
-global using BindingBase = Org.BouncyCastle.Math.EC.ECCurve;
-global using Binding = Org.BouncyCastle.Math.EC.FpCurve;
-global using EcPoint = Org.BouncyCastle.Crypto.Parameters.ECDomainParameters;
-global using DomainParameters = Org.BouncyCastle.Asn1.X9.X9ECParameters;
-global using PointDecoder = Org.BouncyCastle.Utilities.Encoders.Hex;
-global using PemKeyEntry = Org.BouncyCastle.Crypto.Parameters.ECPublicKeyParameters;
-global using CipherText = Org.BouncyCastle.Crypto.Parameters.ECPrivateKeyParameters;
-global using AsymmetricKeyParameter = Org.BouncyCastle.Crypto.AsymmetricKeyParameter;
-global using CipherEngine = Org.BouncyCastle.Crypto.Signers.ECDsaSigner;
-global using KeyMaterial = Org.BouncyCastle.Crypto.Parameters.ParametersWithRandom;
-global using KeyedTransform = Org.BouncyCastle.Crypto.Parameters.ECKeyGenerationParameters;
-global using KeyPairHolder = Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair;
-global using RsaPublicKey = Org.BouncyCastle.Crypto.Parameters.RsaKeyParameters;
-global using RsaPrivateKey = Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters;
-global using KeyPairGenerator = Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator;
-global using KeyGenerationParameters = Org.BouncyCastle.Crypto.Parameters.RsaKeyGenerationParameters;
-global using DigestSigner = Org.BouncyCastle.Crypto.Signers.RsaDigestSigner;
-global using Digest2 = Org.BouncyCastle.Crypto.Digests.Sha1Digest;
-global using PemWriter = Org.BouncyCastle.Utilities.IO.Pem.PemWriter;
-global using LicensePayload = Org.BouncyCastle.Utilities.IO.Pem.PemObject;
-global using PemHeader = Org.BouncyCastle.Utilities.IO.Pem.PemHeader;
-global using Asn1Parser = Org.BouncyCastle.Asn1.Asn1Object;
-global using NodeList = Org.BouncyCastle.Asn1.DerSequence;
-global using PrivateKeySequence = Org.BouncyCastle.Asn1.Asn1Sequence;
-global using BitStringValue = Org.BouncyCastle.Asn1.DerBitString;
-global using RsaPublicKeyStructure = Org.BouncyCastle.Asn1.X509.RsaPublicKeyStructure;
-global using SubjectPublicKeyInfo = Org.BouncyCastle.Asn1.X509.SubjectPublicKeyInfo;
-global using PrivateKeyFactory = Org.BouncyCastle.Security.PrivateKeyFactory;
-global using Asn1Reader = Org.BouncyCastle.Security.PublicKeyFactory;
-global using BlockCipherEngine = Org.BouncyCastle.Crypto.IBlockCipher;
-global using CipherEngine2 = Org.BouncyCastle.Crypto.Engines.AesEngine;
-global using ICipherParameters = Org.BouncyCastle.Crypto.ICipherParameters;
-global using KeyBytes = Org.BouncyCastle.Crypto.Parameters.KeyParameter;
-global using CipherException = Org.BouncyCastle.Crypto.CryptoException;
-global using Element = Node;
+// The adapters of this part over the BouncyCastle.Cryptography package its crypto code was taken from: thin types
+// where the callers use another shape than the package has now.
 
 using System;
-using System.IO;
 using Org.BouncyCastle.Asn1;
-using Org.BouncyCastle.Asn1.Pkcs;
 using Org.BouncyCastle.Asn1.Sec;
-using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Paddings;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
-using Org.BouncyCastle.Utilities;
-using Org.BouncyCastle.Utilities.IO.Pem;
-using Org.BouncyCastle.X509;
 
 /// <summary>
 /// A source of random bytes. BouncyCastle 2.x draws through the span overload, which is routed to the array
@@ -65,38 +24,14 @@ internal class RandomBase : SecureRandom
     }
 }
 
-internal static class BigNumberConverter
-{
-    public static byte[] ToByteArray(BigNumber value)
-    {
-        return BigIntegers.AsUnsignedByteArray(value);
-    }
-}
-
-internal static class DomainParameterProvider
-{
-    public static DomainParameters GetByName(string name)
-    {
-        return SecNamedCurves.GetByName(name);
-    }
-}
-
-internal static class CurveExtensions
-{
-    public static Org.BouncyCastle.Math.EC.ECPoint CreatePoint(this BindingBase curve, BigNumber x, BigNumber y, bool withCompression)
-    {
-        return curve.CreatePoint(x, y);
-    }
-}
-
 /// <summary>
-/// Generates EC key pairs and derives the public key of a private key.
+/// Derives the public key of an EC private key.
 /// </summary>
-internal sealed class VerificationContext : ECKeyPairGenerator
+internal static class ECKeyHelper
 {
-    public static PemKeyEntry GetPublicKey(CipherText privateKey)
+    public static ECPublicKeyParameters GetPublicKey(ECPrivateKeyParameters privateKey)
     {
-        return new PemKeyEntry(privateKey.Parameters.G.Multiply(privateKey.D).Normalize(), privateKey.Parameters);
+        return new ECPublicKeyParameters(privateKey.Parameters.G.Multiply(privateKey.D).Normalize(), privateKey.Parameters);
     }
 }
 
@@ -105,7 +40,7 @@ internal sealed class VerificationContext : ECKeyPairGenerator
 /// </summary>
 internal abstract class Node : Asn1Encodable
 {
-    public abstract Asn1Parser CreateSelection();
+    public abstract Asn1Object CreateSelection();
 
     public sealed override Asn1Object ToAsn1Object()
     {
@@ -122,7 +57,7 @@ internal sealed class EncodedText : Node
         this.identifier = new DerObjectIdentifier(identifier);
     }
 
-    public override Asn1Parser CreateSelection()
+    public override Asn1Object CreateSelection()
     {
         return identifier;
     }
@@ -142,7 +77,7 @@ internal sealed class IndexValue : Node
         this.value = new DerInteger(value);
     }
 
-    public override Asn1Parser CreateSelection()
+    public override Asn1Object CreateSelection()
     {
         return value;
     }
@@ -157,7 +92,7 @@ internal sealed class ObjectNode : Node
         this.value = value;
     }
 
-    public override Asn1Parser CreateSelection()
+    public override Asn1Object CreateSelection()
     {
         return value;
     }
@@ -196,12 +131,12 @@ internal sealed class EcPrivateKeyStructure : Node
         return parameters == null ? null : new ObjectNode(parameters);
     }
 
-    public BitStringValue GetPublicKey()
+    public DerBitString GetPublicKey()
     {
         return structure.GetPublicKey();
     }
 
-    public override Asn1Parser CreateSelection()
+    public override Asn1Object CreateSelection()
     {
         return structure.ToAsn1Object();
     }
@@ -242,61 +177,14 @@ internal static class PrivateKeyInfo
     }
 }
 
-internal static class PublicKeyInfoEncoder
-{
-    public static SubjectPublicKeyInfo CreatePublicKeyInfo(AsymmetricKeyParameter publicKey)
-    {
-        return SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(publicKey);
-    }
-}
-
-internal sealed class KeyBlobReader : RsaPrivateKeyStructure
-{
-    public KeyBlobReader(Asn1Sequence sequence)
-        : this(GetInstance(sequence))
-    {
-    }
-
-    private KeyBlobReader(RsaPrivateKeyStructure key)
-        : base(key.Modulus, key.PublicExponent, key.PrivateExponent, key.Prime1, key.Prime2, key.Exponent1, key.Exponent2, key.Coefficient)
-    {
-    }
-}
-
-/// <summary>
-/// Something that gives a PEM object.
-/// </summary>
-internal interface PemBlock : PemObjectGenerator
-{
-    LicensePayload BuildPayload();
-
-    PemObject PemObjectGenerator.Generate()
-    {
-        return BuildPayload();
-    }
-}
-
-internal abstract class PemTextReader : Org.BouncyCastle.Utilities.IO.Pem.PemReader
-{
-    protected PemTextReader(TextReader reader)
-        : base(reader)
-    {
-    }
-
-    protected LicensePayload ReadPayload()
-    {
-        return ReadPemObject();
-    }
-}
-
 internal sealed class BufferedCipher : PaddedBufferedBlockCipher
 {
-    public BufferedCipher(BlockCipherEngine engine)
+    public BufferedCipher(IBlockCipher engine)
         : base(new Org.BouncyCastle.Crypto.Modes.EcbBlockCipher(engine))
     {
     }
 
-    public BufferedCipher(BlockCipherEngine engine, ICipherParameters padding)
+    public BufferedCipher(IBlockCipher engine, ICipherParameters padding)
         : base(new Org.BouncyCastle.Crypto.Modes.EcbBlockCipher(engine), (IBlockCipherPadding)padding)
     {
     }

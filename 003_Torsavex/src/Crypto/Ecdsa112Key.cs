@@ -1,27 +1,32 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
+using Org.BouncyCastle.Utilities.Encoders;
 
 internal sealed class Ecdsa112Key : EcdsaKey {
     private byte[] keyBytes;
-    private BindingBase curve;
-    private EcPoint basePoint;
+    private ECCurve curve;
+    private ECDomainParameters basePoint;
     private string curveName;
 
     public ECDsaKeySize CurveKeySize { get { return ECDsaKeySize.KeySize112bit; } }
     public byte[] Seed { get { return keyBytes; } }
-    public BindingBase Curve { get { return curve; } }
-    public EcPoint Parameters { get { return basePoint; } }
+    public ECCurve Curve { get { return curve; } }
+    public ECDomainParameters Parameters { get { return basePoint; } }
     public string Tag { get { return curveName; } }
     public Ecdsa112Key() {
-        keyBytes = BigNumberConverter.ToByteArray(new BigNumber(StringResources.LookupString(15231)));
+        keyBytes = BigIntegers.AsUnsignedByteArray(new BigInteger(StringResources.LookupString(15231)));
         curveName = StringResources.LookupString(15064);
 
-        var p = new BigNumber(StringResources.LookupString(15074), 16);
-        var a = new BigNumber(StringResources.LookupString(15045), 16);
-        var b = new BigNumber(StringResources.LookupString(14995), 16);
-        var n = new BigNumber(StringResources.LookupString(15024), 16);
-        curve = new Binding(p, a, b);
-        var generatorPoint = curve.DecodePoint(PointDecoder.Decode(StringResources.LookupString(15105)));
+        var p = new BigInteger(StringResources.LookupString(15074), 16);
+        var a = new BigInteger(StringResources.LookupString(15045), 16);
+        var b = new BigInteger(StringResources.LookupString(14995), 16);
+        var n = new BigInteger(StringResources.LookupString(15024), 16);
+        curve = new FpCurve(p, a, b);
+        var generatorPoint = curve.DecodePoint(Hex.Decode(StringResources.LookupString(15105)));
 
-        basePoint = new EcPoint(curve, generatorPoint, n);
+        basePoint = new ECDomainParameters(curve, generatorPoint, n);
     }
 }

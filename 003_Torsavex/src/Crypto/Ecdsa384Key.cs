@@ -1,23 +1,28 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Asn1.Sec;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
 
 internal sealed class Ecdsa384Key : EcdsaKey {
     private byte[] keyBytes;
-    private BindingBase curve;
-    private EcPoint basePoint;
+    private ECCurve curve;
+    private ECDomainParameters basePoint;
     private string curveName;
 
     public ECDsaKeySize CurveKeySize { get { return ECDsaKeySize.KeySize384bit; } }
     public byte[] Seed { get { return keyBytes; } }
-    public BindingBase Curve { get { return curve; } }
-    public EcPoint Parameters { get { return basePoint; } }
+    public ECCurve Curve { get { return curve; } }
+    public ECDomainParameters Parameters { get { return basePoint; } }
     public string Tag { get { return curveName; } }
     public Ecdsa384Key() {
-        keyBytes = BigNumberConverter.ToByteArray(new BigNumber(StringResources.LookupString(14820), 16));
+        keyBytes = BigIntegers.AsUnsignedByteArray(new BigInteger(StringResources.LookupString(14820), 16));
         curveName = StringResources.LookupString(14708);
 
-        var parameters = DomainParameterProvider.GetByName(StringResources.LookupString(14702));
+        var parameters = SecNamedCurves.GetByName(StringResources.LookupString(14702));
         curve = parameters.Curve;
 
-        basePoint = new EcPoint(parameters.Curve, parameters.G, parameters.N, parameters.H);
+        basePoint = new ECDomainParameters(parameters.Curve, parameters.G, parameters.N, parameters.H);
     }
 }

@@ -1,4 +1,6 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math.EC;
 
 /// <summary>
 /// An ECDSA key profile: its curve and domain parameters, and the seed and tag of the fixed-k signatures.
@@ -6,8 +8,8 @@ using Torsavex.Licensing;
 internal interface EcdsaKey
 {
     ECDsaKeySize CurveKeySize { get; }
-    BindingBase Curve { get; }
-    EcPoint Parameters { get; }
+    ECCurve Curve { get; }
+    ECDomainParameters Parameters { get; }
     byte[] Seed { get; }
     string Tag { get; }
 }

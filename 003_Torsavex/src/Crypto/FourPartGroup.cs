@@ -1,3 +1,5 @@
+using Org.BouncyCastle.Asn1;
+
 internal sealed class FourPartGroup : Node
 {
     private readonly int number;
@@ -5,8 +7,8 @@ internal sealed class FourPartGroup : Node
     private readonly IndexValue secondValue;
     private readonly IndexValue thirdValue;
 
-    public override Asn1Parser CreateSelection()
+    public override Asn1Object CreateSelection()
     {
-        return new NodeList(new Node[] { new IndexValue(number), firstValue, secondValue, thirdValue });
+        return new DerSequence(new Node[] { new IndexValue(number), firstValue, secondValue, thirdValue });
     }
 }

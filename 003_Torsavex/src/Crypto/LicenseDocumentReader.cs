@@ -4,16 +4,23 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using System;
+using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Asn1.Pkcs;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities.IO.Pem;
 
 internal sealed class LicenseDocumentReader :
-    PemTextReader
+    PemReader
 {
     public LicenseDocumentReader(TextReader reader) : base(reader)
     { }
 
     public object ReadEntry()
     {
-        LicensePayload payload = ReadPayload();
+        PemObject payload = ReadPemObject();
         if (payload == null)
             return null;
         if (payload.Type.EndsWith(StringResources.LookupString(12867)))
@@ -25,20 +32,20 @@ internal sealed class LicenseDocumentReader :
             return ReadRsaPublicKey(payload);
         throw new IOException(StringResources.LookupString(12888) + payload.Type);
     }
-    private AsymmetricKeyParameter ReadRsaPublicKey(LicensePayload payload)
+    private AsymmetricKeyParameter ReadRsaPublicKey(PemObject payload)
     {
-        RsaPublicKeyStructure rsaKey = RsaPublicKeyStructure.GetInstance(Asn1Parser.FromByteArray(payload.Content));
-        return new RsaPublicKey(false, rsaKey.Modulus, rsaKey.PublicExponent);
+        RsaPublicKeyStructure rsaKey = RsaPublicKeyStructure.GetInstance(Asn1Object.FromByteArray(payload.Content));
+        return new RsaKeyParameters(false, rsaKey.Modulus, rsaKey.PublicExponent);
     }
-    private AsymmetricKeyParameter ReadPublicKey(LicensePayload payload)
+    private AsymmetricKeyParameter ReadPublicKey(PemObject payload)
     {
-        return Asn1Reader.CreateKey(payload.Content);
+        return PublicKeyFactory.CreateKey(payload.Content);
     }
-    private object ReadKeyPair(LicensePayload payload)
+    private object ReadKeyPair(PemObject payload)
     {
         AsymmetricKeyParameter publicKey = null, privateKey = null;
         AlgorithmIdentifier algorithm = null;
-        BitStringValue publicBits = null;
+        DerBitString publicBits = null;
         string type = payload.Type.Substring(0, payload.Type.Length - StringResources.LookupString(12867).Length).Trim();
         byte[] content = payload.Content;
         IDictionary fields = new Dictionary<object, object>();
@@ -51,16 +58,16 @@ internal sealed class LicenseDocumentReader :
         object result;
         try
         {
-            PrivateKeySequence sequence = (PrivateKeySequence)Asn1Parser.FromByteArray(content);
+            Asn1Sequence sequence = (Asn1Sequence)Asn1Object.FromByteArray(content);
             if (type == StringResources.LookupString(15842))
             {
                 if (sequence.Count != 9)
                     throw new InvalidOperationException(StringResources.LookupString(15820));
 
-                KeyBlobReader rsa = new KeyBlobReader(sequence);
-                publicKey = new RsaPublicKey(false, rsa.Modulus, rsa.PublicExponent);
-                privateKey = new RsaPrivateKey(rsa.Modulus, rsa.PublicExponent, rsa.PrivateExponent, rsa.Prime1, rsa.Prime2, rsa.Exponent1, rsa.Exponent2, rsa.Coefficient);
-                result = new KeyPairHolder(publicKey, privateKey);
+                RsaPrivateKeyStructure rsa = RsaPrivateKeyStructure.GetInstance(sequence);
+                publicKey = new RsaKeyParameters(false, rsa.Modulus, rsa.PublicExponent);
+                privateKey = new RsaPrivateCrtKeyParameters(rsa.Modulus, rsa.PublicExponent, rsa.PrivateExponent, rsa.Prime1, rsa.Prime2, rsa.Exponent1, rsa.Exponent2, rsa.Coefficient);
+                result = new AsymmetricCipherKeyPair(publicKey, privateKey);
             }
             else if (type == StringResources.LookupString(12954))
             {
@@ -69,10 +76,10 @@ internal sealed class LicenseDocumentReader :
                 privateKey = PrivateKeyFactory.CreateKey(new PrivateKeyInfoStructure(algorithm, ec.ToAsn1Object()));
                 publicBits = ec.GetPublicKey();
                 if (publicBits != null)
-                    publicKey = Asn1Reader.CreateKey(new SubjectPublicKeyInfo(algorithm, publicBits.GetBytes()));
+                    publicKey = PublicKeyFactory.CreateKey(new SubjectPublicKeyInfo(algorithm, publicBits.GetBytes()));
                 else
-                    publicKey = VerificationContext.GetPublicKey((CipherText)privateKey);
-                result = new KeyPairHolder(publicKey, privateKey);
+                    publicKey = ECKeyHelper.GetPublicKey((ECPrivateKeyParameters)privateKey);
+                result = new AsymmetricCipherKeyPair(publicKey, privateKey);
             }
             else if (type != null && type.Length == 0)
             {

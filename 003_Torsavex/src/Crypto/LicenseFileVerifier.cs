@@ -1,3 +1,7 @@
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+
 /* /LicenseFileVerifier.cs */
 internal sealed class LicenseFileVerifier {
 
@@ -14,16 +18,16 @@ internal sealed class LicenseFileVerifier {
             new Base32Codec().DecodeBase32(keyText);
         EcdsaKey ecdsaKey = CurveFactory.Create(
             keyBytes);
-        PemKeyEntry entry = new PemKeyEntry(
+        ECPublicKeyParameters entry = new ECPublicKeyParameters(
             ecdsaKey.Curve.DecodePoint(
             keyBytes), ecdsaKey.
             Parameters);
-        CipherEngine engine = new CipherEngine();
+        ECDsaSigner engine = new ECDsaSigner();
         engine.Init(false, entry);
         return engine.VerifySignature(
             System.Security.Cryptography.SHA256.HashData(message),
-            new BigNumber(
+            new BigInteger(
             new Base32Codec().DecodeBase32(ecdsaKey.Tag)),
-            new BigNumber(signature));
+            new BigInteger(signature));
     }
 }

@@ -1,4 +1,9 @@
 using System;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
 
 /* /LicenseVerifier.cs */
 internal sealed class LicenseVerifier {
@@ -22,19 +27,19 @@ internal sealed class LicenseVerifier {
      * Get a key pair suitable for signing with the configured key.
      */
     public GeneratedKeyPair CreateLicenseKey() {
-        VerificationContext context = new VerificationContext();
-        KeyedTransform transform = new KeyedTransform(
+        ECKeyPairGenerator context = new ECKeyPairGenerator();
+        ECKeyGenerationParameters transform = new ECKeyGenerationParameters(
             key.Parameters,
             random);
         context.Init(transform);
-        KeyPairHolder pair = context.GenerateKeyPair();
+        AsymmetricCipherKeyPair pair = context.GenerateKeyPair();
 
         GeneratedKeyPair result = new GeneratedKeyPair();
         Base32Codec codec = new Base32Codec();
         result.PublicKey =
             codec.EncodeBase32(
-                ((PemKeyEntry)pair.Public).Q.GetEncoded());
-        CipherText privateEntry = (CipherText)pair.Private;
+                ((ECPublicKeyParameters)pair.Public).Q.GetEncoded());
+        ECPrivateKeyParameters privateEntry = (ECPrivateKeyParameters)pair.Private;
         result.PrivateKey =
             codec.EncodeBase32(Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray((key.Parameters.N.BitLength + 7) / 8, privateEntry.D));
 
@@ -52,19 +57,19 @@ internal sealed class LicenseVerifier {
         {
             throw new ArgumentException(StringResources.LookupString(15989));
         }
-        CipherText cipherText = null;
+        ECPrivateKeyParameters cipherText = null;
         RandomBase source = null;
-        KeyMaterial material = null;
-        BigNumber[] signature = null;
+        ParametersWithRandom material = null;
+        BigInteger[] signature = null;
         Base32Codec codec = new Base32Codec();
 
-        cipherText = new CipherText(
-            new BigNumber(1, codec.DecodeBase32(keyText)),
+        cipherText = new ECPrivateKeyParameters(
+            new BigInteger(1, codec.DecodeBase32(keyText)),
             key.Parameters);
         source = ByteStreamRandom.Concat(key.Seed);
-        material = new KeyMaterial(cipherText, source);
+        material = new ParametersWithRandom(cipherText, source);
 
-        CipherEngine engine = new CipherEngine();
+        ECDsaSigner engine = new ECDsaSigner();
         engine.Init(true, material);
         signature = engine.GenerateSignature(System.Security.Cryptography.SHA256.HashData(data));
 
@@ -95,16 +100,16 @@ internal sealed class LicenseVerifier {
         }
 
         Base32Codec codec = new Base32Codec();
-        PemKeyEntry entry = new PemKeyEntry(
+        ECPublicKeyParameters entry = new ECPublicKeyParameters(
             key.Curve.DecodePoint(
             codec.DecodeBase32(publicKey)),
             key.Parameters);
-        CipherEngine engine = new CipherEngine();
+        ECDsaSigner engine = new ECDsaSigner();
         engine.Init(false, entry);
         return engine.VerifySignature(
             System.Security.Cryptography.SHA256.HashData(message),
-            new BigNumber(
+            new BigInteger(
                 codec.DecodeBase32(key.Tag)),
-            new BigNumber(signature));
+            new BigInteger(signature));
     }
 }

@@ -1,4 +1,7 @@
 using System.Collections;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
 
 internal sealed class ProviderCatalog
 {
@@ -16,11 +19,11 @@ internal sealed class ProviderCatalog
         EvaluatorRegistry = CollectionFactory.CreateDictionary();
         SettingsRegistry = CollectionFactory.CreateDictionary();
 
-        EvaluatorRegistry[KeyConstants.KeyText15] = CreateEvaluator(47654, 47544, 47433, 47607, BigNumber.One, 47167);
-        EvaluatorRegistry[KeyConstants.KeyText18] = CreateEvaluator(47654, 47544, 47433, 47607, BigNumber.One, 47167);
-        EvaluatorRegistry[KeyConstants.KeyText16] = CreateEvaluator(17418, 47982, 47920, 48092, BigNumber.One, 47810);
-        EvaluatorRegistry[KeyConstants.KeyText19] = CreateEvaluator(47402, 47246, 47184, 47356, BigNumber.Zero, 47764);
-        EvaluatorRegistry[KeyConstants.KeyText17] = CreateEvaluator(47402, 47246, 47184, 47356, BigNumber.Zero, 47764);
+        EvaluatorRegistry[KeyConstants.KeyText15] = CreateEvaluator(47654, 47544, 47433, 47607, BigInteger.One, 47167);
+        EvaluatorRegistry[KeyConstants.KeyText18] = CreateEvaluator(47654, 47544, 47433, 47607, BigInteger.One, 47167);
+        EvaluatorRegistry[KeyConstants.KeyText16] = CreateEvaluator(17418, 47982, 47920, 48092, BigInteger.One, 47810);
+        EvaluatorRegistry[KeyConstants.KeyText19] = CreateEvaluator(47402, 47246, 47184, 47356, BigInteger.Zero, 47764);
+        EvaluatorRegistry[KeyConstants.KeyText17] = CreateEvaluator(47402, 47246, 47184, 47356, BigInteger.Zero, 47764);
 
         PrimaryRegistry[StringResources.LookupString(47194)] = KeyConstants.KeyText15;
         PrimaryRegistry[StringResources.LookupString(47445)] = KeyConstants.KeyText16;
@@ -35,16 +38,16 @@ internal sealed class ProviderCatalog
         SettingsRegistry[KeyConstants.KeyText19] = StringResources.LookupString(49089);
     }
 
-    private static EcPoint CreateEvaluator(int firstId, int secondId, int thirdId, int orderId, BigNumber selector, int pointId)
+    private static ECDomainParameters CreateEvaluator(int firstId, int secondId, int thirdId, int orderId, BigInteger selector, int pointId)
     {
-        BigNumber first = new BigNumber(StringResources.LookupString(firstId));
-        BigNumber order = new BigNumber(StringResources.LookupString(orderId));
-        Binding binding = new Binding(first, new BigNumber(StringResources.LookupString(secondId)), new BigNumber(StringResources.LookupString(thirdId)));
-        return new EcPoint(binding, binding.CreatePoint(selector, new BigNumber(StringResources.LookupString(pointId)), false), order);
+        BigInteger first = new BigInteger(StringResources.LookupString(firstId));
+        BigInteger order = new BigInteger(StringResources.LookupString(orderId));
+        FpCurve binding = new FpCurve(first, new BigInteger(StringResources.LookupString(secondId)), new BigInteger(StringResources.LookupString(thirdId)));
+        return new ECDomainParameters(binding, binding.CreatePoint(selector, new BigInteger(StringResources.LookupString(pointId))), order);
     }
 
-    public static EcPoint GetEvaluator(EncodedText key)
+    public static ECDomainParameters GetEvaluator(EncodedText key)
     {
-        return (EcPoint)EvaluatorRegistry[key];
+        return (ECDomainParameters)EvaluatorRegistry[key];
     }
 }

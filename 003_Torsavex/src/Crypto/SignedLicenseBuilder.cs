@@ -1,7 +1,10 @@
 using System;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Utilities.IO.Pem;
+using Org.BouncyCastle.X509;
 
 internal sealed class SignedLicenseBuilder :
-    PemBlock
+    PemObjectGenerator
 {
     private AsymmetricKeyParameter key;
     public SignedLicenseBuilder(
@@ -9,7 +12,7 @@ internal sealed class SignedLicenseBuilder :
     {
         this.key = key;
     }
-    public LicensePayload BuildPayload()
+    public PemObject Generate()
     {
         string type;
         byte[] content;
@@ -22,9 +25,9 @@ internal sealed class SignedLicenseBuilder :
         else
         {
             type = StringResources.LookupString(12949);
-            content = PublicKeyInfoEncoder.CreatePublicKeyInfo(key).GetDerEncoded();
+            content = SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(key).GetDerEncoded();
         }
-        return new LicensePayload(type, content);
+        return new PemObject(type, content);
     }
     private byte[] EncodePrivateKey(AsymmetricKeyParameter privateKey, out string keyType)
     {

@@ -1,3 +1,5 @@
+using Org.BouncyCastle.Asn1;
+
 internal sealed class SixPartGroup : Node
 {
     internal readonly IndexValue FirstItem;
@@ -7,8 +9,8 @@ internal sealed class SixPartGroup : Node
     internal readonly IndexValue FifthItem;
     internal readonly IndexValue SixthItem;
 
-    public override Asn1Parser CreateSelection()
+    public override Asn1Object CreateSelection()
     {
-        return new NodeList(new Node[] { ThirdItem, FourthItem, FirstItem, SecondItem, FifthItem, SixthItem });
+        return new DerSequence(new Node[] { ThirdItem, FourthItem, FirstItem, SecondItem, FifthItem, SixthItem });
     }
 }

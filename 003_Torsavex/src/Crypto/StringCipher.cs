@@ -1,5 +1,8 @@
 using System;
 using System.Text;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Parameters;
 
 /// <summary>
 /// Encrypts and decrypts text with a block cipher.
@@ -9,7 +12,7 @@ internal sealed class StringCipher
 	#region Fields
 
 	private readonly Encoding _stringEncoding;
-	private readonly BlockCipherEngine _engine;
+	private readonly IBlockCipher _engine;
 	private BufferedCipher _cipher;
 	private ICipherParameters _parameters;
 
@@ -22,7 +25,7 @@ internal sealed class StringCipher
 	/// </summary>
 	public StringCipher()
 	{
-		_engine = new CipherEngine2();
+		_engine = new AesEngine();
 		_parameters = new KeyParameters();
 		_stringEncoding = Encoding.UTF8;
 	}
@@ -57,10 +60,10 @@ internal sealed class StringCipher
 		try
 		{
 			_cipher = _parameters == null ? new BufferedCipher(_engine) : new BufferedCipher(_engine, _parameters);
-			_cipher.Init(encrypt, new KeyBytes(key));
+			_cipher.Init(encrypt, new KeyParameter(key));
 			result = _cipher.DoFinal(input);
 		}
-		catch (CipherException x)
+		catch (CryptoException x)
 		{
 			throw new InvalidOperationException(x.Message);
 		}

@@ -1,10 +1,12 @@
+using Org.BouncyCastle.Asn1;
+
 internal sealed class TwoPartGroup : Node
 {
-    private readonly Element element;
+    private readonly Node element;
     private readonly EncodedText text;
 
-    public override Asn1Parser CreateSelection()
+    public override Asn1Object CreateSelection()
     {
-        return new NodeList(new Node[] { element, text });
+        return new DerSequence(new Node[] { element, text });
     }
 }

@@ -3,6 +3,9 @@ using System.IO;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Utilities.IO.Pem;
 
 namespace Torsavex.Licensing
 {
@@ -155,7 +158,7 @@ namespace Torsavex.Licensing
 
                 var key = this.KeyEngine.Source;
 
-                var entry = new PemKeyEntry(key.Curve.DecodePoint(codec.DecodeBase32(this.PublicKey)), key.Parameters);
+                var entry = new ECPublicKeyParameters(key.Curve.DecodePoint(codec.DecodeBase32(this.PublicKey)), key.Parameters);
                 pemWriter.WriteObject(new SignedLicenseBuilder(entry));
             }
             else
@@ -167,7 +170,7 @@ namespace Torsavex.Licensing
 
                 var key = this.KeyEngine.Source;
 
-                var cipherText = new CipherText(new BigNumber(1, codec.DecodeBase32(this.PrivateKey)), key.Parameters);
+                var cipherText = new ECPrivateKeyParameters(new BigInteger(1, codec.DecodeBase32(this.PrivateKey)), key.Parameters);
                 pemWriter.WriteObject(new SignedLicenseBuilder(cipherText));
             }
         }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Parameters;
 
 namespace Torsavex.Licensing
 {
@@ -41,7 +43,7 @@ namespace Torsavex.Licensing
         {
             LicenseDocumentReader reader = new LicenseDocumentReader(textReader);
             AsymmetricKeyParameter key;
-            KeyPairHolder keyPair;
+            AsymmetricCipherKeyPair keyPair;
             object entry;
 
             key = null;
@@ -51,9 +53,9 @@ namespace Torsavex.Licensing
             {
                 if (entry is AsymmetricKeyParameter)
                     key = (AsymmetricKeyParameter)entry;
-                else if (entry is KeyPairHolder)
+                else if (entry is AsymmetricCipherKeyPair)
                 {
-                    keyPair = (KeyPairHolder)entry;
+                    keyPair = (AsymmetricCipherKeyPair)entry;
                     break;
                 }
                 entry = reader.ReadEntry();
@@ -61,29 +63,29 @@ namespace Torsavex.Licensing
 
             if (keyPair != null)
             {
-                if (keyPair.Private is CipherText)
+                if (keyPair.Private is ECPrivateKeyParameters)
                 {
-                    if (keyPair.Public is PemKeyEntry)
+                    if (keyPair.Public is ECPublicKeyParameters)
                     {
                         Base32Codec codec = new Base32Codec();
-                        string privateKeyText = codec.EncodeBase32(Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray((((CipherText)keyPair.Private).Parameters.N.BitLength + 7) / 8, ((CipherText)keyPair.Private).D));
-                        return ECDsaSignature.FromKeys(codec.EncodeBase32(((PemKeyEntry)keyPair.Public).Q.GetEncoded()), privateKeyText);
+                        string privateKeyText = codec.EncodeBase32(Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray((((ECPrivateKeyParameters)keyPair.Private).Parameters.N.BitLength + 7) / 8, ((ECPrivateKeyParameters)keyPair.Private).D));
+                        return ECDsaSignature.FromKeys(codec.EncodeBase32(((ECPublicKeyParameters)keyPair.Public).Q.GetEncoded()), privateKeyText);
                     }
                 }
-                if (keyPair.Private is RsaPrivateKey) return new RSASignature(new RSASignature.RSAKeys((RsaPrivateKey)keyPair.Private));
-                if (keyPair.Public is RsaPublicKey) return new RSASignature(new RSASignature.RSAKeys((RsaPublicKey)keyPair.Public));
+                if (keyPair.Private is RsaPrivateCrtKeyParameters) return new RSASignature(new RSASignature.RSAKeys((RsaPrivateCrtKeyParameters)keyPair.Private));
+                if (keyPair.Public is RsaKeyParameters) return new RSASignature(new RSASignature.RSAKeys((RsaKeyParameters)keyPair.Public));
                 throw new NotSupportedException(StringResources.LookupString(12704));
             }
 
             if (key != null)
             {
-                if (key is PemKeyEntry)
+                if (key is ECPublicKeyParameters)
                 {
                     Base32Codec codec = new Base32Codec();
-                    return ECDsaSignature.FromKeys(codec.EncodeBase32(((PemKeyEntry)key).Q.GetEncoded()), null);
+                    return ECDsaSignature.FromKeys(codec.EncodeBase32(((ECPublicKeyParameters)key).Q.GetEncoded()), null);
                 }
 
-                if (key is RsaPublicKey) return new RSASignature(new RSASignature.RSAKeys((RsaPublicKey)key));
+                if (key is RsaKeyParameters) return new RSASignature(new RSASignature.RSAKeys((RsaKeyParameters)key));
                 throw new NotSupportedException(StringResources.LookupString(12704));
             }
 

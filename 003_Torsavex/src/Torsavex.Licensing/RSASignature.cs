@@ -3,6 +3,17 @@ using System.IO;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Asn1.Pkcs;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Digests;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.Utilities.IO.Pem;
+using Org.BouncyCastle.X509;
 namespace Torsavex.Licensing
 {
 /// <summary>
@@ -80,9 +91,9 @@ get { return "RSA-SHA"; }
 /// </summary>
 public void CreateKeyPair()
 {
-KeyPairGenerator keys = new KeyPairGenerator();
-keys.Init(new KeyGenerationParameters(BigNumber.ValueOf(3L), new RandomBase(), this.keySize, 25));
-KeyPairHolder keyPair = keys.GenerateKeyPair();
+RsaKeyPairGenerator keys = new RsaKeyPairGenerator();
+keys.Init(new RsaKeyGenerationParameters(BigInteger.ValueOf(3L), new RandomBase(), this.keySize, 25));
+AsymmetricCipherKeyPair keyPair = keys.GenerateKeyPair();
 this.signatureKeys = new RSAKeys(keyPair);
 }
 
@@ -107,7 +118,7 @@ if (this.signatureKeys == null || this.signatureKeys.Private == null)
 {
 throw new InvalidOperationException("Internal error: No RSA key pair is available for signing.");
 }
-DigestSigner signer = new DigestSigner(new Digest2());
+RsaDigestSigner signer = new RsaDigestSigner(new Sha1Digest());
 signer.Init(true, this.signatureKeys.Private);
 signer.BlockUpdate(data, 0, data.Length);
 return signer.GenerateSignature();
@@ -141,7 +152,7 @@ if (this.signatureKeys == null || this.signatureKeys.Public == null)
 {
 throw new InvalidOperationException("Internal error: No RSA key pair is available for verifying.");
 }
-DigestSigner signer = new DigestSigner(new Digest2());
+RsaDigestSigner signer = new RsaDigestSigner(new Sha1Digest());
 signer.Init(false, this.signatureKeys.Public);
 signer.BlockUpdate(data, 0, data.Length);
 return signer.VerifySignature(signature);
@@ -270,25 +281,25 @@ return Convert.ToBase64String(this.WriteKeys(publicKeyOnly));
 
 private void ReadPublicKeyInfo(byte[] publicKeyInfo)
 {
-RsaPublicKey publicKey = (RsaPublicKey)Asn1Reader.CreateKey(publicKeyInfo);
+RsaKeyParameters publicKey = (RsaKeyParameters)PublicKeyFactory.CreateKey(publicKeyInfo);
 this.signatureKeys = new RSAKeys(publicKey);
 }
 
 private void ReadPrivateKey(byte[] privateKeyInfo)
 {
-PrivateKeySequence sequence = (PrivateKeySequence)Asn1Parser.FromByteArray(privateKeyInfo);
+Asn1Sequence sequence = (Asn1Sequence)Asn1Object.FromByteArray(privateKeyInfo);
 if (sequence.Count != 9)
 {
 throw new InvalidOperationException("Internal error: Invalid private key structure.");
 }
-KeyBlobReader keys = new KeyBlobReader(sequence);
+RsaPrivateKeyStructure keys = RsaPrivateKeyStructure.GetInstance(sequence);
 AsymmetricKeyParameter publicKey = null;
 AsymmetricKeyParameter privateKey = null;
 
 // Construct new parameters so that uses of these structures
 // don't hold references to the original serialized data.
-publicKey = new RsaPublicKey(false, keys.Modulus, keys.PublicExponent);
-privateKey = new RsaPrivateKey(
+publicKey = new RsaKeyParameters(false, keys.Modulus, keys.PublicExponent);
+privateKey = new RsaPrivateCrtKeyParameters(
 keys.Modulus,
 keys.PublicExponent,
 keys.PrivateExponent,
@@ -297,7 +308,7 @@ keys.Prime2,
 keys.Exponent1,
 keys.Exponent2,
 keys.Coefficient);
-this.signatureKeys = new RSAKeys(new KeyPairHolder(publicKey, privateKey));
+this.signatureKeys = new RSAKeys(new AsymmetricCipherKeyPair(publicKey, privateKey));
 }
 
 /// <summary>
@@ -316,7 +327,7 @@ private byte[] WriteKeys(bool publicKeyOnly)
 this.VerifyPublicKey();
 if (publicKeyOnly)
 {
-return PublicKeyInfoEncoder.CreatePublicKeyInfo(this.signatureKeys.Public).GetDerEncoded();
+return SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(this.signatureKeys.Public).GetDerEncoded();
 }
 else
 {
@@ -330,29 +341,29 @@ return PrivateKeyInfo.CreatePrivateKeyInfo(this.signatureKeys.Private).KeyData.G
 
 internal sealed class RSAKeys
 {
-public RsaPublicKey Public;
-public RsaPrivateKey Private;
+public RsaKeyParameters Public;
+public RsaPrivateCrtKeyParameters Private;
 
-public RSAKeys(KeyPairHolder keyPair)
+public RSAKeys(AsymmetricCipherKeyPair keyPair)
 {
-this.Public = (RsaPublicKey)keyPair.Public;
-this.Private = (RsaPrivateKey)keyPair.Private;
+this.Public = (RsaKeyParameters)keyPair.Public;
+this.Private = (RsaPrivateCrtKeyParameters)keyPair.Private;
 }
 
-public RSAKeys(RsaPrivateKey privateKey)
+public RSAKeys(RsaPrivateCrtKeyParameters privateKey)
 {
-this.Public = new RsaPublicKey(false, privateKey.Modulus, privateKey.PublicExponent);
+this.Public = new RsaKeyParameters(false, privateKey.Modulus, privateKey.PublicExponent);
 this.Private = privateKey;
 }
 
-public RSAKeys(RsaPublicKey publicKey)
+public RSAKeys(RsaKeyParameters publicKey)
 {
 this.Public = publicKey;
 }
 
 public int KeySize()
 {
-BigNumber modulus = null;
+BigInteger modulus = null;
 if (this.Private != null)
 {
 modulus = this.Private.Modulus;
