@@ -13,13 +13,13 @@ internal static class CurveFactory {
             case ECDsaKeySize.KeySize384bit:
                 return new Ecdsa384Key();
             case ECDsaKeySize.KeySize521bit:
-                return new EcdsaKeyParameters();
+                return new Ecdsa521Key();
         }
         throw new ArgumentException(StringResources.LookupString(15270));
     }
 
-    public static EcdsaKey Create(byte[] r) {
-        var l = r.Length;
+    public static EcdsaKey Create(byte[] publicKey) {
+        var l = publicKey.Length;
         if (l == 28 || l == 29)
             return new Ecdsa112Key();
         else if (l == 48 || l == 49)
@@ -29,13 +29,13 @@ internal static class CurveFactory {
         else if (l == 96 || l == 97)
             return new Ecdsa384Key();
         else if (l >= 130 && l <= 133)
-            return new EcdsaKeyParameters();
+            return new Ecdsa521Key();
 
         throw new ArgumentException(StringResources.LookupString(15294));
     }
 
-    public static EcdsaKey CreateFromTag(byte[] publicKey) {
-        var l = publicKey.Length;
+    public static EcdsaKey CreateFromPrivateKey(byte[] privateKey) {
+        var l = privateKey.Length;
         if (l == 14)
             return new Ecdsa112Key();
         else if (l == 24 || l == 25)
@@ -45,7 +45,7 @@ internal static class CurveFactory {
         else if (l == 48 || l == 49)
             return new Ecdsa384Key();
         else if (l == 65 || l == 66)
-            return new EcdsaKeyParameters();
+            return new Ecdsa521Key();
 
         throw new ArgumentException(StringResources.LookupString(15263));
     }

@@ -6,19 +6,19 @@ using Org.BouncyCastle.Utilities;
 using Org.BouncyCastle.Utilities.Encoders;
 
 internal sealed class Ecdsa112Key : EcdsaKey {
-    private byte[] keyBytes;
+    private byte[] seed;
     private ECCurve curve;
-    private ECDomainParameters basePoint;
-    private string curveName;
+    private ECDomainParameters domainParameters;
+    private string tag;
 
     public ECDsaKeySize CurveKeySize { get { return ECDsaKeySize.KeySize112bit; } }
-    public byte[] Seed { get { return keyBytes; } }
+    public byte[] Seed { get { return seed; } }
     public ECCurve Curve { get { return curve; } }
-    public ECDomainParameters Parameters { get { return basePoint; } }
-    public string Tag { get { return curveName; } }
+    public ECDomainParameters Parameters { get { return domainParameters; } }
+    public string Tag { get { return tag; } }
     public Ecdsa112Key() {
-        keyBytes = BigIntegers.AsUnsignedByteArray(new BigInteger(StringResources.LookupString(15231)));
-        curveName = StringResources.LookupString(15064);
+        seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringResources.LookupString(15231)));
+        tag = StringResources.LookupString(15064);
 
         var p = new BigInteger(StringResources.LookupString(15074), 16);
         var a = new BigInteger(StringResources.LookupString(15045), 16);
@@ -27,6 +27,6 @@ internal sealed class Ecdsa112Key : EcdsaKey {
         curve = new FpCurve(p, a, b);
         var generatorPoint = curve.DecodePoint(Hex.Decode(StringResources.LookupString(15105)));
 
-        basePoint = new ECDomainParameters(curve, generatorPoint, n);
+        domainParameters = new ECDomainParameters(curve, generatorPoint, n);
     }
 }

@@ -6,23 +6,23 @@ using Org.BouncyCastle.Math.EC;
 using Org.BouncyCastle.Utilities;
 
 internal sealed class Ecdsa192Key : EcdsaKey {
-    private byte[] keyBytes;
+    private byte[] seed;
     private ECCurve curve;
-    private ECDomainParameters basePoint;
-    private string curveName;
+    private ECDomainParameters domainParameters;
+    private string tag;
 
     public ECDsaKeySize CurveKeySize { get { return ECDsaKeySize.KeySize192bit; } }
-    public byte[] Seed { get { return keyBytes; } }
+    public byte[] Seed { get { return seed; } }
     public ECCurve Curve { get { return curve; } }
-    public ECDomainParameters Parameters { get { return basePoint; } }
-    public string Tag { get { return curveName; } }
+    public ECDomainParameters Parameters { get { return domainParameters; } }
+    public string Tag { get { return tag; } }
     public Ecdsa192Key() {
-        keyBytes = BigIntegers.AsUnsignedByteArray(new BigInteger(StringResources.LookupString(15231)));
-        curveName = StringResources.LookupString(14972);
+        seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringResources.LookupString(15231)));
+        tag = StringResources.LookupString(14972);
 
         var parameters = SecNamedCurves.GetByName(StringResources.LookupString(14966));
         curve = parameters.Curve;
 
-        basePoint = new ECDomainParameters(parameters.Curve, parameters.G, parameters.N, parameters.H);
+        domainParameters = new ECDomainParameters(parameters.Curve, parameters.G, parameters.N, parameters.H);
     }
 }

@@ -13,7 +13,7 @@ namespace Torsavex.Licensing
     {
         private string publicKey;
         private string privateKey;
-        private LicenseVerifier keyEngine;
+        private EcdsaKeyEngine keyEngine;
 
         public static ECDsaSignature FromKeys(string publicKey, string privateKey = null)
         {
@@ -33,7 +33,7 @@ namespace Torsavex.Licensing
 
             EcdsaKey privateEcdsaKey = null;
             if (!string.IsNullOrEmpty(privateKey))
-                privateEcdsaKey = CurveFactory.CreateFromTag(codec.DecodeBase32(privateKey));
+                privateEcdsaKey = CurveFactory.CreateFromPrivateKey(codec.DecodeBase32(privateKey));
 
             if (privateEcdsaKey != null &&
                 publicEcdsaKey != null &&
@@ -47,7 +47,7 @@ namespace Torsavex.Licensing
         public string PublicKey { get { return publicKey; } internal set { publicKey = value; } }
         public string PrivateKey { get { return privateKey; } internal set { privateKey = value; } }
 
-        internal LicenseVerifier KeyEngine { get { return keyEngine; } }
+        internal EcdsaKeyEngine KeyEngine { get { return keyEngine; } }
 
         public ECDsaSignature()
             : this(ECDsaKeySize.KeySize112bit)
@@ -56,19 +56,19 @@ namespace Torsavex.Licensing
 
         public ECDsaSignature(ECDsaKeySize keySize)
         {
-            this.keyEngine = new LicenseVerifier(CurveFactory.Create(keySize));
+            this.keyEngine = new EcdsaKeyEngine(CurveFactory.Create(keySize));
         }
 
         private ECDsaSignature(EcdsaKey key)
         {
-            this.keyEngine = new LicenseVerifier(key);
+            this.keyEngine = new EcdsaKeyEngine(key);
         }
 
         public string AlgorithmName { get { return StringResources.LookupString(16188); } }
 
         public void CreateKeyPair()
         {
-            GeneratedKeyPair keyPair = this.keyEngine.CreateLicenseKey();
+            GeneratedKeyPair keyPair = this.keyEngine.CreateKeyPair();
             this.publicKey = keyPair.PublicKey;
             this.privateKey = keyPair.PrivateKey;
         }
@@ -78,7 +78,7 @@ namespace Torsavex.Licensing
             var privateKey = this.PrivateKey;
             if (string.IsNullOrEmpty(privateKey))
                 throw new InvalidOperationException(StringResources.LookupString(16134));
-            return this.keyEngine.Decrypt(privateKey, data);
+            return this.keyEngine.Sign(privateKey, data);
         }
 
         public bool VerifyData(byte[] data, byte[] signature)
@@ -105,7 +105,7 @@ namespace Torsavex.Licensing
 
 				var publicKey = reader.ReadContentAsString();
 				codec = new Base32Codec();
-				this.keyEngine = new LicenseVerifier(CurveFactory.Create(codec.DecodeBase32(publicKey)));
+				this.keyEngine = new EcdsaKeyEngine(CurveFactory.Create(codec.DecodeBase32(publicKey)));
 				this.publicKey = publicKey;
 			}
 			else if (reader.NodeType == XmlNodeType.Element && reader.Name == StringResources.LookupString(16053))
@@ -159,7 +159,7 @@ namespace Torsavex.Licensing
                 var key = this.KeyEngine.Source;
 
                 var entry = new ECPublicKeyParameters(key.Curve.DecodePoint(codec.DecodeBase32(this.PublicKey)), key.Parameters);
-                pemWriter.WriteObject(new SignedLicenseBuilder(entry));
+                pemWriter.WriteObject(new KeyPemGenerator(entry));
             }
             else
             {
@@ -170,8 +170,8 @@ namespace Torsavex.Licensing
 
                 var key = this.KeyEngine.Source;
 
-                var cipherText = new ECPrivateKeyParameters(new BigInteger(1, codec.DecodeBase32(this.PrivateKey)), key.Parameters);
-                pemWriter.WriteObject(new SignedLicenseBuilder(cipherText));
+                var keyParameters = new ECPrivateKeyParameters(new BigInteger(1, codec.DecodeBase32(this.PrivateKey)), key.Parameters);
+                pemWriter.WriteObject(new KeyPemGenerator(keyParameters));
             }
         }
     }

@@ -41,7 +41,7 @@ namespace Torsavex.Licensing
         }
         private static ISignatureProvider ReadSignatureCore(TextReader textReader)
         {
-            LicenseDocumentReader reader = new LicenseDocumentReader(textReader);
+            KeyPemReader reader = new KeyPemReader(textReader);
             AsymmetricKeyParameter key;
             AsymmetricCipherKeyPair keyPair;
             object entry;

@@ -249,11 +249,11 @@ private void WritePem(TextWriter output, bool publicKeyOnly)
 PemWriter writer = new PemWriter(output);
 if (publicKeyOnly)
 {
-writer.WriteObject(new SignedLicenseBuilder(this.signatureKeys.Public));
+writer.WriteObject(new KeyPemGenerator(this.signatureKeys.Public));
 }
 else
 {
-writer.WriteObject(new SignedLicenseBuilder(this.signatureKeys.Private));
+writer.WriteObject(new KeyPemGenerator(this.signatureKeys.Private));
 }
 }
 

@@ -3,11 +3,11 @@ using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Utilities.IO.Pem;
 using Org.BouncyCastle.X509;
 
-internal sealed class SignedLicenseBuilder :
+internal sealed class KeyPemGenerator :
     PemObjectGenerator
 {
     private AsymmetricKeyParameter key;
-    public SignedLicenseBuilder(
+    public KeyPemGenerator(
         AsymmetricKeyParameter key)
     {
         this.key = key;

@@ -12,10 +12,10 @@ using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities.IO.Pem;
 
-internal sealed class LicenseDocumentReader :
+internal sealed class KeyPemReader :
     PemReader
 {
-    public LicenseDocumentReader(TextReader reader) : base(reader)
+    public KeyPemReader(TextReader reader) : base(reader)
     { }
 
     public object ReadEntry()

@@ -5,8 +5,8 @@ using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math;
 
-/* /LicenseVerifier.cs */
-internal sealed class LicenseVerifier {
+/* /EcdsaKeyEngine.cs */
+internal sealed class EcdsaKeyEngine {
 
     private RandomBase random;
     private EcdsaKey key;
@@ -16,7 +16,7 @@ internal sealed class LicenseVerifier {
             return key;
         }
     }
-    public LicenseVerifier(EcdsaKey key)
+    public EcdsaKeyEngine(EcdsaKey key)
         : base() {
         /* Class initialization code */
         random = new RandomBase();
@@ -26,13 +26,13 @@ internal sealed class LicenseVerifier {
     /*
      * Get a key pair suitable for signing with the configured key.
      */
-    public GeneratedKeyPair CreateLicenseKey() {
-        ECKeyPairGenerator context = new ECKeyPairGenerator();
-        ECKeyGenerationParameters transform = new ECKeyGenerationParameters(
+    public GeneratedKeyPair CreateKeyPair() {
+        ECKeyPairGenerator generator = new ECKeyPairGenerator();
+        ECKeyGenerationParameters parameters = new ECKeyGenerationParameters(
             key.Parameters,
             random);
-        context.Init(transform);
-        AsymmetricCipherKeyPair pair = context.GenerateKeyPair();
+        generator.Init(parameters);
+        AsymmetricCipherKeyPair pair = generator.GenerateKeyPair();
 
         GeneratedKeyPair result = new GeneratedKeyPair();
         Base32Codec codec = new Base32Codec();
@@ -49,7 +49,7 @@ internal sealed class LicenseVerifier {
     /*
      * Sign a message.
      */
-    public byte[] Decrypt(string keyText, byte[] data) {
+    public byte[] Sign(string keyText, byte[] data) {
         if (keyText == null) {
             throw new ArgumentNullException(StringResources.LookupString(15989));
         }
@@ -57,17 +57,17 @@ internal sealed class LicenseVerifier {
         {
             throw new ArgumentException(StringResources.LookupString(15989));
         }
-        ECPrivateKeyParameters cipherText = null;
+        ECPrivateKeyParameters privateKey = null;
         RandomBase source = null;
         ParametersWithRandom material = null;
         BigInteger[] signature = null;
         Base32Codec codec = new Base32Codec();
 
-        cipherText = new ECPrivateKeyParameters(
+        privateKey = new ECPrivateKeyParameters(
             new BigInteger(1, codec.DecodeBase32(keyText)),
             key.Parameters);
         source = ByteStreamRandom.Concat(key.Seed);
-        material = new ParametersWithRandom(cipherText, source);
+        material = new ParametersWithRandom(privateKey, source);
 
         ECDsaSigner engine = new ECDsaSigner();
         engine.Init(true, material);
