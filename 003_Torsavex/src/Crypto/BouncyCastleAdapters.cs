@@ -4,10 +4,7 @@
 using System;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.Sec;
-using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Parameters;
-using Org.BouncyCastle.Crypto.Paddings;
-using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
 
 /// <summary>
@@ -104,16 +101,6 @@ internal sealed class AlgorithmIdentifier : Org.BouncyCastle.Asn1.X509.Algorithm
         : base((DerObjectIdentifier)algorithm.ToAsn1Object(), parameters == null ? null : parameters.ToAsn1Object())
     {
     }
-
-    internal AlgorithmIdentifier(Org.BouncyCastle.Asn1.X509.AlgorithmIdentifier identifier)
-        : base(identifier.Algorithm, identifier.Parameters)
-    {
-    }
-
-    public EncodedText ObjectId
-    {
-        get { return new EncodedText(Algorithm.Id); }
-    }
 }
 
 internal sealed class EcPrivateKeyStructure : Node
@@ -140,59 +127,4 @@ internal sealed class EcPrivateKeyStructure : Node
     {
         return structure.ToAsn1Object();
     }
-}
-
-/// <summary>
-/// PKCS#8 private key info; PrivateKey and KeyData are the parsed private key structure.
-/// </summary>
-internal sealed class PrivateKeyInfoStructure : Org.BouncyCastle.Asn1.Pkcs.PrivateKeyInfo
-{
-    public PrivateKeyInfoStructure(Org.BouncyCastle.Asn1.X509.AlgorithmIdentifier algorithm, Asn1Encodable privateKey)
-        : base(algorithm, privateKey)
-    {
-    }
-
-    public AlgorithmIdentifier AlgorithmId
-    {
-        get { return new AlgorithmIdentifier(PrivateKeyAlgorithm); }
-    }
-
-    public new Asn1Object PrivateKey
-    {
-        get { return ParsePrivateKey(); }
-    }
-
-    public Asn1Object KeyData
-    {
-        get { return ParsePrivateKey(); }
-    }
-}
-
-internal static class PrivateKeyInfo
-{
-    public static PrivateKeyInfoStructure CreatePrivateKeyInfo(AsymmetricKeyParameter privateKey)
-    {
-        var info = PrivateKeyInfoFactory.CreatePrivateKeyInfo(privateKey);
-        return new PrivateKeyInfoStructure(info.PrivateKeyAlgorithm, info.ParsePrivateKey());
-    }
-}
-
-internal sealed class BufferedCipher : PaddedBufferedBlockCipher
-{
-    public BufferedCipher(IBlockCipher engine)
-        : base(new Org.BouncyCastle.Crypto.Modes.EcbBlockCipher(engine))
-    {
-    }
-
-    public BufferedCipher(IBlockCipher engine, ICipherParameters padding)
-        : base(new Org.BouncyCastle.Crypto.Modes.EcbBlockCipher(engine), (IBlockCipherPadding)padding)
-    {
-    }
-}
-
-/// <summary>
-/// The padding StringCipher hands to its cipher (PKCS#7).
-/// </summary>
-internal sealed class KeyParameters : Pkcs7Padding, ICipherParameters
-{
 }

@@ -1,5 +1,7 @@
 using System;
+using Org.BouncyCastle.Asn1.Pkcs;
 using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Utilities.IO.Pem;
 using Org.BouncyCastle.X509;
 
@@ -31,11 +33,11 @@ internal sealed class KeyPemGenerator :
     }
     private byte[] EncodePrivateKey(AsymmetricKeyParameter privateKey, out string keyType)
     {
-        PrivateKeyInfoStructure info = PrivateKeyInfo.CreatePrivateKeyInfo(privateKey);
-        EncodedText algorithm = info.AlgorithmId.ObjectId;
+        PrivateKeyInfo info = PrivateKeyInfoFactory.CreatePrivateKeyInfo(privateKey);
+        EncodedText algorithm = new EncodedText(info.PrivateKeyAlgorithm.Algorithm.Id);
         if (algorithm.Equals(MessageTable.Message01)) keyType = StringResources.LookupString(15842);
         else if (algorithm.Equals(KeyConstants.KeyText04) || algorithm.Equals(StringTable.Label007)) keyType = StringResources.LookupString(12954);
         else throw new ArgumentException(StringResources.LookupString(12903) + privateKey.GetType().FullName);
-        return info.PrivateKey.GetEncoded();
+        return info.ParsePrivateKey().GetEncoded();
     }
 }

@@ -73,7 +73,7 @@ internal sealed class KeyPemReader :
             {
                 EcPrivateKeyStructure ec = new EcPrivateKeyStructure(sequence);
                 algorithm = new AlgorithmIdentifier(StringTable.Label007, (Node)ec.GetParameters());
-                privateKey = PrivateKeyFactory.CreateKey(new PrivateKeyInfoStructure(algorithm, ec.ToAsn1Object()));
+                privateKey = PrivateKeyFactory.CreateKey(new PrivateKeyInfo(algorithm, ec.ToAsn1Object()));
                 publicBits = ec.GetPublicKey();
                 if (publicBits != null)
                     publicKey = PublicKeyFactory.CreateKey(new SubjectPublicKeyInfo(algorithm, publicBits.GetBytes()));
@@ -83,7 +83,7 @@ internal sealed class KeyPemReader :
             }
             else if (type != null && type.Length == 0)
             {
-                result = PrivateKeyFactory.CreateKey(PrivateKeyInfoStructure.GetInstance(sequence));
+                result = PrivateKeyFactory.CreateKey(PrivateKeyInfo.GetInstance(sequence));
             }
             else
             {

@@ -2,6 +2,8 @@ using System;
 using System.Text;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Modes;
+using Org.BouncyCastle.Crypto.Paddings;
 using Org.BouncyCastle.Crypto.Parameters;
 
 /// <summary>
@@ -13,8 +15,8 @@ internal sealed class StringCipher
 
 	private readonly Encoding _stringEncoding;
 	private readonly IBlockCipher _engine;
-	private BufferedCipher _cipher;
-	private ICipherParameters _parameters;
+	private PaddedBufferedBlockCipher _cipher;
+	private IBlockCipherPadding _padding;
 
 	#endregion
 
@@ -26,7 +28,7 @@ internal sealed class StringCipher
 	public StringCipher()
 	{
 		_engine = new AesEngine();
-		_parameters = new KeyParameters();
+		_padding = new Pkcs7Padding();
 		_stringEncoding = Encoding.UTF8;
 	}
 
@@ -59,7 +61,7 @@ internal sealed class StringCipher
 		byte[] result;
 		try
 		{
-			_cipher = _parameters == null ? new BufferedCipher(_engine) : new BufferedCipher(_engine, _parameters);
+			_cipher = _padding == null ? new PaddedBufferedBlockCipher(new EcbBlockCipher(_engine)) : new PaddedBufferedBlockCipher(new EcbBlockCipher(_engine), _padding);
 			_cipher.Init(encrypt, new KeyParameter(key));
 			result = _cipher.DoFinal(input);
 		}

@@ -11,6 +11,7 @@ using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities.IO.Pem;
 using Org.BouncyCastle.X509;
@@ -335,7 +336,7 @@ if (this.signatureKeys.Private == null)
 {
 throw new InvalidOperationException("Internal error: No private key data is available.");
 }
-return PrivateKeyInfo.CreatePrivateKeyInfo(this.signatureKeys.Private).KeyData.GetEncoded();
+return PrivateKeyInfoFactory.CreatePrivateKeyInfo(this.signatureKeys.Private).ParsePrivateKey().GetEncoded();
 }
 }
 
