@@ -3,7 +3,6 @@
 
 using System;
 using Org.BouncyCastle.Asn1;
-using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Security;
 
@@ -80,51 +79,10 @@ internal sealed class IndexValue : Node
     }
 }
 
-internal sealed class ObjectNode : Node
-{
-    private readonly Asn1Object value;
-
-    public ObjectNode(Asn1Object value)
-    {
-        this.value = value;
-    }
-
-    public override Asn1Object CreateSelection()
-    {
-        return value;
-    }
-}
-
 internal sealed class AlgorithmIdentifier : Org.BouncyCastle.Asn1.X509.AlgorithmIdentifier
 {
-    public AlgorithmIdentifier(EncodedText algorithm, Node parameters)
+    public AlgorithmIdentifier(EncodedText algorithm, Asn1Encodable parameters)
         : base((DerObjectIdentifier)algorithm.ToAsn1Object(), parameters == null ? null : parameters.ToAsn1Object())
     {
-    }
-}
-
-internal sealed class EcPrivateKeyStructure : Node
-{
-    private readonly ECPrivateKeyStructure structure;
-
-    public EcPrivateKeyStructure(Asn1Sequence sequence)
-    {
-        structure = ECPrivateKeyStructure.GetInstance(sequence);
-    }
-
-    public Node GetParameters()
-    {
-        Asn1Object parameters = structure.GetParameters();
-        return parameters == null ? null : new ObjectNode(parameters);
-    }
-
-    public DerBitString GetPublicKey()
-    {
-        return structure.GetPublicKey();
-    }
-
-    public override Asn1Object CreateSelection()
-    {
-        return structure.ToAsn1Object();
     }
 }

@@ -6,6 +6,7 @@ using System.Text;
 using System;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.Pkcs;
+using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Parameters;
@@ -71,8 +72,8 @@ internal sealed class KeyPemReader :
             }
             else if (type == StringResources.LookupString(12954))
             {
-                EcPrivateKeyStructure ec = new EcPrivateKeyStructure(sequence);
-                algorithm = new AlgorithmIdentifier(StringTable.Label007, (Node)ec.GetParameters());
+                ECPrivateKeyStructure ec = ECPrivateKeyStructure.GetInstance(sequence);
+                algorithm = new AlgorithmIdentifier(StringTable.Label007, ec.GetParameters());
                 privateKey = PrivateKeyFactory.CreateKey(new PrivateKeyInfo(algorithm, ec.ToAsn1Object()));
                 publicBits = ec.GetPublicKey();
                 if (publicBits != null)
