@@ -38,7 +38,7 @@ internal static class ValidationHelper
         return code == ValidationCode.Valid;
     }
 
-    public static LicenseStatus ToValidationResult(ValidationCode code)
+    public static LicenseStatus ToLicenseStatus(ValidationCode code)
     {
         switch (code)
         {
@@ -60,7 +60,7 @@ internal static class ValidationHelper
 
     public static void ThrowLicenseException(ValidationCode code, Exception innerException)
     {
-        throw new TorsavexLicenseException(ToValidationResult(code), innerException);
+        throw new TorsavexLicenseException(ToLicenseStatus(code), innerException);
     }
 
     public static void ThrowLicenseException(LicenseValidationResult result, List<LicenseValidationResult> results)

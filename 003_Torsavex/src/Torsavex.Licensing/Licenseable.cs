@@ -63,8 +63,8 @@ namespace Torsavex.Licensing
             if (license == null)
                 throw new ArgumentNullException("license");
 
-            var an = AssemblyIdentity.Parse(fullName);
-            license.Assemblies.Add(an.FullName);
+            var assemblyName = AssemblyIdentity.Parse(fullName);
+            license.Assemblies.Add(assemblyName.FullName);
 
             return license;
         }

@@ -52,7 +52,7 @@ namespace Torsavex.Licensing
                 }
                 if (null != validationResult.Result)
                 {
-                    validationResult.Result.Status = ValidationHelper.ToValidationResult(validationResult.Code);
+                    validationResult.Result.Status = ValidationHelper.ToLicenseStatus(validationResult.Code);
                     results.Add(validationResult.Result);
                 }
             }
