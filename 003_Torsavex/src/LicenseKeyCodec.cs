@@ -24,7 +24,7 @@ internal static class LicenseKeyCodec
 
     public static string FormatKey(int value, byte[] data)
     {
-        var a = new StringBuilder();
+        var key = new StringBuilder();
         var tableLength = MixTable.Length;
         var alphabetLength = Alphabet.Length;
         var buffer = new byte[data.Length + 4];
@@ -40,7 +40,7 @@ internal static class LicenseKeyCodec
             var b3 = current ^ ((mix >> 24) & 255);
             var symbol = Alphabet[(byte)((b0 | b1) ^ (b2 | b3)) % alphabetLength];
             buffer[index] = (byte)(symbol & 255);
-            a.Append(symbol);
+            key.Append(symbol);
         }
 
         var mask = BitConverter.ToInt32(buffer, 0) & 1048575;
@@ -50,18 +50,18 @@ internal static class LicenseKeyCodec
         {
             var symbol = encoded[offset];
             buffer[index + offset] = (byte)(symbol & 255);
-            a.Append(symbol);
+            key.Append(symbol);
         }
 
         var hash = new Digest(531495873).ComputeHash(buffer, 0, buffer.Length);
 
-        a.Append(Alphabet[hash[0] % alphabetLength]);
-        a.Append(Alphabet[hash[4] % alphabetLength]);
-        a.Append(Alphabet[hash[9] % alphabetLength]);
-        a.Append(Alphabet[hash[13] % alphabetLength]);
-        a.Append(Alphabet[hash[15] % alphabetLength]);
+        key.Append(Alphabet[hash[0] % alphabetLength]);
+        key.Append(Alphabet[hash[4] % alphabetLength]);
+        key.Append(Alphabet[hash[9] % alphabetLength]);
+        key.Append(Alphabet[hash[13] % alphabetLength]);
+        key.Append(Alphabet[hash[15] % alphabetLength]);
 
-        return a.ToString();
+        return key.ToString();
     }
 
     public static int ExtractSerialValue(string key)
@@ -144,24 +144,24 @@ internal static class LicenseKeyCodec
         if (key == null)
             throw new ArgumentNullException("key");
 
-        var a = new StringBuilder();
+        var grouped = new StringBuilder();
         var position = 0;
         var length = key.Length;
 
         while (position < length)
         {
             if (position != 0)
-                a.Append('-');
+                grouped.Append('-');
 
             if (position + groupSize < length)
-                a.Append(key.Substring(position, groupSize));
+                grouped.Append(key.Substring(position, groupSize));
             else
-                a.Append(key.Substring(position, length - position));
+                grouped.Append(key.Substring(position, length - position));
 
             position += groupSize;
         }
 
-        return a.ToString();
+        return grouped.ToString();
     }
 
     public static byte[] CollectHardwareFingerprint(Torsavex.Licensing.ISystemInformation systemInformation, Torsavex.Licensing.HardwareComponents components)
