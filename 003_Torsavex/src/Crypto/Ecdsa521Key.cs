@@ -20,10 +20,9 @@ internal sealed class Ecdsa521Key : EcdsaKey
 
     public Ecdsa521Key()
     {
-        X9ECParameters parameters = default(X9ECParameters);
         seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringResources.LookupString(14596), 16));
         tag = StringResources.LookupString(16334);
-        parameters = SecNamedCurves.GetByName(StringResources.LookupString(16376));
+        X9ECParameters parameters = SecNamedCurves.GetByName(StringResources.LookupString(16376));
         curve = parameters.Curve;
         domainParameters = new ECDomainParameters(parameters.Curve, parameters.G, parameters.N, parameters.H);
     }
