@@ -244,24 +244,24 @@ internal sealed class LicenseReader
 
     void DeserializeStringLicense(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.ReadBits (4);
+        var flags = (int)reader.ReadBits (4);
 
-        if (HasFlag (s0, 0))
+        if (HasFlag (flags, 0))
         {
             license.Id = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             license.IssueDate = reader.ReadNullableDateTime ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             license.ExpireDate = reader.ReadNullableDateTime ();
         }
 
-        if (HasFlag (s0, 3))
+        if (HasFlag (flags, 3))
         {
             license.Type = reader.ReadString ();
         }
@@ -269,27 +269,27 @@ internal sealed class LicenseReader
 
     void DeserializeLegacyLicense(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.ReadBits (4);
+        var flags = (int)reader.ReadBits (4);
 
-        if (HasFlag (s0, 0))
+        if (HasFlag (flags, 0))
         {
             license.Id = reader.ReadNumber ().ToString ();
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             license.ExpireDate = reader.ReadDateTime ();
         }
 
         var trial = new TrialRestriction ();
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             trial.ExpireDays = (int)reader.ReadNumber ();
             license.Restrictions.Add (trial);
         }
 
-        if (HasFlag (s0, 3))
+        if (HasFlag (flags, 3))
         {
             license.Type = reader.ReadString ();
         }
@@ -314,26 +314,26 @@ internal sealed class LicenseReader
 
     void DeserializeLicensee(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.ReadBits (4);
+        var flags = (int)reader.ReadBits (4);
 
         var licensee = new Licensee ();
 
-        if (HasFlag (s0, 0))
+        if (HasFlag (flags, 0))
         {
             licensee.Id = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             licensee.Name = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             licensee.ContactInfo = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 3))
+        if (HasFlag (flags, 3))
         {
             licensee.Company = reader.ReadString ();
         }
@@ -343,36 +343,36 @@ internal sealed class LicenseReader
 
     void DeserializeLicenseeDetails(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.ReadBits (6);
+        var flags = (int)reader.ReadBits (6);
 
         var licensee = new Licensee ();
 
-        if (HasFlag (s0, 0))
+        if (HasFlag (flags, 0))
         {
             licensee.Id = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             licensee.Name = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             licensee.ContactInfo = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 3))
+        if (HasFlag (flags, 3))
         {
             licensee.Company = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 4))
+        if (HasFlag (flags, 4))
         {
             licensee.Url = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 5))
+        if (HasFlag (flags, 5))
         {
             licensee.Data = reader.ReadBytes ();
         }
@@ -382,36 +382,36 @@ internal sealed class LicenseReader
 
     void DeserializeProduct(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.ReadBits (6);
+        var flags = (int)reader.ReadBits (6);
 
         var product = new Product();
 
-        if (HasFlag (s0, 0))
+        if (HasFlag (flags, 0))
         {
             product.Id = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             product.Name = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             product.Version = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 3))
+        if (HasFlag (flags, 3))
         {
             product.Copyright = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 4))
+        if (HasFlag (flags, 4))
         {
             product.Url = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 5))
+        if (HasFlag (flags, 5))
         {
             product.Description = reader.ReadString ();
         }
@@ -432,18 +432,18 @@ internal sealed class LicenseReader
     void DeserializeFields(StringLicense license, LicenseBinaryReader reader)
     {
         Field field;
-        var s0 = (int)reader.ReadBits (2);
+        var flags = (int)reader.ReadBits (2);
 
         var fieldId = string.Empty;
 
-        if (HasFlag (s0, 0))
+        if (HasFlag (flags, 0))
         {
             fieldId = reader.ReadString ();
         }
 
         var fieldType = string.Empty;
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             fieldType = reader.ReadString ();
         }
@@ -458,31 +458,31 @@ internal sealed class LicenseReader
 
     void DeserializeFeature(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.ReadBits (5);
+        var flags = (int)reader.ReadBits (5);
 
         var feature = new Torsavex.Licensing.Feature(reader.ReadString());
 
-        if (HasFlag (s0, 0))
+        if (HasFlag (flags, 0))
         {
             feature.Id = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             feature.ExpireDate = reader.ReadNullableDateTime ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             feature.Description = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 3))
+        if (HasFlag (flags, 3))
         {
             feature.Key = reader.ReadBytes ();
         }
 
-        if (HasFlag (s0, 4))
+        if (HasFlag (flags, 4))
         {
             feature.Data = reader.ReadBytes ();
         }
@@ -494,10 +494,10 @@ internal sealed class LicenseReader
 
     void DeserializeRestrictions(StringLicense license, LicenseBinaryReader reader)
     {
-        var s0 = (int)reader.ReadBits (3);
+        var flags = (int)reader.ReadBits (3);
 
         Restriction restriction = null;
-        switch (s0)
+        switch (flags)
         {
             case 1:
                 restriction = DeserializeBetaRestriction (reader);
@@ -526,19 +526,19 @@ internal sealed class LicenseReader
     {
         var restriction = new BetaRestriction ();
 
-        var s0 = (int)reader.ReadBits (3);
+        var flags = (int)reader.ReadBits (3);
 
-        if (HasFlag(s0, 0))
+        if (HasFlag(flags, 0))
         {
             DeserializeRestriction (reader, restriction);
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             restriction.BuildType = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             restriction.RecentChanges = reader.ReadString ();
         }
@@ -550,19 +550,19 @@ internal sealed class LicenseReader
     {
         var restriction = new DomainRestriction ();
 
-        var s0 = (int)reader.ReadBits (3);
+        var flags = (int)reader.ReadBits (3);
 
-        if (HasFlag(s0, 0))
+        if (HasFlag(flags, 0))
         {
             DeserializeRestriction (reader, restriction);
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             restriction.Domain = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             restriction.Role = reader.ReadString ();
         }
@@ -574,19 +574,19 @@ internal sealed class LicenseReader
     {
         var restriction = new HardwareRestriction ();
 
-        var s0 = (int)reader.ReadBits (3);
+        var flags = (int)reader.ReadBits (3);
 
-        if (HasFlag(s0, 0))
+        if (HasFlag(flags, 0))
         {
             DeserializeRestriction (reader, restriction);
         }
         
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             restriction.HardwareKey = reader.ReadString ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             restriction.Data = reader.ReadBytes ();
         }
@@ -598,34 +598,34 @@ internal sealed class LicenseReader
     {
         var restriction = new TrialRestriction ();
 
-        var s0 = (int)reader.ReadBits (6);
+        var flags = (int)reader.ReadBits (6);
 
-        if (HasFlag(s0, 0))
+        if (HasFlag(flags, 0))
         {
             DeserializeRestriction (reader, restriction);
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             restriction.ExpireDays = (int)reader.ReadNumber ();
         }
 
-        if (HasFlag (s0, 2))
+        if (HasFlag (flags, 2))
         {
             restriction.RunCount = (int)reader.ReadNumber ();
         }
 
-        if (HasFlag (s0, 3))
+        if (HasFlag (flags, 3))
         {
             restriction.RunInstances = (int)reader.ReadNumber ();
         }
 
-        if (HasFlag (s0, 4))
+        if (HasFlag (flags, 4))
         {
             restriction.RunTime = TimeSpan.FromTicks (reader.ReadInt64 ());
         }
 
-        if (HasFlag (s0, 5))
+        if (HasFlag (flags, 5))
         {
             restriction.Terms = reader.ReadString ();
         }
@@ -637,14 +637,14 @@ internal sealed class LicenseReader
     {
         var restriction = new UsageRestriction ();
 
-        var s0 = (int)reader.ReadBits (3);
+        var flags = (int)reader.ReadBits (3);
 
-        if (HasFlag(s0, 0))
+        if (HasFlag(flags, 0))
         {
             DeserializeRestriction (reader, restriction);
         }
 
-        if (HasFlag (s0, 1))
+        if (HasFlag (flags, 1))
         {
             restriction.Usage =
                 reader.ReadFlag ()
@@ -652,7 +652,7 @@ internal sealed class LicenseReader
                 : StringResources.LookupString (12386);
         }
 
-        if (HasFlag(s0, 2))
+        if (HasFlag(flags, 2))
         {
             restriction.CanRunInVirtualEnvironment = reader.ReadFlag();
         }
@@ -664,19 +664,19 @@ internal sealed class LicenseReader
 
     void DeserializeRestriction(LicenseBinaryReader reader, Restriction restriction)
     {
-        var s0 = (int)reader.ReadBits (3);
+        var flags = (int)reader.ReadBits (3);
 
-        if (HasFlag(s0, 0))
+        if (HasFlag(flags, 0))
         {
             restriction.Id = reader.ReadString ();
         }
 
-        if (HasFlag(s0, 1 ))
+        if (HasFlag(flags, 1 ))
         {
             reader.ReadFlag ();
         }
 
-        if (HasFlag(s0, 2))
+        if (HasFlag(flags, 2))
         {
             restriction.ExpireDate = reader.ReadNullableDateTime ();
         }
@@ -690,9 +690,9 @@ internal sealed class LicenseReader
         return serializedDataLength;
     }
 
-    static bool HasFlag(int s, int flag)
+    static bool HasFlag(int flags, int flag)
     {
-        return (s & (1 << flag)) != 0;
+        return (flags & (1 << flag)) != 0;
     }
 
     #endregion
