@@ -1,4 +1,6 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math.EC;
 
 /// <summary>
 /// The data of one ECDSA key profile: the curve, its domain, the seed of the fixed nonce and the tag it yields.
@@ -9,9 +11,9 @@ internal interface CipherOptions
 
 	byte[] KeyBlob { get; }
 
-	EcParameters KeyParams { get; }
+	ECCurve KeyParams { get; }
 
-	EcCoordinates KeyPoint { get; }
+	ECDomainParameters KeyPoint { get; }
 
 	string KeyLabel { get; }
 }
@@ -21,7 +23,7 @@ internal interface CipherOptions
 /// </summary>
 internal struct EnvelopeHeader
 {
-	public string teqxnneeepefakdqgxwayojiyfikjl;
+	public string PrivateKey;
 
-	public string teqxnneeepefakdqgxwayojiyfijjl;
+	public string PublicKey;
 }

@@ -1,4 +1,9 @@
 using System;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
 
 /// <summary>
 /// The class provides signing and verifying methods.
@@ -28,16 +33,16 @@ internal sealed class CipherService
 	/// <returns>Key pair.</returns>
 	public EnvelopeHeader BuildEnvelope ()
 	{
-		ContainerBuilder builder = new ContainerBuilder ();
-		ContainerParams parameters = new ContainerParams (m_Options.KeyPoint, m_Random);
-		builder.xcscgkgwdhxcfgrlkawgcgbcugtrmu (parameters);
-		ContainerResult keyPair = builder.xcscgkgwdhxcfgrlkawgcgbcugtrmv ();
+		ECKeyPairGenerator builder = new ECKeyPairGenerator ();
+		ECKeyGenerationParameters parameters = new ECKeyGenerationParameters (m_Options.KeyPoint, m_Random);
+		builder.Init (parameters);
+		AsymmetricCipherKeyPair keyPair = builder.GenerateKeyPair ();
 		EnvelopeHeader header = default(EnvelopeHeader);
 		Base32Encoder encoder = new Base32Encoder ();
-		EcdsaCurveNode privateKey = (EcdsaCurveNode)keyPair.oqkpiupncjnsbpqaoownnxtgeqgfql;
-		header.teqxnneeepefakdqgxwayojiyfikjl = encoder.ixytmmcuqakuhghdajdiuuhihcuwbl (privateKey.nqhkftxyawjfrdtlsjwtxrpnnorunj.ao ());
-		CipherContext publicKey = (CipherContext)keyPair.oqkpiupncjnsbpqaoownnxtgeqgeql;
-		header.teqxnneeepefakdqgxwayojiyfijjl = encoder.ixytmmcuqakuhghdajdiuuhihcuwbl (publicKey.rvnikcvvsgyvdcljaiymybmqsqmrpn.xowmshlxcjtytnnflwhyuysksvnjka ());
+		ECPrivateKeyParameters privateKey = (ECPrivateKeyParameters)keyPair.Private;
+		header.PrivateKey = encoder.Encode (privateKey.D.ToByteArray ());
+		ECPublicKeyParameters publicKey = (ECPublicKeyParameters)keyPair.Public;
+		header.PublicKey = encoder.Encode (publicKey.Q.GetEncoded ());
 		return header;
 	}
 
@@ -55,19 +60,19 @@ internal sealed class CipherService
 		throw new ArgumentException (StringDecoder.Decrypt("", 58336));
 		
 		Base32Encoder encoder = new Base32Encoder ();
-		EcdsaCurveNode privateKey = new EcdsaCurveNode (
-			new BigNumber (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (key)),
+		ECPrivateKeyParameters privateKey = new ECPrivateKeyParameters (
+			new BigInteger (encoder.Decode (key)),
 			m_Options.KeyPoint);
 		RandomByteSource dream = ByteSourceRandom.Concatenate (new byte[][] { m_Options.KeyBlob });
-		EncryptorState state = new EncryptorState (privateKey, dream);
-		StreamTransformer generator = new StreamTransformer ();
-		generator.stkvtvqpvqsdgmdwxindfvldduvivn (true, state);
-		BigNumber[] content = generator.stkvtvqpvqsdgmdwxindfvldduvivo (input);
+		ParametersWithRandom state = new ParametersWithRandom (privateKey, dream);
+		ECDsaSigner generator = new ECDsaSigner ();
+		generator.Init (true, state);
+		BigInteger[] content = generator.GenerateSignature (input);
 		
-		if (encoder.ixytmmcuqakuhghdajdiuuhihcuwbl (content[0].ao ()) != m_Options.KeyLabel)
+		if (encoder.Encode (content[0].ToByteArray ()) != m_Options.KeyLabel)
 			throw new InvalidOperationException (StringDecoder.Decrypt("", 61022));
 		
-		return content[1].ao ();
+		return content[1].ToByteArray ();
 	}
 
 	/// <summary>
@@ -89,14 +94,14 @@ internal sealed class CipherService
 			throw new ArgumentNullException (StringDecoder.Decrypt("", 62000));
 		
 		Base32Encoder encoder = new Base32Encoder ();
-		CipherContext publicKey = new CipherContext (
-			m_Options.KeyParams.qbavvirlxeavtfdwnycytcerwpddje (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (key)),
+		ECPublicKeyParameters publicKey = new ECPublicKeyParameters (
+			m_Options.KeyParams.DecodePoint (encoder.Decode (key)),
 			m_Options.KeyPoint);
-		StreamTransformer verifier = new StreamTransformer ();
-		verifier.stkvtvqpvqsdgmdwxindfvldduvivn (false, publicKey);
-		return verifier.stkvtvqpvqsdgmdwxindfvldduvivp (
+		ECDsaSigner verifier = new ECDsaSigner ();
+		verifier.Init (false, publicKey);
+		return verifier.VerifySignature (
 			message,
-			new BigNumber (encoder.ixytmmcuqakuhghdajdiuuhihcuwbm (m_Options.KeyLabel)),
-			new BigNumber (signature));
+			new BigInteger (encoder.Decode (m_Options.KeyLabel)),
+			new BigInteger (signature));
 	}
 }

@@ -1,6 +1,9 @@
-internal partial class KeyedValue : KeyPair
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Parameters;
+
+internal partial class KeyedValue : AsymmetricKeyParameter
 {
-    public KeyInfo Key
+    public DsaParameters Key
     {
         get
         {

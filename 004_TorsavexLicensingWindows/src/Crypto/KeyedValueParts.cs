@@ -1,10 +1,11 @@
 using System.IO;
+using Org.BouncyCastle.Crypto.Parameters;
 
 internal partial class KeyedValue
 {
-    private readonly KeyInfo keyValue;
+    private readonly DsaParameters keyValue;
 
-    protected KeyedValue(bool isPrivate, KeyInfo keyValue)
+    protected KeyedValue(bool isPrivate, DsaParameters keyValue)
         : base(isPrivate)
     {
         this.keyValue = keyValue;

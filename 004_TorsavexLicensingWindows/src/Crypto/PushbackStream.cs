@@ -1,4 +1,6 @@
-internal sealed partial class PushbackStream : ByteSourceBase
+using Org.BouncyCastle.Utilities.IO;
+
+internal sealed partial class PushbackStream : FilterStream
 {
     public override int ReadByte()
     {

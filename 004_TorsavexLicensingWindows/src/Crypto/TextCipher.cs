@@ -1,20 +1,25 @@
 using System;
 using System.Text;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Engines;
+using Org.BouncyCastle.Crypto.Modes;
+using Org.BouncyCastle.Crypto.Paddings;
+using Org.BouncyCastle.Crypto.Parameters;
 
 internal sealed class TextCipher
 {
 	private readonly Encoding encoding;
 
-	private readonly KeyDerivation keyDerivation;
+	private readonly IBlockCipher keyDerivation;
 
-	private CipherTransform transform;
+	private PaddedBufferedBlockCipher transform;
 
-	private CipherOptions2 options;
+	private IBlockCipherPadding options;
 
 	public TextCipher()
 	{
-		this.keyDerivation = new KeySchedule();
-		this.options = new CipherState();
+		this.keyDerivation = new AesEngine();
+		this.options = new Pkcs7Padding();
 		this.encoding = Encoding.UTF8;
 	}
 
@@ -34,11 +39,11 @@ internal sealed class TextCipher
 		byte[] result;
 		try
 		{
-			this.transform = ((this.options != null) ? new CipherTransform(this.keyDerivation, this.options) : new CipherTransform(this.keyDerivation));
-			this.transform.setKey(encrypt, new CipherInput(key));
-			result = this.transform.processBytes(input);
+			this.transform = ((this.options != null) ? new PaddedBufferedBlockCipher(new EcbBlockCipher(this.keyDerivation), this.options) : new PaddedBufferedBlockCipher(new EcbBlockCipher(this.keyDerivation)));
+			this.transform.Init(encrypt, new KeyParameter(key));
+			result = this.transform.DoFinal(input);
 		}
-		catch (CipherException exception)
+		catch (CryptoException exception)
 		{
 			throw new InvalidOperationException(exception.Message);
 		}

@@ -73,16 +73,6 @@ internal sealed class Base32Encoder : LicenseEncoder
 		return result;
 	}
 
-	public string ixytmmcuqakuhghdajdiuuhihcuwbl(byte[] data)
-	{
-		return Encode(data);
-	}
-
-	public byte[] ixytmmcuqakuhghdajdiuuhihcuwbm(string text)
-	{
-		return Decode(text);
-	}
-
 	/// <summary>
 	/// Turns the hex text of a key read from PEM into the Base32 key text the signature providers take.
 	/// </summary>

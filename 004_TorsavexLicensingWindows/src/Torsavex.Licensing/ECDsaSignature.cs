@@ -4,6 +4,10 @@ using System.Security.Cryptography;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.OpenSsl;
 
 namespace Torsavex.Licensing
 {
@@ -60,8 +64,8 @@ namespace Torsavex.Licensing
 		public void CreateKeyPair()
 		{
 			EnvelopeHeader keys = service.BuildEnvelope();
-			privateKey = keys.teqxnneeepefakdqgxwayojiyfikjl;
-			publicKey = keys.teqxnneeepefakdqgxwayojiyfijjl;
+			privateKey = keys.PrivateKey;
+			publicKey = keys.PublicKey;
 		}
 
 		public byte[] SignData(byte[] data)
@@ -114,20 +118,20 @@ namespace Torsavex.Licensing
 			{
 				Base32Encoder encoder = new Base32Encoder();
 				CipherOptions options = service.Options;
-				KeyPair key;
+				AsymmetricKeyParameter key;
 				if (publicKeyOnly)
 				{
 					if (string.IsNullOrEmpty(publicKey))
 						throw new InvalidOperationException("No public key available.");
-					key = new CipherContext(options.KeyParams.DecodePoint(encoder.Decode(publicKey)), options.KeyPoint);
+					key = new ECPublicKeyParameters(options.KeyParams.DecodePoint(encoder.Decode(publicKey)), options.KeyPoint);
 				}
 				else
 				{
 					if (string.IsNullOrEmpty(privateKey))
 						throw new InvalidOperationException("No private key available.");
-					key = new EcdsaCurveNode(new BigNumber(encoder.Decode(privateKey)), options.KeyPoint);
+					key = new ECPrivateKeyParameters(new BigInteger(encoder.Decode(privateKey)), options.KeyPoint);
 				}
-				new PemWriter(writer).WriteObject(new PemKeyObject(key));
+				new PemWriter(writer).WriteObject(new MiscPemGenerator(key));
 			}
 		}
 	}

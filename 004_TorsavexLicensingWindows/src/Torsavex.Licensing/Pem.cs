@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.OpenSsl;
 
 namespace Torsavex.Licensing
 {
@@ -13,65 +16,65 @@ namespace Torsavex.Licensing
 
 		private static ISignatureProvider ReadSignature(TextReader reader)
 		{
-			KeyPair key = null;
-			ContainerResult pair = null;
+			AsymmetricKeyParameter key = null;
+			AsymmetricCipherKeyPair pair = null;
 
 			object item;
 
-			var pemReader = new PemLineReader(reader);
+			var pemReader = new PemReader(reader);
 
-			while ((item = pemReader.ReadPemObject()) != null)
+			while ((item = pemReader.ReadObject()) != null)
 			{
-				if (item is KeyPair)
+				if (item is AsymmetricKeyParameter)
 				{
-					key = (KeyPair) item;
+					key = (AsymmetricKeyParameter) item;
 					continue;
 				}
 
-				if (item is ContainerResult)
+				if (item is AsymmetricCipherKeyPair)
 				{
-					pair = (ContainerResult) item;
+					pair = (AsymmetricCipherKeyPair) item;
 					break;
 				}
 			}
 
 			if (pair != null)
 			{
-				if (pair.PrivateKey is EcdsaCurveNode && pair.PublicKey is CipherContext)
+				if (pair.Private is ECPrivateKeyParameters && pair.Public is ECPublicKeyParameters)
 				{
 					Base32Encoder pemParser = new Base32Encoder();
-					string pubkey = pemParser.FromPem(((EcdsaCurveNode) pair.PrivateKey).Content.ToAdaptedString());
+					string privateKey = pemParser.FromPem(((ECPrivateKeyParameters) pair.Private).D.ToAdaptedString());
 
 					return ECDsaSignature.FromKeys(
-					    pemParser.FromPem(((CipherContext) pair.PublicKey).Content.ToAdaptedString()),
-						pubkey);
+					    pemParser.FromPem(((ECPublicKeyParameters) pair.Public).Q.ToAdaptedString()),
+						privateKey);
 				}
 				
-				if (pair.PrivateKey is RsaModulusNode)
+				if (pair.Private is RsaPrivateCrtKeyParameters)
 				{
-					return new RSASignature(new RSASignature.RSAKeys((RsaModulusNode) pair.PrivateKey));
+					return new RSASignature(new RSASignature.RSAKeys((RsaPrivateCrtKeyParameters) pair.Private));
 				}
 
-				if (pair.PublicKey is RsaPrivateNode)
+				if (pair.Public is RsaKeyParameters)
 				{
-					return new RSASignature(new RSASignature.RSAKeys((RsaPrivateNode) pair.PublicKey));
+					return new RSASignature(new RSASignature.RSAKeys((RsaKeyParameters) pair.Public));
 				}
 
 				throw new NotSupportedException();
 			}
 			else if (key != null)
 			{
-				if (key is CipherContext)
+				if (key is ECPublicKeyParameters)
 				{
 					Base32Encoder pemParser = new Base32Encoder();
-					var privkey = pemParser.FromPem(((CipherContext) key).Content.ToAdaptedString());
+					var publicKey = pemParser.FromPem(((ECPublicKeyParameters) key).Q.ToAdaptedString());
 
-					return ECDsaSignature.FromKeys(privkey, null);
+					return ECDsaSignature.FromKeys(publicKey, null);
 				}
 				
-				if (key is RsaPrivateNode)
+				if (key is RsaKeyParameters)
 				{
-					return new RSASignature(new RSASignature.RSAKeys((RsaPrivateNode) key));
+					return new RSASignature(new RSASignature.RSAKeys((RsaKeyParameters) key));
 				}
 
 				throw new NotSupportedException();

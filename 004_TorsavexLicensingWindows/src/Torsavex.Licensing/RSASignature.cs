@@ -3,6 +3,18 @@ using System.IO;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Asn1.Pkcs;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Digests;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.X509;
 
 namespace Torsavex.Licensing
 {
@@ -104,10 +116,10 @@ namespace Torsavex.Licensing
         public void CreateKeyPair()
         {
             // Initialize the key pair generator
-            KeyGenerationHelper _generator = new KeyGenerationHelper();
-            _generator.Init(new KeyPairGenerator(BigNumber.ValueOf(3L), new RandomByteSource(), _keySize, 25));
+            RsaKeyPairGenerator _generator = new RsaKeyPairGenerator();
+            _generator.Init(new RsaKeyGenerationParameters(BigInteger.ValueOf(3L), new RandomByteSource(), _keySize, 25));
             // Create the key pair
-            ContainerResult pair = _generator.GenerateKeyPair();
+            AsymmetricCipherKeyPair pair = _generator.GenerateKeyPair();
             // Create the Key
             _keys = new RSAKeys(pair);
         }
@@ -128,7 +140,7 @@ namespace Torsavex.Licensing
             }
 
             // Create the signer
-            PkcsSigner _signer = new PkcsSigner(new HashDigest());
+            RsaDigestSigner _signer = new RsaDigestSigner(new Sha1Digest());
             _signer.Init(true, _keys.Private);
             // Sign the data
             _signer.BlockUpdate(data, 0, data.Length);
@@ -156,7 +168,7 @@ namespace Torsavex.Licensing
             }
 
             // Create the signer
-            PkcsSigner _signer = new PkcsSigner(new HashDigest());
+            RsaDigestSigner _signer = new RsaDigestSigner(new Sha1Digest());
             _signer.Init(false, _keys.Public);
             // Verity the signature
             _signer.BlockUpdate(data, 0, data.Length);
@@ -229,11 +241,11 @@ namespace Torsavex.Licensing
             PemWriter pem = new PemWriter(writer);
             if (publicKeyOnly)
             {
-                pem.WriteObject(new PemKeyObject(_keys.Public));
+                pem.WriteObject(new MiscPemGenerator(_keys.Public));
             }
             else
             {
-                pem.WriteObject(new PemKeyObject(_keys.Private));
+                pem.WriteObject(new MiscPemGenerator(_keys.Private));
             }
         }
         /// <summary>
@@ -260,7 +272,7 @@ namespace Torsavex.Licensing
         /// <param name="data">The key data.</param>
         private void ParseKeysV1(byte[] data)
         {
-            RsaPrivateNode keyParameters = (RsaPrivateNode)KeyBlobDecoder.CreateKey(data);
+            RsaKeyParameters keyParameters = (RsaKeyParameters)PublicKeyFactory.CreateKey(data);
             _keys = new RSAKeys(keyParameters);
         }
         /// <summary>
@@ -269,16 +281,16 @@ namespace Torsavex.Licensing
         /// <param name="data">The key data.</param>
         private void ParseKeysV2(byte[] data)
         {
-            var sequence = (Asn1Sequence)Asn1Reader.FromByteArray(data);
+            var sequence = (Asn1Sequence)Asn1Object.FromByteArray(data);
             if (sequence.Count != 9)
                 throw new InvalidOperationException("The key is invalid.");
 
-            var structure = new Asn1Decoder(sequence);
+            var structure = RsaPrivateKeyStructure.GetInstance(sequence);
 
-            RsaPrivateNode pub = new RsaPrivateNode(false,
+            RsaKeyParameters pub = new RsaKeyParameters(false,
                                                     structure.Modulus,
                                                     structure.PublicExponent);
-            RsaModulusNode priv = new RsaModulusNode(structure.Modulus,
+            RsaPrivateCrtKeyParameters priv = new RsaPrivateCrtKeyParameters(structure.Modulus,
                                                      structure.PublicExponent,
                                                      structure.PrivateExponent,
                                                      structure.Prime1,
@@ -286,7 +298,7 @@ namespace Torsavex.Licensing
                                                      structure.Exponent1,
                                                      structure.Exponent2,
                                                      structure.Coefficient);
-            _keys = new RSAKeys(new ContainerResult(pub, priv));
+            _keys = new RSAKeys(new AsymmetricCipherKeyPair(pub, priv));
         }
         /// <summary>
         /// Ensures that the keys are duly loaded.
@@ -308,14 +320,14 @@ namespace Torsavex.Licensing
             EnsureKeysLoaded();
             if (publicKeyOnly)
             {
-                return KeyBlobEncoder.CreateKeyInfo(_keys.Public).GetDerEncoded();
+                return SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(_keys.Public).GetDerEncoded();
             }
             if (_keys.Private == null)
             {
                 throw new InvalidOperationException("Data does not holds a private key.");
             }
 
-            return PrivateKeyEncoder.CreatePrivateKeyInfo(_keys.Private).PrivateKey.GetEncoded();
+            return PrivateKeyInfoFactory.CreatePrivateKeyInfo(_keys.Private).ParsePrivateKey().GetEncoded();
         }
         #endregion
 
@@ -329,11 +341,11 @@ namespace Torsavex.Licensing
             /// <summary>
             /// Gets or sets the public key.
             /// </summary>
-            public RsaPrivateNode Public;
+            public RsaKeyParameters Public;
             /// <summary>
             /// Gets or sets the private key.
             /// </summary>
-            public RsaModulusNode Private;
+            public RsaPrivateCrtKeyParameters Private;
             #endregion
 
             #region Constructor
@@ -341,25 +353,25 @@ namespace Torsavex.Licensing
             /// Initializes a new instance of the RSAKeys class from multiple keys.
             /// </summary>
             /// <param name="keyPair">The key pair to save.</param>
-            public RSAKeys(ContainerResult keyPair)
+            public RSAKeys(AsymmetricCipherKeyPair keyPair)
             {
-                this.Public = (RsaPrivateNode)keyPair.Public;
-                this.Private = (RsaModulusNode)keyPair.Private;
+                this.Public = (RsaKeyParameters)keyPair.Public;
+                this.Private = (RsaPrivateCrtKeyParameters)keyPair.Private;
             }
             /// <summary>
             /// Initializes a new instance of the RSAKeys class from a private key.
             /// </summary>
             /// <param name="privateKey">The private key to hold.</param>
-            public RSAKeys(RsaModulusNode privateKey)
+            public RSAKeys(RsaPrivateCrtKeyParameters privateKey)
             {
-                this.Public = new RsaPrivateNode(false, privateKey.Modulus, privateKey.PublicExponent);
+                this.Public = new RsaKeyParameters(false, privateKey.Modulus, privateKey.PublicExponent);
                 this.Private = privateKey;
             }
             /// <summary>
             /// Initializes a new instance of the RSAKeys class from a public key.
             /// </summary>
             /// <param name="publicKey">The public key to hold.</param>
-            public RSAKeys(RsaPrivateNode publicKey)
+            public RSAKeys(RsaKeyParameters publicKey)
             {
                 this.Public = publicKey;
             }
@@ -371,7 +383,7 @@ namespace Torsavex.Licensing
             /// </summary>
             public int KeySize()
             {
-                BigNumber modulus = null;
+                BigInteger modulus = null;
                 if (this.Private != null)
                 {
                     modulus = this.Private.Modulus;

@@ -1,4 +1,8 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
 
 /// <summary>
 /// Built-in public ECDSA key data for 192-bit keys.
@@ -6,24 +10,24 @@ using Torsavex.Licensing;
 internal sealed class Ecdsa192KeyData : CipherOptions
 {
     private readonly byte[] _192FixedData;
-    private readonly EcParameters _192FixedCurveData;
-    private readonly EcCoordinates _192FixedKeyData;
+    private readonly ECCurve _192FixedCurveData;
+    private readonly ECDomainParameters _192FixedKeyData;
     private readonly string _192FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize192bit;
     public byte[] KeyBlob => _192FixedData;
-    public EcParameters KeyParams => _192FixedCurveData;
-    public EcCoordinates KeyPoint => _192FixedKeyData;
+    public ECCurve KeyParams => _192FixedCurveData;
+    public ECDomainParameters KeyPoint => _192FixedKeyData;
 
     public string KeyLabel => _192FixedComment;
 
     public Ecdsa192KeyData()
     {
-        KeyContext context = default(KeyContext);
-        _192FixedData = KeyEncoder.Encode(new BigNumber("5d49aa5a816a57bcc585894bac5c271a584ce77fa2ac6360", 16));
+        X9ECParameters context = default(X9ECParameters);
+        _192FixedData = new BigInteger("5d49aa5a816a57bcc585894bac5c271a584ce77fa2ac6360", 16).ToByteArrayUnsigned();
         _192FixedComment = "AI2HVRT4U5Q4UUOJF6JXDL7HTTJK3OVUWYZNXPD7";
-        context = KeyReader.Read("secp192r1");
-        _192FixedCurveData = context.Parameters;
-        _192FixedKeyData = new EcCoordinates(context.Parameters, context.G, context.N, context.Size);
+        context = ECNamedCurveTable.GetByName("secp192r1");
+        _192FixedCurveData = context.Curve;
+        _192FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }

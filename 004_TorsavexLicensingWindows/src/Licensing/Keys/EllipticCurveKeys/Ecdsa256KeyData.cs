@@ -1,4 +1,8 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
 
 /// <summary>
 /// Built-in public ECDSA key data for 256-bit keys.
@@ -6,25 +10,25 @@ using Torsavex.Licensing;
 internal sealed class Ecdsa256KeyData : CipherOptions
 {
     private readonly byte[] _256FixedData;
-    private readonly EcParameters _256FixedCurveData;
-    private readonly EcCoordinates _256FixedKeyData;
+    private readonly ECCurve _256FixedCurveData;
+    private readonly ECDomainParameters _256FixedKeyData;
     private readonly string _256FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize256bit;
 
     public byte[] KeyBlob => _256FixedData;
-    public EcParameters KeyParams => _256FixedCurveData;
-    public EcCoordinates KeyPoint => _256FixedKeyData;
+    public ECCurve KeyParams => _256FixedCurveData;
+    public ECDomainParameters KeyPoint => _256FixedKeyData;
 
     public string KeyLabel => _256FixedComment;
 
     public Ecdsa256KeyData()
     {
-        KeyContext context = default(KeyContext);
-        _256FixedData = KeyEncoder.Encode(new BigNumber(StringDecoder.Decrypt("", 63736)));
+        X9ECParameters context = default(X9ECParameters);
+        _256FixedData = new BigInteger(StringDecoder.Decrypt("", 63736)).ToByteArrayUnsigned();
         _256FixedComment = StringDecoder.Decrypt("", 61375);
-        context = KeyReader.Read(StringDecoder.Decrypt("", 61877));
-        _256FixedCurveData = context.Parameters;
-        _256FixedKeyData = new EcCoordinates(context.Parameters, context.G, context.N, context.Size);
+        context = ECNamedCurveTable.GetByName(StringDecoder.Decrypt("", 61877));
+        _256FixedCurveData = context.Curve;
+        _256FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }

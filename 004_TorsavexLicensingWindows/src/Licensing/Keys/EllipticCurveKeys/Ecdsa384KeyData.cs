@@ -1,4 +1,8 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
 
 /// <summary>
 /// Built-in public ECDSA key data for 384-bit keys.
@@ -6,24 +10,24 @@ using Torsavex.Licensing;
 internal sealed class Ecdsa384KeyData : CipherOptions
 {
     private readonly byte[] _384FixedData;
-    private readonly EcParameters _384FixedCurveData;
-    private readonly EcCoordinates _384FixedKeyData;
+    private readonly ECCurve _384FixedCurveData;
+    private readonly ECDomainParameters _384FixedKeyData;
     private readonly string _384FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize384bit;
     public byte[] KeyBlob => _384FixedData;
-    public EcParameters KeyParams => _384FixedCurveData;
-    public EcCoordinates KeyPoint => _384FixedKeyData;
+    public ECCurve KeyParams => _384FixedCurveData;
+    public ECDomainParameters KeyPoint => _384FixedKeyData;
 
     public string KeyLabel => _384FixedComment;
 
     public Ecdsa384KeyData()
     {
-        KeyContext context = default(KeyContext);
-        _384FixedData = KeyEncoder.Encode(new BigNumber(StringDecoder.Decrypt("", 62559), 16));
+        X9ECParameters context = default(X9ECParameters);
+        _384FixedData = new BigInteger(StringDecoder.Decrypt("", 62559), 16).ToByteArrayUnsigned();
         _384FixedComment = StringDecoder.Decrypt("", 60260);
-        context = KeyReader.Read(StringDecoder.Decrypt("", 62483));
-        _384FixedCurveData = context.Parameters;
-        _384FixedKeyData = new EcCoordinates(context.Parameters, context.G, context.N, context.Size);
+        context = ECNamedCurveTable.GetByName(StringDecoder.Decrypt("", 62483));
+        _384FixedCurveData = context.Curve;
+        _384FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }

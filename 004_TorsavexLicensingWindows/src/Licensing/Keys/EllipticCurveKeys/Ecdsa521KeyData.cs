@@ -1,4 +1,8 @@
 using Torsavex.Licensing;
+using Org.BouncyCastle.Asn1.X9;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
 
 /// <summary>
 /// Built-in public ECDSA key data for 521-bit keys.
@@ -6,24 +10,24 @@ using Torsavex.Licensing;
 internal sealed class Ecdsa521KeyData : CipherOptions
 {
     private readonly byte[] _521FixedData;
-    private readonly EcParameters _521FixedCurveData;
-    private readonly EcCoordinates _521FixedKeyData;
+    private readonly ECCurve _521FixedCurveData;
+    private readonly ECDomainParameters _521FixedKeyData;
     private readonly string _521FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize521bit;
     public byte[] KeyBlob => _521FixedData;
-    public EcParameters KeyParams => _521FixedCurveData;
-    public EcCoordinates KeyPoint => _521FixedKeyData;
+    public ECCurve KeyParams => _521FixedCurveData;
+    public ECDomainParameters KeyPoint => _521FixedKeyData;
 
     public string KeyLabel => _521FixedComment;
 
     public Ecdsa521KeyData()
     {
-        KeyContext context = default(KeyContext);
-        _521FixedData = KeyEncoder.Encode(new BigNumber(StringDecoder.Decrypt("", 60074), 16));
+        X9ECParameters context = default(X9ECParameters);
+        _521FixedData = new BigInteger(StringDecoder.Decrypt("", 60074), 16).ToByteArrayUnsigned();
         _521FixedComment = StringDecoder.Decrypt("", 60242);
-        context = KeyReader.Read(StringDecoder.Decrypt("", 61704));
-        _521FixedCurveData = context.Parameters;
-        _521FixedKeyData = new EcCoordinates(context.Parameters, context.G, context.N, context.Size);
+        context = ECNamedCurveTable.GetByName(StringDecoder.Decrypt("", 61704));
+        _521FixedCurveData = context.Curve;
+        _521FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }
