@@ -5,7 +5,7 @@ using Torsavex.Licensing;
 /// <summary>
 /// License context that resolves services from the current license services.
 /// </summary>
-internal sealed class LicenseContext2 : ILicenseContext, IServiceProvider
+internal sealed class ChainedLicenseContext : ILicenseContext, IServiceProvider
 {
 	// Fields
 	private ILicenseContext _parentContext;
@@ -24,12 +24,12 @@ internal sealed class LicenseContext2 : ILicenseContext, IServiceProvider
 	#endregion
 
 
-	#region public LicenseContext2() /////////////////////////////////////////////////
+	#region public ChainedLicenseContext() /////////////////////////////////////////////////
 
 	/// <summary>
 	/// This is the default constructor for the context.
 	/// </summary>
-	public LicenseContext2()
+	public ChainedLicenseContext()
 		{
 		}
 
