@@ -134,7 +134,7 @@ internal sealed class RestrictionXmlConverter
 
     #region Private Fields
 
-    private bool containsNewLine;
+    private bool insideSignature;
 
     #endregion Private Fields
 
@@ -162,15 +162,15 @@ internal sealed class RestrictionXmlConverter
 
     private void ProcessElement(XmlReader reader, XmlWriter writer)
     {
-        if (containsNewLine)
+        if (insideSignature)
         {
-            if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == Constants.TheNSep) containsNewLine = false;
+            if (reader.NodeType == XmlNodeType.EndElement && reader.LocalName == Constants.Signature) insideSignature = false;
             return;
         }
         switch (reader.NodeType)
         {
             case XmlNodeType.Element:
-                if (reader.LocalName != Constants.TheNSep)
+                if (reader.LocalName != Constants.Signature)
                 {
                     writer.WriteStartElement(reader.Prefix, reader.LocalName, reader.NamespaceURI);
                     writer.WriteAttributes(reader, true);
@@ -178,7 +178,7 @@ internal sealed class RestrictionXmlConverter
                     if (reader.IsEmptyElement)
                         writer.WriteEndElement();
                 }
-                else containsNewLine = !reader.IsEmptyElement;
+                else insideSignature = !reader.IsEmptyElement;
 
                 break;
             case XmlNodeType.Text: writer.WriteString(reader.Value); break;

@@ -34,7 +34,7 @@ internal static class Strings
 	public const string Features = "features";
 	public const string Feature = "feature";
 	public const string Key = "key";
-	public const string Signature = Constants.TheNSep;
+	public const string Signature = Constants.Signature;
 	public const string Algorithm = "setting";
 	public const string SignatureData = "key";
 	public const string NoSignerSpecified = "No signature provider was specified.";
@@ -47,7 +47,7 @@ internal static class Constants
 {
 	public const string Id = "id";
 	public const string ExpirationDate = "expireDate";
-	public const string TheNSep = "licensing";
+	public const string Signature = "licensing";
 	public const string PublicId = "PUBLIC";
 	public const string SystemId = "SYSTEM";
 }
