@@ -185,7 +185,7 @@ internal sealed class LicenseFile
             !string.IsNullOrEmpty(licenseInfo.Type)
         });
 
-        writer.Write((long)flags, 4);
+        writer.Write(flags, 4);
         if ((flags & 1) != 0)
             writer.Write((uint)id);
         if ((flags & 2) != 0)
@@ -209,7 +209,7 @@ internal sealed class LicenseFile
         if (flags != 0)
         {
             writer.Write(1L, 4);
-            writer.Write((long)flags, 4);
+            writer.Write(flags, 4);
             if ((flags & 1) != 0)
                 writer.Write(licenseInfo.Id);
             if ((flags & 2) != 0)
@@ -232,7 +232,7 @@ internal sealed class LicenseFile
             if (num8 != 0)
             {
                 writer.Write(3L, 4);
-                writer.Write((long)num8, 4);
+                writer.Write(num8, 4);
                 if ((num8 & 1) != 0)
                     writer.Write(licensee.Id);
                 if ((num8 & 2) != 0)
@@ -259,7 +259,7 @@ internal sealed class LicenseFile
             if (num9 != 0)
             {
                 writer.Write(4L, 4);
-                writer.Write((long)num9, 6);
+                writer.Write(num9, 6);
                 if ((num9 & 1) != 0)
                     writer.Write(product.Id);
                 if ((num9 & 2) != 0)
@@ -318,7 +318,7 @@ internal sealed class LicenseFile
                     flag
                 });
                 writer.Write(6L, 4);
-                writer.Write((long)num10, 2);
+                writer.Write(num10, 2);
                 writer.Write(field.Name);
                 if ((num10 & 1) != 0)
                     writer.Write(field.Id);
@@ -339,7 +339,7 @@ internal sealed class LicenseFile
                     feature.Data != null && feature.Data.Length != 0
                 });
                 writer.Write(7L, 4);
-                writer.Write((long)num11, 5);
+                writer.Write(num11, 5);
                 writer.Write(feature.Name);
                 if ((num11 & 1) != 0)
                     writer.Write(feature.Id);
@@ -385,7 +385,7 @@ internal sealed class LicenseFile
                     {
                         writer.Write(8L, 4);
                         writer.Write(3L, 3);
-                        writer.Write((long)num12, 3);
+                        writer.Write(num12, 3);
                         if ((num12 & 1) != 0)
                             WriteEvaluationSetup(writer, hardwareRestriction);
                         if ((num12 & 2) != 0)
@@ -406,7 +406,7 @@ internal sealed class LicenseFile
                     {
                         writer.Write(8L, 4);
                         writer.Write(2L, 3);
-                        writer.Write((long)num13, 3);
+                        writer.Write(num13, 3);
                         if ((num13 & 1) != 0)
                             WriteEvaluationSetup(writer, domainRestriction);
                         if ((num13 & 2) != 0)
@@ -428,7 +428,7 @@ internal sealed class LicenseFile
                     {
                         writer.Write(8L, 4);
                         writer.Write(5L, 3);
-                        writer.Write((long)num14, 3);
+                        writer.Write(num14, 3);
                         if ((num14 & 1) != 0)
                             WriteEvaluationSetup(writer, usageRestriction);
                         if ((num14 & 2) != 0)
@@ -449,7 +449,7 @@ internal sealed class LicenseFile
                     {
                         writer.Write(8L, 4);
                         writer.Write(1L, 3);
-                        writer.Write((long)num15, 3);
+                        writer.Write(num15, 3);
                         if ((num15 & 1) != 0)
                             WriteEvaluationSetup(writer, betaRestriction);
                         if ((num15 & 2) != 0)
