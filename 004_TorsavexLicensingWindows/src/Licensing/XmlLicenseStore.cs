@@ -64,31 +64,31 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
     }
     private void ReadLicensee(XElement element, XmlLicense license)
     {
-        XElement cf = element.Element("licensee");
-        if (cf == null)
+        XElement licenseeElement = element.Element("licensee");
+        if (licenseeElement == null)
             return;
-        var o = new Licensee();
-        o.Id = XmlValueReader.ReadString(cf, "id", "");
-        o.Name = XmlValueReader.ReadString(cf, "name", "");
-        o.Company = XmlValueReader.ReadString(cf, "company", "");
-        o.Url = XmlValueReader.ReadString(cf, "url", "");
-        o.ContactInfo = XmlValueReader.ReadString(cf, "contactInfo", "");
-        o.Data = XmlValueReader.ReadText(cf, "data");
-        license.Licensee = o;
+        var licensee = new Licensee();
+        licensee.Id = XmlValueReader.ReadString(licenseeElement, "id", "");
+        licensee.Name = XmlValueReader.ReadString(licenseeElement, "name", "");
+        licensee.Company = XmlValueReader.ReadString(licenseeElement, "company", "");
+        licensee.Url = XmlValueReader.ReadString(licenseeElement, "url", "");
+        licensee.ContactInfo = XmlValueReader.ReadString(licenseeElement, "contactInfo", "");
+        licensee.Data = XmlValueReader.ReadText(licenseeElement, "data");
+        license.Licensee = licensee;
     }
     private void ReadProduct(XElement element, XmlLicense license)
     {
-        XElement cf = element.Element("product");
-        if (cf == null)
+        XElement productElement = element.Element("product");
+        if (productElement == null)
             return;
-        var o = new Product();
-        o.Id = XmlValueReader.ReadString(cf, "id", "");
-        o.Name = XmlValueReader.ReadString(cf, "name", "");
-        o.Version = XmlValueReader.ReadString(cf, "version", "");
-        o.Url = XmlValueReader.ReadString(cf, "url", "");
-        o.Copyright = XmlValueReader.ReadString(cf, "copyright", "");
-        o.Description = XmlValueReader.ReadString(cf, "description");
-        license.Product = o;
+        var product = new Product();
+        product.Id = XmlValueReader.ReadString(productElement, "id", "");
+        product.Name = XmlValueReader.ReadString(productElement, "name", "");
+        product.Version = XmlValueReader.ReadString(productElement, "version", "");
+        product.Url = XmlValueReader.ReadString(productElement, "url", "");
+        product.Copyright = XmlValueReader.ReadString(productElement, "copyright", "");
+        product.Description = XmlValueReader.ReadString(productElement, "description");
+        license.Product = product;
     }
     private DateTime? ReadLicenseDate(XElement element, String name)
     {
@@ -115,13 +115,13 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
     }
     private void ReadComponents(XElement element, ICollection<String> components)
     {
-        XElement cf = element.Element("components");
-        if (cf == null)
+        XElement componentsElement = element.Element("components");
+        if (componentsElement == null)
             return;
-        foreach (XElement a in cf.Elements())
+        foreach (XElement component in componentsElement.Elements())
         {
-            if (a.Value != null)
-                components.Add(a.Value);
+            if (component.Value != null)
+                components.Add(component.Value);
         }
     }
     private void ReadRestrictions(XElement element, ICollection<Restriction> restrictions)
@@ -142,37 +142,36 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
     }
     private void ReadFields(XElement element, ICollection<Field> fields)
     {
-        XElement cf = element.Element("fields");
-        if (cf == null)
+        XElement fieldsElement = element.Element("fields");
+        if (fieldsElement == null)
             return;
-        foreach (XElement a in cf.Elements())
+        foreach (XElement fieldElement in fieldsElement.Elements())
         {
-            String cg = XmlValueReader.ReadString(a, "name", "");
-            if (String.IsNullOrEmpty(cg))
+            String name = XmlValueReader.ReadString(fieldElement, "name", "");
+            if (String.IsNullOrEmpty(name))
                 throw new InvalidOperationException("A 'Field' with an empty name value was detected. This is not allowed.");
-            var ce = new Field(cg, XmlValueReader.ReadString(a));
-            Field by = ce;
-            by.Id = XmlValueReader.ReadString(a, "id", "");
-            fields.Add(ce);
+            var field = new Field(name, XmlValueReader.ReadString(fieldElement));
+            field.Id = XmlValueReader.ReadString(fieldElement, "id", "");
+            fields.Add(field);
         }
     }
     private void ReadFeatures(XElement element, ICollection<Feature> features)
     {
-        XElement ch = element.Element("features");
-        if (ch == null)
+        XElement featuresElement = element.Element("features");
+        if (featuresElement == null)
             return;
-        foreach (XElement a in ch.Elements())
+        foreach (XElement featureElement in featuresElement.Elements())
         {
-            String b = XmlValueReader.ReadString(a, "name", "");
-            if (String.IsNullOrEmpty(b))
+            String name = XmlValueReader.ReadString(featureElement, "name", "");
+            if (String.IsNullOrEmpty(name))
                 throw new InvalidOperationException("Attempted to read a Feature from the license, but found a feature with no name.");
-            var ce = new Feature(b);
-            ce.Id = XmlValueReader.ReadString(a, "id", "");
-            ce.ExpireDate = XmlValueReader.ReadDate(a, "expireDate");
-            ce.Description = XmlValueReader.ReadString(a, "description");
-            ce.Data = XmlValueReader.ReadText(a, "data");
-            ce.Key = XmlValueReader.ReadText(a, "key");
-            features.Add(ce);
+            var feature = new Feature(name);
+            feature.Id = XmlValueReader.ReadString(featureElement, "id", "");
+            feature.ExpireDate = XmlValueReader.ReadDate(featureElement, "expireDate");
+            feature.Description = XmlValueReader.ReadString(featureElement, "description");
+            feature.Data = XmlValueReader.ReadText(featureElement, "data");
+            feature.Key = XmlValueReader.ReadText(featureElement, "key");
+            features.Add(feature);
         }
     }
     private Restriction CreateRestriction(XElement element, String type)
