@@ -80,7 +80,7 @@ internal sealed class HardwareInformation
 			{
 				if (this.processorType == null)
 				{
-					this.processorType = HardwareInformation.GetProcessorTypeName((HardwareInformation.ProcessorTypeCode)this.systemInfo.ProcessorType2);
+					this.processorType = HardwareInformation.GetProcessorTypeName((HardwareInformation.ProcessorTypeCode)this.systemInfo.ProcessorType);
 				}
 				return this.processorType;
 			}
@@ -92,7 +92,7 @@ internal sealed class HardwareInformation
 			{
 				if (this.processorArchitecture == null)
 				{
-					this.processorArchitecture = HardwareInformation.GetArchitectureName((HardwareInformation.ProcessorArchitectureCode)this.systemInfo.ProcessorArchitecture2);
+					this.processorArchitecture = HardwareInformation.GetArchitectureName((HardwareInformation.ProcessorArchitectureCode)this.systemInfo.ProcessorArchitecture);
 				}
 				return this.processorArchitecture;
 			}
@@ -220,8 +220,8 @@ internal sealed class HardwareInformation
 		{
 			this.systemInfo = default(HardwareInformation.NativeSystemInfo);
 			HardwareInformation.GetNativeSystemInfo(ref this.systemInfo);
-			this.processorArchitectureCode = (!Enum.IsDefined(typeof(HardwareInformation.ProcessorArchitectureCode), this.systemInfo.ProcessorArchitecture2)) ? HardwareInformation.ProcessorArchitectureCode.UNKNOWN : (HardwareInformation.ProcessorArchitectureCode)this.systemInfo.ProcessorArchitecture2;
-			this.processorTypeCode = (!Enum.IsDefined(typeof(HardwareInformation.ProcessorTypeCode), this.systemInfo.ProcessorType2)) ? HardwareInformation.ProcessorTypeCode.UNKNOWN : (HardwareInformation.ProcessorTypeCode)this.systemInfo.ProcessorType2;
+			this.processorArchitectureCode = (!Enum.IsDefined(typeof(HardwareInformation.ProcessorArchitectureCode), this.systemInfo.ProcessorArchitecture)) ? HardwareInformation.ProcessorArchitectureCode.UNKNOWN : (HardwareInformation.ProcessorArchitectureCode)this.systemInfo.ProcessorArchitecture;
+			this.processorTypeCode = (!Enum.IsDefined(typeof(HardwareInformation.ProcessorTypeCode), this.systemInfo.ProcessorType)) ? HardwareInformation.ProcessorTypeCode.UNKNOWN : (HardwareInformation.ProcessorTypeCode)this.systemInfo.ProcessorType;
 			this.CollectHardwareIds();
 		}
 
@@ -542,7 +542,7 @@ internal sealed class HardwareInformation
 
 		private struct NativeSystemInfo
 		{
-			public ushort ProcessorArchitecture2;
+			public ushort ProcessorArchitecture;
 
 			public ushort Reserved;
 
@@ -556,7 +556,7 @@ internal sealed class HardwareInformation
 
 			public uint NumberOfProcessors;
 
-			public uint ProcessorType2;
+			public uint ProcessorType;
 
 			public uint AllocationGranularity;
 
