@@ -20,10 +20,10 @@ namespace Torsavex.Licensing
             if (password == null)
                 throw new ArgumentNullException("password");
 
-            var xs = new KeyedCipher(0);
+            var keyHash = new KeyedCipher(0);
             var passwordBytes = Encoding.UTF8.GetBytes(password);
-            xs.Seed(passwordBytes, 0, passwordBytes.Length);
-            return textCipher.EncryptToBase64(self, xs.Buffer);
+            keyHash.Seed(passwordBytes, 0, passwordBytes.Length);
+            return textCipher.EncryptToBase64(self, keyHash.Buffer);
         }
 
         /// <summary>
@@ -36,10 +36,10 @@ namespace Torsavex.Licensing
             if (password == null)
                 throw new ArgumentNullException("password");
 
-            var xs = new KeyedCipher(0);
+            var keyHash = new KeyedCipher(0);
             var passwordBytes = Encoding.UTF8.GetBytes(password);
-            xs.Seed(passwordBytes, 0, passwordBytes.Length);
-            return textCipher.DecryptFromBase64(self, xs.Buffer);
+            keyHash.Seed(passwordBytes, 0, passwordBytes.Length);
+            return textCipher.DecryptFromBase64(self, keyHash.Buffer);
         }
 
         /// <summary>
@@ -52,9 +52,9 @@ namespace Torsavex.Licensing
             if (password == null)
                 throw new ArgumentNullException("password");
 
-            var xs = new KeyedCipher(0);
-            xs.Seed(password, 0, password.Length);
-            return textCipher.EncryptToBase64(self, xs.Buffer);
+            var keyHash = new KeyedCipher(0);
+            keyHash.Seed(password, 0, password.Length);
+            return textCipher.EncryptToBase64(self, keyHash.Buffer);
         }
 
         /// <summary>
@@ -67,9 +67,9 @@ namespace Torsavex.Licensing
             if (password == null)
                 throw new ArgumentNullException("password");
 
-            var xs = new KeyedCipher(0);
-            xs.Seed(password, 0, password.Length);
-            return textCipher.DecryptFromBase64(self, xs.Buffer);
+            var keyHash = new KeyedCipher(0);
+            keyHash.Seed(password, 0, password.Length);
+            return textCipher.DecryptFromBase64(self, keyHash.Buffer);
         }
     }
 
