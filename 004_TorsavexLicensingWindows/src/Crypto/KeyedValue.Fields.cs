@@ -1,4 +1,3 @@
-using System.IO;
 using Org.BouncyCastle.Crypto.Parameters;
 
 internal partial class KeyedValue
@@ -14,15 +13,5 @@ internal partial class KeyedValue
     protected bool PairEquals(KeyedValue other)
     {
         return base.Equals(other);
-    }
-}
-
-internal sealed partial class PushbackStream
-{
-    private int pushedByte = -1;
-
-    public PushbackStream(Stream stream)
-        : base(stream)
-    {
     }
 }
