@@ -11,9 +11,9 @@ internal interface CipherOptions
 
 	byte[] KeyBlob { get; }
 
-	ECCurve KeyParams { get; }
+	ECCurve Curve { get; }
 
-	ECDomainParameters KeyPoint { get; }
+	ECDomainParameters Domain { get; }
 
 	string KeyLabel { get; }
 }

@@ -31,10 +31,10 @@ internal sealed class CipherService
 	/// Generates a key pair.
 	/// </summary>
 	/// <returns>Key pair.</returns>
-	public EnvelopeHeader BuildEnvelope ()
+	public EnvelopeHeader CreateKeyPair ()
 	{
 		ECKeyPairGenerator builder = new ECKeyPairGenerator ();
-		ECKeyGenerationParameters parameters = new ECKeyGenerationParameters (m_Options.KeyPoint, m_Random);
+		ECKeyGenerationParameters parameters = new ECKeyGenerationParameters (m_Options.Domain, m_Random);
 		builder.Init (parameters);
 		AsymmetricCipherKeyPair keyPair = builder.GenerateKeyPair ();
 		EnvelopeHeader header = default(EnvelopeHeader);
@@ -52,7 +52,7 @@ internal sealed class CipherService
 	/// <param name="key">Private key.</param>
 	/// <param name="input">Input data.</param>
 	/// <returns>Signatured data.</returns>
-	public byte[] Transform (string key, byte[] input)
+	public byte[] Sign (string key, byte[] input)
 	{
 		if (key == null)
 		throw new ArgumentNullException (StringDecoder.Decrypt("", 58336));
@@ -62,9 +62,9 @@ internal sealed class CipherService
 		Base32Encoder encoder = new Base32Encoder ();
 		ECPrivateKeyParameters privateKey = new ECPrivateKeyParameters (
 			new BigInteger (encoder.Decode (key)),
-			m_Options.KeyPoint);
-		RandomByteSource dream = ByteSourceRandom.Concatenate (new byte[][] { m_Options.KeyBlob });
-		ParametersWithRandom state = new ParametersWithRandom (privateKey, dream);
+			m_Options.Domain);
+		RandomByteSource fixedRandom = ByteSourceRandom.Concatenate (new byte[][] { m_Options.KeyBlob });
+		ParametersWithRandom state = new ParametersWithRandom (privateKey, fixedRandom);
 		ECDsaSigner generator = new ECDsaSigner ();
 		generator.Init (true, state);
 		BigInteger[] content = generator.GenerateSignature (input);
@@ -95,8 +95,8 @@ internal sealed class CipherService
 		
 		Base32Encoder encoder = new Base32Encoder ();
 		ECPublicKeyParameters publicKey = new ECPublicKeyParameters (
-			m_Options.KeyParams.DecodePoint (encoder.Decode (key)),
-			m_Options.KeyPoint);
+			m_Options.Curve.DecodePoint (encoder.Decode (key)),
+			m_Options.Domain);
 		ECDsaSigner verifier = new ECDsaSigner ();
 		verifier.Init (false, publicKey);
 		return verifier.VerifySignature (

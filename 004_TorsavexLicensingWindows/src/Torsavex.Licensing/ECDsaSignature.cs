@@ -63,7 +63,7 @@ namespace Torsavex.Licensing
 
 		public void CreateKeyPair()
 		{
-			EnvelopeHeader keys = service.BuildEnvelope();
+			EnvelopeHeader keys = service.CreateKeyPair();
 			privateKey = keys.PrivateKey;
 			publicKey = keys.PublicKey;
 		}
@@ -73,7 +73,7 @@ namespace Torsavex.Licensing
 			if (string.IsNullOrEmpty(privateKey))
 				throw new InvalidOperationException("No private key available.");
 
-			return service.Transform(privateKey, SHA256.HashData(data));
+			return service.Sign(privateKey, SHA256.HashData(data));
 		}
 
 		public bool VerifyData(byte[] data, byte[] signature)
@@ -123,13 +123,13 @@ namespace Torsavex.Licensing
 				{
 					if (string.IsNullOrEmpty(publicKey))
 						throw new InvalidOperationException("No public key available.");
-					key = new ECPublicKeyParameters(options.KeyParams.DecodePoint(encoder.Decode(publicKey)), options.KeyPoint);
+					key = new ECPublicKeyParameters(options.Curve.DecodePoint(encoder.Decode(publicKey)), options.Domain);
 				}
 				else
 				{
 					if (string.IsNullOrEmpty(privateKey))
 						throw new InvalidOperationException("No private key available.");
-					key = new ECPrivateKeyParameters(new BigInteger(encoder.Decode(privateKey)), options.KeyPoint);
+					key = new ECPrivateKeyParameters(new BigInteger(encoder.Decode(privateKey)), options.Domain);
 				}
 				new PemWriter(writer).WriteObject(new MiscPemGenerator(key));
 			}

@@ -11,13 +11,13 @@ internal sealed class Ecdsa112KeyData : CipherOptions
 {
     private readonly byte[] _112FixedData;
     private readonly ECCurve _112FixedCurveData;
-    private readonly ECDomainParameters _112FixedKeyData;
+    private readonly ECDomainParameters _112FixedDomainData;
     private readonly string _112FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize112bit;
     public byte[] KeyBlob => _112FixedData;
-    public ECCurve KeyParams => _112FixedCurveData;
-    public ECDomainParameters KeyPoint => _112FixedKeyData;
+    public ECCurve Curve => _112FixedCurveData;
+    public ECDomainParameters Domain => _112FixedDomainData;
 
     public string KeyLabel => _112FixedComment;
 
@@ -28,6 +28,6 @@ internal sealed class Ecdsa112KeyData : CipherOptions
         _112FixedComment = "FJKMXUHAMD6BCJQEFS2T7YB";
         context = ECNamedCurveTable.GetByName("secp112r1");
         _112FixedCurveData = context.Curve;
-        _112FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
+        _112FixedDomainData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }

@@ -11,13 +11,13 @@ internal sealed class Ecdsa192KeyData : CipherOptions
 {
     private readonly byte[] _192FixedData;
     private readonly ECCurve _192FixedCurveData;
-    private readonly ECDomainParameters _192FixedKeyData;
+    private readonly ECDomainParameters _192FixedDomainData;
     private readonly string _192FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize192bit;
     public byte[] KeyBlob => _192FixedData;
-    public ECCurve KeyParams => _192FixedCurveData;
-    public ECDomainParameters KeyPoint => _192FixedKeyData;
+    public ECCurve Curve => _192FixedCurveData;
+    public ECDomainParameters Domain => _192FixedDomainData;
 
     public string KeyLabel => _192FixedComment;
 
@@ -28,6 +28,6 @@ internal sealed class Ecdsa192KeyData : CipherOptions
         _192FixedComment = "AI2HVRT4U5Q4UUOJF6JXDL7HTTJK3OVUWYZNXPD7";
         context = ECNamedCurveTable.GetByName("secp192r1");
         _192FixedCurveData = context.Curve;
-        _192FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
+        _192FixedDomainData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }

@@ -11,14 +11,14 @@ internal sealed class Ecdsa256KeyData : CipherOptions
 {
     private readonly byte[] _256FixedData;
     private readonly ECCurve _256FixedCurveData;
-    private readonly ECDomainParameters _256FixedKeyData;
+    private readonly ECDomainParameters _256FixedDomainData;
     private readonly string _256FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize256bit;
 
     public byte[] KeyBlob => _256FixedData;
-    public ECCurve KeyParams => _256FixedCurveData;
-    public ECDomainParameters KeyPoint => _256FixedKeyData;
+    public ECCurve Curve => _256FixedCurveData;
+    public ECDomainParameters Domain => _256FixedDomainData;
 
     public string KeyLabel => _256FixedComment;
 
@@ -29,6 +29,6 @@ internal sealed class Ecdsa256KeyData : CipherOptions
         _256FixedComment = StringDecoder.Decrypt("", 61375);
         context = ECNamedCurveTable.GetByName(StringDecoder.Decrypt("", 61877));
         _256FixedCurveData = context.Curve;
-        _256FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
+        _256FixedDomainData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }

@@ -11,13 +11,13 @@ internal sealed class Ecdsa384KeyData : CipherOptions
 {
     private readonly byte[] _384FixedData;
     private readonly ECCurve _384FixedCurveData;
-    private readonly ECDomainParameters _384FixedKeyData;
+    private readonly ECDomainParameters _384FixedDomainData;
     private readonly string _384FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize384bit;
     public byte[] KeyBlob => _384FixedData;
-    public ECCurve KeyParams => _384FixedCurveData;
-    public ECDomainParameters KeyPoint => _384FixedKeyData;
+    public ECCurve Curve => _384FixedCurveData;
+    public ECDomainParameters Domain => _384FixedDomainData;
 
     public string KeyLabel => _384FixedComment;
 
@@ -28,6 +28,6 @@ internal sealed class Ecdsa384KeyData : CipherOptions
         _384FixedComment = StringDecoder.Decrypt("", 60260);
         context = ECNamedCurveTable.GetByName(StringDecoder.Decrypt("", 62483));
         _384FixedCurveData = context.Curve;
-        _384FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
+        _384FixedDomainData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }

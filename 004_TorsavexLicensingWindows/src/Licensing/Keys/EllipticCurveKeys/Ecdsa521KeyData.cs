@@ -11,13 +11,13 @@ internal sealed class Ecdsa521KeyData : CipherOptions
 {
     private readonly byte[] _521FixedData;
     private readonly ECCurve _521FixedCurveData;
-    private readonly ECDomainParameters _521FixedKeyData;
+    private readonly ECDomainParameters _521FixedDomainData;
     private readonly string _521FixedComment;
 
     public ECDsaKeySize KeySize => ECDsaKeySize.KeySize521bit;
     public byte[] KeyBlob => _521FixedData;
-    public ECCurve KeyParams => _521FixedCurveData;
-    public ECDomainParameters KeyPoint => _521FixedKeyData;
+    public ECCurve Curve => _521FixedCurveData;
+    public ECDomainParameters Domain => _521FixedDomainData;
 
     public string KeyLabel => _521FixedComment;
 
@@ -28,6 +28,6 @@ internal sealed class Ecdsa521KeyData : CipherOptions
         _521FixedComment = StringDecoder.Decrypt("", 60242);
         context = ECNamedCurveTable.GetByName(StringDecoder.Decrypt("", 61704));
         _521FixedCurveData = context.Curve;
-        _521FixedKeyData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
+        _521FixedDomainData = new ECDomainParameters(context.Curve, context.G, context.N, context.H);
     }
 }
