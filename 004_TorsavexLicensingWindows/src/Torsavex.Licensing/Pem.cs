@@ -3,6 +3,7 @@ using System.IO;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Utilities.Encoders;
 
 namespace Torsavex.Licensing
 {
@@ -43,10 +44,10 @@ namespace Torsavex.Licensing
 				if (pair.Private is ECPrivateKeyParameters && pair.Public is ECPublicKeyParameters)
 				{
 					Base32Encoder pemParser = new Base32Encoder();
-					string privateKey = pemParser.FromPem(((ECPrivateKeyParameters) pair.Private).D.ToAdaptedString());
+					string privateKey = pemParser.FromPem(Hex.ToHexString(((ECPrivateKeyParameters) pair.Private).D.ToByteArray()));
 
 					return ECDsaSignature.FromKeys(
-					    pemParser.FromPem(((ECPublicKeyParameters) pair.Public).Q.ToAdaptedString()),
+					    pemParser.FromPem(Hex.ToHexString(((ECPublicKeyParameters) pair.Public).Q.GetEncoded())),
 						privateKey);
 				}
 				
@@ -67,7 +68,7 @@ namespace Torsavex.Licensing
 				if (key is ECPublicKeyParameters)
 				{
 					Base32Encoder pemParser = new Base32Encoder();
-					var publicKey = pemParser.FromPem(((ECPublicKeyParameters) key).Q.ToAdaptedString());
+					var publicKey = pemParser.FromPem(Hex.ToHexString(((ECPublicKeyParameters) key).Q.GetEncoded()));
 
 					return ECDsaSignature.FromKeys(publicKey, null);
 				}
