@@ -1,13 +1,4 @@
-using System.Collections.Generic;
 using Torsavex.Licensing;
-
-/// <summary>
-/// A source of parsed licenses.
-/// </summary>
-internal interface LicenseSourceBase
-{
-	IEnumerable<ILicense> Licenses { get; }
-}
 
 /// <summary>
 /// The outcome of checking one license: the internal status code, the public result and the error met.
