@@ -1,81 +1,107 @@
-internal sealed partial class CommandRegistry
-{
-    internal partial class PrimaryProfile : DecoderBase
-    {
-        protected override CipherEntry CreateResult() {
-            BigNumber curveA = CommandRegistry.Create(StringTable.Get("", 59787));
-            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 58130));
-            byte[] seed = ByteConverter.Decode(StringTable.Get("", 63404));
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 62594));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
-            Block curve = new Frame(193, 15, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60483)));
-            return new CipherEntry(curve, basePoint, order, cofactor, seed);
-        }
-
-        internal static readonly DecoderBase PrimaryInstance = new CommandRegistry.PrimaryProfile();
-    }
-
-    internal class SecondaryProfile : DecoderBase
-    {
-        private SecondaryProfile() {
-        }
-
-        protected override CipherEntry CreateResult() {
-            BigNumber curveA = CommandRegistry.Create(StringTable.Get("", 63456));
-            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 57944));
-            byte[] seed = ByteConverter.Decode(StringTable.Get("", 60943));
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 58007));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
-            Block curve = new Frame(193, 15, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 62457)));
-            return new CipherEntry(curve, basePoint, order, cofactor, seed);
-        }
-
-        internal static readonly DecoderBase SecondaryInstance = new CommandRegistry.SecondaryProfile();
-    }
-
-    internal class TertiaryProfile : DecoderBase
-    {
-        private TertiaryProfile() {
-        }
-
-        protected override CipherEntry CreateResult() {
-            BigNumber curveA = BigNumber.Zero;
-            BigNumber curveB = BigNumber.ValueOf(1L);
-            byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 58957));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
-            Block curve = new Frame(233, 74, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60049)));
-            return new CipherEntry(curve, basePoint, order, cofactor, seed);
-        }
-
-        internal static readonly DecoderBase TertiaryInstance = new CommandRegistry.TertiaryProfile();
-    }
-
-    internal class QuaternaryProfile : DecoderBase
-    {
-        private QuaternaryProfile() {
-        }
-
-        protected override CipherEntry CreateResult() {
-            BigNumber curveA = BigNumber.ValueOf(1L);
-            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 63264));
-            byte[] seed = ByteConverter.Decode(StringTable.Get("", 60705));
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 60693));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
-            Block curve = new Frame(233, 74, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 59415)));
-            return new CipherEntry(curve, basePoint, order, cofactor, seed);
-        }
-
-        internal static readonly DecoderBase QuaternaryInstance = new CommandRegistry.QuaternaryProfile();
-    }
-
-    internal partial class EmptyProfile : DecoderBase
-    {
-        private EmptyProfile() {
-        }
-    }
+internal sealed partial class CommandRegistry {
+	private static readonly global::System.Collections.IDictionary byName;
+	private static readonly global::System.Collections.IDictionary byType;
+	private static readonly global::System.Collections.IDictionary typeNames;
+	private CommandRegistry()
+	{
+	}
+	private static BigNumber Create(string text)
+	{
+		return new BigNumber(1, ByteConverter.ToBytes(text));
+	}
+	private static void Register(string name, Handler handler, DecoderBase decoder)
+	{
+		byName.Add((object)name, (object)handler);
+		typeNames.Add((object)handler, (object)name);
+		byType.Add((object)handler, (object)decoder);
+	}
+	static CommandRegistry()
+	{
+		byName = DictionaryFactory.Create();
+		byType = DictionaryFactory.Create();
+		typeNames = DictionaryFactory.Create();
+		Register(StringTable.Get("", 59730), LicenseKeys.AltKeyW, CommandRegistry.BasicLicenseBuilder.BasicInstance);
+		Register(StringTable.Get("", 58144), LicenseKeys.AltKeyX, CommandRegistry.ExtendedLicenseBuilder.ExtendedInstance);
+		Register(StringTable.Get("", 61196), LicenseKeys.KeyK, CommandRegistry.TrialLicenseBuilder.TrialInstance);
+		Register(StringTable.Get("", 61463), LicenseKeys.KeyL, CommandRegistry.StandardLicenseBuilder.StandardInstance);
+		Register(StringTable.Get("", 59484), LicenseKeys.AltKeyZ, CommandRegistry.DefaultLicenseBuilder.DefaultInstance);
+		Register(StringTable.Get("", 63343), LicenseKeys.AltKeyY, CommandRegistry.EntryH.Instance);
+		Register(StringTable.Get("", 59686), LicenseKeys.KeyM, CommandRegistry.EntryI.Instance);
+		Register(StringTable.Get("", 62739), LicenseKeys.KeyN, CommandRegistry.EntryJ.Instance);
+		Register(StringTable.Get("", 62579), LicenseKeys.KeyW, CommandRegistry.EntryK.Instance);
+		Register(StringTable.Get("", 59750), LicenseKeys.KeyO, CommandRegistry.EntryL.Instance);
+		Register(StringTable.Get("", 58965), LicenseKeys.KeyP, CommandRegistry.EntryM.Instance);
+		Register(StringTable.Get("", 60020), LicenseKeys.KeyA, CommandRegistry.EntryN.Instance);
+		Register(StringTable.Get("", 62463), LicenseKeys.KeyX, CommandRegistry.EntryO.Instance);
+		Register(StringTable.Get("", 57965), LicenseKeys.KeyQ, CommandRegistry.EntryP.Instance);
+		Register(StringTable.Get("", 58559), LicenseKeys.KeyR, CommandRegistry.EntryQ.Instance);
+		Register(StringTable.Get("", 59400), LicenseKeys.AltKeyU, CommandRegistry.EntryR.Instance);
+		Register(StringTable.Get("", 63412), LicenseKeys.AltKeyV, CommandRegistry.EntryS.Instance);
+		Register(StringTable.Get("", 58592), LicenseKeys.KeyE, CommandRegistry.EntryT.Instance);
+		Register(StringTable.Get("", 58182), LicenseKeys.KeyF, CommandRegistry.EntryU.Instance);
+		Register(StringTable.Get("", 57659), LicenseKeys.AltKeyR, CommandRegistry.EntryV.Instance);
+		Register(StringTable.Get("", 60050), LicenseKeys.AltKeyS, CommandRegistry.EntryW.Instance);
+		Register(StringTable.Get("", 60872), LicenseKeys.KeyB, CommandRegistry.EntryX.Instance);
+		Register(StringTable.Get("", 62675), LicenseKeys.KeyG, CommandRegistry.PrimaryProfile.PrimaryInstance);
+		Register(StringTable.Get("", 60518), LicenseKeys.KeyH, CommandRegistry.SecondaryProfile.SecondaryInstance);
+		Register(StringTable.Get("", 62162), LicenseKeys.KeyI, CommandRegistry.TertiaryProfile.TertiaryInstance);
+		Register(StringTable.Get("", 57957), LicenseKeys.KeyJ, CommandRegistry.QuaternaryProfile.QuaternaryInstance);
+		Register(StringTable.Get("", 58124), LicenseKeys.AltKeyT, CommandRegistry.EmptyProfile.FirstInstance);
+		Register(StringTable.Get("", 60199), LicenseKeys.KeyC, CommandRegistry.SecondDecoder.SecondInstance);
+		Register(StringTable.Get("", 63267), LicenseKeys.KeyD, CommandRegistry.ThirdDecoder.ThirdInstance);
+		Register(StringTable.Get("", 63088), LicenseKeys.KeyS, CommandRegistry.CodeSource.FourthInstance);
+		Register(StringTable.Get("", 59567), LicenseKeys.KeyT, CommandRegistry.EmptyDecoder.Instance);
+		Register(StringTable.Get("", 62646), LicenseKeys.KeyU, CommandRegistry.DecoderH.Instance);
+		Register(StringTable.Get("", 57496), LicenseKeys.KeyV, CommandRegistry.DecoderI.Instance);
+	}
+	public static CipherEntry FindByName(string name)
+	{
+		Handler handler = (Handler)byName[(object)name.ToLowerInvariant()];
+		if (handler != null)
+		{
+			return FindByType(handler);
+		}
+		return null;
+	}
+	public static CipherEntry FindByType(Handler handler)
+	{
+		DecoderBase decoder = (DecoderBase)byType[(object)handler];
+		if (decoder != null)
+		{
+			return decoder.Entry;
+		}
+		return null;
+	}
+	internal static int MapCode(int code)
+	{
+		switch (code)
+		{
+		case 117:
+			return 10;
+		case 118:
+			return 243;
+		case 119:
+			return -20;
+		case 124:
+			return 245;
+		case 126:
+			return 251;
+		case 127:
+			return 252;
+		case 128:
+			return -251;
+		case 129:
+			return -249;
+		case 130:
+			return 248;
+		case 131:
+			return -253;
+		case 134:
+			return -252;
+		case 135:
+			return -250;
+		default:
+			return -1;
+		}
+	}
 }

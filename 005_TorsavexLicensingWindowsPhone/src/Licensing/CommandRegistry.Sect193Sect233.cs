@@ -1,0 +1,81 @@
+internal sealed partial class CommandRegistry
+{
+    internal partial class PrimaryProfile : DecoderBase
+    {
+        protected override CipherEntry CreateResult() {
+            BigNumber curveA = CommandRegistry.Create(StringTable.Get("", 59787));
+            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 58130));
+            byte[] seed = ByteConverter.Decode(StringTable.Get("", 63404));
+            BigNumber order = CommandRegistry.Create(StringTable.Get("", 62594));
+            BigNumber cofactor = BigNumber.ValueOf(2L);
+            Block curve = new Frame(193, 15, curveA, curveB, order, cofactor);
+            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60483)));
+            return new CipherEntry(curve, basePoint, order, cofactor, seed);
+        }
+
+        internal static readonly DecoderBase PrimaryInstance = new CommandRegistry.PrimaryProfile();
+    }
+
+    internal class SecondaryProfile : DecoderBase
+    {
+        private SecondaryProfile() {
+        }
+
+        protected override CipherEntry CreateResult() {
+            BigNumber curveA = CommandRegistry.Create(StringTable.Get("", 63456));
+            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 57944));
+            byte[] seed = ByteConverter.Decode(StringTable.Get("", 60943));
+            BigNumber order = CommandRegistry.Create(StringTable.Get("", 58007));
+            BigNumber cofactor = BigNumber.ValueOf(2L);
+            Block curve = new Frame(193, 15, curveA, curveB, order, cofactor);
+            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 62457)));
+            return new CipherEntry(curve, basePoint, order, cofactor, seed);
+        }
+
+        internal static readonly DecoderBase SecondaryInstance = new CommandRegistry.SecondaryProfile();
+    }
+
+    internal class TertiaryProfile : DecoderBase
+    {
+        private TertiaryProfile() {
+        }
+
+        protected override CipherEntry CreateResult() {
+            BigNumber curveA = BigNumber.Zero;
+            BigNumber curveB = BigNumber.ValueOf(1L);
+            byte[] seed = null;
+            BigNumber order = CommandRegistry.Create(StringTable.Get("", 58957));
+            BigNumber cofactor = BigNumber.ValueOf(4L);
+            Block curve = new Frame(233, 74, curveA, curveB, order, cofactor);
+            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60049)));
+            return new CipherEntry(curve, basePoint, order, cofactor, seed);
+        }
+
+        internal static readonly DecoderBase TertiaryInstance = new CommandRegistry.TertiaryProfile();
+    }
+
+    internal class QuaternaryProfile : DecoderBase
+    {
+        private QuaternaryProfile() {
+        }
+
+        protected override CipherEntry CreateResult() {
+            BigNumber curveA = BigNumber.ValueOf(1L);
+            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 63264));
+            byte[] seed = ByteConverter.Decode(StringTable.Get("", 60705));
+            BigNumber order = CommandRegistry.Create(StringTable.Get("", 60693));
+            BigNumber cofactor = BigNumber.ValueOf(2L);
+            Block curve = new Frame(233, 74, curveA, curveB, order, cofactor);
+            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 59415)));
+            return new CipherEntry(curve, basePoint, order, cofactor, seed);
+        }
+
+        internal static readonly DecoderBase QuaternaryInstance = new CommandRegistry.QuaternaryProfile();
+    }
+
+    internal partial class EmptyProfile : DecoderBase
+    {
+        private EmptyProfile() {
+        }
+    }
+}
