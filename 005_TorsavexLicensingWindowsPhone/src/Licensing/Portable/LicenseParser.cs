@@ -82,7 +82,7 @@ internal sealed class LicenseParser
     catch (Exception)
     {
       // The license is faulty
-      throw new TorsavexLicenseException(ErrorMessages.r(0));
+      throw new TorsavexLicenseException(ErrorMessages.GetStatus(0));
     }
   }
 
@@ -133,9 +133,9 @@ internal sealed class LicenseParser
     var ms = new MemoryStream(bytes);
     using (var sr = new BitReader(ms))
     {
-      sr.ac(this.MaskSize);
+      sr.SkipBytes(this.MaskSize);
 
-      int id = (int)sr.ekswsasqibdltwcjpobbxhbrlmaogu(4);
+      int id = (int)sr.ReadBits(4);
       var license = new StringLicense();
 
       while (id != 0)
@@ -192,7 +192,7 @@ internal sealed class LicenseParser
           break;
         }
 
-        id = (int)sr.ekswsasqibdltwcjpobbxhbrlmaogu(4);
+        id = (int)sr.ReadBits(4);
       }
 
       int length = rawDataLength(license, sr) - this.MaskSize;
@@ -203,52 +203,52 @@ internal sealed class LicenseParser
 
   void BuildLicense(StringLicense license, BitReader sr)
   {
-    var fields = (int)sr.ekswsasqibdltwcjpobbxhbrlmaogu(4);
+    var fields = (int)sr.ReadBits(4);
 
     license.Id = string.Empty;
 
     if (isBitSet(fields, 0))
     {
-      license.Id = $"{license.Id}{sr.y()}";
+      license.Id = $"{license.Id}{sr.ReadString()}";
     }
 
     if (isBitSet(fields, 1))
     {
-      license.IssueDate = sr.ekswsasqibdltwcjpobbxhbrlmapgu();
+      license.IssueDate = sr.ReadDateTime();
     }
 
     if (isBitSet(fields, 2))
     {
-      license.ExpireDate = sr.ekswsasqibdltwcjpobbxhbrlmapgu();
+      license.ExpireDate = sr.ReadDateTime();
     }
 
     if (isBitSet(fields, 3))
     {
-      license.Type = sr.y();
+      license.Type = sr.ReadString();
     }
   }
 
   void BuildAssemblyVersionLicense(StringLicense license, BitReader sr)
   {
-    var fields = (int)sr.ekswsasqibdltwcjpobbxhbrlmaogu(4);
+    var fields = (int)sr.ReadBits(4);
 
     license.Id = string.Empty;
 
     if (isBitSet(fields, 0))
     {
-      license.Id = $"{license.Id}{sr.aa()}";
+      license.Id = $"{license.Id}{sr.ReadUInt()}";
     }
 
     if (isBitSet(fields, 1))
     {
-      license.ExpireDate = sr.z();
+      license.ExpireDate = sr.ReadDate();
     }
 
     var trial = new TrialRestriction();
 
     if (isBitSet(fields, 2))
     {
-      sr.aa();
+      sr.ReadUInt();
     }
 
     trial.ExpireDays = 3;
@@ -259,18 +259,18 @@ internal sealed class LicenseParser
 
     if (isBitSet(fields, 3))
     {
-      license.Type = sr.y();
+      license.Type = sr.ReadString();
     }
   }
 
   void BuildAssemblyLicense(StringLicense license, BitReader streamReader)
   {
-    string name = streamReader.y();
-    string version = streamReader.y();
+    string name = streamReader.ReadString();
+    string version = streamReader.ReadString();
 
     var entry = new LicenseEntry(name, version);
-    entry.Edition = streamReader.y();
-    entry.Signature = streamReader.y();
+    entry.Edition = streamReader.ReadString();
+    entry.Signature = streamReader.ReadString();
 
     string assembly = entry.ToString();
     if (!string.IsNullOrEmpty(assembly))
@@ -282,7 +282,7 @@ internal sealed class LicenseParser
   Restriction BuildBetaRestriction(BitReader reader)
   {
     var model = new BetaRestriction();
-    int fields = (int)reader.ekswsasqibdltwcjpobbxhbrlmaogu(3);
+    int fields = (int)reader.ReadBits(3);
 
     if (isBitSet(fields, byte.MinValue))
     {
@@ -291,12 +291,12 @@ internal sealed class LicenseParser
 
     if (isBitSet(fields, 1))
     {
-      model.BuildType = reader.y();
+      model.BuildType = reader.ReadString();
     }
 
     if (isBitSet(fields, 2))
     {
-      model.RecentChanges = reader.y();
+      model.RecentChanges = reader.ReadString();
     }
 
     return model;
@@ -305,7 +305,7 @@ internal sealed class LicenseParser
   Restriction BuildDomainRestriction(BitReader reader)
   {
     var model = new DomainRestriction();
-    int fields = (int)reader.ekswsasqibdltwcjpobbxhbrlmaogu(3);
+    int fields = (int)reader.ReadBits(3);
 
     if (isBitSet(fields, byte.MinValue))
     {
@@ -314,12 +314,12 @@ internal sealed class LicenseParser
 
     if (isBitSet(fields, 1))
     {
-      model.Domain = reader.y();
+      model.Domain = reader.ReadString();
     }
 
     if (isBitSet(fields, 2))
     {
-      model.Role = reader.y();
+      model.Role = reader.ReadString();
     }
 
     return model;
@@ -328,7 +328,7 @@ internal sealed class LicenseParser
   Restriction BuildHardwareRestriction(BitReader reader)
   {
     var model = new HardwareRestriction();
-    int fields = (int)reader.ekswsasqibdltwcjpobbxhbrlmaogu(3);
+    int fields = (int)reader.ReadBits(3);
 
     if (isBitSet(fields, byte.MinValue))
     {
@@ -337,12 +337,12 @@ internal sealed class LicenseParser
 
     if (isBitSet(fields, 1))
     {
-      model.HardwareKey = reader.y();
+      model.HardwareKey = reader.ReadString();
     }
 
     if (isBitSet(fields, 2))
     {
-      model.Data = reader.ab();
+      model.Data = reader.ReadBytes();
     }
 
     return model;
@@ -351,7 +351,7 @@ internal sealed class LicenseParser
   Restriction BuildTrialRestriction(BitReader reader)
   {
     var model = new TrialRestriction();
-    int fields = (int)reader.ekswsasqibdltwcjpobbxhbrlmaogu(6);
+    int fields = (int)reader.ReadBits(6);
 
     if (isBitSet(fields, byte.MinValue))
     {
@@ -360,27 +360,27 @@ internal sealed class LicenseParser
 
     if (isBitSet(fields, 1))
     {
-      model.ExpireDays = (int)reader.aa();
+      model.ExpireDays = (int)reader.ReadUInt();
     }
 
     if (isBitSet(fields, 2))
     {
-      model.RunCount = (int)reader.aa();
+      model.RunCount = (int)reader.ReadUInt();
     }
 
     if (isBitSet(fields, 3))
     {
-      model.RunInstances = (int)reader.aa();
+      model.RunInstances = (int)reader.ReadUInt();
     }
 
     if (isBitSet(fields, 4))
     {
-      model.RunTime = TimeSpan.FromTicks(reader.w());
+      model.RunTime = TimeSpan.FromTicks(reader.ReadInt64());
     }
 
     if (isBitSet(fields, 5))
     {
-      reader.y();
+      reader.ReadString();
     }
 
     model.ExpireDays = 3;
@@ -391,7 +391,7 @@ internal sealed class LicenseParser
   Restriction BuildUsageRestriction(BitReader reader)
   {
     var model = new UsageRestriction();
-    int fields = (int)reader.ekswsasqibdltwcjpobbxhbrlmaogu(3);
+    int fields = (int)reader.ReadBits(3);
 
     if (isBitSet(fields, byte.MinValue))
     {
@@ -400,12 +400,12 @@ internal sealed class LicenseParser
 
     if (isBitSet(fields, 1))
     {
-      model.Usage = reader.u() ? "Any" : "Internal";
+      model.Usage = reader.ReadBoolean() ? "Any" : "Internal";
     }
 
     if (isBitSet(fields, 2))
     {
-      model.CanRunInVirtualEnvironment = reader.u();
+      model.CanRunInVirtualEnvironment = reader.ReadBoolean();
     }
 
     return model;
@@ -413,49 +413,49 @@ internal sealed class LicenseParser
 
   void BuildRestriction(BitReader reader, Restriction restriction)
   {
-    int fields = (int)reader.ekswsasqibdltwcjpobbxhbrlmaogu(3);
+    int fields = (int)reader.ReadBits(3);
 
     restriction.Id = string.Empty;
 
     if (isBitSet(fields, byte.MinValue))
     {
-      restriction.Id += reader.y();
+      restriction.Id += reader.ReadString();
     }
 
     if (isBitSet(fields, 1))
     {
-      reader.u();
+      reader.ReadBoolean();
     }
 
     if (isBitSet(fields, 2))
     {
-      restriction.ExpireDate = reader.ekswsasqibdltwcjpobbxhbrlmapgu();
+      restriction.ExpireDate = reader.ReadDateTime();
     }
   }
 
   private void BuildLicenseeLicense(StringLicense license, BitReader streamReader)
   {
-    int fields = (int)streamReader.ekswsasqibdltwcjpobbxhbrlmaogu(4);
+    int fields = (int)streamReader.ReadBits(4);
     var licensee = new Licensee();
 
     if (isBitSet(fields, 0))
     {
-      licensee.Id = streamReader.y();
+      licensee.Id = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 1))
     {
-      licensee.Name = streamReader.y();
+      licensee.Name = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 2))
     {
-      licensee.ContactInfo = streamReader.y();
+      licensee.ContactInfo = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 3))
     {
-      licensee.Company = streamReader.y();
+      licensee.Company = streamReader.ReadString();
     }
 
     license.Licensee = licensee;
@@ -463,37 +463,37 @@ internal sealed class LicenseParser
 
   private void BuildTaggedLicenseeLicense(StringLicense license, BitReader streamReader)
   {
-    int fields = (int)streamReader.ekswsasqibdltwcjpobbxhbrlmaogu(6);
+    int fields = (int)streamReader.ReadBits(6);
     var licensee = new Licensee();
 
     if (isBitSet(fields, 0))
     {
-      licensee.Id = streamReader.y();
+      licensee.Id = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 1))
     {
-      licensee.Name = streamReader.y();
+      licensee.Name = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 2))
     {
-      licensee.ContactInfo = streamReader.y();
+      licensee.ContactInfo = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 3))
     {
-      licensee.Company = streamReader.y();
+      licensee.Company = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 4))
     {
-      licensee.Url = streamReader.y();
+      licensee.Url = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 5))
     {
-      licensee.Data = streamReader.ab();
+      licensee.Data = streamReader.ReadBytes();
     }
 
     license.Licensee = licensee;
@@ -501,37 +501,37 @@ internal sealed class LicenseParser
 
   private void BuildProductLicense(StringLicense license, BitReader streamReader)
   {
-    int fields = (int)streamReader.ekswsasqibdltwcjpobbxhbrlmaogu(6);
+    int fields = (int)streamReader.ReadBits(6);
     var product = new Product();
 
     if (isBitSet(fields, 0))
     {
-      product.Id = streamReader.y();
+      product.Id = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 1))
     {
-      product.Name = streamReader.y();
+      product.Name = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 2))
     {
-      product.Version = streamReader.y();
+      product.Version = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 3))
     {
-      product.Copyright = streamReader.y();
+      product.Copyright = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 4))
     {
-      product.Url = streamReader.y();
+      product.Url = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 5))
     {
-      product.Description = streamReader.y();
+      product.Description = streamReader.ReadString();
     }
 
     license.Product = product;
@@ -539,7 +539,7 @@ internal sealed class LicenseParser
 
   void BuildComponentsLicense(StringLicense license, BitReader streamReader)
   {
-    string component = streamReader.y();
+    string component = streamReader.ReadString();
     if (!string.IsNullOrEmpty(component))
     {
       license.Components.Add(component);
@@ -548,16 +548,16 @@ internal sealed class LicenseParser
 
   private void BuildFieldsLicense(StringLicense license, BitReader streamReader)
   {
-    int fields = (int)streamReader.ekswsasqibdltwcjpobbxhbrlmaogu(2);
-    string data = streamReader.y();
+    int fields = (int)streamReader.ReadBits(2);
+    string data = streamReader.ReadString();
     string name = string.Empty;
 
     if (isBitSet(fields, 0))
     {
-      name = streamReader.y();
+      name = streamReader.ReadString();
     }
 
-    byte[] keyBytes = streamReader.ab();
+    byte[] keyBytes = streamReader.ReadBytes();
 
     if (isBitSet(fields, 1))
     {
@@ -572,32 +572,32 @@ internal sealed class LicenseParser
 
   void BuildFeaturesLicense(StringLicense license, BitReader streamReader)
   {
-    int fields = (int)streamReader.ekswsasqibdltwcjpobbxhbrlmaogu(5);
-    var feature = new Feature(streamReader.y());
+    int fields = (int)streamReader.ReadBits(5);
+    var feature = new Feature(streamReader.ReadString());
 
     if (isBitSet(fields, 0))
     {
-      feature.Id = streamReader.y();
+      feature.Id = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 1))
     {
-      feature.ExpireDate = streamReader.ekswsasqibdltwcjpobbxhbrlmapgu();
+      feature.ExpireDate = streamReader.ReadDateTime();
     }
 
     if (isBitSet(fields, 2))
     {
-      feature.Description = streamReader.y();
+      feature.Description = streamReader.ReadString();
     }
 
     if (isBitSet(fields, 3))
     {
-      feature.Key = streamReader.ab();
+      feature.Key = streamReader.ReadBytes();
     }
 
     if (isBitSet(fields, 4))
     {
-      feature.Data = streamReader.ab();
+      feature.Data = streamReader.ReadBytes();
     }
 
     license.Features.Add(feature);
@@ -605,7 +605,7 @@ internal sealed class LicenseParser
 
   private void BuildRestrictionsLicense(StringLicense license, BitReader streamReader)
   {
-    int id = (int)streamReader.ekswsasqibdltwcjpobbxhbrlmaogu(3);
+    int id = (int)streamReader.ReadBits(3);
     Restriction restriction = null;
 
     switch (id)
@@ -637,7 +637,7 @@ internal sealed class LicenseParser
 
   private void BuildDelayStartLicense(StringLicense license, BitReader reader)
   {
-    int id = (int)reader.ekswsasqibdltwcjpobbxhbrlmaogu(3);
+    int id = (int)reader.ReadBits(3);
     Restriction restriction = null;
 
     switch (id)
@@ -669,9 +669,9 @@ internal sealed class LicenseParser
 
   int rawDataLength(StringLicense license, BitReader reader)
   {
-    reader.t();
-    int num = (int)reader.kevprodmsdiuvlsnwowvgvnwopwevo.Position;
-    this.signature = reader.ab();
+    reader.AlignToByte();
+    int num = (int)reader.BaseStream.Position;
+    this.signature = reader.ReadBytes();
     return num;
   }
 

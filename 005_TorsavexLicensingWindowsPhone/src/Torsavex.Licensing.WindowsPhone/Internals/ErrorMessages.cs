@@ -36,12 +36,6 @@ internal static class ErrorMessages
 		}
 	}
 
-	/// <summary>The license state of a code.</summary>
-	public static LicenseStatus r(int code)
-	{
-		return GetStatus(code);
-	}
-
 	public static void Raise(int code, Exception innerException)
 	{
 		throw new TorsavexLicenseException(GetStatus(code), innerException);

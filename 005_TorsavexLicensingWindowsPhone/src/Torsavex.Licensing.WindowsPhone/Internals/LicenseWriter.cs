@@ -114,13 +114,13 @@ internal sealed class BitReader : IDisposable
 	}
 
 	/// <summary>The stream read from.</summary>
-	public Stream kevprodmsdiuvlsnwowvgvnwopwevo
+	public Stream BaseStream
 	{
 		get { return stream; }
 	}
 
 	/// <summary>Reads the given number of bits.</summary>
-	public long ekswsasqibdltwcjpobbxhbrlmaogu(int bits)
+	public long ReadBits(int bits)
 	{
 		long value = 0;
 		for (int i = 0; i < bits; i++)
@@ -138,33 +138,33 @@ internal sealed class BitReader : IDisposable
 	}
 
 	/// <summary>Reads a date written by <see cref="LicenseWriter.WriteDateTime"/>.</summary>
-	public DateTime ekswsasqibdltwcjpobbxhbrlmapgu()
+	public DateTime ReadDateTime()
 	{
-		return new DateTime(ekswsasqibdltwcjpobbxhbrlmaogu(22) * TimeSpan.TicksPerDay);
+		return new DateTime(ReadBits(22) * TimeSpan.TicksPerDay);
 	}
 
 	/// <summary>Reads a date written by <see cref="LicenseWriter.Write(DateTime)"/>.</summary>
-	public DateTime z()
+	public DateTime ReadDate()
 	{
-		return CompactEpoch.AddDays(ekswsasqibdltwcjpobbxhbrlmaogu(16));
+		return CompactEpoch.AddDays(ReadBits(16));
 	}
 
 	/// <summary>Reads a string.</summary>
-	public string y()
+	public string ReadString()
 	{
-		uint length = aa();
+		uint length = ReadUInt();
 		if (length == 0)
 			return null;
 		return Encoding.UTF8.GetString(ReadBytes((int)length - 1));
 	}
 
 	/// <summary>Reads a number.</summary>
-	public uint aa()
+	public uint ReadUInt()
 	{
 		uint value = 0;
 		for (int shift = 0; ; shift += 7)
 		{
-			long group = ekswsasqibdltwcjpobbxhbrlmaogu(8);
+			long group = ReadBits(8);
 			value |= (uint)(group & 0x7F) << shift;
 			if ((group & 0x80) == 0)
 				return value;
@@ -172,33 +172,33 @@ internal sealed class BitReader : IDisposable
 	}
 
 	/// <summary>Reads a byte array.</summary>
-	public byte[] ab()
+	public byte[] ReadBytes()
 	{
-		return ReadBytes((int)aa());
+		return ReadBytes((int)ReadUInt());
 	}
 
 	/// <summary>Reads one bit.</summary>
-	public bool u()
+	public bool ReadBoolean()
 	{
-		return ekswsasqibdltwcjpobbxhbrlmaogu(1) != 0;
+		return ReadBits(1) != 0;
 	}
 
 	/// <summary>Reads a 64-bit number (the ticks of a time span).</summary>
-	public long w()
+	public long ReadInt64()
 	{
-		return ekswsasqibdltwcjpobbxhbrlmaogu(64);
+		return ReadBits(64);
 	}
 
 	/// <summary>Skips the bits left of the current byte.</summary>
-	public void t()
+	public void AlignToByte()
 	{
 		count = 0;
 	}
 
 	/// <summary>Skips whole bytes.</summary>
-	public void ac(int bytes)
+	public void SkipBytes(int bytes)
 	{
-		t();
+		AlignToByte();
 		ReadBytes(bytes);
 	}
 
@@ -206,7 +206,7 @@ internal sealed class BitReader : IDisposable
 	{
 		var bytes = new byte[length];
 		for (int i = 0; i < length; i++)
-			bytes[i] = (byte)ekswsasqibdltwcjpobbxhbrlmaogu(8);
+			bytes[i] = (byte)ReadBits(8);
 		return bytes;
 	}
 
