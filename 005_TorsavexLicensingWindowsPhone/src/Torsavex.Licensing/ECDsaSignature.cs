@@ -5,6 +5,8 @@ namespace Torsavex.Licensing
     using System.Xml;
     using System.Xml.Schema;
     using System.Xml.Serialization;
+    using Org.BouncyCastle.Crypto.Parameters;
+    using Org.BouncyCastle.OpenSsl;
 
     /// <summary>
     /// Implements a signature system based on elliptic curve cryptography.
@@ -266,8 +268,8 @@ namespace Torsavex.Licensing
 
                 Base32Codec x = new Base32Codec();
                 CryptoSettingsBase settings = this.KeyPair.KeyPair;
-                LicenseDocument document = new LicenseDocument(settings.Curve.DecodePoint(x.Decode(this.PublicKey)), settings.Parameters);
-                pemWriter2.WriteObject(new PemEntry(document));
+                ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(x.Decode(this.PublicKey)), settings.Parameters);
+                pemWriter2.WriteObject(new MiscPemGenerator(document));
             }
             else
             {
@@ -278,8 +280,8 @@ namespace Torsavex.Licensing
 
                 Base32Codec x = new Base32Codec();
                 CryptoSettingsBase settings = this.KeyPair.KeyPair;
-                LicenseEnvelope envelope = new LicenseEnvelope(new BigNumber(x.Decode(this.PrivateKey)), settings.Parameters);
-                pemWriter2.WriteObject(new PemEntry(envelope));
+                ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigNumber(x.Decode(this.PrivateKey)), settings.Parameters);
+                pemWriter2.WriteObject(new MiscPemGenerator(envelope));
             }
         }
     }

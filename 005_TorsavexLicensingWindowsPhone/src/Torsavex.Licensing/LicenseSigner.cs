@@ -1,3 +1,8 @@
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+
 internal sealed class LicenseSigner
 {
     private RandomBytesSource random;
@@ -14,16 +19,16 @@ internal sealed class LicenseSigner
 
     public GeneratedKeyPair CreateLicense()
     {
-        LicenseState state = new LicenseState();
-        LicenseContext2 context = new LicenseContext2(keyPair.yogaoerbteqycaeimpjiivfyavhxpm, random);
-        state.vlrgtpsypvdjkgflhfwtmdumgsqbbq(context);
-        XmlNode pair = state.vlrgtpsypvdjkgflhfwtmdumgsqbbr();
+        ECKeyPairGenerator generator = new ECKeyPairGenerator();
+        ECKeyGenerationParameters context = new ECKeyGenerationParameters(keyPair.Parameters, random);
+        generator.Init(context);
+        AsymmetricCipherKeyPair pair = generator.GenerateKeyPair();
         GeneratedKeyPair result = default(GeneratedKeyPair);
         Base32Codec codec = new Base32Codec();
-        LicenseEnvelope publicPart = (LicenseEnvelope)pair.gxuorhhfbjiclswixlvgbciskgnsiu;
-        LicenseDocument privatePart = (LicenseDocument)pair.gxuorhhfbjiclswixlvgbciskgnriu;
-        result.pijwjaevddwdtkmwsqxtruquhxokdh = codec.Encode(publicPart.hnrkqgctspvtiybwhgmvhgrjlljcis.be());
-        result.pijwjaevddwdtkmwsqxtruquhxojdh = codec.Encode(privatePart.yftpkspyvgpryakxhtdygsstfbchsl.iaqhenkdikueiaqrlpxtgvvqcrffap());
+        ECPrivateKeyParameters privatePart = (ECPrivateKeyParameters)pair.Private;
+        ECPublicKeyParameters publicPart = (ECPublicKeyParameters)pair.Public;
+        result.privateKey = codec.Encode(privatePart.D.ToByteArray());
+        result.publicKey = codec.Encode(publicPart.Q.GetEncoded());
         return result;
     }
 
@@ -38,20 +43,20 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 59413));
         }
         Base32Codec codec = new Base32Codec();
-        LicenseEnvelope envelope = new LicenseEnvelope(new BigNumber(codec.Decode(key)), keyPair.yogaoerbteqycaeimpjiivfyavhxpm);
+        ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigNumber(codec.Decode(key)), keyPair.Parameters);
         byte[][] seed = new byte[1][];
-        seed[0] = keyPair.yogaoerbteqycaeimpjiivfyavhxpk;
+        seed[0] = keyPair.Seed;
         RandomBytesSource seedRandom = ByteArrayRandom.Concatenate(seed);
-        SignedLicense signed = new SignedLicense(envelope, seedRandom);
-        SignatureProcessor processor = new SignatureProcessor();
-        processor.qyvhgtipueybefuovtmrikefuxofya(true, signed);
-        BigNumber[] signature = processor.qyvhgtipueybefuovtmrikefuxofyb(data);
-        string publicKey = codec.Encode(signature[0].be());
-        if (publicKey != keyPair.yogaoerbteqycaeimpjiivfyavhxpn)
+        ParametersWithRandom signed = new ParametersWithRandom(envelope, seedRandom);
+        ECDsaSigner processor = new ECDsaSigner();
+        processor.Init(true, signed);
+        BigNumber[] signature = processor.GenerateSignature(data);
+        string tag = codec.Encode(signature[0].ToByteArray());
+        if (tag != keyPair.EncodedValue)
         {
             throw new global::System.InvalidOperationException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58962));
         }
-        return signature[1].be();
+        return signature[1].ToByteArray();
     }
 
     public bool VerifyData(string key, byte[] data, byte[] signature)
@@ -73,10 +78,10 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 57449));
         }
         Base32Codec codec = new Base32Codec();
-        LicenseDocument document = new LicenseDocument(keyPair.yogaoerbteqycaeimpjiivfyavhxpl.DecodePoint(codec.Decode(key)), keyPair.yogaoerbteqycaeimpjiivfyavhxpm);
-        SignatureProcessor processor = new SignatureProcessor();
-        processor.qyvhgtipueybefuovtmrikefuxofya(false, document);
-        return processor.qyvhgtipueybefuovtmrikefuxofyc(data, new BigNumber(codec.Decode(keyPair.yogaoerbteqycaeimpjiivfyavhxpn)), new BigNumber(signature));
+        ECPublicKeyParameters document = new ECPublicKeyParameters(keyPair.Curve.DecodePoint(codec.Decode(key)), keyPair.Parameters);
+        ECDsaSigner processor = new ECDsaSigner();
+        processor.Init(false, document);
+        return processor.VerifySignature(data, new BigNumber(codec.Decode(keyPair.EncodedValue)), new BigNumber(signature));
     }
 }
 internal sealed class ByteArrayRandom : RandomBytesSource

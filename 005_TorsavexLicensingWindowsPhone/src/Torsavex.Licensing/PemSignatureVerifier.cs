@@ -1,3 +1,6 @@
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+
 /// <summary>
 /// Verifies signatures against an encoded public key.
 /// </summary>
@@ -15,9 +18,9 @@ internal sealed class PemSignatureVerifier
         Base32Codec x = new Base32Codec();
         byte[] byteVal = x.Decode(encodedKey);
         CryptoSettingsBase settings = CurveFactory.CreateCurve(byteVal);
-        LicenseDocument p2 = new LicenseDocument(settings.Curve.DecodePoint(byteVal), settings.Parameters);
+        ECPublicKeyParameters p2 = new ECPublicKeyParameters(settings.Curve.DecodePoint(byteVal), settings.Parameters);
 
-        SignatureProcessor signer = new SignatureProcessor();
+        ECDsaSigner signer = new ECDsaSigner();
 
         signer.Init(false, p2);
 

@@ -10,35 +10,11 @@ using System.Collections;
 using Org.BouncyCastle.Asn1.CryptoPro;
 using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Asn1.X9;
-using Org.BouncyCastle.Crypto;
-using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Parameters;
-using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math.EC;
-using Org.BouncyCastle.OpenSsl;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities;
 using Org.BouncyCastle.Utilities.Encoders;
-
-internal static class BigNumberExtensions
-{
-    extension(BigNumber)
-    {
-        public static BigNumber PrimaryValue => BigNumber.Zero;
-
-        public static BigNumber SecondaryValue => BigNumber.One;
-    }
-
-    public static byte[] be(this BigNumber number)
-    {
-        return number.ToByteArray();
-    }
-
-    public static byte[] iaqhenkdikueiaqrlpxtgvvqcrffap(this Cursor point)
-    {
-        return point.GetEncoded();
-    }
-}
 
 /// <summary>A prime field curve y^2 = x^3 + ax + b.</summary>
 internal sealed class BinaryExpression : FpCurve
@@ -204,104 +180,6 @@ internal static class BytesCodec
     }
 }
 
-internal sealed class SignatureProcessor : ECDsaSigner
-{
-    public void qyvhgtipueybefuovtmrikefuxofya(bool forSigning, ICipherParameters parameters)
-    {
-        Init(forSigning, parameters);
-    }
-
-    public BigNumber[] qyvhgtipueybefuovtmrikefuxofyb(byte[] message)
-    {
-        return GenerateSignature(message);
-    }
-
-    public bool qyvhgtipueybefuovtmrikefuxofyc(byte[] message, BigNumber r, BigNumber s)
-    {
-        return VerifySignature(message, r, s);
-    }
-}
-
-/// <summary>An EC public key.</summary>
-internal sealed class LicenseDocument : ECPublicKeyParameters
-{
-    public LicenseDocument(Cursor q, ECDomainParameters parameters)
-        : base(q, parameters)
-    {
-    }
-
-    public Cursor yftpkspyvgpryakxhtdygsstfbchsl
-    {
-        get { return Q; }
-    }
-}
-
-/// <summary>An EC private key.</summary>
-internal sealed class LicenseEnvelope : ECPrivateKeyParameters
-{
-    public LicenseEnvelope(BigNumber d, ECDomainParameters parameters)
-        : base(d, parameters)
-    {
-    }
-
-    public BigNumber hnrkqgctspvtiybwhgmvhgrjlljcis
-    {
-        get { return D; }
-    }
-}
-
-internal sealed class LicenseContext2 : ECKeyGenerationParameters
-{
-    public LicenseContext2(ECDomainParameters parameters, SecureRandom random)
-        : base(parameters, random)
-    {
-    }
-}
-
-/// <summary>Generates EC key pairs.</summary>
-internal sealed class LicenseState : ECKeyPairGenerator
-{
-    public void vlrgtpsypvdjkgflhfwtmdumgsqbbq(KeyGenerationParameters parameters)
-    {
-        Init(parameters);
-    }
-
-    public XmlNode vlrgtpsypvdjkgflhfwtmdumgsqbbr()
-    {
-        var pair = GenerateKeyPair();
-        var pub = (ECPublicKeyParameters)pair.Public;
-        var priv = (ECPrivateKeyParameters)pair.Private;
-        return new XmlNode(new LicenseDocument(pub.Q, pub.Parameters), new LicenseEnvelope(priv.D, priv.Parameters));
-    }
-}
-
-/// <summary>An EC key pair.</summary>
-internal sealed class XmlNode : AsymmetricCipherKeyPair
-{
-    public XmlNode(LicenseDocument publicKey, LicenseEnvelope privateKey)
-        : base(publicKey, privateKey)
-    {
-    }
-
-    public AsymmetricKeyParameter gxuorhhfbjiclswixlvgbciskgnsiu
-    {
-        get { return Private; }
-    }
-
-    public AsymmetricKeyParameter gxuorhhfbjiclswixlvgbciskgnriu
-    {
-        get { return Public; }
-    }
-}
-
-internal sealed class SignedLicense : ParametersWithRandom
-{
-    public SignedLicense(ICipherParameters parameters, SecureRandom random)
-        : base(parameters, random)
-    {
-    }
-}
-
 /// <summary>
 /// A source of random bytes. BouncyCastle draws through the span overload, so it is routed to the array overload
 /// that subclasses override.
@@ -316,29 +194,21 @@ internal class RandomBytesSource : SecureRandom
     }
 }
 
-internal sealed class PemEntry : MiscPemGenerator
-{
-    public PemEntry(object value)
-        : base(value)
-    {
-    }
-}
-
 /// <summary>A generated key pair, each key in Base32.</summary>
 internal struct GeneratedKeyPair
 {
-    internal string pijwjaevddwdtkmwsqxtruquhxokdh;
+    internal string privateKey;
 
-    internal string pijwjaevddwdtkmwsqxtruquhxojdh;
+    internal string publicKey;
 
     public string PublicKey
     {
-        get { return pijwjaevddwdtkmwsqxtruquhxojdh; }
+        get { return publicKey; }
     }
 
     public string PrivateKey
     {
-        get { return pijwjaevddwdtkmwsqxtruquhxokdh; }
+        get { return privateKey; }
     }
 }
 
@@ -364,13 +234,7 @@ internal abstract class CryptoSettingsBase
         }
     }
 
-    public byte[] yogaoerbteqycaeimpjiivfyavhxpk => Values.Seed;
-
-    public Block yogaoerbteqycaeimpjiivfyavhxpl => Values.Curve;
-
-    public CipherKeyTable yogaoerbteqycaeimpjiivfyavhxpm => Values.Domain;
-
-    public string yogaoerbteqycaeimpjiivfyavhxpn => Values.Tag;
+    public byte[] Seed => Values.Seed;
 
     public Block Curve => Values.Curve;
 
