@@ -78,7 +78,7 @@ namespace Torsavex.Licensing {
         }
 
         public string ToMachineKey() {
-            return HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(GetComponentsKey(RequiredComponents), 5);
+            return HashProvider.ToReadableKey(GetComponentsKey(RequiredComponents), 5);
         }
 
         public static bool IsValid(string key) {
@@ -88,16 +88,16 @@ namespace Torsavex.Licensing {
             if (key.Length == 0)
                 throw new ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58607));
 
-            var components = (HardwareComponents)HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(key);
+            var components = (HardwareComponents)HashProvider.GetComponents(key);
             ISystemInformation information = GetSystemInformation();
-            byte[] hash = HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(information, components);
-            return HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(key, hash);
+            byte[] hash = HashProvider.ComputeHash(information, components);
+            return HashProvider.MatchesHash(key, hash);
         }
 
         private static string GetComponentsKey(HardwareComponents components) {
             ISystemInformation information = GetSystemInformation();
-            byte[] hash = HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(information, components);
-            return HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy((int)components, hash);
+            byte[] hash = HashProvider.ComputeHash(information, components);
+            return HashProvider.CreateKey((int)components, hash);
         }
 
         private static ISystemInformation GetSystemInformation() {

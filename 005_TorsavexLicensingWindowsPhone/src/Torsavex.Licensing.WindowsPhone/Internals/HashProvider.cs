@@ -13,13 +13,13 @@ internal static class HashProvider
 	private const string Alphabet = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
 
 	/// <summary>Groups the key with dashes.</summary>
-	public static string wkiffmkeypjkmpitlgojthxmryfkyy(string key, int groupSize)
+	public static string ToReadableKey(string key, int groupSize)
 	{
 		return KeyHelpers.ToReadableKey(key, groupSize);
 	}
 
 	/// <summary>Reads the components a key was made from; -1 if it is not a key.</summary>
-	public static int wkiffmkeypjkmpitlgojthxmryfkyy(string key)
+	public static int GetComponents(string key)
 	{
 		key = key.Replace("-", string.Empty);
 		if (key.Length != 25)
@@ -32,7 +32,7 @@ internal static class HashProvider
 	}
 
 	/// <summary>Hashes the chosen components of this machine.</summary>
-	public static byte[] wkiffmkeypjkmpitlgojthxmryfkyy(ISystemInformation information, HardwareComponents components)
+	public static byte[] ComputeHash(ISystemInformation information, HardwareComponents components)
 	{
 		var parts = new List<string>();
 		if ((components & HardwareComponents.Cpu) != 0)
@@ -59,7 +59,7 @@ internal static class HashProvider
 	}
 
 	/// <summary>Tells whether the key was made from this hash.</summary>
-	public static bool wkiffmkeypjkmpitlgojthxmryfkyy(string key, byte[] hash)
+	public static bool MatchesHash(string key, byte[] hash)
 	{
 		key = key.Replace("-", string.Empty);
 		if (key.Length != 25)
@@ -71,7 +71,7 @@ internal static class HashProvider
 	}
 
 	/// <summary>Makes the key of the components and their hash.</summary>
-	public static string wkiffmkeypjkmpitlgojthxmryfkyy(int components, byte[] hash)
+	public static string CreateKey(int components, byte[] hash)
 	{
 		var key = HashCharacters(hash);
 		key += AlphabetConverter.Encode((ulong)(components ^ Mask(key)), Alphabet).PadLeft(4, Alphabet[0]);

@@ -25,9 +25,9 @@ internal sealed class LicenseKeyValidator
         if (hash.Length == 0)
             throw new ArgumentException("hash has zero length");
 
-        var keys    = (HardwareComponents)HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(hash);
-        var source  = HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(this.systemInformation, keys);
+        var keys    = (HardwareComponents)HashProvider.GetComponents(hash);
+        var source  = HashProvider.ComputeHash(this.systemInformation, keys);
 
-        return HashProvider.wkiffmkeypjkmpitlgojthxmryfkyy(hash, source);
+        return HashProvider.MatchesHash(hash, source);
     }
 }
