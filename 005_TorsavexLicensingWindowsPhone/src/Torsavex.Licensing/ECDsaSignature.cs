@@ -26,7 +26,7 @@ namespace Torsavex.Licensing
         /// <summary>
         /// The signer that works with the keys.
         /// </summary>
-        private LicenseSigner md;
+        private LicenseSigner signer;
 
         /// <summary>
         /// Provides a factory method for creating signatures from the contents of the keys themselves.
@@ -73,9 +73,9 @@ namespace Torsavex.Licensing
         /// <summary>
         /// Gets a reference to the underlying signer.
         /// </summary>
-        internal LicenseSigner KeyPair
+        internal LicenseSigner Signer
         {
-            get { return this.md; }
+            get { return this.signer; }
         }
 
         /// <summary>
@@ -92,7 +92,7 @@ namespace Torsavex.Licensing
         /// <param name="keySize">The key size.</param>
         public ECDsaSignature(ECDsaKeySize keySize)
         {
-            this.md = new LicenseSigner(CurveFactory.CreateCurve(keySize));
+            this.signer = new LicenseSigner(CurveFactory.CreateCurve(keySize));
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Torsavex.Licensing
         /// </remarks>
         private ECDsaSignature(CryptoSettingsBase settings)
         {
-            this.md = new LicenseSigner(settings);
+            this.signer = new LicenseSigner(settings);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Torsavex.Licensing
         /// </summary>
         public void CreateKeyPair()
         {
-            GeneratedKeyPair k = this.md.CreateLicense();
+            GeneratedKeyPair k = this.signer.CreateKeyPair();
 
             this.pubKey = k.PublicKey;
             this.privKey = k.PrivateKey;
@@ -143,7 +143,7 @@ namespace Torsavex.Licensing
                 throw new InvalidOperationException("Private Key is null");
             }
 
-            return this.md.SignData(k, System.Security.Cryptography.SHA256.HashData(data));
+            return this.signer.SignData(k, System.Security.Cryptography.SHA256.HashData(data));
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace Torsavex.Licensing
                 throw new InvalidOperationException("Public Key is null");
             }
 
-            return this.md.VerifyData(pk, System.Security.Cryptography.SHA256.HashData(data), signature);
+            return this.signer.VerifyData(pk, System.Security.Cryptography.SHA256.HashData(data), signature);
         }
 
 #region IXmlSerializable implementation
@@ -197,7 +197,7 @@ namespace Torsavex.Licensing
                             {
                                 string publicKey = reader.ReadContentAsString();
                                 x = new Base32Codec();
-                                this.md = new LicenseSigner(CurveFactory.CreateCurve(x.Decode(publicKey)));
+                                this.signer = new LicenseSigner(CurveFactory.CreateCurve(x.Decode(publicKey)));
                                 this.PublicKey = publicKey;
                             }
                         }
@@ -267,7 +267,7 @@ namespace Torsavex.Licensing
                 }
 
                 Base32Codec x = new Base32Codec();
-                CryptoSettingsBase settings = this.KeyPair.KeyPair;
+                CryptoSettingsBase settings = this.Signer.Settings;
                 ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(x.Decode(this.PublicKey)), settings.Parameters);
                 pemWriter2.WriteObject(new MiscPemGenerator(document));
             }
@@ -279,7 +279,7 @@ namespace Torsavex.Licensing
                 }
 
                 Base32Codec x = new Base32Codec();
-                CryptoSettingsBase settings = this.KeyPair.KeyPair;
+                CryptoSettingsBase settings = this.Signer.Settings;
                 ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigNumber(x.Decode(this.PrivateKey)), settings.Parameters);
                 pemWriter2.WriteObject(new MiscPemGenerator(envelope));
             }

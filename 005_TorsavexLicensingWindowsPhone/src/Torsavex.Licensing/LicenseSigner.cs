@@ -7,20 +7,20 @@ internal sealed class LicenseSigner
 {
     private RandomBytesSource random;
 
-    private CryptoSettingsBase keyPair;
+    private CryptoSettingsBase settings;
 
-    public CryptoSettingsBase KeyPair => keyPair;
+    public CryptoSettingsBase Settings => settings;
 
     public LicenseSigner(CryptoSettingsBase settings)
     {
         random = new RandomBytesSource();
-        keyPair = settings;
+        this.settings = settings;
     }
 
-    public GeneratedKeyPair CreateLicense()
+    public GeneratedKeyPair CreateKeyPair()
     {
         ECKeyPairGenerator generator = new ECKeyPairGenerator();
-        ECKeyGenerationParameters context = new ECKeyGenerationParameters(keyPair.Parameters, random);
+        ECKeyGenerationParameters context = new ECKeyGenerationParameters(settings.Parameters, random);
         generator.Init(context);
         AsymmetricCipherKeyPair pair = generator.GenerateKeyPair();
         GeneratedKeyPair result = default(GeneratedKeyPair);
@@ -43,16 +43,16 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 59413));
         }
         Base32Codec codec = new Base32Codec();
-        ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigNumber(codec.Decode(key)), keyPair.Parameters);
+        ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigNumber(codec.Decode(key)), settings.Parameters);
         byte[][] seed = new byte[1][];
-        seed[0] = keyPair.Seed;
+        seed[0] = settings.Seed;
         RandomBytesSource seedRandom = ByteArrayRandom.Concatenate(seed);
         ParametersWithRandom signed = new ParametersWithRandom(envelope, seedRandom);
         ECDsaSigner processor = new ECDsaSigner();
         processor.Init(true, signed);
         BigNumber[] signature = processor.GenerateSignature(data);
         string tag = codec.Encode(signature[0].ToByteArray());
-        if (tag != keyPair.EncodedValue)
+        if (tag != settings.EncodedValue)
         {
             throw new global::System.InvalidOperationException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58962));
         }
@@ -78,10 +78,10 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 57449));
         }
         Base32Codec codec = new Base32Codec();
-        ECPublicKeyParameters document = new ECPublicKeyParameters(keyPair.Curve.DecodePoint(codec.Decode(key)), keyPair.Parameters);
+        ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(key)), settings.Parameters);
         ECDsaSigner processor = new ECDsaSigner();
         processor.Init(false, document);
-        return processor.VerifySignature(data, new BigNumber(codec.Decode(keyPair.EncodedValue)), new BigNumber(signature));
+        return processor.VerifySignature(data, new BigNumber(codec.Decode(settings.EncodedValue)), new BigNumber(signature));
     }
 }
 internal sealed class ByteArrayRandom : RandomBytesSource
