@@ -290,27 +290,27 @@ namespace Torsavex.Licensing
                 foreach (var assembly in license.Assemblies)
                 {
                     var ainfo = LicenseEntry.Parse(assembly);
-                    if (!fullyName.Header.Equals(ainfo.Header, StringComparison.OrdinalIgnoreCase))
+                    if (!fullyName.Name.Equals(ainfo.Name, StringComparison.OrdinalIgnoreCase))
                     {
                         continue;
                     }
-                    if (fullyName.Signature != null)
+                    if (fullyName.PublicKeyToken != null)
                     {
-                        if (!fullyName.Signature.Equals(ainfo.Signature, StringComparison.OrdinalIgnoreCase))
+                        if (!fullyName.PublicKeyToken.Equals(ainfo.PublicKeyToken, StringComparison.OrdinalIgnoreCase))
                         {
                             continue;
                         }
                     }
-                    if (fullyName.Licensee == null || String.IsNullOrEmpty(ainfo.Licensee))
+                    if (fullyName.Version == null || String.IsNullOrEmpty(ainfo.Version))
                     {
                         return true;
                     }
                     else
                     {
                         VersionPattern range;
-                        if (VersionPattern.TryParse(ainfo.Licensee, out range))
+                        if (VersionPattern.TryParse(ainfo.Version, out range))
                         {
-                            if (range.MatchesText(fullyName.Licensee))
+                            if (range.MatchesText(fullyName.Version))
                             {
                                 return true;
                             }

@@ -3,48 +3,48 @@ using System.Text;
 
 internal sealed class LicenseEntry
 {
-    private string _Header;
-    private string _Edition;
-    private string _Licensee;
-    private string _Signature;
+    private string _Name;
+    private string _Culture;
+    private string _Version;
+    private string _PublicKeyToken;
     private string _text;
 
-    public string Header
+    public string Name
     {
-        get { return _Header; }
+        get { return _Name; }
         set
         {
-            _Header = value;
+            _Name = value;
             _text = null;
         }
     }
 
-    public string Edition
+    public string Culture
     {
-        get { return _Edition; }
+        get { return _Culture; }
         set
         {
-            _Edition = value;
+            _Culture = value;
             _text = null;
         }
     }
 
-    public string Licensee
+    public string Version
     {
-        get { return _Licensee; }
+        get { return _Version; }
         set
         {
-            _Licensee = value;
+            _Version = value;
             _text = null;
         }
     }
 
-    public string Signature
+    public string PublicKeyToken
     {
-        get { return _Signature; }
+        get { return _PublicKeyToken; }
         set
         {
-            _Signature = value;
+            _PublicKeyToken = value;
             _text = null;
         }
     }
@@ -57,21 +57,21 @@ internal sealed class LicenseEntry
                 return _text;
 
             var builder = new StringBuilder();
-            builder.Append(_Header);
+            builder.Append(_Name);
 
-            if (_Licensee != null)
+            if (_Version != null)
             {
                 builder.Append(StringTable.GetString("", 62239));
                 builder.Append(StringTable.GetString("", 60847));
-                builder.Append(_Licensee);
+                builder.Append(_Version);
             }
 
             builder.Append(StringTable.GetString("", 62239));
             builder.Append(StringTable.GetString("", 61981));
-            builder.Append(string.IsNullOrEmpty(_Edition) ? StringTable.GetString("", 58468) : _Edition);
+            builder.Append(string.IsNullOrEmpty(_Culture) ? StringTable.GetString("", 58468) : _Culture);
             builder.Append(StringTable.GetString("", 62239));
             builder.Append(StringTable.GetString("", 58167));
-            builder.Append(string.IsNullOrEmpty(_Signature) ? StringTable.GetString("", 58406) : _Signature);
+            builder.Append(string.IsNullOrEmpty(_PublicKeyToken) ? StringTable.GetString("", 58406) : _PublicKeyToken);
 
             _text = builder.ToString();
             return _text;
@@ -94,7 +94,7 @@ internal sealed class LicenseEntry
             var part = parts[i].Trim();
             if (i == 0)
             {
-                entry.Header = part;
+                entry.Name = part;
                 continue;
             }
 
@@ -104,24 +104,24 @@ internal sealed class LicenseEntry
 
             var key = pair[0].ToLowerInvariant();
             if (key == StringTable.GetString("", 62172))
-                entry.Licensee = pair[1];
+                entry.Version = pair[1];
             else if (key == StringTable.GetString("", 61731))
-                entry.Edition = pair[1];
+                entry.Culture = pair[1];
             else if (key == StringTable.GetString("", 62107))
-                entry.Signature = pair[1];
+                entry.PublicKeyToken = pair[1];
         }
         return entry;
     }
 
     internal LicenseEntry() { }
 
-    public LicenseEntry(string header, string licensee)
+    public LicenseEntry(string name, string version)
     {
-        if (header == null)
+        if (name == null)
             throw new ArgumentNullException(StringTable.GetString("", 58910));
 
-        _Header = header;
-        _Licensee = licensee;
+        _Name = name;
+        _Version = version;
     }
 
     public override string ToString()

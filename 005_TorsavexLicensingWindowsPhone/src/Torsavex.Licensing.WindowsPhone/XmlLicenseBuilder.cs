@@ -231,18 +231,18 @@ namespace Torsavex.Licensing
             if( !string.IsNullOrWhiteSpace(license.Type) )
                 licenseElement.Add(new XAttribute("type", license.Type));
 
-            foreach( var s in license.Assemblies )
+            foreach( var assembly in license.Assemblies )
             {
-                var a = LicenseEntry.Parse(s);
-                var x = new XElement("Assembly");
-                x.Add(new XAttribute("name", a.Header));
-                if( a.Licensee != null )
-                    x.Add(new XAttribute("version", a.Licensee));
-                if( a.Edition != null )
-                    x.Add(new XAttribute("culture", a.Edition));
-                if( a.Signature != null )
-                    x.Add(new XAttribute("build", a.Signature));
-                licenseElement.Add(x);
+                var entry = LicenseEntry.Parse(assembly);
+                var element = new XElement("Assembly");
+                element.Add(new XAttribute("name", entry.Name));
+                if( entry.Version != null )
+                    element.Add(new XAttribute("version", entry.Version));
+                if( entry.Culture != null )
+                    element.Add(new XAttribute("culture", entry.Culture));
+                if( entry.PublicKeyToken != null )
+                    element.Add(new XAttribute("build", entry.PublicKeyToken));
+                licenseElement.Add(element);
             }
 
             var licensee = license.Licensee;

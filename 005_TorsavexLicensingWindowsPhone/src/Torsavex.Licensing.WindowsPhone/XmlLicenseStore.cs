@@ -151,10 +151,10 @@ sealed class XmlLicenseStore : LicenseCollectionBase
 		foreach (var reference in element.Descendants(StringTable.GetString("", 58668)))
 		{
 			var temp = new LicenseEntry();
-			temp.Header = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 58910), String.Empty);
-			temp.Edition = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 61731), String.Empty);
-			temp.Licensee = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 62172), String.Empty);
-			temp.Signature = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 58402), String.Empty);
+			temp.Name = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 58910), String.Empty);
+			temp.Culture = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 61731), String.Empty);
+			temp.Version = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 62172), String.Empty);
+			temp.PublicKeyToken = XElementExtensions.GetAttributeValue(reference, StringTable.GetString("", 58402), String.Empty);
 			references.Add(temp.ToString());
 		}
 	}

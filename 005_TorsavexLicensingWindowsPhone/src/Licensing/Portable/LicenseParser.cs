@@ -269,8 +269,8 @@ internal sealed class LicenseParser
     string version = streamReader.ReadString();
 
     var entry = new LicenseEntry(name, version);
-    entry.Edition = streamReader.ReadString();
-    entry.Signature = streamReader.ReadString();
+    entry.Culture = streamReader.ReadString();
+    entry.PublicKeyToken = streamReader.ReadString();
 
     string assembly = entry.ToString();
     if (!string.IsNullOrEmpty(assembly))

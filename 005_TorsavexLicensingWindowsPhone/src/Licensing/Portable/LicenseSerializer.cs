@@ -282,10 +282,10 @@ internal sealed class LicenseSerializer
                 var entry = LicenseEntry.Parse(assembly);
 
                 w.WriteBits(2L, 4);
-                w.Write(entry.Header);
-                w.Write(entry.Licensee);
-                w.Write(entry.Edition);
-                w.Write(entry.Signature);
+                w.Write(entry.Name);
+                w.Write(entry.Version);
+                w.Write(entry.Culture);
+                w.Write(entry.PublicKeyToken);
             }
         }
 
