@@ -1,4 +1,5 @@
 using System.Resources;
+using Org.BouncyCastle.Math.EC;
 using Torsavex.Licensing;
 
 
@@ -19,10 +20,10 @@ internal sealed partial class CommandRegistry
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 60740));
             BigNumber factor = BigNumber.ValueOf(1L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59116)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase BasicInstance =
@@ -48,10 +49,10 @@ internal sealed partial class CommandRegistry
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 59855));
             BigNumber factor = BigNumber.ValueOf(4L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanSFreeT.wmw", 57787)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase ExtendedInstance =
@@ -77,10 +78,10 @@ internal sealed partial class CommandRegistry
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 58405));
             BigNumber factor = BigNumber.ValueOf(1L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60216)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase TrialInstance =
@@ -132,10 +133,10 @@ internal sealed partial class CommandRegistry
             BigNumber key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 63361));
             BigNumber factor = BigNumber.ValueOf(4L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 60676)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase StandardInstance =

@@ -1,3 +1,5 @@
+using Org.BouncyCastle.Math.EC;
+
 internal sealed partial class CommandRegistry
 {
     internal partial class PrimaryProfile : DecoderBase
@@ -8,8 +10,8 @@ internal sealed partial class CommandRegistry
             byte[] seed = ByteConverter.Decode(StringTable.Get("", 63404));
             BigNumber order = CommandRegistry.Create(StringTable.Get("", 62594));
             BigNumber cofactor = BigNumber.ValueOf(2L);
-            Block curve = new Frame(193, 15, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60483)));
+            ECCurve curve = new F2mCurve(193, 15, curveA, curveB, order, cofactor);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60483)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 
@@ -27,8 +29,8 @@ internal sealed partial class CommandRegistry
             byte[] seed = ByteConverter.Decode(StringTable.Get("", 60943));
             BigNumber order = CommandRegistry.Create(StringTable.Get("", 58007));
             BigNumber cofactor = BigNumber.ValueOf(2L);
-            Block curve = new Frame(193, 15, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 62457)));
+            ECCurve curve = new F2mCurve(193, 15, curveA, curveB, order, cofactor);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 62457)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 
@@ -46,8 +48,8 @@ internal sealed partial class CommandRegistry
             byte[] seed = null;
             BigNumber order = CommandRegistry.Create(StringTable.Get("", 58957));
             BigNumber cofactor = BigNumber.ValueOf(4L);
-            Block curve = new Frame(233, 74, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60049)));
+            ECCurve curve = new F2mCurve(233, 74, curveA, curveB, order, cofactor);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60049)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 
@@ -65,8 +67,8 @@ internal sealed partial class CommandRegistry
             byte[] seed = ByteConverter.Decode(StringTable.Get("", 60705));
             BigNumber order = CommandRegistry.Create(StringTable.Get("", 60693));
             BigNumber cofactor = BigNumber.ValueOf(2L);
-            Block curve = new Frame(233, 74, curveA, curveB, order, cofactor);
-            Cursor basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 59415)));
+            ECCurve curve = new F2mCurve(233, 74, curveA, curveB, order, cofactor);
+            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 59415)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 

@@ -1,3 +1,5 @@
+using Org.BouncyCastle.Math.EC;
+
 internal sealed partial class CommandRegistry {
     internal partial class EmptyProfile : DecoderBase {
         protected override CipherEntry CreateResult() {
@@ -8,18 +10,18 @@ internal sealed partial class CommandRegistry {
                 StringTable.Get("", 62840));
             BigNumber cofactor = BigNumber.ValueOf(4L);
 
-            Block block = new Frame(239, 158, first,
+            ECCurve curve = new F2mCurve(239, 158, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
                     ByteConverter.Decode(
                         StringTable.Get("",
                             61684)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 
@@ -39,18 +41,18 @@ internal sealed partial class CommandRegistry {
                 StringTable.Get("", 61905));
             BigNumber cofactor = BigNumber.ValueOf(4L);
 
-            Block block = new Frame(283, 5, 7, 12, first,
+            ECCurve curve = new F2mCurve(283, 5, 7, 12, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
                     ByteConverter.Decode(
                         StringTable.Get("",
                             60406)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 
@@ -73,18 +75,18 @@ internal sealed partial class CommandRegistry {
                 StringTable.Get("", 61084));
             BigNumber cofactor = BigNumber.ValueOf(2L);
 
-            Block block = new Frame(283, 5, 7, 12, first,
+            ECCurve curve = new F2mCurve(283, 5, 7, 12, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
                     ByteConverter.Decode(
                         StringTable.Get("",
                             57689)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 
@@ -104,18 +106,18 @@ internal sealed partial class CommandRegistry {
                 StringTable.Get("", 59827));
             BigNumber cofactor = BigNumber.ValueOf(4L);
 
-            Block block = new Frame(409, 87, first,
+            ECCurve curve = new F2mCurve(409, 87, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
                     ByteConverter.Decode(
                         StringTable.Get("",
                             60727)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 

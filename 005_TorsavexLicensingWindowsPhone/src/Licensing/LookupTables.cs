@@ -1,3 +1,5 @@
+using Org.BouncyCastle.Math.EC;
+
 internal sealed class LookupTables
 {
 	internal static readonly System.Collections.IDictionary TypeNameMap;
@@ -16,32 +18,32 @@ internal sealed class LookupTables
 
 		BigNumber operand = new BigNumber(StringTable.Decode("", 60924));
 		BigNumber parameter = new BigNumber(StringTable.Decode("", 58585));
-		BinaryExpression expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
-		CipherKeyTable table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.One, new BigNumber(StringTable.Decode("", 59309)), false), parameter);
+		FpCurve curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
+		CipherKeyTable table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
 		BindingMap[KeyNames.First] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 60924));
 		parameter = new BigNumber(StringTable.Decode("", 58585));
-		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
-		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.One, new BigNumber(StringTable.Decode("", 59309)), false), parameter);
+		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
+		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
 		BindingMap[KeyNames.Fourth] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 61294));
 		parameter = new BigNumber(StringTable.Decode("", 59035));
-		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 59704)), new BigNumber(StringTable.Decode("", 61016)));
-		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.One, new BigNumber(StringTable.Decode("", 62630)), false), parameter);
+		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 59704)), new BigNumber(StringTable.Decode("", 61016)));
+		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 62630))), parameter);
 		BindingMap[KeyNames.Second] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 58173));
 		parameter = new BigNumber(StringTable.Decode("", 58878));
-		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
-		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172)), false), parameter);
+		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
+		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
 		BindingMap[KeyNames.Fifth] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 58173));
 		parameter = new BigNumber(StringTable.Decode("", 58878));
-		expression = new BinaryExpression(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
-		table = new CipherKeyTable(expression, expression.Evaluate(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172)), false), parameter);
+		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
+		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
 		BindingMap[KeyNames.Third] = table;
 
 		TypeNameMap[StringTable.Decode("", 61960)] = KeyNames.First;

@@ -1,7 +1,5 @@
 // The renamed crypto types of this part, as thin adapters over BouncyCastle.Cryptography.
 global using BigNumber = Org.BouncyCastle.Math.BigInteger;
-global using Block = Org.BouncyCastle.Math.EC.ECCurve;
-global using Cursor = Org.BouncyCastle.Math.EC.ECPoint;
 global using Handler = Org.BouncyCastle.Asn1.DerObjectIdentifier;
 global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;
 
@@ -16,43 +14,15 @@ using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities;
 using Org.BouncyCastle.Utilities.Encoders;
 
-/// <summary>A prime field curve y^2 = x^3 + ax + b.</summary>
-internal sealed class BinaryExpression : FpCurve
-{
-    public BinaryExpression(BigNumber q, BigNumber a, BigNumber b)
-        : base(q, a, b)
-    {
-    }
-
-    public Cursor Evaluate(BigNumber x, BigNumber y, bool withCompression)
-    {
-        return CreatePoint(x, y);
-    }
-}
-
-/// <summary>A binary field curve (trinomial or pentanomial basis).</summary>
-internal sealed class Frame : F2mCurve
-{
-    public Frame(int m, int k, BigNumber a, BigNumber b, BigNumber order, BigNumber cofactor)
-        : base(m, k, a, b, order, cofactor)
-    {
-    }
-
-    public Frame(int m, int k1, int k2, int k3, BigNumber a, BigNumber b, BigNumber order, BigNumber cofactor)
-        : base(m, k1, k2, k3, a, b, order, cofactor)
-    {
-    }
-}
-
 /// <summary>The parameters of a named curve: curve, base point, order, cofactor and seed.</summary>
 internal sealed class CipherEntry : X9ECParameters
 {
-    public CipherEntry(Block curve, Cursor g, BigNumber n, BigNumber h, byte[] seed)
+    public CipherEntry(ECCurve curve, ECPoint g, BigNumber n, BigNumber h, byte[] seed)
         : base(curve, new X9ECPoint(g, false), n, h, seed)
     {
     }
 
-    public Block Primary
+    public ECCurve Primary
     {
         get { return Curve; }
     }
@@ -61,12 +31,12 @@ internal sealed class CipherEntry : X9ECParameters
 /// <summary>The domain parameters a key lives on.</summary>
 internal sealed class CipherKeyTable : ECDomainParameters
 {
-    public CipherKeyTable(Block curve, Cursor g, BigNumber n)
+    public CipherKeyTable(ECCurve curve, ECPoint g, BigNumber n)
         : base(curve, g, n)
     {
     }
 
-    public CipherKeyTable(Block curve, Cursor g, BigNumber n, BigNumber h)
+    public CipherKeyTable(ECCurve curve, ECPoint g, BigNumber n, BigNumber h)
         : base(curve, g, n, h)
     {
     }
@@ -218,7 +188,7 @@ internal struct GeneratedKeyPair
 /// </summary>
 internal abstract class CryptoSettingsBase
 {
-    private (byte[] Seed, Block Curve, CipherKeyTable Domain, string Tag) Values
+    private (byte[] Seed, ECCurve Curve, CipherKeyTable Domain, string Tag) Values
     {
         get
         {
@@ -236,7 +206,7 @@ internal abstract class CryptoSettingsBase
 
     public byte[] Seed => Values.Seed;
 
-    public Block Curve => Values.Curve;
+    public ECCurve Curve => Values.Curve;
 
     public CipherKeyTable Parameters => Values.Domain;
 

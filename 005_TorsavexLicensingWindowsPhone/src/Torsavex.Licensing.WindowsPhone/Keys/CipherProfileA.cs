@@ -1,10 +1,12 @@
+using Org.BouncyCastle.Math.EC;
+
 sealed class CipherProfileA : CryptoSettingsBase
 {
 	byte[] key;
 	public byte[] Key => this.key;
 
-	Block header;
-	public Block Header => this.header;
+	ECCurve header;
+	public ECCurve Header => this.header;
 
 	CipherKeyTable table;
 	public CipherKeyTable Table => this.table;

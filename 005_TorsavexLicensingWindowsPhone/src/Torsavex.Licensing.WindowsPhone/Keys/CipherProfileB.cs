@@ -1,7 +1,9 @@
+using Org.BouncyCastle.Math.EC;
+
 sealed class CipherProfileB : CryptoSettingsBase
 {
     byte[] key;
-    Block header;
+    ECCurve header;
     CipherKeyTable table;
     string label;
 
@@ -13,7 +15,7 @@ sealed class CipherProfileB : CryptoSettingsBase
         }
     }
 
-    public Block Header
+    public ECCurve Header
     {
         get
         {

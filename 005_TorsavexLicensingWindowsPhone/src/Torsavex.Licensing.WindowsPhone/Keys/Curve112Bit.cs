@@ -1,8 +1,10 @@
+using Org.BouncyCastle.Math.EC;
+
 sealed class Curve112Bit : CryptoSettingsBase
 {
 	readonly byte[] _keyBytes;
 	
-	readonly Block _domain;
+	readonly ECCurve _domain;
 	
 	readonly CipherKeyTable _keyPair;
 	
@@ -13,7 +15,7 @@ sealed class Curve112Bit : CryptoSettingsBase
 		get { return _keyBytes; }
 	}
 	
-	public Block Domain
+	public ECCurve Domain
 	{
 		get { return _domain; }
 	}
@@ -42,7 +44,7 @@ sealed class Curve112Bit : CryptoSettingsBase
 		
 		var q = new BigNumber(StringTable.Get("", 59855), 16);
 		
-		_domain = new BinaryExpression(a, b, p);
+		_domain = new FpCurve(a, b, p);
 		var point = _domain.DecodePoint(ByteConverter.FromString(StringTable.Get("", 60529)));
 		_keyPair = new CipherKeyTable(_domain, point, q);
 	}

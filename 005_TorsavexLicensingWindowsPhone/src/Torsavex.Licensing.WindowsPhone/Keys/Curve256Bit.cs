@@ -1,8 +1,10 @@
+using Org.BouncyCastle.Math.EC;
+
 sealed class Curve256Bit : CryptoSettingsBase
 {
 	readonly byte[] _keyBytes;
 	
-	readonly Block _domain;
+	readonly ECCurve _domain;
 	
 	readonly CipherKeyTable _keyPair;
 	
@@ -13,7 +15,7 @@ sealed class Curve256Bit : CryptoSettingsBase
 		get { return _keyBytes; }
 	}
 	
-	public Block Domain
+	public ECCurve Domain
 	{
 		get { return _domain; }
 	}
