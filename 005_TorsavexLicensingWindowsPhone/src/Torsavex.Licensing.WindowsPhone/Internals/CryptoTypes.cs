@@ -183,32 +183,15 @@ internal struct GeneratedKeyPair
 }
 
 /// <summary>
-/// The settings of a key profile: the seed of its fixed k, its curve, its domain and its r tag. The profiles expose
-/// them under their own names, read here.
+/// The settings of a key profile: the seed of its fixed k, its curve, its domain and its r tag.
 /// </summary>
 internal abstract class CryptoSettingsBase
 {
-    private (byte[] Seed, ECCurve Curve, CipherKeyTable Domain, string Tag) Values
-    {
-        get
-        {
-            switch (this)
-            {
-                case Curve112Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
-                case Curve192Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
-                case Curve256Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
-                case CipherProfileA c: return (c.Key, c.Header, c.Table, c.Label);
-                case CipherProfileB c: return (c.Key, c.Header, c.Table, c.Label);
-                default: throw new NotSupportedException(GetType().Name);
-            }
-        }
-    }
+    public abstract byte[] Seed { get; }
 
-    public byte[] Seed => Values.Seed;
+    public abstract ECCurve Curve { get; }
 
-    public ECCurve Curve => Values.Curve;
+    public abstract CipherKeyTable Parameters { get; }
 
-    public CipherKeyTable Parameters => Values.Domain;
-
-    public string EncodedValue => Values.Tag;
+    public abstract string EncodedValue { get; }
 }

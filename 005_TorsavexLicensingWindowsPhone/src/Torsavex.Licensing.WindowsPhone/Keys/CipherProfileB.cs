@@ -2,49 +2,49 @@ using Org.BouncyCastle.Math.EC;
 
 sealed class CipherProfileB : CryptoSettingsBase
 {
-    byte[] key;
-    ECCurve header;
-    CipherKeyTable table;
-    string label;
+    byte[] seed;
+    ECCurve curve;
+    CipherKeyTable parameters;
+    string encodedValue;
 
-    public byte[] Key
+    public override byte[] Seed
     {
         get
         {
-            return this.key;
+            return this.seed;
         }
     }
 
-    public ECCurve Header
+    public override ECCurve Curve
     {
         get
         {
-            return this.header;
+            return this.curve;
         }
     }
 
-    public CipherKeyTable Table
+    public override CipherKeyTable Parameters
     {
         get
         {
-            return this.table;
+            return this.parameters;
         }
     }
 
-    public string Label
+    public override string EncodedValue
     {
         get
         {
-            return this.label;
+            return this.encodedValue;
         }
     }
 
     public CipherProfileB()
     {
-        this.key = BytesCodec.ToBytes(new BigNumber(StringTable.Get("", 62380), 16));
-        this.label = StringTable.Get("", 59037);
+        this.seed = BytesCodec.ToBytes(new BigNumber(StringTable.Get("", 62380), 16));
+        this.encodedValue = StringTable.Get("", 59037);
         CipherEntry entry = CommandRegistry.FindByName(StringTable.Get("", 58559));
-        this.header = entry.Primary;
-        this.table = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
+        this.curve = entry.Primary;
+        this.parameters = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
     }
 }

@@ -2,50 +2,50 @@ using Org.BouncyCastle.Math.EC;
 
 sealed class Curve112Bit : CryptoSettingsBase
 {
-	readonly byte[] _keyBytes;
+	readonly byte[] _seed;
 	
-	readonly ECCurve _domain;
+	readonly ECCurve _curve;
 	
-	readonly CipherKeyTable _keyPair;
+	readonly CipherKeyTable _parameters;
 	
-	readonly string _curveName;
+	readonly string _encodedValue;
 	
-	public byte[] KeyBytes
+	public override byte[] Seed
 	{
-		get { return _keyBytes; }
+		get { return _seed; }
 	}
 	
-	public ECCurve Domain
+	public override ECCurve Curve
 	{
-		get { return _domain; }
+		get { return _curve; }
 	}
 	
-	public CipherKeyTable KeyPair
+	public override CipherKeyTable Parameters
 	{
-		get { return _keyPair; }
+		get { return _parameters; }
 	}
 	
-	public string CurveName
+	public override string EncodedValue
 	{
-		get { return _curveName; }
+		get { return _encodedValue; }
 	}
 	
 	public Curve112Bit()
 	{
-		_keyBytes = BytesCodec.ToByteArray(new BigNumber(StringTable.Get("", 61931)));
+		_seed = BytesCodec.ToByteArray(new BigNumber(StringTable.Get("", 61931)));
 		
-		_curveName = StringTable.Get("", 57415);
+		_encodedValue = StringTable.Get("", 57415);
 		
-		var a = new BigNumber(StringTable.Get("", 59112), 16);
+		var q = new BigNumber(StringTable.Get("", 59112), 16);
 		
-		var b = new BigNumber(StringTable.Get("", 59831), 16);
+		var a = new BigNumber(StringTable.Get("", 59831), 16);
 		
-		var p = new BigNumber(StringTable.Get("", 57663), 16);
+		var b = new BigNumber(StringTable.Get("", 57663), 16);
 		
-		var q = new BigNumber(StringTable.Get("", 59855), 16);
+		var n = new BigNumber(StringTable.Get("", 59855), 16);
 		
-		_domain = new FpCurve(a, b, p);
-		var point = _domain.DecodePoint(ByteConverter.FromString(StringTable.Get("", 60529)));
-		_keyPair = new CipherKeyTable(_domain, point, q);
+		_curve = new FpCurve(q, a, b);
+		var point = _curve.DecodePoint(ByteConverter.FromString(StringTable.Get("", 60529)));
+		_parameters = new CipherKeyTable(_curve, point, n);
 	}
 }

@@ -2,43 +2,43 @@ using Org.BouncyCastle.Math.EC;
 
 sealed class Curve256Bit : CryptoSettingsBase
 {
-	readonly byte[] _keyBytes;
+	readonly byte[] _seed;
 	
-	readonly ECCurve _domain;
+	readonly ECCurve _curve;
 	
-	readonly CipherKeyTable _keyPair;
+	readonly CipherKeyTable _parameters;
 	
-	readonly string _curveName;
+	readonly string _encodedValue;
 	
-	public byte[] KeyBytes
+	public override byte[] Seed
 	{
-		get { return _keyBytes; }
+		get { return _seed; }
 	}
 	
-	public ECCurve Domain
+	public override ECCurve Curve
 	{
-		get { return _domain; }
+		get { return _curve; }
 	}
 	
-	public CipherKeyTable KeyPair
+	public override CipherKeyTable Parameters
 	{
-		get { return _keyPair; }
+		get { return _parameters; }
 	}
 	
-	public string CurveName
+	public override string EncodedValue
 	{
-		get { return _curveName; }
+		get { return _encodedValue; }
 	}
 	
 	public Curve256Bit()
 	{
-		_keyBytes = BytesCodec.ToByteArray(new BigNumber(StringTable.Get("", 61931)));
+		_seed = BytesCodec.ToByteArray(new BigNumber(StringTable.Get("", 61931)));
 		
-		_curveName = StringTable.Get("", 61701);
+		_encodedValue = StringTable.Get("", 61701);
 		
 		var entry = CommandRegistry.FindByName(StringTable.Get("", 62463));
 		
-		_domain = entry.Primary;
-		_keyPair = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
+		_curve = entry.Primary;
+		_parameters = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
 	}
 }
