@@ -1,3 +1,4 @@
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math.EC;
 
 internal sealed class LookupTables
@@ -19,31 +20,31 @@ internal sealed class LookupTables
 		BigNumber operand = new BigNumber(StringTable.Decode("", 60924));
 		BigNumber parameter = new BigNumber(StringTable.Decode("", 58585));
 		FpCurve curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
-		CipherKeyTable table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
+		ECDomainParameters table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
 		BindingMap[KeyNames.First] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 60924));
 		parameter = new BigNumber(StringTable.Decode("", 58585));
 		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
-		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
 		BindingMap[KeyNames.Fourth] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 61294));
 		parameter = new BigNumber(StringTable.Decode("", 59035));
 		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 59704)), new BigNumber(StringTable.Decode("", 61016)));
-		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 62630))), parameter);
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 62630))), parameter);
 		BindingMap[KeyNames.Second] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 58173));
 		parameter = new BigNumber(StringTable.Decode("", 58878));
 		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
-		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
 		BindingMap[KeyNames.Fifth] = table;
 
 		operand = new BigNumber(StringTable.Decode("", 58173));
 		parameter = new BigNumber(StringTable.Decode("", 58878));
 		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
-		table = new CipherKeyTable(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
 		BindingMap[KeyNames.Third] = table;
 
 		TypeNameMap[StringTable.Decode("", 61960)] = KeyNames.First;
@@ -59,8 +60,8 @@ internal sealed class LookupTables
 		ValueMap[KeyNames.Fifth] = StringTable.Decode("", 60152);
 	}
 
-	public static CipherKeyTable GetBinding(Handler a)
+	public static ECDomainParameters GetBinding(Handler a)
 	{
-		return (CipherKeyTable)LookupTables.BindingMap[a];
+		return (ECDomainParameters)LookupTables.BindingMap[a];
 	}
 }

@@ -21,25 +21,6 @@ internal sealed class CipherEntry : X9ECParameters
         : base(curve, new X9ECPoint(g, false), n, h, seed)
     {
     }
-
-    public ECCurve Primary
-    {
-        get { return Curve; }
-    }
-}
-
-/// <summary>The domain parameters a key lives on.</summary>
-internal sealed class CipherKeyTable : ECDomainParameters
-{
-    public CipherKeyTable(ECCurve curve, ECPoint g, BigNumber n)
-        : base(curve, g, n)
-    {
-    }
-
-    public CipherKeyTable(ECCurve curve, ECPoint g, BigNumber n, BigNumber h)
-        : base(curve, g, n, h)
-    {
-    }
 }
 
 /// <summary>Builds the parameters of a named curve once, when they are first asked for.</summary>
@@ -191,7 +172,7 @@ internal abstract class CryptoSettingsBase
 
     public abstract ECCurve Curve { get; }
 
-    public abstract CipherKeyTable Parameters { get; }
+    public abstract ECDomainParameters Parameters { get; }
 
     public abstract string EncodedValue { get; }
 }

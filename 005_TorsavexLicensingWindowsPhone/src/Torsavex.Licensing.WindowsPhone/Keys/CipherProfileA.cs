@@ -1,3 +1,4 @@
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math.EC;
 
 sealed class CipherProfileA : CryptoSettingsBase
@@ -8,8 +9,8 @@ sealed class CipherProfileA : CryptoSettingsBase
 	ECCurve curve;
 	public override ECCurve Curve => this.curve;
 
-	CipherKeyTable parameters;
-	public override CipherKeyTable Parameters => this.parameters;
+	ECDomainParameters parameters;
+	public override ECDomainParameters Parameters => this.parameters;
 
 	string encodedValue;
 	public override string EncodedValue => this.encodedValue;
@@ -19,7 +20,7 @@ sealed class CipherProfileA : CryptoSettingsBase
         this.seed = BytesCodec.ToBytes(new BigNumber(StringTable.Get("BgIAAACkAABSU0ExAAgAAAEAAQA" + "FM8IFiu44nO9jmM03rHH57r0SP9B" + "V0dFMKhryDNTk1W9/595yI0gBCe" + "VIIWjISHGumPocZoQoXh68gzsZX" + "+v/ClwYAotiXaL/EIQyRwSEW2P/" + "J+rZVWadtCzT+KvN06FOXWLuW2" + "8S7dPtKqoT0dFMKhryDNTk1W9/5" + "95yI0gBCeYCQ==", 61411), 16));
         this.encodedValue = StringTable.Get("AQAB", 60001);
         CipherEntry entry = CommandRegistry.FindByName(StringTable.Get("", 57965));
-        this.curve = entry.Primary;
-        this.parameters = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
+        this.curve = entry.Curve;
+        this.parameters = new ECDomainParameters(entry.Curve, entry.G, entry.N, entry.H);
     }
 }

@@ -1,10 +1,11 @@
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math.EC;
 
 sealed class CipherProfileB : CryptoSettingsBase
 {
     byte[] seed;
     ECCurve curve;
-    CipherKeyTable parameters;
+    ECDomainParameters parameters;
     string encodedValue;
 
     public override byte[] Seed
@@ -23,7 +24,7 @@ sealed class CipherProfileB : CryptoSettingsBase
         }
     }
 
-    public override CipherKeyTable Parameters
+    public override ECDomainParameters Parameters
     {
         get
         {
@@ -44,7 +45,7 @@ sealed class CipherProfileB : CryptoSettingsBase
         this.seed = BytesCodec.ToBytes(new BigNumber(StringTable.Get("", 62380), 16));
         this.encodedValue = StringTable.Get("", 59037);
         CipherEntry entry = CommandRegistry.FindByName(StringTable.Get("", 58559));
-        this.curve = entry.Primary;
-        this.parameters = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
+        this.curve = entry.Curve;
+        this.parameters = new ECDomainParameters(entry.Curve, entry.G, entry.N, entry.H);
     }
 }

@@ -1,3 +1,4 @@
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math.EC;
 
 sealed class Curve112Bit : CryptoSettingsBase
@@ -6,7 +7,7 @@ sealed class Curve112Bit : CryptoSettingsBase
 	
 	readonly ECCurve _curve;
 	
-	readonly CipherKeyTable _parameters;
+	readonly ECDomainParameters _parameters;
 	
 	readonly string _encodedValue;
 	
@@ -20,7 +21,7 @@ sealed class Curve112Bit : CryptoSettingsBase
 		get { return _curve; }
 	}
 	
-	public override CipherKeyTable Parameters
+	public override ECDomainParameters Parameters
 	{
 		get { return _parameters; }
 	}
@@ -46,6 +47,6 @@ sealed class Curve112Bit : CryptoSettingsBase
 		
 		_curve = new FpCurve(q, a, b);
 		var point = _curve.DecodePoint(ByteConverter.FromString(StringTable.Get("", 60529)));
-		_parameters = new CipherKeyTable(_curve, point, n);
+		_parameters = new ECDomainParameters(_curve, point, n);
 	}
 }

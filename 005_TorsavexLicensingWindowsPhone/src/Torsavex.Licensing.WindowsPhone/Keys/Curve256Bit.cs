@@ -1,3 +1,4 @@
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math.EC;
 
 sealed class Curve256Bit : CryptoSettingsBase
@@ -6,7 +7,7 @@ sealed class Curve256Bit : CryptoSettingsBase
 	
 	readonly ECCurve _curve;
 	
-	readonly CipherKeyTable _parameters;
+	readonly ECDomainParameters _parameters;
 	
 	readonly string _encodedValue;
 	
@@ -20,7 +21,7 @@ sealed class Curve256Bit : CryptoSettingsBase
 		get { return _curve; }
 	}
 	
-	public override CipherKeyTable Parameters
+	public override ECDomainParameters Parameters
 	{
 		get { return _parameters; }
 	}
@@ -38,7 +39,7 @@ sealed class Curve256Bit : CryptoSettingsBase
 		
 		var entry = CommandRegistry.FindByName(StringTable.Get("", 62463));
 		
-		_curve = entry.Primary;
-		_parameters = new CipherKeyTable(entry.Primary, entry.G, entry.N, entry.H);
+		_curve = entry.Curve;
+		_parameters = new ECDomainParameters(entry.Curve, entry.G, entry.N, entry.H);
 	}
 }
