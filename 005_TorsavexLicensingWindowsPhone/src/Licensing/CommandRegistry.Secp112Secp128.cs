@@ -1,4 +1,5 @@
 using System.Resources;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 using Torsavex.Licensing;
 
@@ -9,17 +10,17 @@ internal sealed partial class CommandRegistry
     {
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 63479));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57937));
             byte[] data = ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 59724));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 60740));
-            BigNumber factor = BigNumber.ValueOf(1L);
+            BigInteger factor = BigInteger.ValueOf(1L);
             ECCurve curve = new FpCurve(baseValue, left, right);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59116)));
@@ -38,17 +39,17 @@ internal sealed partial class CommandRegistry
 
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59831));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57663));
             byte[] data = ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 57687));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 59855));
-            BigNumber factor = BigNumber.ValueOf(4L);
+            BigInteger factor = BigInteger.ValueOf(4L);
             ECCurve curve = new FpCurve(baseValue, left, right);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanSFreeT.wmw", 57787)));
@@ -67,17 +68,17 @@ internal sealed partial class CommandRegistry
 
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanRegionT.wmw", 60590));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 63671));
             byte[] data = ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 61598));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 58405));
-            BigNumber factor = BigNumber.ValueOf(1L);
+            BigInteger factor = BigInteger.ValueOf(1L);
             ECCurve curve = new FpCurve(baseValue, left, right);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60216)));
@@ -122,17 +123,17 @@ internal sealed partial class CommandRegistry
 
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60895));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 62062));
             byte[] data = ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 60643));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 63361));
-            BigNumber factor = BigNumber.ValueOf(4L);
+            BigInteger factor = BigInteger.ValueOf(4L);
             ECCurve curve = new FpCurve(baseValue, left, right);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 60676)));

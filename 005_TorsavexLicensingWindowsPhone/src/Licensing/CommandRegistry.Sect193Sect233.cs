@@ -1,3 +1,4 @@
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 
 internal sealed partial class CommandRegistry
@@ -5,11 +6,11 @@ internal sealed partial class CommandRegistry
     internal partial class PrimaryProfile : DecoderBase
     {
         protected override CipherEntry CreateResult() {
-            BigNumber curveA = CommandRegistry.Create(StringTable.Get("", 59787));
-            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 58130));
+            BigInteger curveA = CommandRegistry.Create(StringTable.Get("", 59787));
+            BigInteger curveB = CommandRegistry.Create(StringTable.Get("", 58130));
             byte[] seed = ByteConverter.Decode(StringTable.Get("", 63404));
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 62594));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
+            BigInteger order = CommandRegistry.Create(StringTable.Get("", 62594));
+            BigInteger cofactor = BigInteger.ValueOf(2L);
             ECCurve curve = new F2mCurve(193, 15, curveA, curveB, order, cofactor);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60483)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
@@ -24,11 +25,11 @@ internal sealed partial class CommandRegistry
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber curveA = CommandRegistry.Create(StringTable.Get("", 63456));
-            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 57944));
+            BigInteger curveA = CommandRegistry.Create(StringTable.Get("", 63456));
+            BigInteger curveB = CommandRegistry.Create(StringTable.Get("", 57944));
             byte[] seed = ByteConverter.Decode(StringTable.Get("", 60943));
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 58007));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
+            BigInteger order = CommandRegistry.Create(StringTable.Get("", 58007));
+            BigInteger cofactor = BigInteger.ValueOf(2L);
             ECCurve curve = new F2mCurve(193, 15, curveA, curveB, order, cofactor);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 62457)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
@@ -43,11 +44,11 @@ internal sealed partial class CommandRegistry
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber curveA = BigNumber.Zero;
-            BigNumber curveB = BigNumber.ValueOf(1L);
+            BigInteger curveA = BigInteger.Zero;
+            BigInteger curveB = BigInteger.ValueOf(1L);
             byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 58957));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
+            BigInteger order = CommandRegistry.Create(StringTable.Get("", 58957));
+            BigInteger cofactor = BigInteger.ValueOf(4L);
             ECCurve curve = new F2mCurve(233, 74, curveA, curveB, order, cofactor);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60049)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
@@ -62,11 +63,11 @@ internal sealed partial class CommandRegistry
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber curveA = BigNumber.ValueOf(1L);
-            BigNumber curveB = CommandRegistry.Create(StringTable.Get("", 63264));
+            BigInteger curveA = BigInteger.ValueOf(1L);
+            BigInteger curveB = CommandRegistry.Create(StringTable.Get("", 63264));
             byte[] seed = ByteConverter.Decode(StringTable.Get("", 60705));
-            BigNumber order = CommandRegistry.Create(StringTable.Get("", 60693));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
+            BigInteger order = CommandRegistry.Create(StringTable.Get("", 60693));
+            BigInteger cofactor = BigInteger.ValueOf(2L);
             ECCurve curve = new F2mCurve(233, 74, curveA, curveB, order, cofactor);
             ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 59415)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);

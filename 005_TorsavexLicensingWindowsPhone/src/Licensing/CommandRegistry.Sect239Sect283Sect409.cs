@@ -1,14 +1,15 @@
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 
 internal sealed partial class CommandRegistry {
     internal partial class EmptyProfile : DecoderBase {
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.Zero;
-            BigNumber second = BigNumber.ValueOf(1L);
+            BigInteger first = BigInteger.Zero;
+            BigInteger second = BigInteger.ValueOf(1L);
             byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 62840));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
+            BigInteger cofactor = BigInteger.ValueOf(4L);
 
             ECCurve curve = new F2mCurve(239, 158, first,
                 second, order,
@@ -34,12 +35,12 @@ internal sealed partial class CommandRegistry {
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.Zero;
-            BigNumber second = BigNumber.ValueOf(1L);
+            BigInteger first = BigInteger.Zero;
+            BigInteger second = BigInteger.ValueOf(1L);
             byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 61905));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
+            BigInteger cofactor = BigInteger.ValueOf(4L);
 
             ECCurve curve = new F2mCurve(283, 5, 7, 12, first,
                 second, order,
@@ -65,15 +66,15 @@ internal sealed partial class CommandRegistry {
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.ValueOf(1L);
-            BigNumber second = CommandRegistry.Create(
+            BigInteger first = BigInteger.ValueOf(1L);
+            BigInteger second = CommandRegistry.Create(
                 StringTable.Get("", 60789));
             byte[] seed =
                 ByteConverter.Decode(
                     StringTable.Get("", 62913));
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 61084));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
+            BigInteger cofactor = BigInteger.ValueOf(2L);
 
             ECCurve curve = new F2mCurve(283, 5, 7, 12, first,
                 second, order,
@@ -99,12 +100,12 @@ internal sealed partial class CommandRegistry {
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.Zero;
-            BigNumber second = BigNumber.ValueOf(1L);
+            BigInteger first = BigInteger.Zero;
+            BigInteger second = BigInteger.ValueOf(1L);
             byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 59827));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
+            BigInteger cofactor = BigInteger.ValueOf(4L);
 
             ECCurve curve = new F2mCurve(409, 87, first,
                 second, order,

@@ -1,3 +1,5 @@
+using Org.BouncyCastle.Math;
+
 internal sealed partial class CommandRegistry {
 	private static readonly global::System.Collections.IDictionary byName;
 	private static readonly global::System.Collections.IDictionary byType;
@@ -5,9 +7,9 @@ internal sealed partial class CommandRegistry {
 	private CommandRegistry()
 	{
 	}
-	private static BigNumber Create(string text)
+	private static BigInteger Create(string text)
 	{
-		return new BigNumber(1, ByteConverter.ToBytes(text));
+		return new BigInteger(1, ByteConverter.ToBytes(text));
 	}
 	private static void Register(string name, Handler handler, DecoderBase decoder)
 	{

@@ -1,4 +1,5 @@
 using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 
 internal sealed class LookupTables
@@ -17,34 +18,34 @@ internal sealed class LookupTables
 		BindingMap = DictionaryFactory.Create();
 		ValueMap = DictionaryFactory.Create();
 
-		BigNumber operand = new BigNumber(StringTable.Decode("", 60924));
-		BigNumber parameter = new BigNumber(StringTable.Decode("", 58585));
-		FpCurve curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
-		ECDomainParameters table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
+		BigInteger operand = new BigInteger(StringTable.Decode("", 60924));
+		BigInteger parameter = new BigInteger(StringTable.Decode("", 58585));
+		FpCurve curve = new FpCurve(operand, new BigInteger(StringTable.Decode("", 60363)), new BigInteger(StringTable.Decode("", 61811)));
+		ECDomainParameters table = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.One, new BigInteger(StringTable.Decode("", 59309))), parameter);
 		BindingMap[KeyNames.First] = table;
 
-		operand = new BigNumber(StringTable.Decode("", 60924));
-		parameter = new BigNumber(StringTable.Decode("", 58585));
-		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 60363)), new BigNumber(StringTable.Decode("", 61811)));
-		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 59309))), parameter);
+		operand = new BigInteger(StringTable.Decode("", 60924));
+		parameter = new BigInteger(StringTable.Decode("", 58585));
+		curve = new FpCurve(operand, new BigInteger(StringTable.Decode("", 60363)), new BigInteger(StringTable.Decode("", 61811)));
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.One, new BigInteger(StringTable.Decode("", 59309))), parameter);
 		BindingMap[KeyNames.Fourth] = table;
 
-		operand = new BigNumber(StringTable.Decode("", 61294));
-		parameter = new BigNumber(StringTable.Decode("", 59035));
-		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 59704)), new BigNumber(StringTable.Decode("", 61016)));
-		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.One, new BigNumber(StringTable.Decode("", 62630))), parameter);
+		operand = new BigInteger(StringTable.Decode("", 61294));
+		parameter = new BigInteger(StringTable.Decode("", 59035));
+		curve = new FpCurve(operand, new BigInteger(StringTable.Decode("", 59704)), new BigInteger(StringTable.Decode("", 61016)));
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.One, new BigInteger(StringTable.Decode("", 62630))), parameter);
 		BindingMap[KeyNames.Second] = table;
 
-		operand = new BigNumber(StringTable.Decode("", 58173));
-		parameter = new BigNumber(StringTable.Decode("", 58878));
-		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
-		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
+		operand = new BigInteger(StringTable.Decode("", 58173));
+		parameter = new BigInteger(StringTable.Decode("", 58878));
+		curve = new FpCurve(operand, new BigInteger(StringTable.Decode("", 58080)), new BigInteger(StringTable.Decode("", 60063)));
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.Zero, new BigInteger(StringTable.Decode("", 58172))), parameter);
 		BindingMap[KeyNames.Fifth] = table;
 
-		operand = new BigNumber(StringTable.Decode("", 58173));
-		parameter = new BigNumber(StringTable.Decode("", 58878));
-		curve = new FpCurve(operand, new BigNumber(StringTable.Decode("", 58080)), new BigNumber(StringTable.Decode("", 60063)));
-		table = new ECDomainParameters(curve, curve.CreatePoint(BigNumber.Zero, new BigNumber(StringTable.Decode("", 58172))), parameter);
+		operand = new BigInteger(StringTable.Decode("", 58173));
+		parameter = new BigInteger(StringTable.Decode("", 58878));
+		curve = new FpCurve(operand, new BigInteger(StringTable.Decode("", 58080)), new BigInteger(StringTable.Decode("", 60063)));
+		table = new ECDomainParameters(curve, curve.CreatePoint(BigInteger.Zero, new BigInteger(StringTable.Decode("", 58172))), parameter);
 		BindingMap[KeyNames.Third] = table;
 
 		TypeNameMap[StringTable.Decode("", 61960)] = KeyNames.First;

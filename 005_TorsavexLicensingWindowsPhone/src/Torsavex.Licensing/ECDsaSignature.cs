@@ -6,6 +6,7 @@ namespace Torsavex.Licensing
     using System.Xml.Schema;
     using System.Xml.Serialization;
     using Org.BouncyCastle.Crypto.Parameters;
+    using Org.BouncyCastle.Math;
     using Org.BouncyCastle.OpenSsl;
 
     /// <summary>
@@ -280,7 +281,7 @@ namespace Torsavex.Licensing
 
                 Base32Codec x = new Base32Codec();
                 CryptoSettingsBase settings = this.Signer.Settings;
-                ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigNumber(x.Decode(this.PrivateKey)), settings.Parameters);
+                ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigInteger(x.Decode(this.PrivateKey)), settings.Parameters);
                 pemWriter2.WriteObject(new MiscPemGenerator(envelope));
             }
         }

@@ -2,6 +2,7 @@ using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
 
 internal sealed class LicenseSigner
 {
@@ -43,14 +44,14 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 59413));
         }
         Base32Codec codec = new Base32Codec();
-        ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigNumber(codec.Decode(key)), settings.Parameters);
+        ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigInteger(codec.Decode(key)), settings.Parameters);
         byte[][] seed = new byte[1][];
         seed[0] = settings.Seed;
         RandomBytesSource seedRandom = ByteArrayRandom.Concatenate(seed);
         ParametersWithRandom signed = new ParametersWithRandom(envelope, seedRandom);
         ECDsaSigner processor = new ECDsaSigner();
         processor.Init(true, signed);
-        BigNumber[] signature = processor.GenerateSignature(data);
+        BigInteger[] signature = processor.GenerateSignature(data);
         string tag = codec.Encode(signature[0].ToByteArray());
         if (tag != settings.EncodedValue)
         {
@@ -81,7 +82,7 @@ internal sealed class LicenseSigner
         ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(key)), settings.Parameters);
         ECDsaSigner processor = new ECDsaSigner();
         processor.Init(false, document);
-        return processor.VerifySignature(data, new BigNumber(codec.Decode(settings.EncodedValue)), new BigNumber(signature));
+        return processor.VerifySignature(data, new BigInteger(codec.Decode(settings.EncodedValue)), new BigInteger(signature));
     }
 }
 internal sealed class ByteArrayRandom : RandomBytesSource

@@ -1,5 +1,6 @@
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
 
 /// <summary>
 /// Verifies signatures against an encoded public key.
@@ -24,6 +25,6 @@ internal sealed class PemSignatureVerifier
 
         signer.Init(false, p2);
 
-        return signer.VerifySignature(data, new BigNumber(x.Decode(settings.EncodedValue)), new BigNumber(signature));
+        return signer.VerifySignature(data, new BigInteger(x.Decode(settings.EncodedValue)), new BigInteger(signature));
     }
 }

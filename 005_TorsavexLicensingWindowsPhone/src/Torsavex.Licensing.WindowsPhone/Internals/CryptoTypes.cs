@@ -1,5 +1,4 @@
 // The renamed crypto types of this part, as thin adapters over BouncyCastle.Cryptography.
-global using BigNumber = Org.BouncyCastle.Math.BigInteger;
 global using Handler = Org.BouncyCastle.Asn1.DerObjectIdentifier;
 global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;
 
@@ -9,6 +8,7 @@ using Org.BouncyCastle.Asn1.CryptoPro;
 using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Asn1.X9;
 using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities;
@@ -17,7 +17,7 @@ using Org.BouncyCastle.Utilities.Encoders;
 /// <summary>The parameters of a named curve: curve, base point, order, cofactor and seed.</summary>
 internal sealed class CipherEntry : X9ECParameters
 {
-    public CipherEntry(ECCurve curve, ECPoint g, BigNumber n, BigNumber h, byte[] seed)
+    public CipherEntry(ECCurve curve, ECPoint g, BigInteger n, BigInteger h, byte[] seed)
         : base(curve, new X9ECPoint(g, false), n, h, seed)
     {
     }
@@ -120,12 +120,12 @@ internal static class ByteConverter
 /// <summary>A number as its unsigned big-endian bytes.</summary>
 internal static class BytesCodec
 {
-    public static byte[] ToBytes(BigNumber value)
+    public static byte[] ToBytes(BigInteger value)
     {
         return BigIntegers.AsUnsignedByteArray(value);
     }
 
-    public static byte[] ToByteArray(BigNumber value)
+    public static byte[] ToByteArray(BigInteger value)
     {
         return BigIntegers.AsUnsignedByteArray(value);
     }

@@ -1,4 +1,5 @@
 using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 
 sealed class CipherProfileB : CryptoSettingsBase
@@ -42,7 +43,7 @@ sealed class CipherProfileB : CryptoSettingsBase
 
     public CipherProfileB()
     {
-        this.seed = BytesCodec.ToBytes(new BigNumber(StringTable.Get("", 62380), 16));
+        this.seed = BytesCodec.ToBytes(new BigInteger(StringTable.Get("", 62380), 16));
         this.encodedValue = StringTable.Get("", 59037);
         CipherEntry entry = CommandRegistry.FindByName(StringTable.Get("", 58559));
         this.curve = entry.Curve;

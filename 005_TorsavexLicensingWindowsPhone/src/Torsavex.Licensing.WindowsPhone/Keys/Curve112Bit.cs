@@ -1,4 +1,5 @@
 using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 
 sealed class Curve112Bit : CryptoSettingsBase
@@ -33,17 +34,17 @@ sealed class Curve112Bit : CryptoSettingsBase
 	
 	public Curve112Bit()
 	{
-		_seed = BytesCodec.ToByteArray(new BigNumber(StringTable.Get("", 61931)));
+		_seed = BytesCodec.ToByteArray(new BigInteger(StringTable.Get("", 61931)));
 		
 		_encodedValue = StringTable.Get("", 57415);
 		
-		var q = new BigNumber(StringTable.Get("", 59112), 16);
+		var q = new BigInteger(StringTable.Get("", 59112), 16);
 		
-		var a = new BigNumber(StringTable.Get("", 59831), 16);
+		var a = new BigInteger(StringTable.Get("", 59831), 16);
 		
-		var b = new BigNumber(StringTable.Get("", 57663), 16);
+		var b = new BigInteger(StringTable.Get("", 57663), 16);
 		
-		var n = new BigNumber(StringTable.Get("", 59855), 16);
+		var n = new BigInteger(StringTable.Get("", 59855), 16);
 		
 		_curve = new FpCurve(q, a, b);
 		var point = _curve.DecodePoint(ByteConverter.FromString(StringTable.Get("", 60529)));

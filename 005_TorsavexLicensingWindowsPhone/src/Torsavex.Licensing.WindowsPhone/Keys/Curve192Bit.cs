@@ -1,4 +1,5 @@
 using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 
 sealed class Curve192Bit : CryptoSettingsBase
@@ -33,7 +34,7 @@ sealed class Curve192Bit : CryptoSettingsBase
 	
 	public Curve192Bit()
 	{
-		_seed = BytesCodec.ToByteArray(new BigNumber(StringTable.Get("", 61931)));
+		_seed = BytesCodec.ToByteArray(new BigInteger(StringTable.Get("", 61931)));
 		
 		_encodedValue = StringTable.Get("", 60393);
 		
