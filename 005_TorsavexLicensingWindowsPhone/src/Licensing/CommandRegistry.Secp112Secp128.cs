@@ -2,6 +2,7 @@ using System.Resources;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 using Torsavex.Licensing;
+using Org.BouncyCastle.Utilities.Encoders;
 
 
 internal sealed partial class CommandRegistry
@@ -16,13 +17,13 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 63479));
             BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57937));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 59724));
             BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 60740));
             BigInteger factor = BigInteger.ValueOf(1L);
             ECCurve curve = new FpCurve(baseValue, left, right);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59116)));
             return new CipherEntry(curve, basePoint, key, factor, data);
         }
@@ -45,13 +46,13 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59831));
             BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57663));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 57687));
             BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 59855));
             BigInteger factor = BigInteger.ValueOf(4L);
             ECCurve curve = new FpCurve(baseValue, left, right);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanSFreeT.wmw", 57787)));
             return new CipherEntry(curve, basePoint, key, factor, data);
         }
@@ -74,13 +75,13 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.wlanRegionT.wmw", 60590));
             BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 63671));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 61598));
             BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 58405));
             BigInteger factor = BigInteger.ValueOf(1L);
             ECCurve curve = new FpCurve(baseValue, left, right);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60216)));
             return new CipherEntry(curve, basePoint, key, factor, data);
         }
@@ -129,13 +130,13 @@ internal sealed partial class CommandRegistry
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60895));
             BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 62062));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 60643));
             BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 63361));
             BigInteger factor = BigInteger.ValueOf(4L);
             ECCurve curve = new FpCurve(baseValue, left, right);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 60676)));
             return new CipherEntry(curve, basePoint, key, factor, data);
         }

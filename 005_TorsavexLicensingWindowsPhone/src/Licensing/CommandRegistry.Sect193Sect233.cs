@@ -1,5 +1,6 @@
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities.Encoders;
 
 internal sealed partial class CommandRegistry
 {
@@ -8,11 +9,11 @@ internal sealed partial class CommandRegistry
         protected override CipherEntry CreateResult() {
             BigInteger curveA = CommandRegistry.Create(StringTable.Get("", 59787));
             BigInteger curveB = CommandRegistry.Create(StringTable.Get("", 58130));
-            byte[] seed = ByteConverter.Decode(StringTable.Get("", 63404));
+            byte[] seed = Hex.Decode(StringTable.Get("", 63404));
             BigInteger order = CommandRegistry.Create(StringTable.Get("", 62594));
             BigInteger cofactor = BigInteger.ValueOf(2L);
             ECCurve curve = new F2mCurve(193, 15, curveA, curveB, order, cofactor);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60483)));
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.Get("", 60483)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 
@@ -27,11 +28,11 @@ internal sealed partial class CommandRegistry
         protected override CipherEntry CreateResult() {
             BigInteger curveA = CommandRegistry.Create(StringTable.Get("", 63456));
             BigInteger curveB = CommandRegistry.Create(StringTable.Get("", 57944));
-            byte[] seed = ByteConverter.Decode(StringTable.Get("", 60943));
+            byte[] seed = Hex.Decode(StringTable.Get("", 60943));
             BigInteger order = CommandRegistry.Create(StringTable.Get("", 58007));
             BigInteger cofactor = BigInteger.ValueOf(2L);
             ECCurve curve = new F2mCurve(193, 15, curveA, curveB, order, cofactor);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 62457)));
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.Get("", 62457)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 
@@ -50,7 +51,7 @@ internal sealed partial class CommandRegistry
             BigInteger order = CommandRegistry.Create(StringTable.Get("", 58957));
             BigInteger cofactor = BigInteger.ValueOf(4L);
             ECCurve curve = new F2mCurve(233, 74, curveA, curveB, order, cofactor);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 60049)));
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.Get("", 60049)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 
@@ -65,11 +66,11 @@ internal sealed partial class CommandRegistry
         protected override CipherEntry CreateResult() {
             BigInteger curveA = BigInteger.ValueOf(1L);
             BigInteger curveB = CommandRegistry.Create(StringTable.Get("", 63264));
-            byte[] seed = ByteConverter.Decode(StringTable.Get("", 60705));
+            byte[] seed = Hex.Decode(StringTable.Get("", 60705));
             BigInteger order = CommandRegistry.Create(StringTable.Get("", 60693));
             BigInteger cofactor = BigInteger.ValueOf(2L);
             ECCurve curve = new F2mCurve(233, 74, curveA, curveB, order, cofactor);
-            ECPoint basePoint = curve.DecodePoint(ByteConverter.Decode(StringTable.Get("", 59415)));
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.Get("", 59415)));
             return new CipherEntry(curve, basePoint, order, cofactor, seed);
         }
 

@@ -1,5 +1,6 @@
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities.Encoders;
 
 internal sealed partial class CommandRegistry {
     internal partial class EmptyProfile : DecoderBase {
@@ -17,7 +18,7 @@ internal sealed partial class CommandRegistry {
 
             ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             61684)));
 
@@ -48,7 +49,7 @@ internal sealed partial class CommandRegistry {
 
             ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             60406)));
 
@@ -70,7 +71,7 @@ internal sealed partial class CommandRegistry {
             BigInteger second = CommandRegistry.Create(
                 StringTable.Get("", 60789));
             byte[] seed =
-                ByteConverter.Decode(
+                Hex.Decode(
                     StringTable.Get("", 62913));
             BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 61084));
@@ -82,7 +83,7 @@ internal sealed partial class CommandRegistry {
 
             ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             57689)));
 
@@ -113,7 +114,7 @@ internal sealed partial class CommandRegistry {
 
             ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             60727)));
 

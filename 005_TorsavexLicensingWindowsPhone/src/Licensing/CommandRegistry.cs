@@ -1,4 +1,5 @@
 using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Utilities.Encoders;
 
 internal sealed partial class CommandRegistry {
 	private static readonly global::System.Collections.IDictionary byName;
@@ -9,7 +10,7 @@ internal sealed partial class CommandRegistry {
 	}
 	private static BigInteger Create(string text)
 	{
-		return new BigInteger(1, ByteConverter.ToBytes(text));
+		return new BigInteger(1, Hex.Decode(text));
 	}
 	private static void Register(string name, Handler handler, DecoderBase decoder)
 	{
@@ -19,9 +20,9 @@ internal sealed partial class CommandRegistry {
 	}
 	static CommandRegistry()
 	{
-		byName = DictionaryFactory.Create();
-		byType = DictionaryFactory.Create();
-		typeNames = DictionaryFactory.Create();
+		byName = new global::System.Collections.Hashtable();
+		byType = new global::System.Collections.Hashtable();
+		typeNames = new global::System.Collections.Hashtable();
 		Register(StringTable.Get("", 59730), LicenseKeys.AltKeyW, CommandRegistry.BasicLicenseBuilder.BasicInstance);
 		Register(StringTable.Get("", 58144), LicenseKeys.AltKeyX, CommandRegistry.ExtendedLicenseBuilder.ExtendedInstance);
 		Register(StringTable.Get("", 61196), LicenseKeys.KeyK, CommandRegistry.TrialLicenseBuilder.TrialInstance);

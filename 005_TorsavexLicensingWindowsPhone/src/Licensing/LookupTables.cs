@@ -14,9 +14,9 @@ internal sealed class LookupTables
 
 	static LookupTables()
 	{
-		TypeNameMap = DictionaryFactory.Create();
-		BindingMap = DictionaryFactory.Create();
-		ValueMap = DictionaryFactory.Create();
+		TypeNameMap = new System.Collections.Hashtable();
+		BindingMap = new System.Collections.Hashtable();
+		ValueMap = new System.Collections.Hashtable();
 
 		BigInteger operand = new BigInteger(StringTable.Decode("", 60924));
 		BigInteger parameter = new BigInteger(StringTable.Decode("", 58585));

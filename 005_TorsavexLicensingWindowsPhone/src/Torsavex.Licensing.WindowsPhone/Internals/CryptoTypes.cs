@@ -3,7 +3,6 @@ global using Handler = Org.BouncyCastle.Asn1.DerObjectIdentifier;
 global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;
 
 using System;
-using System.Collections;
 using Org.BouncyCastle.Asn1.CryptoPro;
 using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Asn1.X9;
@@ -11,8 +10,6 @@ using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
 using Org.BouncyCastle.Security;
-using Org.BouncyCastle.Utilities;
-using Org.BouncyCastle.Utilities.Encoders;
 
 /// <summary>The parameters of a named curve: curve, base point, order, cofactor and seed.</summary>
 internal sealed class CipherEntry : X9ECParameters
@@ -88,47 +85,6 @@ internal static class KeyNames
     public static readonly Handler Third = CryptoProObjectIdentifiers.GostR3410x2001CryptoProC;
     public static readonly Handler Fourth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA;
     public static readonly Handler Fifth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB;
-}
-
-internal static class DictionaryFactory
-{
-    public static IDictionary Create()
-    {
-        return new Hashtable();
-    }
-}
-
-/// <summary>Hex text to bytes.</summary>
-internal static class ByteConverter
-{
-    public static byte[] Decode(string text)
-    {
-        return Hex.Decode(text);
-    }
-
-    public static byte[] ToBytes(string text)
-    {
-        return Hex.Decode(text);
-    }
-
-    public static byte[] FromString(string text)
-    {
-        return Hex.Decode(text);
-    }
-}
-
-/// <summary>A number as its unsigned big-endian bytes.</summary>
-internal static class BytesCodec
-{
-    public static byte[] ToBytes(BigInteger value)
-    {
-        return BigIntegers.AsUnsignedByteArray(value);
-    }
-
-    public static byte[] ToByteArray(BigInteger value)
-    {
-        return BigIntegers.AsUnsignedByteArray(value);
-    }
 }
 
 /// <summary>

@@ -1,6 +1,7 @@
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
 
 sealed class CipherProfileB : CryptoSettingsBase
 {
@@ -43,7 +44,7 @@ sealed class CipherProfileB : CryptoSettingsBase
 
     public CipherProfileB()
     {
-        this.seed = BytesCodec.ToBytes(new BigInteger(StringTable.Get("", 62380), 16));
+        this.seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringTable.Get("", 62380), 16));
         this.encodedValue = StringTable.Get("", 59037);
         CipherEntry entry = CommandRegistry.FindByName(StringTable.Get("", 58559));
         this.curve = entry.Curve;

@@ -1,6 +1,8 @@
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
+using Org.BouncyCastle.Utilities.Encoders;
 
 sealed class Curve112Bit : CryptoSettingsBase
 {
@@ -34,7 +36,7 @@ sealed class Curve112Bit : CryptoSettingsBase
 	
 	public Curve112Bit()
 	{
-		_seed = BytesCodec.ToByteArray(new BigInteger(StringTable.Get("", 61931)));
+		_seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringTable.Get("", 61931)));
 		
 		_encodedValue = StringTable.Get("", 57415);
 		
@@ -47,7 +49,7 @@ sealed class Curve112Bit : CryptoSettingsBase
 		var n = new BigInteger(StringTable.Get("", 59855), 16);
 		
 		_curve = new FpCurve(q, a, b);
-		var point = _curve.DecodePoint(ByteConverter.FromString(StringTable.Get("", 60529)));
+		var point = _curve.DecodePoint(Hex.Decode(StringTable.Get("", 60529)));
 		_parameters = new ECDomainParameters(_curve, point, n);
 	}
 }

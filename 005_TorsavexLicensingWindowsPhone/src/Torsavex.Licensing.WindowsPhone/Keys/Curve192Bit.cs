@@ -1,6 +1,7 @@
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities;
 
 sealed class Curve192Bit : CryptoSettingsBase
 {
@@ -34,7 +35,7 @@ sealed class Curve192Bit : CryptoSettingsBase
 	
 	public Curve192Bit()
 	{
-		_seed = BytesCodec.ToByteArray(new BigInteger(StringTable.Get("", 61931)));
+		_seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringTable.Get("", 61931)));
 		
 		_encodedValue = StringTable.Get("", 60393);
 		
