@@ -14,9 +14,9 @@ internal sealed partial class CommandRegistry {
 	}
 	private static void Register(string name, Handler handler, DecoderBase decoder)
 	{
-		byName.Add((object)name, (object)handler);
-		typeNames.Add((object)handler, (object)name);
-		byType.Add((object)handler, (object)decoder);
+		byName.Add(name, handler);
+		typeNames.Add(handler, name);
+		byType.Add(handler, decoder);
 	}
 	static CommandRegistry()
 	{
@@ -59,7 +59,7 @@ internal sealed partial class CommandRegistry {
 	}
 	public static CipherEntry FindByName(string name)
 	{
-		Handler handler = (Handler)byName[(object)name.ToLowerInvariant()];
+		Handler handler = (Handler)byName[name.ToLowerInvariant()];
 		if (handler != null)
 		{
 			return FindByType(handler);
@@ -68,7 +68,7 @@ internal sealed partial class CommandRegistry {
 	}
 	public static CipherEntry FindByType(Handler handler)
 	{
-		DecoderBase decoder = (DecoderBase)byType[(object)handler];
+		DecoderBase decoder = (DecoderBase)byType[handler];
 		if (decoder != null)
 		{
 			return decoder.Entry;
