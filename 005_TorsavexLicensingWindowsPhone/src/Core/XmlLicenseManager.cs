@@ -227,17 +227,17 @@ namespace Torsavex.Licensing
 
         private sealed class CustomRestrictionFactory : RestrictionFactoryBase
         {
-            private readonly XmlLicenseManager m_class;
+            private readonly XmlLicenseManager manager;
 
-            public CustomRestrictionFactory(XmlLicenseManager @class)
+            public CustomRestrictionFactory(XmlLicenseManager manager)
             {
-                m_class = @class;
+                this.manager = manager;
             }
 
             public override Restriction CreateCustomRestriction(String restId)
             {
                 var earg = new CreateCustomRestrictionEventArgs(restId);
-                m_class.OnCreateCustomRestriction(earg);
+                manager.OnCreateCustomRestriction(earg);
                 return earg.Restriction;
             }
         }

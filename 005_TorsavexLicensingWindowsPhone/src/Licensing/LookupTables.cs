@@ -61,8 +61,8 @@ internal sealed class LookupTables
 		ValueMap[KeyNames.Fifth] = StringTable.Decode("", 60152);
 	}
 
-	public static ECDomainParameters GetBinding(Handler a)
+	public static ECDomainParameters GetBinding(Handler oid)
 	{
-		return (ECDomainParameters)LookupTables.BindingMap[a];
+		return (ECDomainParameters)LookupTables.BindingMap[oid];
 	}
 }

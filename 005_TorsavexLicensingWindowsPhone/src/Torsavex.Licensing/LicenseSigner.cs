@@ -91,21 +91,21 @@ internal sealed class ByteArrayRandom : RandomBytesSource
 
     private int position;
 
-    private ByteArrayRandom(byte[] a)
+    private ByteArrayRandom(byte[] data)
     {
-        data = a;
+        this.data = data;
     }
 
-    public static ByteArrayRandom Concatenate(params byte[][] a)
+    public static ByteArrayRandom Concatenate(params byte[][] arrays)
     {
-        global::System.IO.MemoryStream o = new global::System.IO.MemoryStream();
+        global::System.IO.MemoryStream stream = new global::System.IO.MemoryStream();
         int i = 0;
-        while (i != a.Length)
+        while (i != arrays.Length)
         {
             try
             {
-                byte[] array = a[i];
-                o.Write(array, 0, array.Length);
+                byte[] array = arrays[i];
+                stream.Write(array, 0, array.Length);
             }
             catch (global::System.IO.IOException)
             {
@@ -113,7 +113,7 @@ internal sealed class ByteArrayRandom : RandomBytesSource
             }
             i++;
         }
-        return new ByteArrayRandom(o.ToArray());
+        return new ByteArrayRandom(stream.ToArray());
     }
 
     public override void NextBytes(byte[] buf)

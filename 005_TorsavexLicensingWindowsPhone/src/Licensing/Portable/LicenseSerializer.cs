@@ -13,10 +13,10 @@ internal sealed class LicenseSerializer
 {
     #region Fields
 
-    private byte[] _nonpersistentData1;
-    private byte[] _nonpersistentData2;
-    private byte[] _persistentData1;
-    private byte[] _persistentData2;
+    private byte[] _serializedData;
+    private byte[] _signedData;
+    private byte[] _keyBytes;
+    private byte[] _prefix;
 
     #endregion
 
@@ -24,32 +24,32 @@ internal sealed class LicenseSerializer
 
     public byte[] SerializedData
     {
-        get { return _nonpersistentData1; }
+        get { return _serializedData; }
     }
 
     public byte[] SignedData
     {
-        get { return _nonpersistentData2; }
+        get { return _signedData; }
     }
 
     public byte[] KeyBytes
     {
-        get { return _persistentData1; }
-        set { _persistentData1 = value; }
+        get { return _keyBytes; }
+        set { _keyBytes = value; }
     }
 
     public byte[] Prefix
     {
-        get { return _persistentData2; }
-        set { _persistentData2 = value; }
+        get { return _prefix; }
+        set { _prefix = value; }
     }
 
     #endregion
 
     public LicenseSerializer()
     {
-        _nonpersistentData1 = new byte[0];
-        _nonpersistentData2 = new byte[0];
+        _serializedData = new byte[0];
+        _signedData = new byte[0];
         Prefix = new byte[0];
     }
 
@@ -83,7 +83,7 @@ internal sealed class LicenseSerializer
             }
             w.Flush();
 
-            _nonpersistentData1 = ms.ToArray();
+            _serializedData = ms.ToArray();
 
             var key = GetLicenseeKey();
             w.WriteBytes(key);
@@ -103,7 +103,7 @@ internal sealed class LicenseSerializer
             buffer = merged;
         }
 
-        _nonpersistentData2 = buffer;
+        _signedData = buffer;
     }
 
     private bool Construct(ILicense license)
