@@ -32,11 +32,6 @@ internal static class Arguments
 		var hash = System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty));
 		return System.Convert.ToHexString(hash);
 	}
-
-	public static bool af(string text)
-	{
-		return string.IsNullOrEmpty(text);
-	}
 }
 
 /// <summary>A set of licenses read from a document.</summary>
@@ -48,9 +43,9 @@ internal interface LicenseCollectionBase
 /// <summary>A text encoding of bytes.</summary>
 internal interface BaseCodec
 {
-	string Encode(byte[] a);
+	string Encode(byte[] data);
 
-	byte[] Decode(string a);
+	byte[] Decode(string text);
 
-	bool IsValidCharacter(char a);
+	bool IsValidCharacter(char c);
 }

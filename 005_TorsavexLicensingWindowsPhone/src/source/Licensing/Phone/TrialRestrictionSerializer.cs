@@ -70,7 +70,7 @@ internal sealed class TrialRestrictionSerializer : RestrictionXmlSerializer, IXm
 			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 59515), XmlConvert.ToString(restriction.RunTime.Value));
 		}
 
-		if (Arguments.af(restriction.Terms))
+		if (string.IsNullOrEmpty(restriction.Terms))
 		{
 			return;
 		}

@@ -45,7 +45,7 @@ internal sealed class UsageRestrictionSerializer : RestrictionXmlSerializer, IXm
 
 	public void WriteXml(XmlWriter writer)
 	{
-		if (!Arguments.af(restriction.Usage))
+		if (!string.IsNullOrEmpty(restriction.Usage))
 		{
 			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 61250), restriction.Usage);
 		}
