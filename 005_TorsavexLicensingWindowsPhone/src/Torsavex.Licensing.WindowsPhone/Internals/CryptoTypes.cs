@@ -1,97 +1,21 @@
 // The renamed crypto types of this part, as thin adapters over BouncyCastle.Cryptography.
-global using BigNumber = Org.BouncyCastle.Math.BigInteger;
-global using Block = Org.BouncyCastle.Math.EC.ECCurve;
-global using Cursor = Org.BouncyCastle.Math.EC.ECPoint;
 global using Handler = Org.BouncyCastle.Asn1.DerObjectIdentifier;
 global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;
 
 using System;
-using System.Collections;
 using Org.BouncyCastle.Asn1.CryptoPro;
 using Org.BouncyCastle.Asn1.Sec;
 using Org.BouncyCastle.Asn1.X9;
-using Org.BouncyCastle.Crypto;
-using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Parameters;
-using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Math.EC;
-using Org.BouncyCastle.OpenSsl;
 using Org.BouncyCastle.Security;
-using Org.BouncyCastle.Utilities;
-using Org.BouncyCastle.Utilities.Encoders;
-
-internal static class BigNumberExtensions
-{
-    extension(BigNumber)
-    {
-        public static BigNumber PrimaryValue => BigNumber.Zero;
-
-        public static BigNumber SecondaryValue => BigNumber.One;
-    }
-
-    public static byte[] be(this BigNumber number)
-    {
-        return number.ToByteArray();
-    }
-
-    public static byte[] iaqhenkdikueiaqrlpxtgvvqcrffap(this Cursor point)
-    {
-        return point.GetEncoded();
-    }
-}
-
-/// <summary>A prime field curve y^2 = x^3 + ax + b.</summary>
-internal sealed class BinaryExpression : FpCurve
-{
-    public BinaryExpression(BigNumber q, BigNumber a, BigNumber b)
-        : base(q, a, b)
-    {
-    }
-
-    public Cursor Evaluate(BigNumber x, BigNumber y, bool withCompression)
-    {
-        return CreatePoint(x, y);
-    }
-}
-
-/// <summary>A binary field curve (trinomial or pentanomial basis).</summary>
-internal sealed class Frame : F2mCurve
-{
-    public Frame(int m, int k, BigNumber a, BigNumber b, BigNumber order, BigNumber cofactor)
-        : base(m, k, a, b, order, cofactor)
-    {
-    }
-
-    public Frame(int m, int k1, int k2, int k3, BigNumber a, BigNumber b, BigNumber order, BigNumber cofactor)
-        : base(m, k1, k2, k3, a, b, order, cofactor)
-    {
-    }
-}
 
 /// <summary>The parameters of a named curve: curve, base point, order, cofactor and seed.</summary>
 internal sealed class CipherEntry : X9ECParameters
 {
-    public CipherEntry(Block curve, Cursor g, BigNumber n, BigNumber h, byte[] seed)
+    public CipherEntry(ECCurve curve, ECPoint g, BigInteger n, BigInteger h, byte[] seed)
         : base(curve, new X9ECPoint(g, false), n, h, seed)
-    {
-    }
-
-    public Block Primary
-    {
-        get { return Curve; }
-    }
-}
-
-/// <summary>The domain parameters a key lives on.</summary>
-internal sealed class CipherKeyTable : ECDomainParameters
-{
-    public CipherKeyTable(Block curve, Cursor g, BigNumber n)
-        : base(curve, g, n)
-    {
-    }
-
-    public CipherKeyTable(Block curve, Cursor g, BigNumber n, BigNumber h)
-        : base(curve, g, n, h)
     {
     }
 }
@@ -163,145 +87,6 @@ internal static class KeyNames
     public static readonly Handler Fifth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB;
 }
 
-internal static class DictionaryFactory
-{
-    public static IDictionary Create()
-    {
-        return new Hashtable();
-    }
-}
-
-/// <summary>Hex text to bytes.</summary>
-internal static class ByteConverter
-{
-    public static byte[] Decode(string text)
-    {
-        return Hex.Decode(text);
-    }
-
-    public static byte[] ToBytes(string text)
-    {
-        return Hex.Decode(text);
-    }
-
-    public static byte[] FromString(string text)
-    {
-        return Hex.Decode(text);
-    }
-}
-
-/// <summary>A number as its unsigned big-endian bytes.</summary>
-internal static class BytesCodec
-{
-    public static byte[] ToBytes(BigNumber value)
-    {
-        return BigIntegers.AsUnsignedByteArray(value);
-    }
-
-    public static byte[] ToByteArray(BigNumber value)
-    {
-        return BigIntegers.AsUnsignedByteArray(value);
-    }
-}
-
-internal sealed class SignatureProcessor : ECDsaSigner
-{
-    public void qyvhgtipueybefuovtmrikefuxofya(bool forSigning, ICipherParameters parameters)
-    {
-        Init(forSigning, parameters);
-    }
-
-    public BigNumber[] qyvhgtipueybefuovtmrikefuxofyb(byte[] message)
-    {
-        return GenerateSignature(message);
-    }
-
-    public bool qyvhgtipueybefuovtmrikefuxofyc(byte[] message, BigNumber r, BigNumber s)
-    {
-        return VerifySignature(message, r, s);
-    }
-}
-
-/// <summary>An EC public key.</summary>
-internal sealed class LicenseDocument : ECPublicKeyParameters
-{
-    public LicenseDocument(Cursor q, ECDomainParameters parameters)
-        : base(q, parameters)
-    {
-    }
-
-    public Cursor yftpkspyvgpryakxhtdygsstfbchsl
-    {
-        get { return Q; }
-    }
-}
-
-/// <summary>An EC private key.</summary>
-internal sealed class LicenseEnvelope : ECPrivateKeyParameters
-{
-    public LicenseEnvelope(BigNumber d, ECDomainParameters parameters)
-        : base(d, parameters)
-    {
-    }
-
-    public BigNumber hnrkqgctspvtiybwhgmvhgrjlljcis
-    {
-        get { return D; }
-    }
-}
-
-internal sealed class LicenseContext2 : ECKeyGenerationParameters
-{
-    public LicenseContext2(ECDomainParameters parameters, SecureRandom random)
-        : base(parameters, random)
-    {
-    }
-}
-
-/// <summary>Generates EC key pairs.</summary>
-internal sealed class LicenseState : ECKeyPairGenerator
-{
-    public void vlrgtpsypvdjkgflhfwtmdumgsqbbq(KeyGenerationParameters parameters)
-    {
-        Init(parameters);
-    }
-
-    public XmlNode vlrgtpsypvdjkgflhfwtmdumgsqbbr()
-    {
-        var pair = GenerateKeyPair();
-        var pub = (ECPublicKeyParameters)pair.Public;
-        var priv = (ECPrivateKeyParameters)pair.Private;
-        return new XmlNode(new LicenseDocument(pub.Q, pub.Parameters), new LicenseEnvelope(priv.D, priv.Parameters));
-    }
-}
-
-/// <summary>An EC key pair.</summary>
-internal sealed class XmlNode : AsymmetricCipherKeyPair
-{
-    public XmlNode(LicenseDocument publicKey, LicenseEnvelope privateKey)
-        : base(publicKey, privateKey)
-    {
-    }
-
-    public AsymmetricKeyParameter gxuorhhfbjiclswixlvgbciskgnsiu
-    {
-        get { return Private; }
-    }
-
-    public AsymmetricKeyParameter gxuorhhfbjiclswixlvgbciskgnriu
-    {
-        get { return Public; }
-    }
-}
-
-internal sealed class SignedLicense : ParametersWithRandom
-{
-    public SignedLicense(ICipherParameters parameters, SecureRandom random)
-        : base(parameters, random)
-    {
-    }
-}
-
 /// <summary>
 /// A source of random bytes. BouncyCastle draws through the span overload, so it is routed to the array overload
 /// that subclasses override.
@@ -316,65 +101,34 @@ internal class RandomBytesSource : SecureRandom
     }
 }
 
-internal sealed class PemEntry : MiscPemGenerator
-{
-    public PemEntry(object value)
-        : base(value)
-    {
-    }
-}
-
 /// <summary>A generated key pair, each key in Base32.</summary>
 internal struct GeneratedKeyPair
 {
-    internal string pijwjaevddwdtkmwsqxtruquhxokdh;
+    internal string privateKey;
 
-    internal string pijwjaevddwdtkmwsqxtruquhxojdh;
+    internal string publicKey;
 
     public string PublicKey
     {
-        get { return pijwjaevddwdtkmwsqxtruquhxojdh; }
+        get { return publicKey; }
     }
 
     public string PrivateKey
     {
-        get { return pijwjaevddwdtkmwsqxtruquhxokdh; }
+        get { return privateKey; }
     }
 }
 
 /// <summary>
-/// The settings of a key profile: the seed of its fixed k, its curve, its domain and its r tag. The profiles expose
-/// them under their own names, read here.
+/// The settings of a key profile: the seed of its fixed k, its curve, its domain and its r tag.
 /// </summary>
 internal abstract class CryptoSettingsBase
 {
-    private (byte[] Seed, Block Curve, CipherKeyTable Domain, string Tag) Values
-    {
-        get
-        {
-            switch (this)
-            {
-                case Curve112Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
-                case Curve192Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
-                case Curve256Bit c: return (c.KeyBytes, c.Domain, c.KeyPair, c.CurveName);
-                case CipherProfileA c: return (c.Key, c.Header, c.Table, c.Label);
-                case CipherProfileB c: return (c.Key, c.Header, c.Table, c.Label);
-                default: throw new NotSupportedException(GetType().Name);
-            }
-        }
-    }
+    public abstract byte[] Seed { get; }
 
-    public byte[] yogaoerbteqycaeimpjiivfyavhxpk => Values.Seed;
+    public abstract ECCurve Curve { get; }
 
-    public Block yogaoerbteqycaeimpjiivfyavhxpl => Values.Curve;
+    public abstract ECDomainParameters Parameters { get; }
 
-    public CipherKeyTable yogaoerbteqycaeimpjiivfyavhxpm => Values.Domain;
-
-    public string yogaoerbteqycaeimpjiivfyavhxpn => Values.Tag;
-
-    public Block Curve => Values.Curve;
-
-    public CipherKeyTable Parameters => Values.Domain;
-
-    public string EncodedValue => Values.Tag;
+    public abstract string EncodedValue { get; }
 }

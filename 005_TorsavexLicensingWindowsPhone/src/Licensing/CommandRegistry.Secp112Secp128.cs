@@ -1,5 +1,8 @@
 using System.Resources;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
 using Torsavex.Licensing;
+using Org.BouncyCastle.Utilities.Encoders;
 
 
 internal sealed partial class CommandRegistry
@@ -8,21 +11,21 @@ internal sealed partial class CommandRegistry
     {
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 63479));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57937));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 59724));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 60740));
-            BigNumber factor = BigNumber.ValueOf(1L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            BigInteger factor = BigInteger.ValueOf(1L);
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59116)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase BasicInstance =
@@ -37,21 +40,21 @@ internal sealed partial class CommandRegistry
 
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 59112));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 59831));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 57663));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 57687));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 59855));
-            BigNumber factor = BigNumber.ValueOf(4L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            BigInteger factor = BigInteger.ValueOf(4L);
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanSFreeT.wmw", 57787)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase ExtendedInstance =
@@ -66,21 +69,21 @@ internal sealed partial class CommandRegistry
 
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanRegionT.wmw", 60590));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 63671));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 61598));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanDefaultT.wmw", 58405));
-            BigNumber factor = BigNumber.ValueOf(1L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            BigInteger factor = BigInteger.ValueOf(1L);
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60216)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase TrialInstance =
@@ -121,21 +124,21 @@ internal sealed partial class CommandRegistry
 
         protected override CipherEntry CreateResult()
         {
-            BigNumber baseValue = CommandRegistry.Create(StringTable.GetString(
+            BigInteger baseValue = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicenseManager.wmw", 58415));
-            BigNumber left = CommandRegistry.Create(StringTable.GetString(
+            BigInteger left = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.LicSvr.pub", 60895));
-            BigNumber right = CommandRegistry.Create(StringTable.GetString(
+            BigInteger right = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.PublicTag.wmw", 62062));
-            byte[] data = ByteConverter.ToBytes(StringTable.GetString(
+            byte[] data = Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.syckey.qpd", 60643));
-            BigNumber key = CommandRegistry.Create(StringTable.GetString(
+            BigInteger key = CommandRegistry.Create(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanPriceT.wmw", 63361));
-            BigNumber factor = BigNumber.ValueOf(4L);
-            Block expression = new BinaryExpression(baseValue, left, right);
-            Cursor cursor = expression.DecodePoint(ByteConverter.ToBytes(StringTable.GetString(
+            BigInteger factor = BigInteger.ValueOf(4L);
+            ECCurve curve = new FpCurve(baseValue, left, right);
+            ECPoint basePoint = curve.DecodePoint(Hex.Decode(StringTable.GetString(
                 "Torsavex.Licensing.WindowsPhone.wlanFreeT.wmw", 60676)));
-            return new CipherEntry(expression, cursor, key, factor, data);
+            return new CipherEntry(curve, basePoint, key, factor, data);
         }
 
         internal static readonly DecoderBase StandardInstance =

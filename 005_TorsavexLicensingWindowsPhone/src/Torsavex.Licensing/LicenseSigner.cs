@@ -1,29 +1,35 @@
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+
 internal sealed class LicenseSigner
 {
     private RandomBytesSource random;
 
-    private CryptoSettingsBase keyPair;
+    private CryptoSettingsBase settings;
 
-    public CryptoSettingsBase KeyPair => keyPair;
+    public CryptoSettingsBase Settings => settings;
 
     public LicenseSigner(CryptoSettingsBase settings)
     {
         random = new RandomBytesSource();
-        keyPair = settings;
+        this.settings = settings;
     }
 
-    public GeneratedKeyPair CreateLicense()
+    public GeneratedKeyPair CreateKeyPair()
     {
-        LicenseState state = new LicenseState();
-        LicenseContext2 context = new LicenseContext2(keyPair.yogaoerbteqycaeimpjiivfyavhxpm, random);
-        state.vlrgtpsypvdjkgflhfwtmdumgsqbbq(context);
-        XmlNode pair = state.vlrgtpsypvdjkgflhfwtmdumgsqbbr();
+        ECKeyPairGenerator generator = new ECKeyPairGenerator();
+        ECKeyGenerationParameters context = new ECKeyGenerationParameters(settings.Parameters, random);
+        generator.Init(context);
+        AsymmetricCipherKeyPair pair = generator.GenerateKeyPair();
         GeneratedKeyPair result = default(GeneratedKeyPair);
         Base32Codec codec = new Base32Codec();
-        LicenseEnvelope publicPart = (LicenseEnvelope)pair.gxuorhhfbjiclswixlvgbciskgnsiu;
-        LicenseDocument privatePart = (LicenseDocument)pair.gxuorhhfbjiclswixlvgbciskgnriu;
-        result.pijwjaevddwdtkmwsqxtruquhxokdh = codec.Encode(publicPart.hnrkqgctspvtiybwhgmvhgrjlljcis.be());
-        result.pijwjaevddwdtkmwsqxtruquhxojdh = codec.Encode(privatePart.yftpkspyvgpryakxhtdygsstfbchsl.iaqhenkdikueiaqrlpxtgvvqcrffap());
+        ECPrivateKeyParameters privatePart = (ECPrivateKeyParameters)pair.Private;
+        ECPublicKeyParameters publicPart = (ECPublicKeyParameters)pair.Public;
+        result.privateKey = codec.Encode(privatePart.D.ToByteArray());
+        result.publicKey = codec.Encode(publicPart.Q.GetEncoded());
         return result;
     }
 
@@ -38,20 +44,20 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 59413));
         }
         Base32Codec codec = new Base32Codec();
-        LicenseEnvelope envelope = new LicenseEnvelope(new BigNumber(codec.Decode(key)), keyPair.yogaoerbteqycaeimpjiivfyavhxpm);
+        ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigInteger(codec.Decode(key)), settings.Parameters);
         byte[][] seed = new byte[1][];
-        seed[0] = keyPair.yogaoerbteqycaeimpjiivfyavhxpk;
+        seed[0] = settings.Seed;
         RandomBytesSource seedRandom = ByteArrayRandom.Concatenate(seed);
-        SignedLicense signed = new SignedLicense(envelope, seedRandom);
-        SignatureProcessor processor = new SignatureProcessor();
-        processor.qyvhgtipueybefuovtmrikefuxofya(true, signed);
-        BigNumber[] signature = processor.qyvhgtipueybefuovtmrikefuxofyb(data);
-        string publicKey = codec.Encode(signature[0].be());
-        if (publicKey != keyPair.yogaoerbteqycaeimpjiivfyavhxpn)
+        ParametersWithRandom signed = new ParametersWithRandom(envelope, seedRandom);
+        ECDsaSigner processor = new ECDsaSigner();
+        processor.Init(true, signed);
+        BigInteger[] signature = processor.GenerateSignature(data);
+        string tag = codec.Encode(signature[0].ToByteArray());
+        if (tag != settings.EncodedValue)
         {
             throw new global::System.InvalidOperationException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58962));
         }
-        return signature[1].be();
+        return signature[1].ToByteArray();
     }
 
     public bool VerifyData(string key, byte[] data, byte[] signature)
@@ -73,10 +79,10 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 57449));
         }
         Base32Codec codec = new Base32Codec();
-        LicenseDocument document = new LicenseDocument(keyPair.yogaoerbteqycaeimpjiivfyavhxpl.DecodePoint(codec.Decode(key)), keyPair.yogaoerbteqycaeimpjiivfyavhxpm);
-        SignatureProcessor processor = new SignatureProcessor();
-        processor.qyvhgtipueybefuovtmrikefuxofya(false, document);
-        return processor.qyvhgtipueybefuovtmrikefuxofyc(data, new BigNumber(codec.Decode(keyPair.yogaoerbteqycaeimpjiivfyavhxpn)), new BigNumber(signature));
+        ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(key)), settings.Parameters);
+        ECDsaSigner processor = new ECDsaSigner();
+        processor.Init(false, document);
+        return processor.VerifySignature(data, new BigInteger(codec.Decode(settings.EncodedValue)), new BigInteger(signature));
     }
 }
 internal sealed class ByteArrayRandom : RandomBytesSource
@@ -85,21 +91,21 @@ internal sealed class ByteArrayRandom : RandomBytesSource
 
     private int position;
 
-    private ByteArrayRandom(byte[] a)
+    private ByteArrayRandom(byte[] data)
     {
-        data = a;
+        this.data = data;
     }
 
-    public static ByteArrayRandom Concatenate(params byte[][] a)
+    public static ByteArrayRandom Concatenate(params byte[][] arrays)
     {
-        global::System.IO.MemoryStream o = new global::System.IO.MemoryStream();
+        global::System.IO.MemoryStream stream = new global::System.IO.MemoryStream();
         int i = 0;
-        while (i != a.Length)
+        while (i != arrays.Length)
         {
             try
             {
-                byte[] array = a[i];
-                o.Write(array, 0, array.Length);
+                byte[] array = arrays[i];
+                stream.Write(array, 0, array.Length);
             }
             catch (global::System.IO.IOException)
             {
@@ -107,7 +113,7 @@ internal sealed class ByteArrayRandom : RandomBytesSource
             }
             i++;
         }
-        return new ByteArrayRandom(o.ToArray());
+        return new ByteArrayRandom(stream.ToArray());
     }
 
     public override void NextBytes(byte[] buf)

@@ -1,25 +1,29 @@
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Math.EC;
+using Org.BouncyCastle.Utilities.Encoders;
+
 internal sealed partial class CommandRegistry {
     internal partial class EmptyProfile : DecoderBase {
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.Zero;
-            BigNumber second = BigNumber.ValueOf(1L);
+            BigInteger first = BigInteger.Zero;
+            BigInteger second = BigInteger.ValueOf(1L);
             byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 62840));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
+            BigInteger cofactor = BigInteger.ValueOf(4L);
 
-            Block block = new Frame(239, 158, first,
+            ECCurve curve = new F2mCurve(239, 158, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             61684)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 
@@ -32,25 +36,25 @@ internal sealed partial class CommandRegistry {
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.Zero;
-            BigNumber second = BigNumber.ValueOf(1L);
+            BigInteger first = BigInteger.Zero;
+            BigInteger second = BigInteger.ValueOf(1L);
             byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 61905));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
+            BigInteger cofactor = BigInteger.ValueOf(4L);
 
-            Block block = new Frame(283, 5, 7, 12, first,
+            ECCurve curve = new F2mCurve(283, 5, 7, 12, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             60406)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 
@@ -63,28 +67,28 @@ internal sealed partial class CommandRegistry {
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.ValueOf(1L);
-            BigNumber second = CommandRegistry.Create(
+            BigInteger first = BigInteger.ValueOf(1L);
+            BigInteger second = CommandRegistry.Create(
                 StringTable.Get("", 60789));
             byte[] seed =
-                ByteConverter.Decode(
+                Hex.Decode(
                     StringTable.Get("", 62913));
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 61084));
-            BigNumber cofactor = BigNumber.ValueOf(2L);
+            BigInteger cofactor = BigInteger.ValueOf(2L);
 
-            Block block = new Frame(283, 5, 7, 12, first,
+            ECCurve curve = new F2mCurve(283, 5, 7, 12, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             57689)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 
@@ -97,25 +101,25 @@ internal sealed partial class CommandRegistry {
         }
 
         protected override CipherEntry CreateResult() {
-            BigNumber first = BigNumber.Zero;
-            BigNumber second = BigNumber.ValueOf(1L);
+            BigInteger first = BigInteger.Zero;
+            BigInteger second = BigInteger.ValueOf(1L);
             byte[] seed = null;
-            BigNumber order = CommandRegistry.Create(
+            BigInteger order = CommandRegistry.Create(
                 StringTable.Get("", 59827));
-            BigNumber cofactor = BigNumber.ValueOf(4L);
+            BigInteger cofactor = BigInteger.ValueOf(4L);
 
-            Block block = new Frame(409, 87, first,
+            ECCurve curve = new F2mCurve(409, 87, first,
                 second, order,
                 cofactor);
 
-            Cursor cursor = block
+            ECPoint basePoint = curve
                 .DecodePoint(
-                    ByteConverter.Decode(
+                    Hex.Decode(
                         StringTable.Get("",
                             60727)));
 
-            return new CipherEntry(block,
-                cursor,
+            return new CipherEntry(curve,
+                basePoint,
                 order, cofactor, seed);
         }
 

@@ -1,3 +1,7 @@
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Crypto.Signers;
+using Org.BouncyCastle.Math;
+
 /// <summary>
 /// Verifies signatures against an encoded public key.
 /// </summary>
@@ -15,12 +19,12 @@ internal sealed class PemSignatureVerifier
         Base32Codec x = new Base32Codec();
         byte[] byteVal = x.Decode(encodedKey);
         CryptoSettingsBase settings = CurveFactory.CreateCurve(byteVal);
-        LicenseDocument p2 = new LicenseDocument(settings.Curve.DecodePoint(byteVal), settings.Parameters);
+        ECPublicKeyParameters p2 = new ECPublicKeyParameters(settings.Curve.DecodePoint(byteVal), settings.Parameters);
 
-        SignatureProcessor signer = new SignatureProcessor();
+        ECDsaSigner signer = new ECDsaSigner();
 
         signer.Init(false, p2);
 
-        return signer.VerifySignature(data, new BigNumber(x.Decode(settings.EncodedValue)), new BigNumber(signature));
+        return signer.VerifySignature(data, new BigInteger(x.Decode(settings.EncodedValue)), new BigInteger(signature));
     }
 }

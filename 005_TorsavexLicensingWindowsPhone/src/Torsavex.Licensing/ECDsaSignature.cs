@@ -5,6 +5,9 @@ namespace Torsavex.Licensing
     using System.Xml;
     using System.Xml.Schema;
     using System.Xml.Serialization;
+    using Org.BouncyCastle.Crypto.Parameters;
+    using Org.BouncyCastle.Math;
+    using Org.BouncyCastle.OpenSsl;
 
     /// <summary>
     /// Implements a signature system based on elliptic curve cryptography.
@@ -24,7 +27,7 @@ namespace Torsavex.Licensing
         /// <summary>
         /// The signer that works with the keys.
         /// </summary>
-        private LicenseSigner md;
+        private LicenseSigner signer;
 
         /// <summary>
         /// Provides a factory method for creating signatures from the contents of the keys themselves.
@@ -71,9 +74,9 @@ namespace Torsavex.Licensing
         /// <summary>
         /// Gets a reference to the underlying signer.
         /// </summary>
-        internal LicenseSigner KeyPair
+        internal LicenseSigner Signer
         {
-            get { return this.md; }
+            get { return this.signer; }
         }
 
         /// <summary>
@@ -90,7 +93,7 @@ namespace Torsavex.Licensing
         /// <param name="keySize">The key size.</param>
         public ECDsaSignature(ECDsaKeySize keySize)
         {
-            this.md = new LicenseSigner(CurveFactory.CreateCurve(keySize));
+            this.signer = new LicenseSigner(CurveFactory.CreateCurve(keySize));
         }
 
         /// <summary>
@@ -102,7 +105,7 @@ namespace Torsavex.Licensing
         /// </remarks>
         private ECDsaSignature(CryptoSettingsBase settings)
         {
-            this.md = new LicenseSigner(settings);
+            this.signer = new LicenseSigner(settings);
         }
 
         /// <summary>
@@ -120,7 +123,7 @@ namespace Torsavex.Licensing
         /// </summary>
         public void CreateKeyPair()
         {
-            GeneratedKeyPair k = this.md.CreateLicense();
+            GeneratedKeyPair k = this.signer.CreateKeyPair();
 
             this.pubKey = k.PublicKey;
             this.privKey = k.PrivateKey;
@@ -141,7 +144,7 @@ namespace Torsavex.Licensing
                 throw new InvalidOperationException("Private Key is null");
             }
 
-            return this.md.SignData(k, System.Security.Cryptography.SHA256.HashData(data));
+            return this.signer.SignData(k, System.Security.Cryptography.SHA256.HashData(data));
         }
 
         /// <summary>
@@ -159,7 +162,7 @@ namespace Torsavex.Licensing
                 throw new InvalidOperationException("Public Key is null");
             }
 
-            return this.md.VerifyData(pk, System.Security.Cryptography.SHA256.HashData(data), signature);
+            return this.signer.VerifyData(pk, System.Security.Cryptography.SHA256.HashData(data), signature);
         }
 
 #region IXmlSerializable implementation
@@ -195,7 +198,7 @@ namespace Torsavex.Licensing
                             {
                                 string publicKey = reader.ReadContentAsString();
                                 x = new Base32Codec();
-                                this.md = new LicenseSigner(CurveFactory.CreateCurve(x.Decode(publicKey)));
+                                this.signer = new LicenseSigner(CurveFactory.CreateCurve(x.Decode(publicKey)));
                                 this.PublicKey = publicKey;
                             }
                         }
@@ -265,9 +268,9 @@ namespace Torsavex.Licensing
                 }
 
                 Base32Codec x = new Base32Codec();
-                CryptoSettingsBase settings = this.KeyPair.KeyPair;
-                LicenseDocument document = new LicenseDocument(settings.Curve.DecodePoint(x.Decode(this.PublicKey)), settings.Parameters);
-                pemWriter2.WriteObject(new PemEntry(document));
+                CryptoSettingsBase settings = this.Signer.Settings;
+                ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(x.Decode(this.PublicKey)), settings.Parameters);
+                pemWriter2.WriteObject(new MiscPemGenerator(document));
             }
             else
             {
@@ -277,9 +280,9 @@ namespace Torsavex.Licensing
                 }
 
                 Base32Codec x = new Base32Codec();
-                CryptoSettingsBase settings = this.KeyPair.KeyPair;
-                LicenseEnvelope envelope = new LicenseEnvelope(new BigNumber(x.Decode(this.PrivateKey)), settings.Parameters);
-                pemWriter2.WriteObject(new PemEntry(envelope));
+                CryptoSettingsBase settings = this.Signer.Settings;
+                ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigInteger(x.Decode(this.PrivateKey)), settings.Parameters);
+                pemWriter2.WriteObject(new MiscPemGenerator(envelope));
             }
         }
     }
