@@ -37,11 +37,11 @@ internal sealed class LicenseSigner
     {
         if (key == null)
         {
-            throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 59413));
+            throw new global::System.ArgumentNullException(StringTable.Lookup("", 59413));
         }
         if (key.Length == 0)
         {
-            throw new global::System.ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 59413));
+            throw new global::System.ArgumentException(StringTable.Lookup("", 59413));
         }
         Base32Codec codec = new Base32Codec();
         ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigInteger(codec.Decode(key)), settings.Parameters);
@@ -55,7 +55,7 @@ internal sealed class LicenseSigner
         string tag = codec.Encode(signature[0].ToByteArray());
         if (tag != settings.EncodedValue)
         {
-            throw new global::System.InvalidOperationException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58962));
+            throw new global::System.InvalidOperationException(StringTable.Lookup("", 58962));
         }
         return signature[1].ToByteArray();
     }
@@ -64,19 +64,19 @@ internal sealed class LicenseSigner
     {
         if (key == null)
         {
-            throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 63146));
+            throw new global::System.ArgumentNullException(StringTable.Lookup("", 63146));
         }
         if (key.Length == 0)
         {
-            throw new global::System.ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 63146));
+            throw new global::System.ArgumentException(StringTable.Lookup("", 63146));
         }
         if (data == null)
         {
-            throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 62362));
+            throw new global::System.ArgumentNullException(StringTable.Lookup("", 62362));
         }
         if (signature == null)
         {
-            throw new global::System.ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 57449));
+            throw new global::System.ArgumentNullException(StringTable.Lookup("", 57449));
         }
         Base32Codec codec = new Base32Codec();
         ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(key)), settings.Parameters);
@@ -109,7 +109,7 @@ internal sealed class ByteArrayRandom : RandomBytesSource
             }
             catch (global::System.IO.IOException)
             {
-                throw new global::System.ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 63480));
+                throw new global::System.ArgumentException(StringTable.Lookup("", 63480));
             }
             i++;
         }

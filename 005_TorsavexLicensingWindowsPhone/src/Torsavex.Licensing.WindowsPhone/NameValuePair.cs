@@ -43,11 +43,11 @@ internal sealed class NameValuePair
     {
         if (text == null)
         {
-            throw new ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("J0D_^..U-_)+,ep^_-_", 60883));
+            throw new ArgumentNullException(StringTable.Lookup("J0D_^..U-_)+,ep^_-_", 60883));
         }
         if (text.Length == 0)
         {
-            throw new ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("%>&,8:/a[ZgHX^OSn|Rr^%`z3+qjyNFBUKNH,@:_q5?ivhvvlk7/=8:r ", 61237));
+            throw new ArgumentException(StringTable.Lookup("%>&,8:/a[ZgHX^OSn|Rr^%`z3+qjyNFBUKNH,@:_q5?ivhvvlk7/=8:r ", 61237));
         }
 
         var pair = new NameValuePair();
@@ -55,7 +55,7 @@ internal sealed class NameValuePair
         int separatorIndex = text.IndexOf(',');
         if (separatorIndex == -1)
         {
-            throw new ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("550/*=6-g+djx~'!piei~%~|r/1,*b`XWjrrcDHHOQRR$,,_ld,ovu-qqp9><?;p!!", 58150));
+            throw new ArgumentException(StringTable.Lookup("550/*=6-g+djx~'!piei~%~|r/1,*b`XWjrrcDHHOQRR$,,_ld,ovu-qqp9><?;p!!", 58150));
         }
 
         pair.Name = text.Substring(0, separatorIndex).Trim();

@@ -62,7 +62,7 @@ internal sealed class XmlBytesConverter
 	{
 		if (skipping)
 		{
-			if (reader.NodeType != XmlNodeType.EndElement || reader.LocalName != StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 58225))
+			if (reader.NodeType != XmlNodeType.EndElement || reader.LocalName != StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 58225))
 			{
 				return;
 			}
@@ -75,7 +75,7 @@ internal sealed class XmlBytesConverter
 		{
 			case XmlNodeType.Element:
 			{
-				if (reader.LocalName == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 58225))
+				if (reader.LocalName == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 58225))
 				{
 					skipping = !reader.IsEmptyElement;
 					return;
@@ -130,7 +130,7 @@ internal sealed class XmlBytesConverter
 
 			case XmlNodeType.DocumentType:
 			{
-				writer.WriteDocType(reader.Name, reader.GetAttribute(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 61749)), reader.GetAttribute(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 60190)), reader.Value);
+				writer.WriteDocType(reader.Name, reader.GetAttribute(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 61749)), reader.GetAttribute(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 60190)), reader.Value);
 				break;
 			}
 		}

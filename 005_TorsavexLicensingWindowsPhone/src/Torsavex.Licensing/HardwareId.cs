@@ -83,10 +83,10 @@ namespace Torsavex.Licensing {
 
         public static bool IsValid(string key) {
             if (key == null)
-                throw new ArgumentNullException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58607));
+                throw new ArgumentNullException(StringTable.Lookup("", 58607));
 
             if (key.Length == 0)
-                throw new ArgumentException(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58607));
+                throw new ArgumentException(StringTable.Lookup("", 58607));
 
             var components = (HardwareComponents)HashProvider.GetComponents(key);
             ISystemInformation information = GetSystemInformation();

@@ -61,7 +61,7 @@ namespace Torsavex.Licensing {
 
         public IdGenerator(string prefix) : this(prefix, 8) { }
 
-        public IdGenerator() : this(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 57796)) { }
+        public IdGenerator() : this(StringTable.Lookup("", 57796)) { }
 
         public static string Create(string prefix, int length) {
             return new IdGenerator(prefix, length).CreateId();
@@ -98,7 +98,7 @@ namespace Torsavex.Licensing {
         private static string ToHexString(byte[] bytes) {
             var builder = new StringBuilder(bytes.Length * 2);
             for (int i = 0; i < bytes.Length; i++)
-                builder.AppendFormat(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 62592), bytes[i]);
+                builder.AppendFormat(StringTable.Lookup("", 62592), bytes[i]);
 
             return builder.ToString();
         }
@@ -106,7 +106,7 @@ namespace Torsavex.Licensing {
         private static string ToDecimalString(byte[] bytes) {
             var builder = new StringBuilder(bytes.Length * 2);
             for (int i = 0; i < bytes.Length; i++)
-                builder.AppendFormat(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("", 58651), bytes[i]);
+                builder.AppendFormat(StringTable.Lookup("", 58651), bytes[i]);
 
             return builder.ToString();
         }

@@ -279,7 +279,7 @@ internal static class StringTable
 		return strings[id];
 	}
 
-	public static string iadtepvlqnrmxrroufjucbjgfdwkye(string hint, int id)
+	public static string Lookup(string hint, int id)
 	{
 		return strings[id];
 	}

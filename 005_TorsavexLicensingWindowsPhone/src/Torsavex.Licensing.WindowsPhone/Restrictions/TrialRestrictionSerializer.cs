@@ -25,7 +25,7 @@ internal sealed class TrialRestrictionSerializer : RestrictionXmlSerializer, IXm
 			var nodeType = reader.NodeType;
 			if (nodeType == XmlNodeType.Element)
 			{
-				if (reader.Name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("attribute", 59485))
+				if (reader.Name == StringTable.Lookup("attribute", 59485))
 				{
 					for (int index = 0; index < reader.AttributeCount; index++)
 					{
@@ -33,14 +33,14 @@ internal sealed class TrialRestrictionSerializer : RestrictionXmlSerializer, IXm
 						if (!TryReadCommonElement(reader))
 						{
 							string name = reader.Name;
-							if (name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 63472)) restriction.ExpireDays = new Int32?(System.Xml.XmlConvert.ToInt32(reader.Value));
-							else if (name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 58452)) restriction.RunInstances = new Int32?(System.Xml.XmlConvert.ToInt32(reader.Value));
-							else if (name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 62573)) restriction.RunCount = new Int32?(System.Xml.XmlConvert.ToInt32(reader.Value));
-							else if (name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 59515)) restriction.RunTime = new TimeSpan?(System.Xml.XmlConvert.ToTimeSpan(reader.Value));
+							if (name == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 63472)) restriction.ExpireDays = new Int32?(System.Xml.XmlConvert.ToInt32(reader.Value));
+							else if (name == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 58452)) restriction.RunInstances = new Int32?(System.Xml.XmlConvert.ToInt32(reader.Value));
+							else if (name == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 62573)) restriction.RunCount = new Int32?(System.Xml.XmlConvert.ToInt32(reader.Value));
+							else if (name == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 59515)) restriction.RunTime = new TimeSpan?(System.Xml.XmlConvert.ToTimeSpan(reader.Value));
 						}
 					}
 				}
-				else if (reader.Name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("terms", 61300))
+				else if (reader.Name == StringTable.Lookup("terms", 61300))
 				{
 					restriction.Terms = ReadTextContent(reader);
 				}
@@ -52,22 +52,22 @@ internal sealed class TrialRestrictionSerializer : RestrictionXmlSerializer, IXm
 	{
 		if (restriction.ExpireDays.HasValue)
 		{
-			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 63472), XmlConvert.ToString(restriction.ExpireDays.Value));
+			writer.WriteAttributeString(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 63472), XmlConvert.ToString(restriction.ExpireDays.Value));
 		}
 
 		if (restriction.RunInstances.HasValue)
 		{
-			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 58452), XmlConvert.ToString(restriction.RunInstances.Value));
+			writer.WriteAttributeString(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 58452), XmlConvert.ToString(restriction.RunInstances.Value));
 		}
 
 		if (restriction.RunCount.HasValue)
 		{
-			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 62573), XmlConvert.ToString(restriction.RunCount.Value));
+			writer.WriteAttributeString(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 62573), XmlConvert.ToString(restriction.RunCount.Value));
 		}
 
 		if (restriction.RunTime.HasValue)
 		{
-			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 59515), XmlConvert.ToString(restriction.RunTime.Value));
+			writer.WriteAttributeString(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 59515), XmlConvert.ToString(restriction.RunTime.Value));
 		}
 
 		if (string.IsNullOrEmpty(restriction.Terms))
@@ -75,6 +75,6 @@ internal sealed class TrialRestrictionSerializer : RestrictionXmlSerializer, IXm
 			return;
 		}
 
-		writer.WriteElementString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("terms", 61300), restriction.Terms);
+		writer.WriteElementString(StringTable.Lookup("terms", 61300), restriction.Terms);
 	}
 }

@@ -25,7 +25,7 @@ internal sealed class UsageRestrictionSerializer : RestrictionXmlSerializer, IXm
 			var nodeType = reader.NodeType;
 			if (nodeType == XmlNodeType.Element)
 			{
-				if (reader.Name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("attribute", 59485))
+				if (reader.Name == StringTable.Lookup("attribute", 59485))
 				{
 					for (int index = 0; index < reader.AttributeCount; index++)
 					{
@@ -33,9 +33,9 @@ internal sealed class UsageRestrictionSerializer : RestrictionXmlSerializer, IXm
 						if (!TryReadCommonElement(reader))
 						{
 							string name = reader.Name;
-							if (name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 57945)) restriction.CanRunInVirtualEnvironment = new Boolean?(System.Xml.XmlConvert.ToBoolean(reader.Value));
-							else if (name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 59327)) restriction.CanRunInVirtualEnvironment = new Boolean?(System.Xml.XmlConvert.ToBoolean(reader.Value));
-							else if (name == StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 61250)) restriction.Usage = reader.Value;
+							if (name == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 57945)) restriction.CanRunInVirtualEnvironment = new Boolean?(System.Xml.XmlConvert.ToBoolean(reader.Value));
+							else if (name == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 59327)) restriction.CanRunInVirtualEnvironment = new Boolean?(System.Xml.XmlConvert.ToBoolean(reader.Value));
+							else if (name == StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 61250)) restriction.Usage = reader.Value;
 						}
 					}
 				}
@@ -47,12 +47,12 @@ internal sealed class UsageRestrictionSerializer : RestrictionXmlSerializer, IXm
 	{
 		if (!string.IsNullOrEmpty(restriction.Usage))
 		{
-			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 61250), restriction.Usage);
+			writer.WriteAttributeString(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 61250), restriction.Usage);
 		}
 
 		if (restriction.CanRunInVirtualEnvironment.HasValue)
 		{
-			writer.WriteAttributeString(StringTable.iadtepvlqnrmxrroufjucbjgfdwkye("ancbewkwqqwtzhplbjehgforlikosy", 59327), XmlConvert.ToString(restriction.CanRunInVirtualEnvironment.Value));
+			writer.WriteAttributeString(StringTable.Lookup("ancbewkwqqwtzhplbjehgforlikosy", 59327), XmlConvert.ToString(restriction.CanRunInVirtualEnvironment.Value));
 		}
 	}
 }
