@@ -124,7 +124,7 @@ public class RestrictionTests
 
 			// A state file that was changed cannot be read back.
 			using (var store = IsolatedStorageFile.GetUserStoreForAssembly())
-			using (var file = store.CreateFile(string.Format(LiteralDecoder.DecodeLiteral("", 59095), PathKeys.bxxemylwmfhqnhlitgmhnlvltojdrf(name))))
+			using (var file = store.CreateFile(string.Format(LiteralDecoder.DecodeLiteral("", 59095), PathKeys.FromName(name))))
 				file.Write(new byte[23], 0, 23);
 			Assert.True(new TrialStore(name).IsCorrupted);
 		}

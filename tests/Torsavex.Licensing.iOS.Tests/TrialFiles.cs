@@ -18,7 +18,7 @@ internal static class TrialFiles
 		{
 			foreach (var name in names)
 			{
-				var file = string.Format(LiteralDecoder.DecodeLiteral("", 59095), PathKeys.bxxemylwmfhqnhlitgmhnlvltojdrf(name));
+				var file = string.Format(LiteralDecoder.DecodeLiteral("", 59095), PathKeys.FromName(name));
 				if (store.FileExists(file))
 					store.DeleteFile(file);
 			}

@@ -51,7 +51,7 @@ private  void Load(string name)
 string formattedName=string.Format(
 LiteralDecoder.DecodeLiteral(
 "",59095),
-PathKeys.bxxemylwmfhqnhlitgmhnlvltojdrf(
+PathKeys.FromName(
 name));
 string fileName=formattedName;
 lock(launchedStores)

@@ -29,7 +29,7 @@ internal static class LicenseConstants
 /// </summary>
 internal static class PathKeys
 {
-	public static string bxxemylwmfhqnhlitgmhnlvltojdrf(string name)
+	public static string FromName(string name)
 	{
 		byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(name));
 		return Convert.ToHexString(hash, 0, 16).ToLowerInvariant();
