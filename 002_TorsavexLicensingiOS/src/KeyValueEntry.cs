@@ -4,7 +4,7 @@ internal sealed class KeyValueEntry
 {
 	private string _id;
 
-	private LicenseData _license;
+	private AssemblyIdentity _license;
 
 	private string _formattedHistory;
 
@@ -17,7 +17,7 @@ internal sealed class KeyValueEntry
 		}
 	}
 
-	public LicenseData License
+	public AssemblyIdentity License
 	{
 		get
 		{
@@ -47,7 +47,7 @@ internal sealed class KeyValueEntry
 			throw new ArgumentException(Torsavex.Licensing.Resources.ArgumentHistoryInvalidException);
 		}
 		xmlHistory.Key = history.Substring(0, separator).Trim();
-		xmlHistory.License = LicenseData.Parse(history.Substring(separator + 1));
+		xmlHistory.License = AssemblyIdentity.Parse(history.Substring(separator + 1));
 		return xmlHistory;
 	}
 

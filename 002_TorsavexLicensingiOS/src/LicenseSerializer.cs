@@ -298,12 +298,12 @@ internal sealed class LicenseSerializer
 		{
 			foreach (string assembly in license.Assemblies)
 			{
-				LicenseData data = LicenseData.Parse(assembly);
+				AssemblyIdentity data = AssemblyIdentity.Parse(assembly);
 				writer.Write(2L, 4);
-				writer.Write(data.PrimaryValue);
-				writer.Write(data.TertiaryValue);
-				writer.Write(data.SecondaryValue);
-				writer.Write(data.QuaternaryValue);
+				writer.Write(data.Name);
+				writer.Write(data.Version);
+				writer.Write(data.Culture);
+				writer.Write(data.PublicKeyToken);
 			}
 		}
 		if (license.Components != null)

@@ -229,10 +229,10 @@ internal sealed class StringLicenseParser
 	{
 		string text = reader.ReadString();
 		string version = reader.ReadString();
-		string key = new LicenseData(text, version)
+		string key = new AssemblyIdentity(text, version)
 		{
-			SecondaryValue = reader.ReadString(), 
-			QuaternaryValue = reader.ReadString()
+			Culture = reader.ReadString(), 
+			PublicKeyToken = reader.ReadString()
 		}.ToString();
 		if (!string.IsNullOrEmpty(key))
 		{

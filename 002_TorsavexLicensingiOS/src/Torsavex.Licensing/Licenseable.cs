@@ -76,7 +76,7 @@ namespace Torsavex.Licensing
 				throw new ArgumentNullException("license");
 			}
 
-			var assemblyName = LicenseData.Parse(fullName);
+			var assemblyName = AssemblyIdentity.Parse(fullName);
 
 			license.Assemblies.Add(assemblyName.Serialized);
 

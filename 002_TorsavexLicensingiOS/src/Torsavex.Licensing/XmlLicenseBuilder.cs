@@ -375,20 +375,20 @@ namespace Torsavex.Licensing
             xmlEntry.Add(new XAttribute("type", "trial"));
             foreach (string assembly in license.Assemblies)
             {
-                LicenseData data = LicenseData.Parse(assembly);
+                AssemblyIdentity data = AssemblyIdentity.Parse(assembly);
                 XElement xmlAssembly = new XElement("trial");
-                xmlAssembly.Add(new XAttribute("name", data.PrimaryValue));
-                if (data.TertiaryValue != null)
+                xmlAssembly.Add(new XAttribute("name", data.Name));
+                if (data.Version != null)
                 {
-                    xmlAssembly.Add(new XAttribute("version", data.TertiaryValue));
+                    xmlAssembly.Add(new XAttribute("version", data.Version));
                 }
-                if (data.SecondaryValue != null)
+                if (data.Culture != null)
                 {
-                    xmlAssembly.Add(new XAttribute("beginDate", data.SecondaryValue));
+                    xmlAssembly.Add(new XAttribute("beginDate", data.Culture));
                 }
-                if (data.QuaternaryValue != null)
+                if (data.PublicKeyToken != null)
                 {
-                    xmlAssembly.Add(new XAttribute("endDate", data.QuaternaryValue));
+                    xmlAssembly.Add(new XAttribute("endDate", data.PublicKeyToken));
                 }
                 xmlEntry.Add(xmlAssembly);
             }

@@ -256,25 +256,25 @@ namespace Torsavex.Licensing
 				if ( type == null )
 					throw new ArgumentNullException( "type" );
 				
-				var task = LicenseData.Parse( type );
+				var task = AssemblyIdentity.Parse( type );
 				
 				foreach ( var assembly in license.Assemblies )
 				{
-					var other = LicenseData.Parse( assembly );
+					var other = AssemblyIdentity.Parse( assembly );
 					
-					if ( !task.PrimaryValue.Equals( other.PrimaryValue, StringComparison.OrdinalIgnoreCase ) )
+					if ( !task.Name.Equals( other.Name, StringComparison.OrdinalIgnoreCase ) )
 						continue;
 					
-					if ( task.QuaternaryValue != null && !task.QuaternaryValue.Equals( other.QuaternaryValue, StringComparison.OrdinalIgnoreCase ) )
+					if ( task.PublicKeyToken != null && !task.PublicKeyToken.Equals( other.PublicKeyToken, StringComparison.OrdinalIgnoreCase ) )
 						continue;
 					
-					if ( task.TertiaryValue == null || other.TertiaryValue == null )
+					if ( task.Version == null || other.Version == null )
 						return true;
 					else
 					{   VersionPattern value;
 						
-						if ( VersionPattern.TryParse( other.TertiaryValue, out value ) )
-							if ( value.MatchesText( task.TertiaryValue ) )
+						if ( VersionPattern.TryParse( other.Version, out value ) )
+							if ( value.MatchesText( task.Version ) )
 								return true;
 					}
 				}

@@ -64,9 +64,9 @@ internal sealed class XmlLicenseReader
         license.ExpireDate = ReadDate(element.Attribute("expiryDate"));
         foreach (XElement assembly in element.Elements("trial"))
         {
-            LicenseData data = new LicenseData((string)assembly.Attribute("name"), (string)assembly.Attribute("version"));
-            data.SecondaryValue = (string)assembly.Attribute("beginDate");
-            data.QuaternaryValue = (string)assembly.Attribute("endDate");
+            AssemblyIdentity data = new AssemblyIdentity((string)assembly.Attribute("name"), (string)assembly.Attribute("version"));
+            data.Culture = (string)assembly.Attribute("beginDate");
+            data.PublicKeyToken = (string)assembly.Attribute("endDate");
             license.Assemblies.Add(data.Serialized);
         }
         XElement xmlLicensee = element.Element("licensee");

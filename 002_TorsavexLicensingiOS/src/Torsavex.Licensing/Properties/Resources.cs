@@ -13,13 +13,13 @@ namespace Torsavex.Licensing
 		internal const string ArgumentLicenseInvalidException = "The assembly name is not valid.";
 		internal const string ArgumentLicenseKeyNullException = "key";
 
-		internal const string LicenseFormat1 = ", ";
-		internal const string LicenseFormat2 = "Version=";
-		internal const string LicenseFormat3 = "Culture=";
-		internal const string LicenseFormat4 = "PublicKeyToken=";
+		internal const string AssemblyNameSeparator = ", ";
+		internal const string AssemblyNameVersion = "Version=";
+		internal const string AssemblyNameCulture = "Culture=";
+		internal const string AssemblyNamePublicKeyToken = "PublicKeyToken=";
 		internal const string LicenseSectionKeyVersion = "version";
-		internal const string LicenseSectionKeyPublic = "culture";
-		internal const string LicenseSectionKeyPrivate = "publickeytoken";
+		internal const string LicenseSectionKeyCulture = "culture";
+		internal const string LicenseSectionKeyPublicKeyToken = "publickeytoken";
 		internal const string LicenseSectionValueNone = "null";
 
 		internal const string BetaRestrictionName = "BetaRestriction";
