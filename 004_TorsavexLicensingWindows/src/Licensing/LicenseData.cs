@@ -143,9 +143,9 @@ internal sealed class LicenseData
 
     private void ReadAssembly(StringLicense license)
     {
-        var assembly = new LicenseData2(ReadString(), Blank(ReadString()));
-        assembly.Edition = Blank(ReadString());
-        assembly.Expiry = Blank(ReadString());
+        var assembly = new AssemblyIdentity(ReadString(), Blank(ReadString()));
+        assembly.Culture = Blank(ReadString());
+        assembly.PublicKeyToken = Blank(ReadString());
         license.Assemblies.Add(assembly.ToString());
     }
 

@@ -279,12 +279,12 @@ internal sealed class LicenseFile
         {
             foreach (var assembly in licenseInfo.Assemblies)
             {
-                var keyInfo = LicenseData2.Parse(assembly);
+                var keyInfo = AssemblyIdentity.Parse(assembly);
                 writer.Write(2L, 4);
                 writer.Write(keyInfo.Name);
-                writer.Write(keyInfo.Customer);
-                writer.Write(keyInfo.Edition);
-                writer.Write(keyInfo.Expiry);
+                writer.Write(keyInfo.Version);
+                writer.Write(keyInfo.Culture);
+                writer.Write(keyInfo.PublicKeyToken);
             }
         }
 

@@ -4,7 +4,7 @@ internal sealed class ProtectedToken
 {
 	private string key;
 
-	private LicenseData2 data;
+	private AssemblyIdentity data;
 
 	private string cachedText;
 
@@ -17,7 +17,7 @@ internal sealed class ProtectedToken
 		}
 	}
 
-	public LicenseData2 Data
+	public AssemblyIdentity Data
 	{
 		get
 		{
@@ -50,7 +50,7 @@ internal sealed class ProtectedToken
 			throw new ArgumentException(StringDecoder.Decrypt("", 63213));
 		}
 		token.Key = text.Substring(0, num).Trim();
-		token.Data = LicenseData2.Parse(text.Substring(num + 1));
+		token.Data = AssemblyIdentity.Parse(text.Substring(num + 1));
 		return token;
 	}
 

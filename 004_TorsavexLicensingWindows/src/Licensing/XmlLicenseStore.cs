@@ -105,11 +105,11 @@ internal sealed class XmlLicenseStore : LicenseSourceBase
     {
         foreach (XElement cf in element.Descendants("assembly"))
         {
-            LicenseData2 o = new LicenseData2();
-            o.Expiry = XmlValueReader.ReadString(cf, "publicKeyToken", null);
+            AssemblyIdentity o = new AssemblyIdentity();
+            o.PublicKeyToken = XmlValueReader.ReadString(cf, "publicKeyToken", null);
             o.Name = XmlValueReader.ReadString(cf, "name", "");
-            o.Edition = XmlValueReader.ReadString(cf, "culture", null);
-            o.Customer = XmlValueReader.ReadString(cf, "version", null);
+            o.Culture = XmlValueReader.ReadString(cf, "culture", null);
+            o.Version = XmlValueReader.ReadString(cf, "version", null);
             assemblies.Add(o.ToString());
         }
     }

@@ -67,7 +67,7 @@ namespace Torsavex.Licensing
             if (license == null)
                 throw new ArgumentNullException("license");
 
-            var name = LicenseData2.Parse(fullName);
+            var name = AssemblyIdentity.Parse(fullName);
 
             license.Assemblies.Add(name.Text);
 

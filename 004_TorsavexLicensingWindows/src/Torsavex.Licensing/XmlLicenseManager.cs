@@ -245,27 +245,27 @@ namespace Torsavex.Licensing
                 {
                     throw new ArgumentNullException("assblName");
                 }
-                LicenseData2 targetAss = LicenseData2.Parse(assblName);
+                AssemblyIdentity targetAss = AssemblyIdentity.Parse(assblName);
                 foreach (string comp in license.Assemblies)
                 {
-                    LicenseData2 a = LicenseData2.Parse(comp);
+                    AssemblyIdentity a = AssemblyIdentity.Parse(comp);
                     if (!targetAss.Name.Equals(a.Name, StringComparison.OrdinalIgnoreCase))
                         continue;
-                    if (targetAss.Expiry != null)
+                    if (targetAss.PublicKeyToken != null)
                     {
-                        if (!targetAss.Expiry.Equals(a.Expiry,
+                        if (!targetAss.PublicKeyToken.Equals(a.PublicKeyToken,
                                                      StringComparison.OrdinalIgnoreCase))
                             continue;
                     }
 
-                    if (targetAss.Customer == null || a.Customer == null)
+                    if (targetAss.Version == null || a.Version == null)
                         return true;
                     else
                     {
                         VersionRange t;
-                        if (VersionRange.TryParse(a.Customer, out t))
+                        if (VersionRange.TryParse(a.Version, out t))
                         {
-                            if (t.IsMatch(targetAss.Customer))
+                            if (t.IsMatch(targetAss.Version))
                             {
                                 return true;
                             }

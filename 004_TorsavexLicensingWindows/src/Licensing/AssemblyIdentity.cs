@@ -1,12 +1,12 @@
 using System;
 using System.Text;
 
-internal sealed class LicenseData2 {
+internal sealed class AssemblyIdentity {
 	private	string name;
-	private	string edition;
-	private	string customer;
-	private	string expiry;
-	private	string text;
+	private	string culture;
+	private	string version;
+	private	string publicKeyToken;
+	private	string fullName;
 
 	public	string Name
 	{
@@ -17,70 +17,70 @@ internal sealed class LicenseData2 {
 		set
 		{
 			name=value;
-			text=null;
+			fullName=null;
 		}
 	}
-	public	string Edition
+	public	string Culture
 	{
 		get
 		{
-			return edition;
+			return culture;
 		}
 		set
 		{
-			edition=value;
-			text=null;
+			culture=value;
+			fullName=null;
 		}
 	}
-	public	string Customer
+	public	string Version
 	{
 		get
 		{
-			return customer;
+			return version;
 		}
 		set
 		{
-			customer=value;
-			text=null;
+			version=value;
+			fullName=null;
 		}
 	}
-	public	string Expiry
+	public	string PublicKeyToken
 	{
 		get
 		{
-			return expiry;
+			return publicKeyToken;
 		}
 		set
 		{
-			expiry=value;
-			text=null;
+			publicKeyToken=value;
+			fullName=null;
 		}
 	}
 	public	string Text
 	{
 		get
 		{
-			if(text!=null)
+			if(fullName!=null)
 			{
-				return text;
+				return fullName;
 			}
 			StringBuilder builder=new StringBuilder();
 			builder.Append(name);
-			if(customer!=null)
+			if(version!=null)
 			{
-				builder.Append(", Version=").Append(customer);
+				builder.Append(", Version=").Append(version);
 			}
 			builder.Append(", Culture=");
 			builder.Append(string.Empty);
-			builder.Append(string.IsNullOrEmpty(edition) ? "neutral" : edition);
+			builder.Append(string.IsNullOrEmpty(culture) ? "neutral" : culture);
 			builder.Append(", PublicKeyToken=");
 			builder.Append(string.Empty);
-			builder.Append(string.IsNullOrEmpty(expiry) ? "null" : expiry);
-			return text=builder.ToString();
+			builder.Append(string.IsNullOrEmpty(publicKeyToken) ? "null" : publicKeyToken);
+			return fullName=builder.ToString();
 		}
 	}
 
-	public	static	LicenseData2 Parse(string value)
+	public	static	AssemblyIdentity Parse(string value)
 	{
 		if(value==null)
 		{
@@ -90,7 +90,7 @@ internal sealed class LicenseData2 {
 		{
 			throw new ArgumentException(string.Empty);
 		}
-		var data=new LicenseData2();
+		var data=new AssemblyIdentity();
 		string[] parts=value.Split(new[]{','});
 		for(int index=0;index<parts.Length;index++)
 		{
@@ -108,30 +108,30 @@ internal sealed class LicenseData2 {
 			string key=pair[0].ToLowerInvariant();
 			if(key=="version")
 			{
-				data.Customer=pair[1];
+				data.Version=pair[1];
 			}
 			else if(key=="culture")
 			{
-				data.Edition=pair[1];
+				data.Culture=pair[1];
 			}
 			else if(key=="publickeytoken")
 			{
-				data.Expiry=pair[1];
+				data.PublicKeyToken=pair[1];
 			}
 		}
 		return data;
 	}
-	internal	LicenseData2()
+	internal	AssemblyIdentity()
 	{
 	}
-	public	LicenseData2(string name,string customer)
+	public	AssemblyIdentity(string name,string version)
 	{
 		if(name==null)
 		{
 			throw	new	ArgumentNullException(string.Empty);
 		}
 		this.name=name;
-		this.customer=customer;
+		this.version=version;
 	}
 
 	public	override string ToString()
