@@ -87,10 +87,10 @@ namespace Torsavex.Licensing
 					return 7;
 				}
 
-				Decryptor decryptor = new Decryptor();
+				SerialSignatureVerifier verifier = new SerialSignatureVerifier();
 				try
 				{
-					if (!decryptor.VerifyAndDecrypt(this.PublicKey, parser.LicenseData, parser.Signature))
+					if (!verifier.Verify(this.PublicKey, parser.LicenseData, parser.Signature))
 					{// Signature error
 						return 4;
 					}

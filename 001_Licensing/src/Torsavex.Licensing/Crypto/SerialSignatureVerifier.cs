@@ -4,13 +4,13 @@ using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Crypto.Signers;
 using Org.BouncyCastle.Math;
 
-internal sealed class Decryptor
+internal sealed class SerialSignatureVerifier
 {
-    public Decryptor()
+    public SerialSignatureVerifier()
     {
     }
 
-    public bool VerifyAndDecrypt(string publicKey, byte[] data, byte[] signature)
+    public bool Verify(string publicKey, byte[] data, byte[] signature)
     {
         Base32Codec codec = new Base32Codec();
         byte[] keyBytes = codec.Decode(publicKey);
