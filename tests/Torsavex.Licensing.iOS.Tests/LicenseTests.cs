@@ -42,7 +42,7 @@ public class LicenseTests
 		Assert.Equal("Prod", license.Product.Name);
 		Assert.Equal(30, license.Restrictions.OfType<TrialRestriction>().Single().ExpireDays);
 		Assert.Equal("example.com", license.Restrictions.OfType<DomainRestriction>().Single().Domain);
-		// E27: the ids keep 5 random characters after their prefix.
+		// The ids keep 5 random characters after their prefix.
 		var ids = license.Restrictions.Select(x => x.Id).Concat(license.Features.Select(x => x.Id)).ToList();
 		Assert.All(ids, id => Assert.Equal(8, id.Length));
 		Assert.Equal(ids.Count, ids.Distinct().Count());

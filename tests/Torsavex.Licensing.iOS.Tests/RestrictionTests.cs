@@ -184,7 +184,7 @@ public class RestrictionTests
 			var failure = Assert.Throws<TorsavexLicenseException>(() => new XmlLicenseManager().Validate(doc.ToString()));
 			Assert.Equal(LicenseStatus.RestrictionExpired, failure.Status);
 
-			// E17: a restriction first used before its date has expired once used after it.
+			// A restriction first used before its date has expired once used after it.
 			var beta = new BetaRestriction { Id = "B-" + Guid.NewGuid() };
 			new TrialStore(EnvironmentInformation.Instance.ApplicationName + beta.Name + beta.Id);
 			beta.ExpireDate = DateTime.Now;
