@@ -494,10 +494,10 @@ internal sealed class LicenseReader
 
     void DeserializeRestrictions(StringLicense license, LicenseBinaryReader reader)
     {
-        var flags = (int)reader.ReadBits (3);
+        var restrictionType = (int)reader.ReadBits (3);
 
         Restriction restriction = null;
-        switch (flags)
+        switch (restrictionType)
         {
             case 1:
                 restriction = DeserializeBetaRestriction (reader);

@@ -42,8 +42,8 @@ internal sealed class ProviderCatalog
     {
         BigInteger first = new BigInteger(StringResources.LookupString(firstId));
         BigInteger order = new BigInteger(StringResources.LookupString(orderId));
-        FpCurve binding = new FpCurve(first, new BigInteger(StringResources.LookupString(secondId)), new BigInteger(StringResources.LookupString(thirdId)));
-        return new ECDomainParameters(binding, binding.CreatePoint(selector, new BigInteger(StringResources.LookupString(pointId))), order);
+        FpCurve curve = new FpCurve(first, new BigInteger(StringResources.LookupString(secondId)), new BigInteger(StringResources.LookupString(thirdId)));
+        return new ECDomainParameters(curve, curve.CreatePoint(selector, new BigInteger(StringResources.LookupString(pointId))), order);
     }
 
     public static ECDomainParameters GetEvaluator(EncodedText key)
