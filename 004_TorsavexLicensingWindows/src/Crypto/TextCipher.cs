@@ -10,16 +10,16 @@ internal sealed class TextCipher
 {
 	private readonly Encoding encoding;
 
-	private readonly IBlockCipher keyDerivation;
+	private readonly IBlockCipher blockCipher;
 
 	private PaddedBufferedBlockCipher transform;
 
-	private IBlockCipherPadding options;
+	private IBlockCipherPadding padding;
 
 	public TextCipher()
 	{
-		this.keyDerivation = new AesEngine();
-		this.options = new Pkcs7Padding();
+		this.blockCipher = new AesEngine();
+		this.padding = new Pkcs7Padding();
 		this.encoding = Encoding.UTF8;
 	}
 
@@ -39,7 +39,7 @@ internal sealed class TextCipher
 		byte[] result;
 		try
 		{
-			this.transform = ((this.options != null) ? new PaddedBufferedBlockCipher(new EcbBlockCipher(this.keyDerivation), this.options) : new PaddedBufferedBlockCipher(new EcbBlockCipher(this.keyDerivation)));
+			this.transform = ((this.padding != null) ? new PaddedBufferedBlockCipher(new EcbBlockCipher(this.blockCipher), this.padding) : new PaddedBufferedBlockCipher(new EcbBlockCipher(this.blockCipher)));
 			this.transform.Init(encrypt, new KeyParameter(key));
 			result = this.transform.DoFinal(input);
 		}
