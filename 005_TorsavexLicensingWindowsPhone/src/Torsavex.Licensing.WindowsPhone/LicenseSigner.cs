@@ -44,13 +44,13 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentException(StringTable.Lookup("", 59413));
         }
         Base32Codec codec = new Base32Codec();
-        ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigInteger(codec.Decode(key)), settings.Parameters);
+        ECPrivateKeyParameters privateKey = new ECPrivateKeyParameters(new BigInteger(codec.Decode(key)), settings.Parameters);
         byte[][] seed = new byte[1][];
         seed[0] = settings.Seed;
         RandomBytesSource seedRandom = ByteArrayRandom.Concatenate(seed);
-        ParametersWithRandom signed = new ParametersWithRandom(envelope, seedRandom);
+        ParametersWithRandom keyWithK = new ParametersWithRandom(privateKey, seedRandom);
         ECDsaSigner processor = new ECDsaSigner();
-        processor.Init(true, signed);
+        processor.Init(true, keyWithK);
         BigInteger[] signature = processor.GenerateSignature(data);
         string tag = codec.Encode(signature[0].ToByteArray());
         if (tag != settings.EncodedValue)
@@ -79,9 +79,9 @@ internal sealed class LicenseSigner
             throw new global::System.ArgumentNullException(StringTable.Lookup("", 57449));
         }
         Base32Codec codec = new Base32Codec();
-        ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(key)), settings.Parameters);
+        ECPublicKeyParameters publicKey = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(key)), settings.Parameters);
         ECDsaSigner processor = new ECDsaSigner();
-        processor.Init(false, document);
+        processor.Init(false, publicKey);
         return processor.VerifySignature(data, new BigInteger(codec.Decode(settings.EncodedValue)), new BigInteger(signature));
     }
 }

@@ -269,8 +269,8 @@ namespace Torsavex.Licensing
 
                 Base32Codec x = new Base32Codec();
                 CryptoSettingsBase settings = this.Signer.Settings;
-                ECPublicKeyParameters document = new ECPublicKeyParameters(settings.Curve.DecodePoint(x.Decode(this.PublicKey)), settings.Parameters);
-                pemWriter2.WriteObject(new MiscPemGenerator(document));
+                ECPublicKeyParameters publicKey = new ECPublicKeyParameters(settings.Curve.DecodePoint(x.Decode(this.PublicKey)), settings.Parameters);
+                pemWriter2.WriteObject(new MiscPemGenerator(publicKey));
             }
             else
             {
@@ -281,8 +281,8 @@ namespace Torsavex.Licensing
 
                 Base32Codec x = new Base32Codec();
                 CryptoSettingsBase settings = this.Signer.Settings;
-                ECPrivateKeyParameters envelope = new ECPrivateKeyParameters(new BigInteger(x.Decode(this.PrivateKey)), settings.Parameters);
-                pemWriter2.WriteObject(new MiscPemGenerator(envelope));
+                ECPrivateKeyParameters privateKey = new ECPrivateKeyParameters(new BigInteger(x.Decode(this.PrivateKey)), settings.Parameters);
+                pemWriter2.WriteObject(new MiscPemGenerator(privateKey));
             }
         }
     }

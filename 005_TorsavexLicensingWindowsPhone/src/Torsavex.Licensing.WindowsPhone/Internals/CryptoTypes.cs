@@ -1,4 +1,4 @@
-// The renamed crypto types of this part, as thin adapters over BouncyCastle.Cryptography.
+// The crypto types of this part, over BouncyCastle.Cryptography.
 global using Handler = Org.BouncyCastle.Asn1.DerObjectIdentifier;
 global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;
 
