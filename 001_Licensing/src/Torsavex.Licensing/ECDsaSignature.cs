@@ -97,7 +97,7 @@ namespace Torsavex.Licensing
 		/// Creates a ECDSA key pair. The current <see cref="PublicKey"/> and <see cref="PrivateKey"/> will be replaced.
 		/// </summary>
 		public void CreateKeyPair() {
-			var keyPair = signer.DeriveKeys();
+			var keyPair = signer.GenerateKeyPair();
 			publicKey = keyPair.PublicKey;
 			privateKey = keyPair.PrivateKey;
 		}
@@ -201,15 +201,15 @@ namespace Torsavex.Licensing
 					throw new InvalidOperationException("PublicKey has not been set");
 				var codec = new Base32Codec();
 				var settings = Signer.Settings;
-				var keyData = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(PublicKey)), settings.Parameters);
-				pemWriter.WriteObject(new MiscPemGenerator(keyData));
+				var publicKey = new ECPublicKeyParameters(settings.Curve.DecodePoint(codec.Decode(PublicKey)), settings.Parameters);
+				pemWriter.WriteObject(new MiscPemGenerator(publicKey));
 			} else {
                 if (String.IsNullOrEmpty(PrivateKey))
 					throw new InvalidOperationException("PrivateKey has not been set");
 				var codec = new Base32Codec();
 				var settings = Signer.Settings;
-				var message = new ECPrivateKeyParameters(new BigInteger(codec.Decode(PrivateKey)), settings.Parameters);
-				pemWriter.WriteObject(new MiscPemGenerator(message));
+				var privateKey = new ECPrivateKeyParameters(new BigInteger(codec.Decode(PrivateKey)), settings.Parameters);
+				pemWriter.WriteObject(new MiscPemGenerator(privateKey));
 			}
 		}
 	}

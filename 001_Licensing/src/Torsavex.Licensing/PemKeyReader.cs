@@ -21,43 +21,43 @@ internal sealed class PemKeyReader : PemReader
 
 	public object ReadObject ()
 	{
-		PemObject token = ReadPemObject ();
-		if (token == null)
+		PemObject pemObject = ReadPemObject ();
+		if (pemObject == null)
 			return null;
 
-		if (token.Type.EndsWith (StringDecoder.Decode ("", 63283)))
-			return ReadPrivateKey (token);
+		if (pemObject.Type.EndsWith (StringDecoder.Decode ("", 63283)))
+			return ReadPrivateKey (pemObject);
 
-		string type = token.Type;
+		string type = pemObject.Type;
 		if (type == StringDecoder.Decode ("", 59755))
-			return ReadPublicKey (token);
+			return ReadPublicKey (pemObject);
 
 		if (type == StringDecoder.Decode ("", 61775))
-			return ReadRsaPublicKey (token);
+			return ReadRsaPublicKey (pemObject);
 
-		throw new IOException (string.Concat (StringDecoder.Decode ("", 57595), token.Type));
+		throw new IOException (string.Concat (StringDecoder.Decode ("", 57595), pemObject.Type));
 	}
 
-	private AsymmetricKeyParameter ReadRsaPublicKey (PemObject token)
+	private AsymmetricKeyParameter ReadRsaPublicKey (PemObject pemObject)
 	{
-		RsaPublicKeyStructure parts = RsaPublicKeyStructure.GetInstance (Asn1Object.FromByteArray (token.Content));
+		RsaPublicKeyStructure parts = RsaPublicKeyStructure.GetInstance (Asn1Object.FromByteArray (pemObject.Content));
 		return new RsaKeyParameters (false, parts.Modulus, parts.PublicExponent);
 	}
 
-	private AsymmetricKeyParameter ReadPublicKey (PemObject token)
+	private AsymmetricKeyParameter ReadPublicKey (PemObject pemObject)
 	{
-		return PublicKeyFactory.CreateKey (token.Content);
+		return PublicKeyFactory.CreateKey (pemObject.Content);
 	}
 
-	private object ReadPrivateKey (PemObject token)
+	private object ReadPrivateKey (PemObject pemObject)
 	{
 		AsymmetricKeyParameter publicKey = null;
 		AsymmetricKeyParameter privateKey = null;
-		string keyType = token.Type.Substring (0, token.Type.Length - StringDecoder.Decode ("", 63283).Length).Trim ();
-		byte[] content = token.Content;
+		string keyType = pemObject.Type.Substring (0, pemObject.Type.Length - StringDecoder.Decode ("", 63283).Length).Trim ();
+		byte[] content = pemObject.Content;
 
 		IDictionary headers = new Dictionary<object, object> ();
-		foreach (PemHeader header in token.Headers)
+		foreach (PemHeader header in pemObject.Headers)
 			headers[header.Name] = header.Value;
 
 		if ((string)headers[StringDecoder.Decode ("", 62943)] == StringDecoder.Decode ("", 62515))

@@ -11,8 +11,8 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 {
 	public Ecdsa112LicenseKey()
 	{
-		this.data = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 57549)));
-		this.label = StringDecoder.Decode(string.Empty, 59514);
+		this.seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 57549)));
+		this.expectedSignature = StringDecoder.Decode(string.Empty, 59514);
 		BigInteger p = new BigInteger(StringDecoder.Decode(string.Empty, 62572), 16);
 		BigInteger a = new BigInteger(StringDecoder.Decode(string.Empty, 62025), 16);
 		BigInteger b = new BigInteger(StringDecoder.Decode(string.Empty, 57993), 16);
@@ -34,7 +34,7 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.data;
+			return this.seed;
 		}
 	}
 
@@ -58,15 +58,15 @@ internal sealed class Ecdsa112LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.label;
+			return this.expectedSignature;
 		}
 	}
 
-	private byte[] data;
+	private byte[] seed;
 
 	private ECCurve curve;
 
 	private ECDomainParameters parameters;
 
-	private string label;
+	private string expectedSignature;
 }

@@ -11,8 +11,8 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 {
 	public Ecdsa256LicenseKey()
 	{
-		this.data = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 57549)));
-		this.label = StringDecoder.Decode(string.Empty, 58545);
+		this.seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.Decode(string.Empty, 57549)));
+		this.expectedSignature = StringDecoder.Decode(string.Empty, 58545);
 		X9ECParameters curveInfo = ECNamedCurveTable.GetByName(StringDecoder.Decode(string.Empty, 59265));
 		this.curve = curveInfo.Curve;
 		this.parameters = new ECDomainParameters(curveInfo.Curve, curveInfo.G, curveInfo.N, curveInfo.H);
@@ -30,7 +30,7 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.data;
+			return this.seed;
 		}
 	}
 
@@ -54,15 +54,15 @@ internal sealed class Ecdsa256LicenseKey : CipherSettings
 	{
 		get
 		{
-			return this.label;
+			return this.expectedSignature;
 		}
 	}
 
-	private byte[] data;
+	private byte[] seed;
 
 	private ECCurve curve;
 
 	private ECDomainParameters parameters;
 
-	private string label;
+	private string expectedSignature;
 }

@@ -7,21 +7,21 @@ using Org.BouncyCastle.Utilities;
 
 internal sealed class Ecdsa521LicenseKey : CipherSettings
 {
-	private byte[] keyBytes;
+	private byte[] seed;
 	private ECCurve curve;
 	private ECDomainParameters parameters;
-	private string label;
+	private string expectedSignature;
 
 	public override ECDsaKeySize KeySize => ECDsaKeySize.KeySize521bit;
-	public override byte[] Seed => keyBytes;
+	public override byte[] Seed => seed;
 	public override ECCurve Curve => curve;
 	public override ECDomainParameters Parameters => parameters;
-	public override string ExpectedSignature => label;
+	public override string ExpectedSignature => expectedSignature;
 
 	public Ecdsa521LicenseKey()
 	{
-		keyBytes = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.GetString("", 59769), 16));
-		label = StringDecoder.GetString("", 63118);
+		seed = BigIntegers.AsUnsignedByteArray(new BigInteger(StringDecoder.GetString("", 59769), 16));
+		expectedSignature = StringDecoder.GetString("", 63118);
 		X9ECParameters namedCurve = ECNamedCurveTable.GetByName(StringDecoder.GetString("", 62509));
 		curve = namedCurve.Curve;
 		parameters = new ECDomainParameters(namedCurve.Curve, namedCurve.G, namedCurve.N, namedCurve.H);

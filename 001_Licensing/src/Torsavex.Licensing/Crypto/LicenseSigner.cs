@@ -23,11 +23,11 @@ internal sealed class LicenseSigner
         this.settings = settings;
     }
 
-    public GeneratedKeyPair DeriveKeys()
+    public GeneratedKeyPair GenerateKeyPair()
     {
         ECKeyPairGenerator generator = new ECKeyPairGenerator();
-        ECKeyGenerationParameters derivation = new ECKeyGenerationParameters(settings.Parameters, random);
-        generator.Init(derivation);
+        ECKeyGenerationParameters generationParameters = new ECKeyGenerationParameters(settings.Parameters, random);
+        generator.Init(generationParameters);
         AsymmetricCipherKeyPair result = generator.GenerateKeyPair();
         GeneratedKeyPair pair = new GeneratedKeyPair();
         Base32Codec codec = new Base32Codec();
@@ -89,11 +89,11 @@ internal sealed class LicenseSigner
         }
 
         Base32Codec codec = new Base32Codec();
-        ECPublicKeyParameters keyData = new ECPublicKeyParameters(
+        ECPublicKeyParameters publicKeyParameters = new ECPublicKeyParameters(
             settings.Curve.DecodePoint(codec.Decode(publicKey)),
             settings.Parameters);
         ECDsaSigner signer = new ECDsaSigner();
-        signer.Init(false, keyData);
+        signer.Init(false, publicKeyParameters);
         return signer.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
             new BigInteger(codec.Decode(settings.ExpectedSignature)),
             new BigInteger(signature));

@@ -15,10 +15,10 @@ internal sealed class SerialSignatureVerifier
         Base32Codec codec = new Base32Codec();
         byte[] keyBytes = codec.Decode(publicKey);
         CipherSettings settings = KeyConverter.Create(keyBytes);
-        ECPublicKeyParameters keyData = new ECPublicKeyParameters(settings.Curve.DecodePoint(keyBytes),
+        ECPublicKeyParameters publicKeyParameters = new ECPublicKeyParameters(settings.Curve.DecodePoint(keyBytes),
             settings.Parameters);
         ECDsaSigner signer = new ECDsaSigner();
-        signer.Init(false, keyData);
+        signer.Init(false, publicKeyParameters);
         return signer.VerifySignature(System.Security.Cryptography.SHA256.HashData(data),
             new BigInteger(codec.Decode(settings.ExpectedSignature)),
             new BigInteger(signature));

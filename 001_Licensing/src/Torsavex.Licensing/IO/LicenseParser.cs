@@ -140,7 +140,7 @@ internal sealed class LicenseParser
                         break;
                     
                     case 2:
-                        ReadVersionInfo(license, lr);
+                        ReadAssembly(license, lr);
                         break;
                     case 3: ReadLicensee(license, lr); break;
                     case 4: ReadProduct(license, lr); break;
@@ -221,17 +221,17 @@ internal sealed class LicenseParser
         }
     }
     
-    private void ReadVersionInfo(StringLicense license,
+    private void ReadAssembly(StringLicense license,
                                                    LicenseBinaryReader reader)
     {
         string name = reader.ReadString();
         string version = reader.ReadString();
-        var info = new AssemblyDescriptor(name, version) {
+        var assembly = new AssemblyDescriptor(name, version) {
             Culture = reader.ReadString(),
             PublicKeyToken = reader.ReadString()
         };
         
-        string assemblyName = info.ToString();
+        string assemblyName = assembly.ToString();
         
         if (String.IsNullOrEmpty(assemblyName) == false) {
             license.Assemblies.Add(assemblyName);
