@@ -1,9 +1,9 @@
 internal abstract class KeyRegistry
 {
-    public static readonly Handler FirstKey;
-    public static readonly Handler SecondKey;
-    public static readonly Handler ThirdKey;
-    public static readonly Handler FourthKey;
+    public static readonly DerObjectIdentifier FirstKey;
+    public static readonly DerObjectIdentifier SecondKey;
+    public static readonly DerObjectIdentifier ThirdKey;
+    public static readonly DerObjectIdentifier FourthKey;
 
     protected KeyRegistry()
     {

@@ -1,5 +1,5 @@
 // The crypto types of this part, over BouncyCastle.Cryptography.
-global using Handler = Org.BouncyCastle.Asn1.DerObjectIdentifier;
+global using DerObjectIdentifier = Org.BouncyCastle.Asn1.DerObjectIdentifier;
 global using PemWriter = Org.BouncyCastle.OpenSsl.PemWriter;
 
 using System;
@@ -42,49 +42,49 @@ internal abstract class DecoderBase
 /// <summary>The object identifiers of the SEC curves.</summary>
 internal static class LicenseKeys
 {
-    public static readonly Handler AltKeyR = SecObjectIdentifiers.SecT163k1;
-    public static readonly Handler AltKeyS = SecObjectIdentifiers.SecT163r1;
-    public static readonly Handler AltKeyT = SecObjectIdentifiers.SecT239k1;
-    public static readonly Handler AltKeyU = SecObjectIdentifiers.SecT113r1;
-    public static readonly Handler AltKeyV = SecObjectIdentifiers.SecT113r2;
-    public static readonly Handler AltKeyW = SecObjectIdentifiers.SecP112r1;
-    public static readonly Handler AltKeyX = SecObjectIdentifiers.SecP112r2;
-    public static readonly Handler AltKeyY = SecObjectIdentifiers.SecP160r1;
-    public static readonly Handler AltKeyZ = SecObjectIdentifiers.SecP160k1;
-    public static readonly Handler KeyA = SecObjectIdentifiers.SecP256k1;
-    public static readonly Handler KeyB = SecObjectIdentifiers.SecT163r2;
-    public static readonly Handler KeyC = SecObjectIdentifiers.SecT283k1;
-    public static readonly Handler KeyD = SecObjectIdentifiers.SecT283r1;
-    public static readonly Handler KeyE = SecObjectIdentifiers.SecT131r1;
-    public static readonly Handler KeyF = SecObjectIdentifiers.SecT131r2;
-    public static readonly Handler KeyG = SecObjectIdentifiers.SecT193r1;
-    public static readonly Handler KeyH = SecObjectIdentifiers.SecT193r2;
-    public static readonly Handler KeyI = SecObjectIdentifiers.SecT233k1;
-    public static readonly Handler KeyJ = SecObjectIdentifiers.SecT233r1;
-    public static readonly Handler KeyK = SecObjectIdentifiers.SecP128r1;
-    public static readonly Handler KeyL = SecObjectIdentifiers.SecP128r2;
-    public static readonly Handler KeyM = SecObjectIdentifiers.SecP160r2;
-    public static readonly Handler KeyN = SecObjectIdentifiers.SecP192k1;
-    public static readonly Handler KeyO = SecObjectIdentifiers.SecP224k1;
-    public static readonly Handler KeyP = SecObjectIdentifiers.SecP224r1;
-    public static readonly Handler KeyQ = SecObjectIdentifiers.SecP384r1;
-    public static readonly Handler KeyR = SecObjectIdentifiers.SecP521r1;
-    public static readonly Handler KeyS = SecObjectIdentifiers.SecT409k1;
-    public static readonly Handler KeyT = SecObjectIdentifiers.SecT409r1;
-    public static readonly Handler KeyU = SecObjectIdentifiers.SecT571k1;
-    public static readonly Handler KeyV = SecObjectIdentifiers.SecT571r1;
-    public static readonly Handler KeyW = SecObjectIdentifiers.SecP192r1;
-    public static readonly Handler KeyX = SecObjectIdentifiers.SecP256r1;
+    public static readonly DerObjectIdentifier AltKeyR = SecObjectIdentifiers.SecT163k1;
+    public static readonly DerObjectIdentifier AltKeyS = SecObjectIdentifiers.SecT163r1;
+    public static readonly DerObjectIdentifier AltKeyT = SecObjectIdentifiers.SecT239k1;
+    public static readonly DerObjectIdentifier AltKeyU = SecObjectIdentifiers.SecT113r1;
+    public static readonly DerObjectIdentifier AltKeyV = SecObjectIdentifiers.SecT113r2;
+    public static readonly DerObjectIdentifier AltKeyW = SecObjectIdentifiers.SecP112r1;
+    public static readonly DerObjectIdentifier AltKeyX = SecObjectIdentifiers.SecP112r2;
+    public static readonly DerObjectIdentifier AltKeyY = SecObjectIdentifiers.SecP160r1;
+    public static readonly DerObjectIdentifier AltKeyZ = SecObjectIdentifiers.SecP160k1;
+    public static readonly DerObjectIdentifier KeyA = SecObjectIdentifiers.SecP256k1;
+    public static readonly DerObjectIdentifier KeyB = SecObjectIdentifiers.SecT163r2;
+    public static readonly DerObjectIdentifier KeyC = SecObjectIdentifiers.SecT283k1;
+    public static readonly DerObjectIdentifier KeyD = SecObjectIdentifiers.SecT283r1;
+    public static readonly DerObjectIdentifier KeyE = SecObjectIdentifiers.SecT131r1;
+    public static readonly DerObjectIdentifier KeyF = SecObjectIdentifiers.SecT131r2;
+    public static readonly DerObjectIdentifier KeyG = SecObjectIdentifiers.SecT193r1;
+    public static readonly DerObjectIdentifier KeyH = SecObjectIdentifiers.SecT193r2;
+    public static readonly DerObjectIdentifier KeyI = SecObjectIdentifiers.SecT233k1;
+    public static readonly DerObjectIdentifier KeyJ = SecObjectIdentifiers.SecT233r1;
+    public static readonly DerObjectIdentifier KeyK = SecObjectIdentifiers.SecP128r1;
+    public static readonly DerObjectIdentifier KeyL = SecObjectIdentifiers.SecP128r2;
+    public static readonly DerObjectIdentifier KeyM = SecObjectIdentifiers.SecP160r2;
+    public static readonly DerObjectIdentifier KeyN = SecObjectIdentifiers.SecP192k1;
+    public static readonly DerObjectIdentifier KeyO = SecObjectIdentifiers.SecP224k1;
+    public static readonly DerObjectIdentifier KeyP = SecObjectIdentifiers.SecP224r1;
+    public static readonly DerObjectIdentifier KeyQ = SecObjectIdentifiers.SecP384r1;
+    public static readonly DerObjectIdentifier KeyR = SecObjectIdentifiers.SecP521r1;
+    public static readonly DerObjectIdentifier KeyS = SecObjectIdentifiers.SecT409k1;
+    public static readonly DerObjectIdentifier KeyT = SecObjectIdentifiers.SecT409r1;
+    public static readonly DerObjectIdentifier KeyU = SecObjectIdentifiers.SecT571k1;
+    public static readonly DerObjectIdentifier KeyV = SecObjectIdentifiers.SecT571r1;
+    public static readonly DerObjectIdentifier KeyW = SecObjectIdentifiers.SecP192r1;
+    public static readonly DerObjectIdentifier KeyX = SecObjectIdentifiers.SecP256r1;
 }
 
 /// <summary>The object identifiers of the CryptoPro GOST R 34.10-2001 parameter sets.</summary>
 internal static class KeyNames
 {
-    public static readonly Handler First = CryptoProObjectIdentifiers.GostR3410x2001CryptoProA;
-    public static readonly Handler Second = CryptoProObjectIdentifiers.GostR3410x2001CryptoProB;
-    public static readonly Handler Third = CryptoProObjectIdentifiers.GostR3410x2001CryptoProC;
-    public static readonly Handler Fourth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA;
-    public static readonly Handler Fifth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB;
+    public static readonly DerObjectIdentifier First = CryptoProObjectIdentifiers.GostR3410x2001CryptoProA;
+    public static readonly DerObjectIdentifier Second = CryptoProObjectIdentifiers.GostR3410x2001CryptoProB;
+    public static readonly DerObjectIdentifier Third = CryptoProObjectIdentifiers.GostR3410x2001CryptoProC;
+    public static readonly DerObjectIdentifier Fourth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchA;
+    public static readonly DerObjectIdentifier Fifth = CryptoProObjectIdentifiers.GostR3410x2001CryptoProXchB;
 }
 
 /// <summary>

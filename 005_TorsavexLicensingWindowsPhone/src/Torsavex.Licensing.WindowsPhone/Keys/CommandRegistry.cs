@@ -12,7 +12,7 @@ internal sealed partial class CommandRegistry {
 	{
 		return new BigInteger(1, Hex.Decode(text));
 	}
-	private static void Register(string name, Handler handler, DecoderBase decoder)
+	private static void Register(string name, DerObjectIdentifier handler, DecoderBase decoder)
 	{
 		byName.Add(name, handler);
 		typeNames.Add(handler, name);
@@ -59,14 +59,14 @@ internal sealed partial class CommandRegistry {
 	}
 	public static CipherEntry FindByName(string name)
 	{
-		Handler handler = (Handler)byName[name.ToLowerInvariant()];
+		DerObjectIdentifier handler = (DerObjectIdentifier)byName[name.ToLowerInvariant()];
 		if (handler != null)
 		{
 			return FindByType(handler);
 		}
 		return null;
 	}
-	public static CipherEntry FindByType(Handler handler)
+	public static CipherEntry FindByType(DerObjectIdentifier handler)
 	{
 		DecoderBase decoder = (DecoderBase)byType[handler];
 		if (decoder != null)

@@ -61,7 +61,7 @@ internal sealed class LookupTables
 		ValueMap[KeyNames.Fifth] = StringTable.Decode("", 60152);
 	}
 
-	public static ECDomainParameters GetBinding(Handler oid)
+	public static ECDomainParameters GetBinding(DerObjectIdentifier oid)
 	{
 		return (ECDomainParameters)LookupTables.BindingMap[oid];
 	}
