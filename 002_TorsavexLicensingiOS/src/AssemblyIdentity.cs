@@ -55,7 +55,7 @@ internal sealed class AssemblyIdentity
 		}
 	}
 	/// <summary>
-	/// Parses a license string.
+	/// Parses an assembly name.
 	/// </summary>
 	public static AssemblyIdentity Parse(string assemblyName)
 	{
