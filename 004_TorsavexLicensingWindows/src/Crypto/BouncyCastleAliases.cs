@@ -1,2 +1,2 @@
-// The embedded crypto library's renamed types, mapped onto BouncyCastle.Cryptography 2.7.0.
-global using TextFragment = Org.BouncyCastle.Asn1.DerObjectIdentifier;
+// The BouncyCastle.Cryptography 2.7.0 type the embedded crypto tables use.
+global using DerObjectIdentifier = Org.BouncyCastle.Asn1.DerObjectIdentifier;
