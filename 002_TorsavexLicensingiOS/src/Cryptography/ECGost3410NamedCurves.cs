@@ -56,7 +56,7 @@ internal sealed class ECGost3410NamedCurves {
         Names[CryptoProObjectIdentifiers.Item18] = LiteralDecoder.DecodeLiteral("", 58010);
         Names[CryptoProObjectIdentifiers.Item19] = LiteralDecoder.DecodeLiteral("", 63428);
     }
-    public static ECDomainParameters GetByOid(LookupKey oid) {
+    public static ECDomainParameters GetByOid(DerObjectIdentifier oid) {
         return (ECDomainParameters)Parameters[oid];
     }
 }
